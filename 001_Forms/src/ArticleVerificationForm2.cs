@@ -16,7 +16,7 @@ using LORVAVEX.MINETRA.WinForms.Common;
 using LORVAVEX.PROCNASA.BackgroundTask;
 using LORVAVEX.PROCNASA.Controls;
 using LORVAVEX.PROCNASA.DataAccess;
-using LORVAVEX.PROCNASA.GLOBAL;
+using static LORVAVEX.PROCNASA.GLOBAL;
 
 /// <summary>
 /// Screen that loads pending tax-ID records, runs the verification in the background through

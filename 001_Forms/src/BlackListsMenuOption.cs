@@ -5,7 +5,7 @@ using System.IO;
 using System.IO.Pipes;
 using System.Text;
 using System.Windows.Forms;
-using LORVAVEX.PROCNASA.GLOBAL;
+using static LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.WinForms;
 using LORVAVEX.MINETRA.WinForms.eBook;

@@ -4,7 +4,7 @@ using System.Data;
 using System.Threading;
 using System.Windows.Forms;
 using LORVAVEX.PROCNASA.Controls;
-using LORVAVEX.PROCNASA.GLOBAL;
+using static LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.PROCNASA.BackgroundTask;
 using LORVAVEX.MINETRA.WinForms.Common;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process;

@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 using System.Collections;
 using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.PROCNASA.BaseClasses;
-using LORVAVEX.PROCNASA.GLOBAL;
+using static LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;

@@ -6,7 +6,7 @@ using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using LORVAVEX.PROCNASA.DataAccess;
-using LORVAVEX.PROCNASA.GLOBAL;
+using static LORVAVEX.PROCNASA.GLOBAL;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
 {

@@ -6,7 +6,7 @@ using LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.UIFSanctions.A69BLFPIORFC;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.DOF;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
+using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.DOF;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.UIFSanctions.A69BLFPIORFC;

@@ -22,7 +22,7 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Digitalizador;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.Business.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
+using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 {

@@ -6,7 +6,7 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Download;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
+using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
 using System.Threading;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Download;
 using LORVAVEX.PROCNASA;

@@ -7,7 +7,7 @@ using LORVAVEX.EVRERA.DataAccess;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Digitalizador;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
+using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Digitalizador {
   /// <summary>

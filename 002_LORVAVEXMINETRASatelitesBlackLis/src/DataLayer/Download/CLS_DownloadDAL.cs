@@ -5,7 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.PROCNASA.BusinessLayer;
-using LORVAVEX.PROCNASA.GLOBAL;
+using static LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;

@@ -15,7 +15,7 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Notificaciones
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA;
 using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
-using LORVAVEX.PROCNASA.GLOBAL;
+using static LORVAVEX.PROCNASA.GLOBAL;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Notificaciones
 {
