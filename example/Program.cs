@@ -1,0 +1,24 @@
+using System;
+
+namespace BlackListsNET.Example
+{
+    /// <summary>
+    /// The host's part of the three calls: "job" (the job server's ExecuteOption), "menu" (the main window's
+    /// BlackListsMenuOption) and "install" (the installer's CHKBlackListsNET).
+    /// </summary>
+    internal static class Program
+    {
+        [STAThread]
+        private static int Main(string[] args)
+        {
+            string mode = args.Length > 0 ? args[0] : string.Empty;
+            string[] rest = args.Length > 0 ? System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(args, 1)) : args;
+            switch (mode)
+            {
+                default:
+                    Console.WriteLine("usage: BlackListsNET.Example.exe job|menu|install …");
+                    return 2;
+            }
+        }
+    }
+}
