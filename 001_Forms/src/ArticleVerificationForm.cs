@@ -6,6 +6,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA;
 using LORVAVEX.MINETRA.WinForms;
 using System;
 using System.ComponentModel;
@@ -117,7 +118,7 @@ using System.Windows.Forms;
         // article type.
         foreach (DataRow row in new CLS_DownloadBL().GetFhaUpdate69().Rows)
         {
-          if (this.GetArticleType() == CLS_Enums_Info.ArticleType.Fha)
+          if (this.GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
             this.SetTitle(row["Total"].ToString());
           else
             this.SetTitle(row["Total"].ToString());
@@ -133,7 +134,7 @@ using System.Windows.Forms;
         this.lblInformationFhaSo.ForeColor = lastUpdateDay == dateTime.ToString("yyyy-MM-dd") ? Color.Green : Color.Red;
         // Only the Fha article type shows the start, review, expiration and submitted rows. Other
         // types blank or hide them.
-        if (this.GetArticleType() == CLS_Enums_Info.ArticleType.Fha)
+        if (this.GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
         {
           string[] startParts = new string[5];
           dateTime = Convert.ToDateTime(this.GetStartDate());

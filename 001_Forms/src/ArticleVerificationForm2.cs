@@ -91,7 +91,7 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 	}
 	private void OnFormLoad(object sender, EventArgs e)
 	{
-		if (this.GetArticleType() == CLS_Enums_Info.ArticleType.SUBPRODUCT)
+		if (this.GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69B)
 		{
 			// Subproducts use only the pending tab. The two result tabs are hidden by index, so
 			// the tab order set in InitializeComponent must stay the same.
@@ -146,7 +146,7 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 				this.verification.ArtType = this.GetArticleType();
 				// The article type goes in through ArtType. The second argument is always the
 				// PRODUCT value.
-				this.verification.LoadDefaulValuesNewRFC(this.GetOriginType(), Convert.ToInt32(CLS_Enums_Info.ArticleType.PRODUCT));
+				this.verification.LoadDefaulValuesNewRFC(this.GetOriginType(), Convert.ToInt32(CLS_Enums_Info.ArticleType.Articulo69));
 			}
 		}
 		catch (Exception ex)
@@ -160,7 +160,7 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 		// In automatic mode, and whenever no rows are found, the closing message is skipped. Only
 		// a manual load that returns rows shows it.
 		bool replaceOperation = this.IsAutomatic();
-		if (this.GetArticleType() == CLS_Enums_Info.ArticleType.SUBPRODUCT)
+		if (this.GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69B)
 		{
 			this.pendingTable = this.LoadSubproductRecords();
 		}
@@ -207,7 +207,7 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 		string text = string.Empty;
 		// UNDEFINED adds no origin filter, so every origin is loaded. Other values are formatted
 		// into the SQL text by their enum name.
-		if (this.GetOriginType() != CLS_Enums_Info.OriginType.UNDEFINED)
+		if (this.GetOriginType() != CLS_Enums_Info.OriginType.Todos)
 		{
 			text = string.Format(ResourceStrings.acb(-136622172), this.GetOriginType());
 		}
@@ -218,7 +218,7 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 	private DataTable LoadProductRecords()
 	{
 		string text = string.Empty;
-		if (this.GetOriginType() != CLS_Enums_Info.OriginType.UNDEFINED)
+		if (this.GetOriginType() != CLS_Enums_Info.OriginType.Todos)
 		{
 			text = string.Format(ResourceStrings.acb(-136622172), this.GetOriginType());
 		}
@@ -257,8 +257,8 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 						{
 							EmailConfigForm emailConfigForm = new EmailConfigForm();
 							emailConfigForm.ShowDialog();
-							text2 = emailConfigForm.bmc.Text;
-							text = emailConfigForm.bmb.Text;
+							text2 = emailConfigForm.RecipientsTextEdit.Text;
+							text = emailConfigForm.CopyRecipientsTextEdit.Text;
 						}
 						else
 						{

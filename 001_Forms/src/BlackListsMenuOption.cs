@@ -178,7 +178,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             case string key when key == ResourceStrings.acb(-136592113):
                 if ((m_ParameterList != null) && (m_ParameterList.Count > 0))
                 {
-                    ShowResultById(m_ParameterList[0].ToString(), InvoicesModule.Reception);
+                    ShowResultById(m_ParameterList[0].ToString(), InvoicesModule.AuditaNET);
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592097):
@@ -187,32 +187,32 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 if ((m_ParameterList != null) && (m_ParameterList.Count > 0))
                 {
                     LoadProject(int.Parse(m_ParameterList[0]));
-                    ShowResultByUuid(m_ParameterList[1].ToString(), InvoicesModule.Reception);
+                    ShowResultByUuid(m_ParameterList[1].ToString(), InvoicesModule.AuditaNET);
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592031):
                 if ((m_ParameterList != null) && (m_ParameterList.Count > 0))
                 {
-                    ShowResultById(m_ParameterList[0].ToString(), InvoicesModule.Emission);
+                    ShowResultById(m_ParameterList[0].ToString(), InvoicesModule.Guardata);
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592015):
                 if ((m_ParameterList != null) && m_ParameterList.Count > 0)
                 {
-                    DownloadXmlSubset(m_ParameterList[0].ToString(), InvoicesModule.Reception);
+                    DownloadXmlSubset(m_ParameterList[0].ToString(), InvoicesModule.AuditaNET);
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592058):
                 if ((m_ParameterList != null) && m_ParameterList.Count > 0)
                 {
                     LoadProject(int.Parse(m_ParameterList[0]));
-                    DownloadXmlSubset(m_ParameterList[1].ToString(), InvoicesModule.Reception);
+                    DownloadXmlSubset(m_ParameterList[1].ToString(), InvoicesModule.AuditaNET);
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592215):
                 if ((m_ParameterList != null) && m_ParameterList.Count > 0)
                 {
-                    DownloadXmlSubset(m_ParameterList[0].ToString(), InvoicesModule.Emission);
+                    DownloadXmlSubset(m_ParameterList[0].ToString(), InvoicesModule.Guardata);
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592194):
@@ -220,7 +220,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 // option needs two entries.
                 if ((m_ParameterList != null) && m_ParameterList.Count > 0)
                 {
-                    ViewPdfSubset(m_ParameterList[0].ToString(), InvoicesModule.Reception, m_ParameterList[1].ToString());
+                    ViewPdfSubset(m_ParameterList[0].ToString(), InvoicesModule.AuditaNET, m_ParameterList[1].ToString());
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592242):
@@ -229,25 +229,25 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 if ((m_ParameterList != null) && m_ParameterList.Count > 0)
                 {
                     LoadProject(int.Parse(m_ParameterList[0]));
-                    ViewPdfSubsetByUuid(m_ParameterList[1].ToString(), InvoicesModule.Reception, m_ParameterList[2].ToString());
+                    ViewPdfSubsetByUuid(m_ParameterList[1].ToString(), InvoicesModule.AuditaNET, m_ParameterList[2].ToString());
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592240):
                 if ((m_ParameterList != null) && m_ParameterList.Count > 0)
                 {
-                    ViewPdfSubset(m_ParameterList[0].ToString(), InvoicesModule.Emission, m_ParameterList[1].ToString());
+                    ViewPdfSubset(m_ParameterList[0].ToString(), InvoicesModule.Guardata, m_ParameterList[1].ToString());
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592160):
                 if ((m_ParameterList != null) && m_ParameterList.Count > 0)
                 {
-                    DownloadPdfSubset(m_ParameterList[0].ToString(), InvoicesModule.Reception, m_ParameterList[1].ToString());
+                    DownloadPdfSubset(m_ParameterList[0].ToString(), InvoicesModule.AuditaNET, m_ParameterList[1].ToString());
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592143):
                 if ((m_ParameterList != null) && m_ParameterList.Count > 0)
                 {
-                    DownloadPdfSubset(m_ParameterList[0].ToString(), InvoicesModule.Emission, m_ParameterList[1].ToString());
+                    DownloadPdfSubset(m_ParameterList[0].ToString(), InvoicesModule.Guardata, m_ParameterList[1].ToString());
                 }
                 break;
             case string key when key == ResourceStrings.acb(-136592186):
@@ -437,24 +437,24 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationForm3(List<string> cParameterList)
     {
-        ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-        InvoicesModule cartisol2 = InvoicesModule.EmissionOnlyOption9;
-        VerificationType cartisol3 = VerificationType.RelacionArticulos;
-        OriginType cartisol4 = OriginType.Ingresos;
-        SaveInvoiceTotals cartisol5 = SaveInvoiceTotals.No;
+        ArticleType cartisol = ArticleType.Articulo69;
+        InvoicesModule cartisol2 = InvoicesModule.Ninguno;
+        VerificationType cartisol3 = VerificationType.Local;
+        OriginType cartisol4 = OriginType.Todos;
+        SaveInvoiceTotals cartisol5 = SaveInvoiceTotals.NoGuardar;
         bool showMatches = false;
         if (cParameterList != null)
         {
             string msg = string.Empty;
-            VerificationForm3 win = new VerificationForm3();
+            VerificationForm win = new VerificationForm();
             if (cParameterList[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol3 = VerificationType.TotalesDeempresas;
+                cartisol3 = VerificationType.WebService;
                 msg = ResourceStrings.acb(-136591805);
             }
             if (cParameterList[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol3 = VerificationType.RelacionArticulos;
+                cartisol3 = VerificationType.Local;
                 msg = ResourceStrings.acb(-136591791);
             }
             // The title is set only when parameter 1 matches, and it includes the text chosen from
@@ -464,12 +464,12 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                    cartisol = ArticleType.Articulo69;
                     win.Text = ResourceStrings.acb(-136592979) + msg;
                 }
                 if (cParameterList[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                    cartisol = ArticleType.Articulo69B;
                     win.Text = ResourceStrings.acb(-136593010) + msg;
                 }
             }
@@ -477,15 +477,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol4 = OriginType.Ingresos;
+                    cartisol4 = OriginType.Todos;
                 }
                 else if (cParameterList[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol4 = OriginType.Costos;
+                    cartisol4 = OriginType.Proveedores;
                 }
                 else if (cParameterList[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol4 = OriginType.Gastos;
+                    cartisol4 = OriginType.Clientes;
                 }
             }
             if (cParameterList.Count > 3)
@@ -500,11 +500,11 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 // other text, including empty, means Si.
                 if (cParameterList[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol5 = SaveInvoiceTotals.No;
+                    cartisol5 = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol5 = SaveInvoiceTotals.Si;
+                    cartisol5 = SaveInvoiceTotals.Guardar;
                 }
             }
             // An unmatched module value keeps EmissionOnlyOption9.
@@ -512,27 +512,27 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol2 = InvoicesModule.Emission;
+                    cartisol2 = InvoicesModule.Guardata;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol2 = InvoicesModule.Reception;
+                    cartisol2 = InvoicesModule.AuditaNET;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol2 = InvoicesModule.EmissionReception;
+                    cartisol2 = InvoicesModule.Ambos;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol2 = InvoicesModule.EmissionOnlyOption9;
+                    cartisol2 = InvoicesModule.Ninguno;
                 }
             }
-            win.nm(cartisol3);
-            win.nm(cartisol);
-            win.nm(cartisol4);
-            win.nn(showMatches);
-            win.nm(cartisol5);
-            win.nm(cartisol2);
+            win.SetVerificationType(cartisol3);
+            win.SetArticleType(cartisol);
+            win.SetOriginType(cartisol4);
+            win.SetAutoSend(showMatches);
+            win.SetSaveInvoiceTotals(cartisol5);
+            win.SetInvoicesModule(cartisol2);
             ShowForm(win);
         }
         else
@@ -547,36 +547,36 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationForm3Individual(List<string> cParameterList)
     {
-        ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-        InvoicesModule cartisol2 = InvoicesModule.EmissionOnlyOption9;
-        VerificationType cartisol3 = VerificationType.RelacionArticulos;
-        OriginType cartisol4 = OriginType.Ingresos;
-        SaveInvoiceTotals cartisol5 = SaveInvoiceTotals.No;
+        ArticleType cartisol = ArticleType.Articulo69;
+        InvoicesModule cartisol2 = InvoicesModule.Ninguno;
+        VerificationType cartisol3 = VerificationType.Local;
+        OriginType cartisol4 = OriginType.Todos;
+        SaveInvoiceTotals cartisol5 = SaveInvoiceTotals.NoGuardar;
         bool showMatches = false;
         if (cParameterList != null)
         {
             string msg = string.Empty;
-            VerificationForm3 win = new VerificationForm3();
+            VerificationForm win = new VerificationForm();
             if (cParameterList[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol3 = VerificationType.TotalesDeempresas;
+                cartisol3 = VerificationType.WebService;
                 msg = ResourceStrings.acb(-136591805);
             }
             if (cParameterList[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol3 = VerificationType.RelacionArticulos;
+                cartisol3 = VerificationType.Local;
                 msg = ResourceStrings.acb(-136591791);
             }
             if (cParameterList.Count > 1)
             {
                 if (cParameterList[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                    cartisol = ArticleType.Articulo69;
                     win.Text = ResourceStrings.acb(-136592979) + msg;
                 }
                 if (cParameterList[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                    cartisol = ArticleType.Articulo69B;
                     win.Text = ResourceStrings.acb(-136593010) + msg;
                 }
             }
@@ -584,15 +584,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol4 = OriginType.Ingresos;
+                    cartisol4 = OriginType.Todos;
                 }
                 else if (cParameterList[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol4 = OriginType.Costos;
+                    cartisol4 = OriginType.Proveedores;
                 }
                 else if (cParameterList[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol4 = OriginType.Gastos;
+                    cartisol4 = OriginType.Clientes;
                 }
             }
             if (cParameterList.Count > 3)
@@ -603,39 +603,39 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol5 = SaveInvoiceTotals.No;
+                    cartisol5 = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol5 = SaveInvoiceTotals.Si;
+                    cartisol5 = SaveInvoiceTotals.Guardar;
                 }
             }
             if (cParameterList.Count > 6)
             {
                 if (cParameterList[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol2 = InvoicesModule.Emission;
+                    cartisol2 = InvoicesModule.Guardata;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol2 = InvoicesModule.Reception;
+                    cartisol2 = InvoicesModule.AuditaNET;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol2 = InvoicesModule.EmissionReception;
+                    cartisol2 = InvoicesModule.Ambos;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol2 = InvoicesModule.EmissionOnlyOption9;
+                    cartisol2 = InvoicesModule.Ninguno;
                 }
             }
-            win.nm(cartisol3);
-            win.nm(cartisol);
-            win.nm(cartisol4);
-            win.nn(showMatches);
-            win.nm(cartisol5);
-            win.nm(cartisol2);
-            win.nm(GeneralOrIndividual.Individual);
+            win.SetVerificationType(cartisol3);
+            win.SetArticleType(cartisol);
+            win.SetOriginType(cartisol4);
+            win.SetAutoSend(showMatches);
+            win.SetSaveInvoiceTotals(cartisol5);
+            win.SetInvoicesModule(cartisol2);
+            win.SetGeneralOrIndividual(GeneralOrIndividual.Individual);
             ShowForm(win);
         }
         else
@@ -764,11 +764,11 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationMainForm(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-        VerificationType cartisol2 = VerificationType.RelacionArticulos;
-        OriginType cartisol3 = OriginType.Ingresos;
-        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.No;
-        InvoicesModule cartisol11 = InvoicesModule.EmissionOnlyOption9;
+        ArticleType cartisol = ArticleType.Articulo69;
+        VerificationType cartisol2 = VerificationType.Local;
+        OriginType cartisol3 = OriginType.Todos;
+        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.NoGuardar;
+        InvoicesModule cartisol11 = InvoicesModule.Ninguno;
         bool blanEmisiRece = false;
         if (lstParameters != null)
         {
@@ -776,24 +776,24 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             VerificationMainForm w = new VerificationMainForm();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol2 = VerificationType.TotalesDeempresas;
+                cartisol2 = VerificationType.WebService;
                 strTit = ResourceStrings.acb(-136591805);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol2 = VerificationType.RelacionArticulos;
+                cartisol2 = VerificationType.Local;
                 strTit = ResourceStrings.acb(-136591791);
             }
             if (lstParameters.Count > 1)
             {
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                    cartisol = ArticleType.Articulo69;
                     w.Text = ResourceStrings.acb(-136592979) + strTit;
                 }
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                    cartisol = ArticleType.Articulo69B;
                     w.Text = ResourceStrings.acb(-136593010) + strTit;
                 }
             }
@@ -801,15 +801,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol3 = OriginType.Ingresos;
+                    cartisol3 = OriginType.Todos;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol3 = OriginType.Costos;
+                    cartisol3 = OriginType.Proveedores;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol3 = OriginType.Gastos;
+                    cartisol3 = OriginType.Clientes;
                 }
             }
             if (lstParameters.Count > 3)
@@ -820,30 +820,30 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol9 = SaveInvoiceTotals.No;
+                    cartisol9 = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol9 = SaveInvoiceTotals.Si;
+                    cartisol9 = SaveInvoiceTotals.Guardar;
                 }
             }
             if (lstParameters.Count > 6)
             {
                 if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol11 = InvoicesModule.Emission;
+                    cartisol11 = InvoicesModule.Guardata;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol11 = InvoicesModule.Reception;
+                    cartisol11 = InvoicesModule.AuditaNET;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol11 = InvoicesModule.EmissionReception;
+                    cartisol11 = InvoicesModule.Ambos;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol11 = InvoicesModule.EmissionOnlyOption9;
+                    cartisol11 = InvoicesModule.Ninguno;
                 }
             }
             w.SetVerificationType(cartisol2);
@@ -868,8 +868,8 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowArticleVerificationForm(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-        OriginType cartisol2 = OriginType.Ingresos;
+        ArticleType cartisol = ArticleType.Articulo69;
+        OriginType cartisol2 = OriginType.Todos;
         bool bl = false;
         if (lstParameters != null)
         {
@@ -879,12 +879,12 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                    cartisol = ArticleType.Articulo69;
                     w.Text = ResourceStrings.acb(-136592979) + str;
                 }
                 if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                    cartisol = ArticleType.Articulo69B;
                     w.Text = ResourceStrings.acb(-136593010) + str;
                 }
             }
@@ -896,15 +896,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[3].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol2 = OriginType.Ingresos;
+                    cartisol2 = OriginType.Todos;
                 }
                 else if (lstParameters[3].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol2 = OriginType.Costos;
+                    cartisol2 = OriginType.Proveedores;
                 }
                 else if (lstParameters[3].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol2 = OriginType.Gastos;
+                    cartisol2 = OriginType.Clientes;
                 }
             }
             w.SetArticleType(cartisol);
@@ -1088,7 +1088,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
         }
         ComprobantesBAL comprobanteBL = new ComprobantesBAL();
         comprobanteBL.VisualizarPDFSubSet(ids, cfdDirection,
-            directionList[0] == ResourceStrings.acb(-136590252) ? eCFDDirection.Received : eCFDDirection.Emitted);
+            directionList[0] == ResourceStrings.acb(-136590252) ? eCFDDirection.Recibidas : eCFDDirection.Emitidas);
     }
     /// <summary>
     /// Ids are resolved from the UUIDs before the empty check, so the check applies to what
@@ -1107,7 +1107,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             return;
         }
         comprobanteBL.VisualizarPDFSubSet(ids, cfdDirection,
-            directionList[0] == ResourceStrings.acb(-136590252) ? eCFDDirection.Received : eCFDDirection.Emitted);
+            directionList[0] == ResourceStrings.acb(-136590252) ? eCFDDirection.Recibidas : eCFDDirection.Emitidas);
     }
     /// <summary>
     /// Same flow as DownloadXmlSubset. The first direction entry decides Received or Emitted for
@@ -1136,7 +1136,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             if (!string.IsNullOrEmpty(folder))
             {
                 comprobanteBL.DownloadPDFSubSet(ids, cfdDirection, folder,
-                    directionList[0] == ResourceStrings.acb(-136590252) ? eCFDDirection.Received : eCFDDirection.Emitted);
+                    directionList[0] == ResourceStrings.acb(-136590252) ? eCFDDirection.Recibidas : eCFDDirection.Emitidas);
             }
         }
         else
@@ -1148,7 +1148,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// Reads parameters 0 to 6 without Count checks: 0 article type, 1 concentrated, 2 total
     /// invoices, 3 invoice module, 4 send mail, 5 delete file, 6 origin. Only the -136591443 value
     /// picks the first option of each pair, and any other text picks the second, e.g. an empty
-    /// string at 4 gives SendMail.Si.
+    /// string at 4 gives SendMail.Enviar.
     /// </summary>
     private void ShowVerificationReport(List<string> lstParameters)
     {
@@ -1156,79 +1156,79 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
         {
             VerificationReportForm w = new VerificationReportForm();
             CLS_VerificationLNBL verificationBL = new CLS_VerificationLNBL(string.Empty);
-            ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-            ConcentratedReport concentrated = ConcentratedReport.No;
-            InvoicesModule invoicesModule = InvoicesModule.Emission;
-            SendMail sendMail = SendMail.No;
-            DeleteFile cartisol4 = DeleteFile.No;
-            OriginType cartisol3 = OriginType.Ingresos;
-            TotalInvoices totalInvoices = TotalInvoices.No;
+            ArticleType cartisol = ArticleType.Articulo69;
+            ConcentratedReport concentrated = ConcentratedReport.SinDetalles;
+            InvoicesModule invoicesModule = InvoicesModule.Guardata;
+            SendMail sendMail = SendMail.NoEnviar;
+            DeleteFile cartisol4 = DeleteFile.NoELiminar;
+            OriginType cartisol3 = OriginType.Todos;
+            TotalInvoices totalInvoices = TotalInvoices.SinTotalFacturacion;
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                cartisol = ArticleType.Articulo69;
             }
             else
             {
-                cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                cartisol = ArticleType.Articulo69B;
             }
             if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
             {
-                concentrated = ConcentratedReport.No;
+                concentrated = ConcentratedReport.SinDetalles;
             }
             else
             {
-                concentrated = ConcentratedReport.Si;
+                concentrated = ConcentratedReport.ConDetalles;
             }
             if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
             {
-                totalInvoices = TotalInvoices.No;
+                totalInvoices = TotalInvoices.SinTotalFacturacion;
             }
             else
             {
-                totalInvoices = TotalInvoices.Si;
+                totalInvoices = TotalInvoices.ConTotalFacturacion;
             }
             // Emission for -136591443, Reception for -136591451, and EmissionReception for
             // anything else.
             if (lstParameters[3].ToString() == ResourceStrings.acb(-136591443))
             {
-                invoicesModule = InvoicesModule.Emission;
+                invoicesModule = InvoicesModule.Guardata;
             }
             else if (lstParameters[3].ToString() == ResourceStrings.acb(-136591451))
             {
-                invoicesModule = InvoicesModule.Reception;
+                invoicesModule = InvoicesModule.AuditaNET;
             }
             else
             {
-                invoicesModule = InvoicesModule.EmissionReception;
+                invoicesModule = InvoicesModule.Ambos;
             }
             if (lstParameters[4].ToString() == ResourceStrings.acb(-136591443))
             {
-                sendMail = SendMail.No;
+                sendMail = SendMail.NoEnviar;
             }
             else
             {
-                sendMail = SendMail.Si;
+                sendMail = SendMail.Enviar;
             }
             if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol4 = DeleteFile.No;
+                cartisol4 = DeleteFile.NoELiminar;
             }
             else
             {
-                cartisol4 = DeleteFile.Si;
+                cartisol4 = DeleteFile.Eliminar;
             }
             // Unlike the other entries, an unmatched origin keeps Ingresos.
             if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol3 = OriginType.Ingresos;
+                cartisol3 = OriginType.Todos;
             }
             else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol3 = OriginType.Costos;
+                cartisol3 = OriginType.Proveedores;
             }
             else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
             {
-                cartisol3 = OriginType.Gastos;
+                cartisol3 = OriginType.Clientes;
             }
             w.abp(cartisol);
             w.abp(concentrated);
@@ -1238,7 +1238,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             w.abp(cartisol3);
             w.abp(totalInvoices);
             // The title follows the article type, so it has only two possible texts.
-            if (cartisol == ArticleType.MostratSoloCuentasDeAlmacen)
+            if (cartisol == ArticleType.Articulo69)
             {
                 w.Text = ResourceStrings.acb(-136589510);
             }
@@ -1266,12 +1266,12 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             ArticleTypeForm w = new ArticleTypeForm();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                w.biw(ArticleType.MostratSoloCuentasDeAlmacen);
+                w.biw(ArticleType.Articulo69);
                 w.Text = ResourceStrings.acb(-136589475);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                w.biw(ArticleType.SoloMostrarCuentasNoComplementarias);
+                w.biw(ArticleType.Articulo69B);
                 w.Text = ResourceStrings.acb(-136589689);
             }
             ShowForm(w);
@@ -1400,11 +1400,11 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationMainFormTotals(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-        VerificationType cartisol2 = VerificationType.RelacionArticulos;
-        OriginType cartisol3 = OriginType.Ingresos;
-        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.No;
-        InvoicesModule cartisol11 = InvoicesModule.EmissionOnlyOption9;
+        ArticleType cartisol = ArticleType.Articulo69;
+        VerificationType cartisol2 = VerificationType.Local;
+        OriginType cartisol3 = OriginType.Todos;
+        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.NoGuardar;
+        InvoicesModule cartisol11 = InvoicesModule.Ninguno;
         bool blanEmisiRece = false;
         bool st1 = false;
         bool st2 = false;
@@ -1414,24 +1414,24 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             VerificationMainForm w = new VerificationMainForm();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol2 = VerificationType.TotalesDeempresas;
+                cartisol2 = VerificationType.WebService;
                 strTit = ResourceStrings.acb(-136591805);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol2 = VerificationType.RelacionArticulos;
+                cartisol2 = VerificationType.Local;
                 strTit = ResourceStrings.acb(-136591791);
             }
             if (lstParameters.Count > 1)
             {
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                    cartisol = ArticleType.Articulo69;
                     w.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591051);
                 }
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                    cartisol = ArticleType.Articulo69B;
                     w.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591051);
                 }
             }
@@ -1439,15 +1439,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol3 = OriginType.Ingresos;
+                    cartisol3 = OriginType.Todos;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol3 = OriginType.Costos;
+                    cartisol3 = OriginType.Proveedores;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol3 = OriginType.Gastos;
+                    cartisol3 = OriginType.Clientes;
                 }
             }
             if (lstParameters.Count > 3)
@@ -1458,30 +1458,30 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol9 = SaveInvoiceTotals.No;
+                    cartisol9 = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol9 = SaveInvoiceTotals.Si;
+                    cartisol9 = SaveInvoiceTotals.Guardar;
                 }
             }
             if (lstParameters.Count > 6)
             {
                 if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol11 = InvoicesModule.Emission;
+                    cartisol11 = InvoicesModule.Guardata;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol11 = InvoicesModule.Reception;
+                    cartisol11 = InvoicesModule.AuditaNET;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol11 = InvoicesModule.EmissionReception;
+                    cartisol11 = InvoicesModule.Ambos;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol11 = InvoicesModule.EmissionOnlyOption9;
+                    cartisol11 = InvoicesModule.Ninguno;
                 }
             }
             if (lstParameters.Count > 7)
@@ -1512,7 +1512,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             w.SetAutoSend(blanEmisiRece);
             w.SetSaveInvoice(cartisol9);
             w.SetInvoiceModule(cartisol11);
-            w.SetOriginVerification(OriginVerification.AccountBalancesChart);
+            w.SetOriginVerification(OriginVerification.Todos);
             w.SetIsTotal(st1);
             w.SetIsTotalAv(st2);
             ShowForm(w);
@@ -1530,11 +1530,11 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationForm(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-        VerificationType cartisol2 = VerificationType.RelacionArticulos;
-        OriginType cartisol3 = OriginType.Ingresos;
-        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.No;
-        InvoicesModule cartisol11 = InvoicesModule.EmissionOnlyOption9;
+        ArticleType cartisol = ArticleType.Articulo69;
+        VerificationType cartisol2 = VerificationType.Local;
+        OriginType cartisol3 = OriginType.Todos;
+        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.NoGuardar;
+        InvoicesModule cartisol11 = InvoicesModule.Ninguno;
         bool blanEmisiRece = false;
         bool alm = false;
         if (lstParameters != null)
@@ -1543,24 +1543,24 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             VerificationForm w = new VerificationForm();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol2 = VerificationType.TotalesDeempresas;
+                cartisol2 = VerificationType.WebService;
                 strTit = ResourceStrings.acb(-136591805);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol2 = VerificationType.RelacionArticulos;
+                cartisol2 = VerificationType.Local;
                 strTit = ResourceStrings.acb(-136591791);
             }
             if (lstParameters.Count > 1)
             {
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                    cartisol = ArticleType.Articulo69;
                     w.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591051);
                 }
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                    cartisol = ArticleType.Articulo69B;
                     w.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591051);
                 }
             }
@@ -1568,15 +1568,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol3 = OriginType.Ingresos;
+                    cartisol3 = OriginType.Todos;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol3 = OriginType.Costos;
+                    cartisol3 = OriginType.Proveedores;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol3 = OriginType.Gastos;
+                    cartisol3 = OriginType.Clientes;
                 }
             }
             if (lstParameters.Count > 3)
@@ -1587,30 +1587,30 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol9 = SaveInvoiceTotals.No;
+                    cartisol9 = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol9 = SaveInvoiceTotals.Si;
+                    cartisol9 = SaveInvoiceTotals.Guardar;
                 }
             }
             if (lstParameters.Count > 6)
             {
                 if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol11 = InvoicesModule.Emission;
+                    cartisol11 = InvoicesModule.Guardata;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol11 = InvoicesModule.Reception;
+                    cartisol11 = InvoicesModule.AuditaNET;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol11 = InvoicesModule.EmissionReception;
+                    cartisol11 = InvoicesModule.Ambos;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol11 = InvoicesModule.EmissionOnlyOption9;
+                    cartisol11 = InvoicesModule.Ninguno;
                 }
             }
             if (lstParameters.Count > 7)
@@ -1630,7 +1630,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             w.SetAutoSend(blanEmisiRece);
             w.SetSaveInvoiceTotals(cartisol9);
             w.SetInvoicesModule(cartisol11);
-            w.SetOriginVerification(OriginVerification.AccountBalancesChart);
+            w.SetOriginVerification(OriginVerification.Todos);
             w.SetTotalAv(alm);
             ShowForm(w);
         }
@@ -1646,11 +1646,11 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationForm2(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-        VerificationType cartisol2 = VerificationType.RelacionArticulos;
-        OriginType cartisol3 = OriginType.Ingresos;
-        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.No;
-        InvoicesModule cartisol11 = InvoicesModule.EmissionOnlyOption9;
+        ArticleType cartisol = ArticleType.Articulo69;
+        VerificationType cartisol2 = VerificationType.Local;
+        OriginType cartisol3 = OriginType.Todos;
+        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.NoGuardar;
+        InvoicesModule cartisol11 = InvoicesModule.Ninguno;
         bool blanEmisiRece = false;
         if (lstParameters != null)
         {
@@ -1658,24 +1658,24 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             VerificationForm2 w = new VerificationForm2();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol2 = VerificationType.TotalesDeempresas;
+                cartisol2 = VerificationType.WebService;
                 strTit = ResourceStrings.acb(-136591805);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol2 = VerificationType.RelacionArticulos;
+                cartisol2 = VerificationType.Local;
                 strTit = ResourceStrings.acb(-136591791);
             }
             if (lstParameters.Count > 1)
             {
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                    cartisol = ArticleType.Articulo69;
                     w.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591099);
                 }
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                    cartisol = ArticleType.Articulo69B;
                     w.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591099);
                 }
             }
@@ -1683,15 +1683,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol3 = OriginType.Ingresos;
+                    cartisol3 = OriginType.Todos;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol3 = OriginType.Costos;
+                    cartisol3 = OriginType.Proveedores;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol3 = OriginType.Gastos;
+                    cartisol3 = OriginType.Clientes;
                 }
             }
             if (lstParameters.Count > 3)
@@ -1702,30 +1702,30 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol9 = SaveInvoiceTotals.No;
+                    cartisol9 = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol9 = SaveInvoiceTotals.Si;
+                    cartisol9 = SaveInvoiceTotals.Guardar;
                 }
             }
             if (lstParameters.Count > 6)
             {
                 if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol11 = InvoicesModule.Emission;
+                    cartisol11 = InvoicesModule.Guardata;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol11 = InvoicesModule.Reception;
+                    cartisol11 = InvoicesModule.AuditaNET;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol11 = InvoicesModule.EmissionReception;
+                    cartisol11 = InvoicesModule.Ambos;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol11 = InvoicesModule.EmissionOnlyOption9;
+                    cartisol11 = InvoicesModule.Ninguno;
                 }
             }
             w.SetVerificationType(cartisol2);
@@ -1734,7 +1734,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             w.SetAutoSend(blanEmisiRece);
             w.SetSaveInvoiceTotals(cartisol9);
             w.SetInvoicesModule(cartisol11);
-            w.SetOriginVerification(OriginVerification.AccountBalancesChart);
+            w.SetOriginVerification(OriginVerification.Todos);
             ShowForm(w);
         }
         else
@@ -1754,65 +1754,65 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
         {
             VerificationMainForm2 w = new VerificationMainForm2();
             CLS_VerificationLNBL verificationBL = new CLS_VerificationLNBL(string.Empty);
-            ArticleType cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
-            InvoicesModule invoicesModule = InvoicesModule.Emission;
-            SendMail sendMail = SendMail.No;
-            DeleteFile cartisol4 = DeleteFile.No;
-            OriginType cartisol3 = OriginType.Ingresos;
+            ArticleType cartisol = ArticleType.Articulo69;
+            InvoicesModule invoicesModule = InvoicesModule.Guardata;
+            SendMail sendMail = SendMail.NoEnviar;
+            DeleteFile cartisol4 = DeleteFile.NoELiminar;
+            OriginType cartisol3 = OriginType.Todos;
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol = ArticleType.MostratSoloCuentasDeAlmacen;
+                cartisol = ArticleType.Articulo69;
             }
             else
             {
-                cartisol = ArticleType.SoloMostrarCuentasNoComplementarias;
+                cartisol = ArticleType.Articulo69B;
             }
             if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
             {
-                invoicesModule = InvoicesModule.Emission;
+                invoicesModule = InvoicesModule.Guardata;
             }
             else if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
             {
-                invoicesModule = InvoicesModule.Reception;
+                invoicesModule = InvoicesModule.AuditaNET;
             }
             else
             {
-                invoicesModule = InvoicesModule.EmissionReception;
+                invoicesModule = InvoicesModule.Ambos;
             }
             if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
             {
-                sendMail = SendMail.No;
+                sendMail = SendMail.NoEnviar;
             }
             else
             {
-                sendMail = SendMail.Si;
+                sendMail = SendMail.Enviar;
             }
             if (lstParameters[3].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol4 = DeleteFile.No;
+                cartisol4 = DeleteFile.NoELiminar;
             }
             else
             {
-                cartisol4 = DeleteFile.Si;
+                cartisol4 = DeleteFile.Eliminar;
             }
             if (lstParameters[4].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol3 = OriginType.Ingresos;
+                cartisol3 = OriginType.Todos;
             }
             else if (lstParameters[4].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol3 = OriginType.Costos;
+                cartisol3 = OriginType.Proveedores;
             }
             else if (lstParameters[4].ToString() == ResourceStrings.acb(-136592919))
             {
-                cartisol3 = OriginType.Gastos;
+                cartisol3 = OriginType.Clientes;
             }
             w.SetArticleType(cartisol);
             w.SetInvoiceModuleKind(invoicesModule);
             w.SetDeleteFileOption(cartisol4);
             w.SetSendMailOption(sendMail);
             w.SetOriginKind(cartisol3);
-            if (cartisol == ArticleType.MostratSoloCuentasDeAlmacen)
+            if (cartisol == ArticleType.Articulo69)
             {
                 w.Text = ResourceStrings.acb(-136589510);
             }

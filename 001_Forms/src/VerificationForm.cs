@@ -451,7 +451,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                 _verificationBLL.SaveInvoice = GetSaveInvoiceTotals();
                 // This overrides, on every run, the OriginVer given when the verification object
                 // was built in Load.
-                _verificationBLL.OriginVer = CLS_Enums_Info.OriginVerification.ArticuloSesenta;
+                _verificationBLL.OriginVer = CLS_Enums_Info.OriginVerification.SAT;
 
                 // The same _totalAv flag picks the matching LoadDefaultValues variant in Load.
                 if (!GetTotalAv())
@@ -729,7 +729,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
         // The designer adds the tabs in the order NotFound, Verified, PendingPayment, PendingSat.
         // Hiding indexes 0, 2 and 3 therefore leaves only the Verified tab for ArticuloCuarenta.
         // Reordering the tabs in InitializeComponent changes which tab survives.
-        if (GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloCuarenta)
+        if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69B)
         {
             xtcArticle69B.TabPages[0].PageVisible = false;
             xtcArticle69B.TabPages[2].PageVisible = false;
@@ -802,21 +802,21 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
 
         if (!GetTotalAv())
         {
-            if (GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloCuarenta)
+            if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69B)
             {
-                _verificationBLL.LoadDefaultValues(CLS_Enums_Info.OriginType.Todos, Convert.ToInt32(CLS_Enums_Info.ArticleType.ArticuloCuarenta), GetVerificationType());
+                _verificationBLL.LoadDefaultValues(CLS_Enums_Info.OriginType.Todos, Convert.ToInt32(CLS_Enums_Info.ArticleType.Articulo69B), GetVerificationType());
                 return;
             }
-            _verificationBLL.LoadDefaultValues(CLS_Enums_Info.OriginType.Todos, Convert.ToInt32(CLS_Enums_Info.ArticleType.ArticuloTresTer), GetVerificationType());
+            _verificationBLL.LoadDefaultValues(CLS_Enums_Info.OriginType.Todos, Convert.ToInt32(CLS_Enums_Info.ArticleType.Articulo69), GetVerificationType());
             return;
         }
 
-        if (GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloCuarenta)
+        if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69B)
         {
-            _verificationBLL.LoadDefaultValuesTotalAV(CLS_Enums_Info.OriginType.Todos, Convert.ToInt32(CLS_Enums_Info.ArticleType.ArticuloCuarenta), GetVerificationType());
+            _verificationBLL.LoadDefaultValuesTotalAV(CLS_Enums_Info.OriginType.Todos, Convert.ToInt32(CLS_Enums_Info.ArticleType.Articulo69B), GetVerificationType());
             return;
         }
-        _verificationBLL.LoadDefaultValuesTotalAV(CLS_Enums_Info.OriginType.Todos, Convert.ToInt32(CLS_Enums_Info.ArticleType.ArticuloTresTer), GetVerificationType());
+        _verificationBLL.LoadDefaultValuesTotalAV(CLS_Enums_Info.OriginType.Todos, Convert.ToInt32(CLS_Enums_Info.ArticleType.Articulo69), GetVerificationType());
     }
 
     /// <summary>
@@ -964,7 +964,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
             {
                 // The title depends on the verification type; the value falls back to empty text
                 // when none is given.
-                if (GetVerificationType() == CLS_Enums_Info.VerificationType.ConIVA)
+                if (GetVerificationType() == CLS_Enums_Info.VerificationType.WebService)
                 {
                     lblRequestTitle.Text = ResourceStrings.acb(-136599746);
                 }
@@ -978,7 +978,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
             {
                 // The column that gets the custom format differs by article type, and it is
                 // formatted only if present.
-                if (GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloCuarenta)
+                if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69B)
                 {
                     foreach (GridColumn col in cvVerified.Columns)
                     {
@@ -1174,7 +1174,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
             else if (step == ResourceStrings.acb(-136602509))
             {
                 // The title depends on the verification type, and the value is taken as given.
-                if (GetVerificationType() == CLS_Enums_Info.VerificationType.ConIVA)
+                if (GetVerificationType() == CLS_Enums_Info.VerificationType.WebService)
                 {
                     lblBalanceTitle.Text = ResourceStrings.acb(-136601729);
                 }
@@ -1187,7 +1187,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
             else if (step == ResourceStrings.acb(-136602530))
             {
                 // The title depends on the verification type, and the value is taken as given.
-                if (GetVerificationType() == CLS_Enums_Info.VerificationType.ConIVA)
+                if (GetVerificationType() == CLS_Enums_Info.VerificationType.WebService)
                 {
                     lblSatTitle.Text = ResourceStrings.acb(-136601933);
                 }
@@ -1276,8 +1276,8 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                 if (gvVerified != null && gvVerified.SelectedCount == 1)
                 {
                     ArticleDetailForm bys = new ArticleDetailForm();
-                    bys.hz((gvVerified.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136586349)].ToString());
-                    bys.hy((gvVerified.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136606733)].ToString());
+                    bys.SetRfc((gvVerified.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136586349)].ToString());
+                    bys.SetCompanyName((gvVerified.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136606733)].ToString());
                     bys.Show();
                     return;
                 }
@@ -1377,11 +1377,11 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                 {
                     EmailConfigForm conexionRegistro = new EmailConfigForm();
                     conexionRegistro.ShowDialog();
-                    string destinatario = conexionRegistro.bmc.Text;
-                    string asunto = conexionRegistro.bmb.Text;
+                    string destinatario = conexionRegistro.RecipientsTextEdit.Text;
+                    string asunto = conexionRegistro.CopyRecipientsTextEdit.Text;
 
                     // When the dialog's blq flag is set, nothing is sent.
-                    if (conexionRegistro.blq)
+                    if (conexionRegistro.Cancelled)
                     {
                         MessageBox.Show(ResourceStrings.acb(-136588648), ResourceStrings.acb(-136588618), MessageBoxButtons.OK, MessageBoxIcon.Question);
                         bEnableEvents = true;
@@ -1542,9 +1542,9 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                     // On the pending tabs a confirmed change is applied only for ArticuloTresTer,
                     // with the article type replaced by the pending-specific value. For any other
                     // type, answering Yes does nothing.
-                    if (MessageBox.Show(mensaje, ResourceStrings.acb(-136607214), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloTresTer)
+                    if (MessageBox.Show(mensaje, ResourceStrings.acb(-136607214), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
                     {
-                        _verificationBLL.CambiarEstatusInvestigacion(gvPendingsPayment, textEstatus, CLS_Enums_Info.ArticleType.ArticuloTresTerPendientesCuenta, CLS_Enums_Info.GeneralOrIndividual.General, dtPendientesCuenta);
+                        _verificationBLL.CambiarEstatusInvestigacion(gvPendingsPayment, textEstatus, CLS_Enums_Info.ArticleType.Articulo69, CLS_Enums_Info.GeneralOrIndividual.General, dtPendientesCuenta);
                     }
                 }
                 else
@@ -1566,9 +1566,9 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                         mensaje = ResourceStrings.acb(-136607196) + textEstatus + ResourceStrings.acb(-136607206) + (count == 1 ? ResourceStrings.acb(-136606996) : ResourceStrings.acb(-136607088)) + (count == 1 ? ResourceStrings.acb(-136607009) : ResourceStrings.acb(-136606981) + count + ResourceStrings.acb(-136606989));
                     }
 
-                    if (MessageBox.Show(mensaje, ResourceStrings.acb(-136607214), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloTresTer)
+                    if (MessageBox.Show(mensaje, ResourceStrings.acb(-136607214), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
                     {
-                        _verificationBLL.CambiarEstatusInvestigacion(gvPendingsSat, textEstatus, CLS_Enums_Info.ArticleType.ArticuloTresTerPendientesSat, CLS_Enums_Info.GeneralOrIndividual.General, dtPendientesSat);
+                        _verificationBLL.CambiarEstatusInvestigacion(gvPendingsSat, textEstatus, CLS_Enums_Info.ArticleType.Articulo69, CLS_Enums_Info.GeneralOrIndividual.General, dtPendientesSat);
                     }
                 }
                 else
@@ -1724,11 +1724,11 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                     {
                         if (rfcBaja69B.ToUpper() == ResourceStrings.acb(-136604385))
                         {
-                            typeO = CLS_Enums_Info.OriginType.PolizaPago;
+                            typeO = CLS_Enums_Info.OriginType.Proveedores;
                         }
                         if (rfcBaja69B.ToUpper() == ResourceStrings.acb(-136604307))
                         {
-                            typeO = CLS_Enums_Info.OriginType.FacturaPago;
+                            typeO = CLS_Enums_Info.OriginType.Clientes;
                         }
                     }
                     else
@@ -1757,14 +1757,14 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
 
                     if (!string.IsNullOrEmpty(rfcBaja69B))
                     {
-                        typeArticleType = CLS_Enums_Info.ArticleType.ArticuloTresTerPendientesCuenta;
+                        typeArticleType = CLS_Enums_Info.ArticleType.Articulo69;
                         if (rfcBaja69B.ToUpper() == ResourceStrings.acb(-136604385))
                         {
-                            typeO = CLS_Enums_Info.OriginType.PolizaPago;
+                            typeO = CLS_Enums_Info.OriginType.Proveedores;
                         }
                         if (rfcBaja69B.ToUpper() == ResourceStrings.acb(-136604307))
                         {
-                            typeO = CLS_Enums_Info.OriginType.FacturaPago;
+                            typeO = CLS_Enums_Info.OriginType.Clientes;
                         }
                     }
                     else
@@ -1793,14 +1793,14 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
 
                     if (!string.IsNullOrEmpty(rfcBaja69B))
                     {
-                        typeArticleType = CLS_Enums_Info.ArticleType.ArticuloTresTerPendientesSat;
+                        typeArticleType = CLS_Enums_Info.ArticleType.Articulo69;
                         if (rfcBaja69B.ToUpper() == ResourceStrings.acb(-136604385))
                         {
-                            typeO = CLS_Enums_Info.OriginType.PolizaPago;
+                            typeO = CLS_Enums_Info.OriginType.Proveedores;
                         }
                         if (rfcBaja69B.ToUpper() == ResourceStrings.acb(-136604307))
                         {
-                            typeO = CLS_Enums_Info.OriginType.FacturaPago;
+                            typeO = CLS_Enums_Info.OriginType.Clientes;
                         }
                     }
                     else
@@ -1819,9 +1819,9 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
             // The not-found tab matches no branch and would reach this point with empty values,
             // but barValForE is disabled while that tab is active.
             DetailForm frm = new DetailForm();
-            frm.ro(noCertificado);
-            frm.ro(typeO);
-            frm.ro(typeArticleType);
+            frm.SetCaptionFormulario(noCertificado);
+            frm.SetOrigenVerId(typeO);
+            frm.SetVerificationType(typeArticleType);
             frm.ShowDialog();
         }
         catch (Exception ex)
@@ -1847,7 +1847,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                         FirstFilterForm filterForm = new FirstFilterForm();
                         // The selected row's value is wrapped on both sides in the same resource
                         // string before it goes into the find text.
-                        filterForm.axw.FindFilterText = ResourceStrings.acb(-136602010) + (gvPendingsPayment.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136601986)].ToString() + ResourceStrings.acb(-136602010);
+                        filterForm.ResultsGridView.FindFilterText = ResourceStrings.acb(-136602010) + (gvPendingsPayment.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136601986)].ToString() + ResourceStrings.acb(-136602010);
                         filterForm.ShowDialog();
                     }
                     else
@@ -1861,7 +1861,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                     if (gvPendingsSat != null && gvPendingsSat.SelectedCount == 1)
                     {
                         GridFilterDialog filterDialog = new GridFilterDialog();
-                        filterDialog.aao.FindFilterText = ResourceStrings.acb(-136602010) + (gvPendingsSat.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136601986)].ToString() + ResourceStrings.acb(-136602010);
+                        filterDialog.ResultsGridView.FindFilterText = ResourceStrings.acb(-136602010) + (gvPendingsSat.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136601986)].ToString() + ResourceStrings.acb(-136602010);
                         filterDialog.ShowDialog();
                     }
                     else
@@ -1985,7 +1985,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                     {
                         _selectedPendingPayment = gvPendingsPayment;
 
-                        if (GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloTresTer)
+                        if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
                         {
                             _verificationBLL.CambiarEstatusInvestigacionGeneral(gvPendingsPayment, textEstatus);
                         }
@@ -2014,7 +2014,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                     {
                         _selectedPendingSat = gvPendingsSat;
 
-                        if (GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloTresTer)
+                        if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
                         {
                             _verificationBLL.CambiarEstatusInvestigacionGeneral(gvPendingsSat, textEstatus);
                         }
@@ -2043,7 +2043,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                     {
                         _selectedNotFound = gvNotFound;
 
-                        if (GetArticleType() == CLS_Enums_Info.ArticleType.ArticuloTresTer)
+                        if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
                         {
                             _verificationBLL.CambiarEstatusInvestigacionGeneral(gvNotFound, textEstatus);
                         }

@@ -224,7 +224,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 // back below, so a value a caller set through the setters does not reach the
                 // verifier.
                 SetStyleType(GeneralOrIndividual.Individual);
-                SetOriginType(OriginType.None);
+                SetOriginType(OriginType.Ninguno);
                 isProcessRunning = true;
                 AuthorizeBarButtonItem.Enabled = false;
                 dtArticle69.Clear();
@@ -251,7 +251,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 Core_VerificationLNBL.SaveInvoice = GetSaveInvoiceTotals();
                 // Runs started here always use RFC as the origin. This replaces the value from
                 // GetOriginVerification that the verifier received at load.
-                Core_VerificationLNBL.OriginVer = OriginVerification.RFC;
+                Core_VerificationLNBL.OriginVer = OriginVerification.SAT;
                 Core_VerificationLNBL.Start();
             }
         }
@@ -530,14 +530,14 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
             }
             else if (StepCustom == ResourceStrings.acb(-136578765))
             {
-                StatusCaptionLabel.Text = GetVerificationType() == VerificationType.Automatic ? ResourceStrings.acb(-136599746) : ResourceStrings.acb(-136599803);
+                StatusCaptionLabel.Text = GetVerificationType() == VerificationType.WebService ? ResourceStrings.acb(-136599746) : ResourceStrings.acb(-136599803);
                 StatusLabel.Text = BackgroundResponseInfo.StrValue ?? string.Empty;
             }
             else if (StepCustom == ResourceStrings.acb(-136587118))
             {
                 // Which column gets formatted depends on the article type. If the grid has no such
                 // column, the loop changes nothing.
-                string formatFieldName = GetArticleType() == ArticleType.Article69B ? ResourceStrings.acb(-136607472) : ResourceStrings.acb(-136607411);
+                string formatFieldName = GetArticleType() == ArticleType.Articulo69B ? ResourceStrings.acb(-136607472) : ResourceStrings.acb(-136607411);
                 foreach (GridColumn column in Article69BGridView.Columns)
                 {
                     if (column.FieldName == formatFieldName)
@@ -597,12 +597,12 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
             }
             else if (StepCustom == ResourceStrings.acb(-136602509))
             {
-                DefinitiveCaptionLabel.Text = GetVerificationType() == VerificationType.Automatic ? ResourceStrings.acb(-136601729) : ResourceStrings.acb(-136601766);
+                DefinitiveCaptionLabel.Text = GetVerificationType() == VerificationType.WebService ? ResourceStrings.acb(-136601729) : ResourceStrings.acb(-136601766);
                 DefinitiveValueLabel.Text = BackgroundResponseInfo.StrValue;
             }
             else if (StepCustom == ResourceStrings.acb(-136602530))
             {
-                PreliminaryCaptionLabel.Text = GetVerificationType() == VerificationType.Automatic ? ResourceStrings.acb(-136601933) : ResourceStrings.acb(-136601963);
+                PreliminaryCaptionLabel.Text = GetVerificationType() == VerificationType.WebService ? ResourceStrings.acb(-136601933) : ResourceStrings.acb(-136601963);
                 PreliminaryValueLabel.Text = BackgroundResponseInfo.StrValue;
             }
             else if (StepCustom == ResourceStrings.acb(-136601724))
@@ -651,7 +651,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
     private void VerificationForm2_Load(object Sender, EventArgs EventArgs)
     {
         //Accesos
-        if (GetArticleType() == ArticleType.Article69B)
+        if (GetArticleType() == ArticleType.Articulo69B)
         {
             // These indexes follow the AddRange order in the designer: 0 is General, 2 is
             // Preliminary, 3 is Definitive. Only the Article 69-B tab stays visible. Reordering
@@ -726,12 +726,12 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
 
         // An Article 69-B form loads the defaults for that article. Every other article type loads
         // the General defaults.
-        if (GetArticleType() == ArticleType.Article69B)
+        if (GetArticleType() == ArticleType.Articulo69B)
         {
-            Core_VerificationLNBL.LoadDefaultValues(OriginType.None, Convert.ToInt32(ArticleType.Article69B), GetVerificationType());
+            Core_VerificationLNBL.LoadDefaultValues(OriginType.Ninguno, Convert.ToInt32(ArticleType.Articulo69B), GetVerificationType());
             return;
         }
-        Core_VerificationLNBL.LoadDefaultValues(OriginType.None, Convert.ToInt32(ArticleType.General), GetVerificationType());
+        Core_VerificationLNBL.LoadDefaultValues(OriginType.Ninguno, Convert.ToInt32(ArticleType.Articulo69), GetVerificationType());
     }
 
     private void AuthorizeBarButtonItem_ItemClick(object Sender, ItemClickEventArgs EventArgs)
@@ -905,11 +905,11 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 {
                     EmailConfigForm emailConfigForm = new EmailConfigForm();
                     emailConfigForm.ShowDialog();
-                    string EmailCC = emailConfigForm.bmc.Text;
-                    string EmailTo = emailConfigForm.bmb.Text;
+                    string EmailCC = emailConfigForm.RecipientsTextEdit.Text;
+                    string EmailTo = emailConfigForm.CopyRecipientsTextEdit.Text;
 
                     // When blq is set, the send is abandoned and events are re-enabled.
-                    if (emailConfigForm.blq)
+                    if (emailConfigForm.Cancelled)
                     {
                         MessageBox.Show(ResourceStrings.acb(-136588648), ResourceStrings.acb(-136588618), MessageBoxButtons.OK, MessageBoxIcon.Question);
                         bEnableEvents = true;
@@ -1073,9 +1073,9 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 {
                     string Mensa = BuildStatusChangeMessage(Estatus, GridCheckBoxRowSelector2.SelectedCount);
                     // The confirmation is asked before the article type is checked.
-                    if (MessageBox.Show(Mensa, "Do you sure ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == ArticleType.General)
+                    if (MessageBox.Show(Mensa, "Do you sure ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == ArticleType.Articulo69)
                     {
-                        Core_VerificationLNBL.CambiarEstatusInvestigacion(GridCheckBoxRowSelector2, Estatus, ArticleType.Preliminar69BATO, GeneralOrIndividual.Individual, dtArticle);
+                        Core_VerificationLNBL.CambiarEstatusInvestigacion(GridCheckBoxRowSelector2, Estatus, ArticleType.Articulo69, GeneralOrIndividual.Individual, dtArticle);
                     }
                 }
                 else
@@ -1088,9 +1088,9 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 if (GridCheckBoxRowSelector3.SelectedCount > 0)
                 {
                     string Mensa = BuildStatusChangeMessage(Estatus, GridCheckBoxRowSelector3.SelectedCount);
-                    if (MessageBox.Show(Mensa, "Do you sure ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == ArticleType.General)
+                    if (MessageBox.Show(Mensa, "Do you sure ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == ArticleType.Articulo69)
                     {
-                        Core_VerificationLNBL.CambiarEstatusInvestigacion(GridCheckBoxRowSelector3, Estatus, ArticleType.Definitivo69BAP, GeneralOrIndividual.Individual, dtArticleCompleted);
+                        Core_VerificationLNBL.CambiarEstatusInvestigacion(GridCheckBoxRowSelector3, Estatus, ArticleType.Articulo69, GeneralOrIndividual.Individual, dtArticleCompleted);
                     }
                 }
                 else
@@ -1177,7 +1177,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
     {
         string rfc = string.Empty;
         string origin = string.Empty;
-        OriginType originType = OriginType.None;
+        OriginType originType = OriginType.Ninguno;
         ArticleType articleType = GetArticleType();
         try
         {
@@ -1199,7 +1199,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 }
                 // Preliminary and Definitive rows open the detail for their own list type, not the
                 // form's article type.
-                articleType = ArticleType.Preliminar69BATO;
+                articleType = ArticleType.Articulo69;
             }
             else if (MainTabControl.SelectedTabPage == DefinitiveTabPage)
             {
@@ -1207,7 +1207,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 {
                     return;
                 }
-                articleType = ArticleType.Definitivo69BAP;
+                articleType = ArticleType.Articulo69;
             }
 
             if (!string.IsNullOrEmpty(origin))
@@ -1216,18 +1216,18 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 // type as None.
                 if (origin.ToUpper() == ResourceStrings.acb(-136604385))
                 {
-                    originType = OriginType.Issued;
+                    originType = OriginType.Proveedores;
                 }
                 if (origin.ToUpper() == ResourceStrings.acb(-136604307))
                 {
-                    originType = OriginType.Received;
+                    originType = OriginType.Clientes;
                 }
             }
 
             DetailForm detailForm = new DetailForm();
-            detailForm.ro(rfc);
-            detailForm.ro(originType);
-            detailForm.ro(articleType);
+            detailForm.SetCaptionFormulario(rfc);
+            detailForm.SetOrigenVerId(originType);
+            detailForm.SetVerificationType(articleType);
             detailForm.ShowDialog();
         }
         catch (Exception ex)
@@ -1251,7 +1251,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                         FirstFilterForm firstFilterForm = new FirstFilterForm();
                         // The search text is the row's value wrapped in the same fixed fragment on
                         // both sides.
-                        firstFilterForm.axw.FindFilterText = ResourceStrings.acb(-136602010) + (GridCheckBoxRowSelector2.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136601986)].ToString() + ResourceStrings.acb(-136602010);
+                        firstFilterForm.ResultsGridView.FindFilterText = ResourceStrings.acb(-136602010) + (GridCheckBoxRowSelector2.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136601986)].ToString() + ResourceStrings.acb(-136602010);
                         firstFilterForm.ShowDialog();
                     }
                     else
@@ -1264,7 +1264,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                     if (GridCheckBoxRowSelector3 != null && GridCheckBoxRowSelector3.SelectedCount == 1)
                     {
                         GridFilterDialog gridFilterDialog = new GridFilterDialog();
-                        gridFilterDialog.aao.FindFilterText = ResourceStrings.acb(-136602010) + (GridCheckBoxRowSelector3.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136601986)].ToString() + ResourceStrings.acb(-136602010);
+                        gridFilterDialog.ResultsGridView.FindFilterText = ResourceStrings.acb(-136602010) + (GridCheckBoxRowSelector3.GetSelectedRow(0) as DataRowView)[ResourceStrings.acb(-136601986)].ToString() + ResourceStrings.acb(-136602010);
                         gridFilterDialog.ShowDialog();
                     }
                     else
@@ -1351,7 +1351,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                     if (MessageBox.Show(Mensa, "Do you sure ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         GridCheckBoxRowSelector_2 = GridCheckBoxRowSelector2;
-                        if (GetArticleType() == ArticleType.General)
+                        if (GetArticleType() == ArticleType.Articulo69)
                         {
                             Core_VerificationLNBL.CambiarEstatusInvestigacionGeneral(GridCheckBoxRowSelector2, Estatus);
                         }
@@ -1370,7 +1370,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                     if (MessageBox.Show(Mensa, "Do you sure ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         GridCheckBoxRowSelector_3 = GridCheckBoxRowSelector3;
-                        if (GetArticleType() == ArticleType.General)
+                        if (GetArticleType() == ArticleType.Articulo69)
                         {
                             Core_VerificationLNBL.CambiarEstatusInvestigacionGeneral(GridCheckBoxRowSelector3, Estatus);
                         }
@@ -1389,7 +1389,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                     if (MessageBox.Show(Mensa, "Do you sure ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         GridCheckBoxRowSelector_4 = GridCheckBoxRowSelector4;
-                        if (GetArticleType() == ArticleType.General)
+                        if (GetArticleType() == ArticleType.Articulo69)
                         {
                             Core_VerificationLNBL.CambiarEstatusInvestigacionGeneral(GridCheckBoxRowSelector4, Estatus);
                         }

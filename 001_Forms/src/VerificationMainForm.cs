@@ -359,7 +359,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                 m_ProcessSearch.SaveInvoice = GetSaveInvoice();
                 // A manual run always uses NoRevision. This overrides the value Load copied from
                 // GetOriginVerification.
-                m_ProcessSearch.OriginVer = CLS_Enums_Info.OriginVerification.NoRevision;
+                m_ProcessSearch.OriginVer = CLS_Enums_Info.OriginVerification.SAT;
 
                 // Same three-way choice as in Load. Not total calls Start, total with AV calls
                 // StartTotalAV, and total without AV calls StartTotal. Each Start variant should
@@ -630,7 +630,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
     /// </summary>
     private void VerificationMainForm_Load(object sender, EventArgs e)
     {
-        if (GetArticleType() == ArticleType.ART69B)
+        if (GetArticleType() == ArticleType.Articulo69B)
         {
             // The indexes follow the TabPages order set in InitializeComponent: 0 monitored, 1
             // valid, 2 incomplete, 3 unreachable. For ART69B only the valid tab stays visible.
@@ -715,22 +715,22 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
         LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginVerification originVer = this.GetOriginVerification();
         this.m_ProcessSearch.OriginVer = originVer;
 
-        // The defaults always load with OriginType.All. Any article type other than ART69B is
+        // The defaults always load with OriginType.Todos. Any article type other than ART69B is
         // loaded as ArticuloEF4874. The Load/Total/TotalAV choice mirrors the one in Execute.
         if (!blnTotalFormValue)
         {
-            if (this.GetArticleType() == ArticleType.ART69B)
+            if (this.GetArticleType() == ArticleType.Articulo69B)
             {
                 this.m_ProcessSearch.LoadDefaultValues(
-                    LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.All,
-                    Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.ART69B),
+                    LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.Todos,
+                    Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.Articulo69B),
                     this.GetVerificationType());
             }
             else
             {
                 this.m_ProcessSearch.LoadDefaultValues(
-                    LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.All,
-                    Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.ArticuloEF4874),
+                    LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.Todos,
+                    Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.Articulo69),
                     this.GetVerificationType());
             }
         }
@@ -738,18 +738,18 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
         {
             if (this.blnWithAV)
             {
-                if (this.GetArticleType() == ArticleType.ART69B)
+                if (this.GetArticleType() == ArticleType.Articulo69B)
                 {
                     this.m_ProcessSearch.LoadDefaultValuesTotalAV(
-                        LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.All,
-                        Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.ART69B),
+                        LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.Todos,
+                        Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.Articulo69B),
                         this.GetVerificationType());
                 }
                 else
                 {
                     this.m_ProcessSearch.LoadDefaultValuesTotalAV(
-                        LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.All,
-                        Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.ArticuloEF4874),
+                        LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.Todos,
+                        Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.Articulo69),
                         this.GetVerificationType());
                 }
 
@@ -757,18 +757,18 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
             }
             else
             {
-                if (this.GetArticleType() == ArticleType.ART69B)
+                if (this.GetArticleType() == ArticleType.Articulo69B)
                 {
                     this.m_ProcessSearch.LoadDefaultValuesTotal(
-                        LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.All,
-                        Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.ART69B),
+                        LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.Todos,
+                        Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.Articulo69B),
                         this.GetVerificationType());
                 }
                 else
                 {
                     this.m_ProcessSearch.LoadDefaultValuesTotal(
-                        LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.All,
-                        Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.ArticuloEF4874),
+                        LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.Todos,
+                        Convert.ToInt32(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.Articulo69),
                         this.GetVerificationType());
                 }
             }
@@ -945,7 +945,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
             }
             else if (step == ResourceStrings.GetString(-136578765))
             {
-                if (this.GetVerificationType() == VerificationType.Master)
+                if (this.GetVerificationType() == VerificationType.WebService)
                     lblMotivo.Text = ResourceStrings.GetString(-136601820);
                 else
                     lblMotivo.Text = ResourceStrings.GetString(-136601856);
@@ -956,7 +956,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
             }
             else if (step == ResourceStrings.GetString(-136587118))
             {
-                if (this.GetArticleType() == ArticleType.ART69B)
+                if (this.GetArticleType() == ArticleType.Articulo69B)
                 {
                     foreach (GridColumn gridColumn in grdVwValidas.Columns)
                     {
@@ -1168,7 +1168,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
             }
             else if (step == ResourceStrings.GetString(-136602509))
             {
-                if (this.GetVerificationType() == VerificationType.Master)
+                if (this.GetVerificationType() == VerificationType.WebService)
                     lblStartCaption.Text = ResourceStrings.GetString(-136601729);
                 else
                     lblStartCaption.Text = ResourceStrings.GetString(-136601766);
@@ -1177,7 +1177,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
             }
             else if (step == ResourceStrings.GetString(-136602530))
             {
-                if (this.GetVerificationType() == VerificationType.Master)
+                if (this.GetVerificationType() == VerificationType.WebService)
                     lblExpirationCaption.Text = ResourceStrings.GetString(-136601933);
                 else
                     lblExpirationCaption.Text = ResourceStrings.GetString(-136601963);
@@ -1191,7 +1191,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
             {
                 // Only for the Anterior verification type is the caption reset here. The tooltip
                 // time is refreshed for every type.
-                if (this.GetVerificationType() == VerificationType.Anterior)
+                if (this.GetVerificationType() == VerificationType.Local)
                     lblExpirationCaption.Text = ResourceStrings.GetString(-136601933);
 
                 lblExpirationDate.ToolTip = DateTime.Now.ToString();
@@ -1661,9 +1661,9 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                     // subtype, and the matching table is given. For other types the prompt still
                     // appears, and Yes changes nothing.
                     if (MessageBox.Show(txtComentario, ResourceStrings.GetString(-136607214), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
-                                    DialogResult.Yes && GetArticleType() == ArticleType.ArticuloEF4874)
+                                    DialogResult.Yes && GetArticleType() == ArticleType.Articulo69)
                     {
-                        m_ProcessSearch.CambiarEstatusInvestigacion(m_IncompletasGrid, boolComentario, ArticleType.ArticuloEF4874Incompleto, GeneralOrIndividual.General, dtblRespuestasIncompletasGeneral);
+                        m_ProcessSearch.CambiarEstatusInvestigacion(m_IncompletasGrid, boolComentario, ArticleType.Articulo69, GeneralOrIndividual.General, dtblRespuestasIncompletasGeneral);
                     }
                 }
                 else
@@ -1691,9 +1691,9 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                                  ResourceStrings.GetString(-136606981) + this.m_SinConexionGrid.SelectedCount.ToString() + ResourceStrings.GetString(-136606989));
                     }
                     if (MessageBox.Show(txtComentario, ResourceStrings.GetString(-136607214), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
-                                    DialogResult.Yes && GetArticleType() == ArticleType.ArticuloEF4874)
+                                    DialogResult.Yes && GetArticleType() == ArticleType.Articulo69)
                     {
-                        m_ProcessSearch.CambiarEstatusInvestigacion(m_SinConexionGrid, boolComentario, ArticleType.ArticuloEF4874SinConexion, GeneralOrIndividual.General, dtblRespuestasSinConexionGeneral);
+                        m_ProcessSearch.CambiarEstatusInvestigacion(m_SinConexionGrid, boolComentario, ArticleType.Articulo69, GeneralOrIndividual.General, dtblRespuestasSinConexionGeneral);
                     }
                 }
                 else
@@ -1833,7 +1833,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
     {
         string sRFC = string.Empty;
         string sRazonSocial = string.Empty;
-        OriginType iOrigin = OriginType.All;
+        OriginType iOrigin = OriginType.Todos;
         ArticleType sTipoVerifica;
 
         sTipoVerifica = GetArticleType();
@@ -1857,11 +1857,11 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                     {
                         if (sRazonSocial.ToUpper() == ResourceStrings.GetString(-136604385))
                         {
-                            iOrigin = OriginType.Comisionista;
+                            iOrigin = OriginType.Proveedores;
                         }
                         if (sRazonSocial.ToUpper() == ResourceStrings.GetString(-136604307))
                         {
-                            iOrigin = OriginType.Receptor;
+                            iOrigin = OriginType.Clientes;
                         }
 
 
@@ -1893,14 +1893,14 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
 
                     if (!string.IsNullOrEmpty(sRazonSocial))
                     {
-                        sTipoVerifica = ArticleType.ArticuloEF4874Incompleto;
+                        sTipoVerifica = ArticleType.Articulo69;
                         if (sRazonSocial.ToUpper() == ResourceStrings.GetString(-136604385))
                         {
-                            iOrigin = OriginType.Comisionista;
+                            iOrigin = OriginType.Proveedores;
                         }
                         if (sRazonSocial.ToUpper() == ResourceStrings.GetString(-136604307))
                         {
-                            iOrigin = OriginType.Receptor;
+                            iOrigin = OriginType.Clientes;
                         }
 
                     }
@@ -1931,14 +1931,14 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
 
                     if (!string.IsNullOrEmpty(sRazonSocial))
                     {
-                        sTipoVerifica = ArticleType.ArticuloEF4874SinConexion;
+                        sTipoVerifica = ArticleType.Articulo69;
                         if (sRazonSocial.ToUpper() == ResourceStrings.GetString(-136604385))
                         {
-                            iOrigin = OriginType.Comisionista;
+                            iOrigin = OriginType.Proveedores;
                         }
                         if (sRazonSocial.ToUpper() == ResourceStrings.GetString(-136604307))
                         {
-                            iOrigin = OriginType.Receptor;
+                            iOrigin = OriginType.Clientes;
                         }
 
                     }
@@ -2139,7 +2139,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                                     DialogResult.Yes)
                     {
                         m_IncompletasGridGeneral = this.m_IncompletasGrid;
-                        if(this.GetArticleType() == ArticleType.ArticuloEF4874)
+                        if(this.GetArticleType() == ArticleType.Articulo69)
                         {
                             m_ProcessSearch.CambiarEstatusInvestigacionGeneral(m_IncompletasGrid, boolComentario);
                         }
@@ -2172,7 +2172,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                                     DialogResult.Yes)
                     {
                         m_SinConexionGridGeneral = this.m_SinConexionGrid;
-                        if(this.GetArticleType() == ArticleType.ArticuloEF4874)
+                        if(this.GetArticleType() == ArticleType.Articulo69)
                         {
                             m_ProcessSearch.CambiarEstatusInvestigacionGeneral(m_SinConexionGrid, boolComentario);
                         }
@@ -2206,7 +2206,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                                     DialogResult.Yes)
                     {
                         m_EnMonitoreoGridGeneral = this.m_EnMonitoreoGrid;
-                        if (this.GetArticleType() == ArticleType.ArticuloEF4874)
+                        if (this.GetArticleType() == ArticleType.Articulo69)
                         {
                             m_ProcessSearch.CambiarEstatusInvestigacionGeneral(m_EnMonitoreoGrid, boolComentario);
                         }

@@ -92,27 +92,27 @@ public sealed partial class VerificationMainForm2
         // form while it is still loading.
         fnUpdateTableEmpresas();
 
-        if (GetInvoiceModuleKind() == CLS_Enums_Info.InvoicesModule.TODOS)
+        if (GetInvoiceModuleKind() == CLS_Enums_Info.InvoicesModule.Ambos)
         {
             btnOpcVerLisNegras.Visibility = BarItemVisibility.Always;
             btnOpcVerResLisNegras.Visibility = BarItemVisibility.Always;
         }
-        else if (GetInvoiceModuleKind() == CLS_Enums_Info.InvoicesModule.NODONS)
+        else if (GetInvoiceModuleKind() == CLS_Enums_Info.InvoicesModule.Guardata)
         {
             btnOpcVerResLisNegras.Visibility = BarItemVisibility.Always;
         }
-        else if (GetInvoiceModuleKind() == CLS_Enums_Info.InvoicesModule.DONATIVOS)
+        else if (GetInvoiceModuleKind() == CLS_Enums_Info.InvoicesModule.AuditaNET)
         {
             btnOpcVerLisNegras.Visibility = BarItemVisibility.Always;
         }
 
         // Imagenes shows only the e-mail button. Etiquetas also shows the general options and
         // additional buttons.
-        if (GetArticleType() == CLS_Enums_Info.ArticleType.Imagenes)
+        if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
         {
             btnOpcMailTodosBen.Visibility = BarItemVisibility.Always;
         }
-        else if (GetArticleType() == CLS_Enums_Info.ArticleType.Etiquetas)
+        else if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69B)
         {
             btnOpcMailTodosBen.Visibility = BarItemVisibility.Always;
             btnOpcOpcGrals.Visibility = BarItemVisibility.Always;
@@ -382,7 +382,7 @@ public sealed partial class VerificationMainForm2
                 ObjVerifyLns.SetWithForm(true);
                 ObjVerifyLns.SetWithServer0(false);
                 // The mail option is always CON_CORREO here, whatever GetSendMailOption returns.
-                ObjVerifyLns.SendMailConcentradoAll(GetArticleType(), GetInvoiceModuleKind(), CLS_Enums_Info.SendMail.CON_CORREO, GetDeleteFileOption(), CLS_Enums_Info.SendForm.Minetra,Connection);
+                ObjVerifyLns.SendMailConcentradoAll(GetArticleType(), GetInvoiceModuleKind(), CLS_Enums_Info.SendMail.Enviar, GetDeleteFileOption(), CLS_Enums_Info.SendForm.ConFormulario,Connection);
             }
             else if (dialogResult == DialogResult.No)
             {

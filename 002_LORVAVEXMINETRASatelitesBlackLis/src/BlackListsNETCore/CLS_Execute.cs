@@ -218,7 +218,7 @@ namespace BlackListsNETCore
                         strResult = bllEOSW.strResult.Replace("<ERROR>", string.Empty).Replace("</ERROR>", string.Empty).Replace("\r\n",string.Empty);
                         retorno = CreateResponse(strResult);
                         // The log id is kept in the field. A later failure on this instance puts
-                        // it into the third field of the error response.
+                        // it into the fourth field of the error response.
                         bitacora = bllEOSW.BitacoraInfo.Id.ToString();
                         break;
                     #endregion
@@ -292,7 +292,7 @@ namespace BlackListsNETCore
             }
             catch (Exception ex)
             {
-                retorno = CreateResponse(string.Format("<ERROR>|false|{0}|0|0|0|0|0|0|0<ERROR>", bitacora, false, ex.Message));
+                retorno = CreateResponse(string.Format("<ERROR>|false|{2}|{0}|0|0|0|0|0|0<ERROR>", bitacora, false, ex.Message));
                 retValor = retorno;
             }
             return retValor;
@@ -970,7 +970,7 @@ namespace BlackListsNETCore
                 string[] arrResp = strResp.Split('|');
                 if (arrResp.Length >= 10)
                 {
-                    resulNew.OK = arrResp[1] == "false";
+                    resulNew.OK = arrResp[1] == "true";
                     resulNew.Description = arrResp[2];
 
                     System.Data.DataTable dt = new System.Data.DataTable("Response");

@@ -13,7 +13,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
     using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks;
     using LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer;
     using LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
-    using LORVAVEX.PROCNASA.Clases;
     using LORVAVEX.PROCNASA.DataAccess;
     using System;
     using System.Collections.Generic;

@@ -4,7 +4,6 @@ using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer;
 using LORVAVEX.MINETRA.DAO;
-using LORVAVEX.MINETRA.EOAdmin;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;

@@ -1,11 +1,8 @@
-using DevExpress.XtraSplashScreen;
-using DevExpress.XtraWaitForm;
 using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
 using LORVAVEX.PROCNASA.DataAccess;
-using LORVAVEX.PROCNASA.BaseClasses;
 using static LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;

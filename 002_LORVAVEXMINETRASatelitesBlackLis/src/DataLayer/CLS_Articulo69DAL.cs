@@ -98,7 +98,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                     using (SqlCommand objCommand = new SqlCommand(strSqlRetorno, objConnection))
                     {
                         objCommand.Parameters.AddWithValue("@Estatus", (object)Estatus ?? DBNull.Value);
-                        objCommand.Parameters.AddWithValue("@UserEncargado", (object)CONFIG.gUsuario.Login ?? DBNull.Value);
+                        objCommand.Parameters.AddWithValue("@UserEncargado", (object)gUsuario.Login ?? DBNull.Value);
                         objCommand.Parameters.AddWithValue("@ListaID", (object)ListaID ?? DBNull.Value);
                         objConnection.Open();
                         // An UPDATE returns no result set, so ExecuteScalar yields null and

@@ -154,6 +154,11 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects
         {
             SAT = 0,
             Todos = 1,
+            Articulo69 = 2,
+            Articulo69B = 3,
+            OficialesOPublicaciones = 4,
+            NotificacionesContribuyentes = 5,
+            Individual = 6,
         }
 
         /// <summary>
@@ -175,6 +180,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects
         {
             CargarGridVericacion = 0,
             CargarGrid = 1,
+            CargarGridOrdenado = 2,
         }
 
         /// <summary>
@@ -198,6 +204,41 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects
             NOTIFICACIONES69 = 4,
             NOTIFICACIONES69B = 5,
             Ninguno = 6,
+            Conceptos = 7,
+            Productos = 8,
+            DOFGENERAL69B = 9,
+        }
+
+        /// <summary>
+        /// Step names (StepCustom) the verification history task reports to its screen.
+        /// </summary>
+        public static class HistorialCloudTask_Step
+        {
+            public const string StepGARNError = "StepGARNError";
+            public const string StepGARNFinal = "StepGARNFinal";
+            public const string StepIDHistFinal = "StepIDHistFinal";
+            public const string StepDTResults = "StepDTResults";
+            public const string StepDTResultsIndividual = "StepDTResultsIndividual";
+            public const string StepDTResultsDOF = "StepDTResultsDOF";
+            public const string StepDTResultsDOFIndividual = "StepDTResultsDOFIndividual";
+            public const string StepDTResultsNot = "StepDTResultsNot";
+            public const string StepDTResultsNotInd = "StepDTResultsNotInd";
+            public const string StepDTResultReport = "StepDTResultReport";
+            public const string StepLastVerification = "StepLastVerification";
+            public const string StepDateTimes = "StepDateTimes";
+            public const string StepSTFinishIni = "StepSTFinishIni";
+            public const string StepSTFinish = "StepSTFinish";
+            public const string StepConsultingNotif = "StepConsultingNotif";
+            public const string StepBuildingResume = "StepBuildingResume";
+        }
+
+        /// <summary>
+        /// Extensions of the files the verification exports.
+        /// </summary>
+        public static class ExtensionFile
+        {
+            public const string xlsx = ".xlsx";
+            public const string zip = ".zip";
         }
     }
 }

@@ -22,7 +22,6 @@ using LORVAVEX.PROCNASA;
 using static LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.PROCNASA.Controls;
-using LORVAVEX.PROCNASA.Common.Widget;
 using LORVAVEX.PROCNASA.BackgroundTask;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Process;
@@ -128,7 +127,7 @@ namespace BlackListsNET.Forms
             // finalizado" only appears in manual mode when rows were loaded.
             bool isAudit = isAuto;
             // Article69 reads RFCArticulo69. Any other article value reads RFCArticulo69B.
-            if (CurrentArticle == CLS_Enums_Info.ArticleType.Article69)
+            if (CurrentArticle == CLS_Enums_Info.ArticleType.Articulo69)
             {
                 dt = GetNewRFC69();
             }
@@ -176,10 +175,10 @@ namespace BlackListsNET.Forms
         private DataTable GetNewRFC69()
         {
             string strOrigin = "";
-            // With OriginType.All no origin condition is added. Otherwise the enum member name is
+            // With OriginType.Todos no origin condition is added. Otherwise the enum member name is
             // written into the query as the ORIGEN value, so the member names must match the
             // stored ORIGEN text.
-            if (Origin != CLS_Enums_Info.OriginType.All)
+            if (Origin != CLS_Enums_Info.OriginType.Todos)
                 strOrigin = string.Format(" and A.ORIGEN = '{0}'", Origin);
             string sSQL = "SELECT  A.FHA_ALTA,A.FHA_CAMBIO, A.RFC, A.RAZONSOCIAL, A.TIPO, A.ESTATUSINVESTIGACION,A.PERSONA,A.FECHAINICIAL,A.FECHAPUBLICACION,A.ORIGEN,A.FECHAINICIALCORREGIDA FROM RFCArticulo69 A ";
             // Rows qualify when either the add date or the change date falls on the database
@@ -195,7 +194,7 @@ namespace BlackListsNET.Forms
             string strOrigin = "";
             // Same origin rule as GetNewRFC69. The enum name must equal the ORIGEN text stored in
             // RFCArticulo69B.
-            if (Origin != CLS_Enums_Info.OriginType.All)
+            if (Origin != CLS_Enums_Info.OriginType.Todos)
                 strOrigin = string.Format(" and A.ORIGEN = '{0}'", Origin);
             string sSQL = "SELECT A.FHA_ALTA,A.FHA_CAMBIO, A.RFC,A.RAZONSOCIAL ,A.TIPO,A.INFOSATPRESUNTO ,A.FECHASATPRESUNTO ,A.INFODOFPRESUNTO ,A.FECHADOFPRESUNTO ,A.INFODESVIRTUARON ,A.FECHASATDESVIRTUARON ,A.FECHADOFDESVIRTUARON ,A.INFODEFINITIVO, A.FECHASATDEFINITIVO ,A.FECHADOFDEFINITIVO ,A.INFOSENTENCIAFAVORABLE ,A.INFOSENTENCIAFAVORABLE2 ,A.FECHASATSENTENCIAFAVORABLE ,A.FECHADOFSENTENCIAFAVORABLE ,A.ESTATUSINVESTIGACION ,A.ORIGEN , A.FECHASATPRESUNTOCORREGIDA FROM RFCArticulo69B A ";
             sSQL = sSQL + "WHERE NUM_DOC > 0 " + strOrigin + " AND (CAST(FHA_ALTA AS DATE) = CAST(GETDATE() AS DATE) OR CAST(FHA_CAMBIO AS DATE) = CAST(GETDATE() AS DATE))";
@@ -228,12 +227,12 @@ namespace BlackListsNET.Forms
                                 bool bdisable;
                                 if (!isAuto)
                                 {
-                                    xLNP100101 form = new xLNP100101();
+                                    EmailConfigForm form = new EmailConfigForm();
                                     form.ShowDialog();
                                     // The recipients are read from the dialog's text boxes after
                                     // it closes.
-                                    strPara = form.textEditEmailPara.Text;
-                                    strCC = form.textEditEmailCC.Text;
+                                    strPara = form.RecipientsTextEdit.Text;
+                                    strCC = form.CopyRecipientsTextEdit.Text;
                                 }
                                 else {
                                     LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects.CLS_EstuderConfigurationInfo config = new LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects.CLS_EstuderConfigurationInfo();

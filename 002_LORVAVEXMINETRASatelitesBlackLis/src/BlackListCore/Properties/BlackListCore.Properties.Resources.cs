@@ -380,5 +380,23 @@ namespace BlackListCore.Properties {
                 return ResourceManager.GetString("text19", resourceCulture);
             }
         }
+        internal static System.Drawing.Bitmap sundelete {
+            get {
+                object obj = ResourceManager.GetObject("sundelete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        internal static System.Drawing.Bitmap edit2 {
+            get {
+                object obj = ResourceManager.GetObject("edit2", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        internal static System.Drawing.Bitmap rar {
+            get {
+                object obj = ResourceManager.GetObject("rar", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -4,12 +4,10 @@ using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.UIFSanctions.A69BLFPIORFC;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.DOF;
 using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.DOF;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.UIFSanctions.A69BLFPIORFC;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -235,7 +233,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF
                 psi.Arguments = URL;
                 // Process.Start returns as soon as the browser is launched. It does not wait for
                 // the notice to load.
-                Process.Start(psi);
+                System.Diagnostics.Process.Start(psi);
             }
             catch (Exception DownLoadError)
             {

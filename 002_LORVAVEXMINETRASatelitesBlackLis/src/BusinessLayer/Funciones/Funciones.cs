@@ -15,6 +15,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
     using System.Collections.Generic;
     using LORVAVEX.PROCNASA.DataAccess;
     using LORVAVEX.MINETRA.CoreFoundation.CHK_NET.EntityObjects;
+    using Properties = global::BlackListCore.Properties;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Digitalizador;
 
     /// <summary>
@@ -23,7 +24,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
     public class Funciones
 	{
 		#region [ ATRIBUTOS ]
-		Sql.SqlProcedures msp = new Sql.SqlProcedures();
+		LORVAVEX.MINETRA.DAO.CLS_ProceduresDbDAL msp = new LORVAVEX.MINETRA.DAO.CLS_ProceduresDbDAL();
 		#endregion
 
 		#region [  FUNCIONES   ]
@@ -913,7 +914,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
 		{
 			try
 			{
-				return msp.GetProcedurebyName(Name);
+				return msp.GetProcedureByName(Name);
 			}
 			catch (Exception ex)
 			{

@@ -18,7 +18,6 @@ using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.Security.BusinessLayer.User.Partial;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Notificaciones
 {

@@ -10,7 +10,6 @@ using LORVAVEX.PROCNASA.BusinessLayer;
 using LORVAVEX.PROCNASA.BackgroundTask;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer.DefaultBooks;
-using LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer.TransferBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.EntityObjects.DefaultBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;

@@ -46,7 +46,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// </summary>
         public enum ListType  {Art69 = 0, Art69B = 1};
         
-        public delegate void Callback(object sender, LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo e);        
+        public delegate void Callback(object sender, LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo e);        
         /// <summary>
         /// Written only through the OnCallback accessors and invoked only from START_CALLBACK.
         /// </summary>
@@ -56,7 +56,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// Must be assigned by SetThread before any event is fired. StopByError and Finish use it
         /// without a null check.
         /// </summary>
-        protected LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundCallBack callback;
+        protected LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundCallBack callback;
         #endregion
 
         #region Properties
@@ -105,8 +105,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// Created only when SERVER0 is true. StopByError and Finish disconnect it only under that
         /// same condition.
         /// </summary>
-        private LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient s0Client;
-        public virtual LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient S0Client { get => s0Client; set => s0Client = value; }
+        private LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient s0Client;
+        public virtual LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient S0Client { get => s0Client; set => s0Client = value; }
 
         private List<string> errorList;
         public List<string> ErrorList { get => errorList; set => errorList = value; }
@@ -220,10 +220,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// console mode every background response is dropped here. Responses whose step equals djf
         /// are never forwarded in either mode.
         /// </summary>
-        protected void START_CALLBACK(object sender, LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponse e)
+        protected void START_CALLBACK(object sender, LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponse e)
         {
             String Step = e.Response.StepCustom;
-            if (!Step.Equals(LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djf))
+            if (!Step.Equals(LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djf))
             {
                 if (LorvavexProcess != null)
                     if (LorvavexProcess.FORM)
@@ -235,7 +235,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// <summary>
         /// Reports a failed Server0 connection as a run error and stops through StopByError.
         /// </summary>
-        private void Result_OnConnect(LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.ConnectionStatus status)
+        private void Result_OnConnect(LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.ConnectionStatus status)
         {
             if (!status.IsConnected)
             {
@@ -248,29 +248,29 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// Answers Server0 queries. Status returns the current step number and description. Pause,
         /// Resume and Stop only acknowledge here and do not change the running download.
         /// </summary>
-        private void Result_OnResquest(LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient sender, LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.Request request)
+        private void Result_OnResquest(LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient sender, LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.Request request)
         {
             try
             {
-                LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.Response response = new LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.Response(request.Id);
+                LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.Response response = new LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.Response(request.Id);
 
                 // A request type not listed below still gets a reply with default OK and
                 // Description values.
                 switch (request.ResquestType)
                 {
-                    case LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.eRequestType.Status:
+                    case LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.eRequestType.Status:
                         response.OK = true;
                         response.Description = NumeroPaso + " - " + DescripcionPaso;
                         break;
-                    case LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.eRequestType.Pause:
+                    case LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.eRequestType.Pause:
                         response.OK = true;
                         response.Description = "Proceso en pausa";
                         break;
-                    case LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.eRequestType.Resume:
+                    case LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.eRequestType.Resume:
                         response.OK = true;
                         response.Description = "Proceso reanudado";
                         break;
-                    case LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.eRequestType.Stop:
+                    case LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.eRequestType.Stop:
                         response.OK = true;
                         response.Description = "Proceso detenido";
                         break;
@@ -297,14 +297,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     if (LorvavexProcess.SERVER0)
                     {
-                        LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.Client_Info Client = new LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient.Client_Info();
+                        LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.Client_Info Client = new LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient.Client_Info();
 
                         Client.Id = LorvavexProcess.PROCESSID;
                         Client.Module = LorvavexProcess.MODULE;
                         Client.Name = LorvavexProcess.NAME;
                         Client.Description = LorvavexProcess.DESCRIPTION;
 
-                        S0Client = new LORVAVEX.EVRERA.BusinessLayer.CLS_ServerZeroClient(Client);
+                        S0Client = new LORVAVEX.PROCNASA.BusinessLayer.CLS_ServerZeroClient(Client);
                         S0Client.OnResquest += Result_OnResquest;
                         // The endpoint and port are fixed here rather than read from the SERVER0IP
                         // and SERVER0PORT values set on the process.
@@ -403,8 +403,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// </summary>
         public virtual void SetThread()
         {
-            callback = new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundCallBack();
-            callback.GralCallBack += new EventHandler<LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponse>(START_CALLBACK);
+            callback = new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundCallBack();
+            callback.GralCallBack += new EventHandler<LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponse>(START_CALLBACK);
         }
         public virtual void SetIsAuto(bool _IsAuto)
         {
@@ -447,10 +447,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 if (LorvavexProcess.SERVER0)
                     S0Client.Disconnect();
 
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.diq });
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dje, MssgGral = string.Concat(ErrorList) });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.diq });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dje, MssgGral = string.Concat(ErrorList) });
         }
         /// <summary>
         /// The success counterpart of StopByError: it fires diq and then mqy with the given
@@ -462,10 +462,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 if (LorvavexProcess.SERVER0)
                     S0Client.Disconnect();
 
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.diq });
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.mqy, MssgGral = _mssg });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.diq });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.mqy, MssgGral = _mssg });
         }
         /// <summary>
         /// With FORM, the download runs on the thread handed to callback.RunMethod, and strResult
@@ -523,8 +523,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 OpenBitacora();
                 
                 #region 1.- Descargar el archivo ZIP del WS y lo guarda en disco local.
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando ZIP", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando ZIP", MssgGral = "Defecografía General" });
                 // DownloadZip loads ConfigLNInfo if it is still null. ValidateBookLN reads
                 // ConfigLNInfo.IdProject without a null check, so a step that loads the
                 // configuration has to run before the validation steps.
@@ -538,8 +538,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 2.- Descargar el Layout 69 lo guarda en disco local y donde se encuentra la aplicación.
                 DescripcionPaso = "Descargar layout 69";
                 NumeroPaso = "1.3";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando layout 69", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando layout 69", MssgGral = "Defecografía General" });
                 string Layout69File = DownloadLayout(ListType.Art69,ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -547,8 +547,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 3.- Descargar el Layout 69B lo guarda en disco local y donde se encuentra la aplicación.
                 DescripcionPaso = "Descargar layout 69-B";
                 NumeroPaso = "1.4";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando layout 69-B", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando layout 69-B", MssgGral = "Defecografía General" });
                 string Layout69BFile = DownloadLayout(ListType.Art69B, ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -556,8 +556,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 4.- Verifica el Layout para Articulo 69 contra la estructura de la tabla en la base de datos.
                 DescripcionPaso = "Validar estructura configurada tabla 69";
                 NumeroPaso = "2.1";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar estructura configurada tabla 69", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar estructura configurada tabla 69", MssgGral = "Defecografía General" });
                 ValidateBookLN(Layout69File, "LN.TB_ART_69", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -565,8 +565,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 5.- Verifica las tablas de artículos 69 contra la estructura en la base de datos.
                 DescripcionPaso = "Validar estructura configurada tabla A69, A69D, A69A, A69B";
                 NumeroPaso = "2.2";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar estructura configurada tablas A69", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar estructura configurada tablas A69", MssgGral = "Defecografía General" });
                 ValidateBookArticulos69And69B("LN.TB_ART_69A", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -574,8 +574,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 6.- Verifica el SP para Articulo 69.
                 DescripcionPaso = "Verificar SP que completan la carga de artículos tabla 69";
                 NumeroPaso = "2.3";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar SP's A69 y A69D", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar SP's A69 y A69D", MssgGral = "Defecografía General" });
                 ValidateStoreProcedure("LN.TB_ART_69A", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -583,8 +583,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 7.- Verifica el Layout para Articulo 69-B contra la estructura de la tabla en la base de datos.
                 DescripcionPaso = "Validar estructura configurada tabla 69-B";
                 NumeroPaso = "2.4";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar estructura configurada tabla 69B", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar estructura configurada tabla 69B", MssgGral = "Defecografía General" });
                 ValidateBookLN(Layout69BFile, "LN.TB_ART_69B", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -592,8 +592,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 8.- Verifica las tablas de artículos 69-B contra la estructura en la base de datos.
                 DescripcionPaso = "Validar estructura configurada tablas A69";
                 NumeroPaso = "2.5";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar estructura configurada tablas A69", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar estructura configurada tablas A69", MssgGral = "Defecografía General" });
                 ValidateBookArticulos69And69B("LN.TB_ART_69B_DATOS", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -601,8 +601,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 9.- Verifica el SP para Articulo 69B.
                 DescripcionPaso = "Verificar los SP que completan la carga de articulos tabla 69B";
                 NumeroPaso = "2.6";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar SP's A69B", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar SP's A69B", MssgGral = "Defecografía General" });
                 ValidateStoreProcedure("LN.TB_ART_69B_DATOS", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -610,8 +610,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 10.- Extrae el archivo ZIP descargado, obtiene los archivos CSV y Renombra el archivo de Art 69B.
                 DescripcionPaso = "Extraer archivos CSV";
                 NumeroPaso = "2.7";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Extrayendo archivos CSV", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Extrayendo archivos CSV", MssgGral = "Defecografía General" });
                 String CSV69 = string.Empty;
                 String CSV69B = string.Empty;
 
@@ -627,8 +627,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 11.- Importar los articulos desde CSV, por medio de SP de inserccion en tbs.
                 DescripcionPaso = "Importar información desde archivo CSV";
                 NumeroPaso = "2.8";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importando info A69", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importando info A69", MssgGral = "Defecografía General" });
                 ImportLN(CSV69, Layout69File, "LN.TB_ART_69", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -636,8 +636,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 12.- Importar los articulos desde CSV, por medio de SP de inserccion en tbs.
                 DescripcionPaso = "Importar información desde archivo CSV";
                 NumeroPaso = "2.9";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importando info A69B", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importando info A69B", MssgGral = "Defecografía General" });
                 ImportLN(CSV69B, Layout69BFile, "LN.TB_ART_69B", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -645,13 +645,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 13. Con las fechas de actualizacion realiza la comparacion y muestra el resultado.
                 DescripcionPaso = "Resultado de la descarga";
                 NumeroPaso = "2.10";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Mostrando comparativa A69B", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Mostrando comparativa A69B", MssgGral = "Defecografía General" });
                 GetResultImport(ref Result);
                 if (!Result) throw new Exception();
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djc, TableValue = ResultTable });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djc, TableValue = ResultTable });
 
                 #endregion
             }
@@ -722,8 +722,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 GetResultImport(ref Result);
                 if (!Result) throw new Exception();
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Finalizando proceso", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Finalizando proceso", MssgGral = "Defecografía General" });
 
                 Send_Email(IdBitacora, ref Result, To, CC);
                 if (!Result) throw new Exception();
@@ -950,22 +950,22 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     if (ConfigLNInfo.IdProject > 0)
                     {
                         LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones ffun = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones();
-                        string OldCnn = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                        string OldCnn = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
 
                         ConnectionStr = ffun.NewConnectionString(ConfigLNInfo.IdProject);
-                        LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
+                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
 
                         fun.VerificarCamposLN(DAL.GetBookStructure69("LN.TB_ART_69", ConnectionStr), "LN.TB_ART_69", ConnectionStr);
 
                         // The previous connection is restored only when VerificarCamposLN returns
                         // normally. An exception jumps straight to the catch below.
-                        LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
                     }
                     else
                     {
                         // Without a project, the check runs against whatever
                         // SystemConnectionString currently holds.
-                        ConnectionStr = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                        ConnectionStr = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
                         fun.VerificarCamposLN(DAL.GetBookStructure69("LN.TB_ART_69", ConnectionStr), "LN.TB_ART_69", ConnectionStr);
                     }
                 }
@@ -978,18 +978,18 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     if (ConfigLNInfo.IdProject > 0)
                     {
                         LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones ffun = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones();
-                        string OldCnn = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                        string OldCnn = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
 
                         ConnectionStr = ffun.NewConnectionString(ConfigLNInfo.IdProject);
-                        LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
+                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
 
                         fun.VerificarCamposLN(DAL.GetBookStructure69B("LN.TB_ART_69B", ConnectionStr), "LN.TB_ART_69B", ConnectionStr);
 
-                        LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
                     }
                     else
                     {
-                        ConnectionStr = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                        ConnectionStr = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
                         fun.VerificarCamposLN(DAL.GetBookStructure69B("LN.TB_ART_69B", ConnectionStr), "LN.TB_ART_69B", ConnectionStr);
                     }
                 }
@@ -1003,18 +1003,18 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     if (ConfigLNInfo.IdProject > 0)
                     {
                         LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones ffun = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones();
-                        string OldCnn = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                        string OldCnn = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
 
                         ConnectionStr = ffun.NewConnectionString(ConfigLNInfo.IdProject);
-                        LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
+                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
 
                         fun.VerificarCamposLN(DAL2.GetBookStructure("LN.TB_ART_RFC_DOF_CABECERA", ConnectionStr), "LN.TB_ART_RFC_DOF_CABECERA", ConnectionStr);
 
-                        LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
                     }
                     else
                     {
-                        ConnectionStr = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                        ConnectionStr = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
                         fun.VerificarCamposLN(DAL2.GetBookStructure("LN.TB_ART_RFC_DOF_CABECERA", ConnectionStr), "LN.TB_ART_RFC_DOF_CABECERA", ConnectionStr);
                     }
                 }
@@ -1028,18 +1028,18 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     if (ConfigLNInfo.IdProject > 0)
                     {
                         LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones ffun = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones();
-                        string OldCnn = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                        string OldCnn = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
 
                         ConnectionStr = ffun.NewConnectionString(ConfigLNInfo.IdProject);
-                        LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
+                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
 
                         fun.VerificarCamposLN(DAL3.GetBookStructure("LN.TB_ART_RFC_NOTIFICACIONES", ConnectionStr), "LN.TB_ART_RFC_NOTIFICACIONES", ConnectionStr);
 
-                        LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
                     }
                     else
                     {
-                        ConnectionStr = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                        ConnectionStr = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
                         fun.VerificarCamposLN(DAL3.GetBookStructure("LN.TB_ART_RFC_NOTIFICACIONES", ConnectionStr), "LN.TB_ART_RFC_NOTIFICACIONES", ConnectionStr);
                     }
                 }
@@ -1404,8 +1404,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 DescripcionPaso = "Validar artículos cargados";
                 NumeroPaso = "2.10.1";
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar artículos cargados", MssgGral = "Actualizando Fechas..." });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar artículos cargados", MssgGral = "Actualizando Fechas..." });
 
                 LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA.ValidacionWebService ws = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA.ValidacionWebService();
                 ws.Timeout = -1;
@@ -1420,8 +1420,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                 GetRowsDateMatch(_tbUpd,_tbWeb,Row);
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.diq });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.diq });
             }
             catch (Exception)
             {
@@ -1537,13 +1537,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     msgVS = "Sin cambios";
 
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djc, TableValue = ResultFechaTable });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djc, TableValue = ResultFechaTable });
 
                 // BoolValue is true when at least one row did not match, meaning the lists are
                 // outdated.
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djd, MssgGral = msgVS, BoolValue = Result });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djd, MssgGral = msgVS, BoolValue = Result });
             }
             catch (Exception)
             {
@@ -1590,7 +1590,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                 // A missing template is not an error. The body stays empty and, further down, no
                 // mail is sent, yet _result still ends up true.
-                LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks.CLS_EmailTemplateInfo objTemplate = new LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks.CLS_EmailTemplate().GetEmailTemplate(LORVAVEX.EVRERA.GLOBAL.CONFIG.Email_Template_Ldoc_v52);
+                LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks.CLS_EmailTemplateInfo objTemplate = new LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks.CLS_EmailTemplate().GetEmailTemplate(LORVAVEX.PROCNASA.GLOBAL.CONFIG.Email_Template_Ldoc_v52);
 
                 CLS_CompaniaInfo infoCompania = new global::LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks.CLS_CompaniaBAL().GetCompaniaInfo();
                 if (infoCompania != null)
@@ -1680,7 +1680,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 MailBody = MailBody.Replace("$Cliente$", configInfo.ClientName);
                 MailBody = MailBody.Replace("$Compania$", ClientName);
                 MailBody = MailBody.Replace("$Id$", Info.Id.ToString());
-                MailBody = MailBody.Replace("$Empleado$", LORVAVEX.EVRERA.GLOBAL.gUsuario.Iniciales);
+                MailBody = MailBody.Replace("$Empleado$", LORVAVEX.PROCNASA.GLOBAL.gUsuario.Iniciales);
                 MailBody = MailBody.Replace("$Fhafin$", Info.FHA_FIN.ToString());
                 MailBody = MailBody.Replace("$Fha_Sat69$", Info.FHA_CAMBIO_SAT_69.ToString());
                 MailBody = MailBody.Replace("$Fha_Sat69B$", Info.FHA_CAMBIO_SAT_69B.ToString());
@@ -1712,7 +1712,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     // dropped silently. CC is read only when To is given.
                     foreach (string email in To.Split(new char[] { ';' }))
                     {
-                        if (!String.IsNullOrEmpty(email) && LORVAVEX.EVRERA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
+                        if (!String.IsNullOrEmpty(email) && LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
                         {
                             MailTo.Add(email);
                         }
@@ -1722,7 +1722,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     {
                         foreach (string email in CC.Split(new char[] { ';' }))
                         {
-                            if (!String.IsNullOrEmpty(email) && LORVAVEX.EVRERA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
+                            if (!String.IsNullOrEmpty(email) && LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
                             {
                                 MailCC.Add(email);
                             }                            
@@ -1737,14 +1737,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     // it is sent only if at least one To address survived.
                     if (MailCC.Count == 0)
                     {
-                        LORVAVEX.EVRERA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass,
+                        LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass,
                             configInfo.SmtpLogin, objTemplate.DisplayName, MailTo, objTemplate.Subject, MailBody, false, true, null, configInfo.SmtpSSL);
 
                         Email = true;
                     }
                     else if (MailTo.Count > 0)
                     {
-                        LORVAVEX.EVRERA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass,
+                        LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass,
                             configInfo.SmtpLogin, objTemplate.DisplayName, MailTo, objTemplate.Subject, MailBody, false, true, null, configInfo.SmtpSSL, MailCC);
 
                         Email = true;
@@ -1799,17 +1799,17 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
             ART_69BDOF = DAL69.UltimaFechaDocSAT69B();
 
             
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dji, StrValue = ART_69 });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dji, StrValue = ART_69 });
 
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djj, StrValue = ART_69B });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djj, StrValue = ART_69B });
 
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dln, StrValue = ART_69DOF });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dln, StrValue = ART_69DOF });
 
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dlo, StrValue = ART_69BDOF });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dlo, StrValue = ART_69BDOF });
 
             }
             catch (Exception ex)
@@ -1909,10 +1909,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 }
             }
 
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djb, IntValue = Art_69_Registros_Descargados });
-            callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-            { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dja, IntValue = Art_69B_Registros_Descargados });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djb, IntValue = Art_69_Registros_Descargados });
+            callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+            { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dja, IntValue = Art_69B_Registros_Descargados });
         }
         /// <summary>
         /// Unlike ValidateBookLN, this never switches to a project connection. It always checks
@@ -1923,7 +1923,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         {
             try
             {
-                String ConnectionStr = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString;
+                String ConnectionStr = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
                 LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones fun = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones();
 
                 if (_TableName == "LN.TB_ART_69A")
@@ -2053,13 +2053,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 OpenBitacoraDOF();
                 // dlq carries the new log Id, so a form can show it before the download steps
                 // begin.
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dlq, IntValue = BitacoraDOFInfo.Id });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dlq, IntValue = BitacoraDOFInfo.Id });
                 #region 1.- Descargar el archivo ZIP del WS y lo guarda en disco local.
                 DescripcionPaso = "Descargar ZIP";
                 NumeroPaso = "1.2";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando ZIP", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando ZIP", MssgGral = "Defecografía General" });
                 string ZipFile = DownloadDOFZip(ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -2067,8 +2067,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 2.- Descargar el Layout DOF lo guarda en disco local y donde se encuentra la aplicación.
                 DescripcionPaso = "Descargar layout DOF";
                 NumeroPaso = "1.3";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando layout DOF", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando layout DOF", MssgGral = "Defecografía General" });
                 string Layout69BFile = string.Empty;
                 // DownloadLayoutDOF produces a path only for values other than Art69. Passing
                 // Art69 would return an empty path while still reporting success.
@@ -2079,8 +2079,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 3.- Extrae el archivo ZIP descargado, obtiene los archivos CSV y Renombra el archivo de Art DOF.
                 DescripcionPaso = "Extraer archivos CSV";
                 NumeroPaso = "1.4";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Extrayendo archivos CSV", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Extrayendo archivos CSV", MssgGral = "Defecografía General" });
                 String DOF = String.Empty;
                 String NOT = String.Empty;
 
@@ -2097,8 +2097,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 4. Verifica el Layout para Articulo 69B contra la estructura de la tabla en la base de datos.
                 DescripcionPaso = "Importar estructura configurada tabla DOF";
                 NumeroPaso = "2.1";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importar estructura configurada tabla DOF", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importar estructura configurada tabla DOF", MssgGral = "Defecografía General" });
                 ValidateBookLN(Layout69BFile, "LN.TB_ART_RFC_DOF_CABECERA", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -2107,8 +2107,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 5.- Importar los articulos desde CSV, por medio de SP de inserccion en tbs.
                 DescripcionPaso = "Importar información desde archivo CSV";
                 NumeroPaso = "2.2";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importando info DOF", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importando info DOF", MssgGral = "Defecografía General" });
                 ImportLN(DOF, Layout69BFile, "LN.TB_ART_RFC_DOF_CABECERA", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -2116,8 +2116,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 6. Con las fechas de actualizacion realiza la comparacion y muestra el resultado.
                 DescripcionPaso = "Resultado de la descarga";
                 NumeroPaso = "2.3";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Mostrando comparativa A69B", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Mostrando comparativa A69B", MssgGral = "Defecografía General" });
                 GetResultImportDOF(ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -2131,16 +2131,16 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 7.- Cerrar bitacora de descarga.
                 DescripcionPaso = "Cerrar bitácora de descarga";
                 NumeroPaso = "2.4";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Cerrando bitácora de descarga", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Cerrando bitácora de descarga", MssgGral = "Defecografía General" });
                 CloseBitacoraDOF();
                 #endregion
 
                 #region 8.- Envio de Correo Informativo
                 DescripcionPaso = "Envio de correo informativo";
                 NumeroPaso = "2.5";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Enviando correo informativo", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Enviando correo informativo", MssgGral = "Defecografía General" });
 
                 // The mail reads the record CloseBitacoraDOF has just saved. A mail failure marks
                 // the run as an error even after a successful import.
@@ -2155,8 +2155,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     DescripcionPaso = "Ejecutando query que obtiene la fecha de actualizacion de listas";
                     NumeroPaso = "2.6";
-                    callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                    { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Ejecutando query que obtiene la fecha de actualizacion de listas", MssgGral = "Actualizando Fechas..." });
+                    callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                    { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Ejecutando query que obtiene la fecha de actualizacion de listas", MssgGral = "Actualizando Fechas..." });
                     GetLastResultDOF();
                     Finish("Proceso Terminado");
                 }
@@ -2174,13 +2174,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 DescripcionPaso = "Iniciando proceso";
                 NumeroPaso = "1.1";
                 OpenBitacoraNot();
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dlq, IntValue = BitacoraNotInfo.Id });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dlq, IntValue = BitacoraNotInfo.Id });
                 #region 1.- Descargar el archivo ZIP del WS y lo guarda en disco local.
                 DescripcionPaso = "Descargar ZIP";
                 NumeroPaso = "1.2";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando ZIP", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando ZIP", MssgGral = "Defecografía General" });
                 string ZipFile = DownloadNotificationsZip(ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -2188,8 +2188,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 2.-Descargar el Layout lo guarda en disco local y donde se encuentra la aplicación.
                 DescripcionPaso = "Descargar layout NOTIF";
                 NumeroPaso = "1.3";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando layout notificaciones", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Descargando layout notificaciones", MssgGral = "Defecografía General" });
                 string Layout69BFile = string.Empty;
                 // Any value other than Art69 is needed here too, for the same reason as in
                 // DownloadDOF.
@@ -2200,8 +2200,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 3.- Extrae el archivo ZIP descargado, obtiene los archivos CSV y Renombra el archivo.
                 DescripcionPaso = "Extraer archivos CSV";
                 NumeroPaso = "1.4";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Extrayendo archivos CSV", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Extrayendo archivos CSV", MssgGral = "Defecografía General" });
                 String DOF = String.Empty;
                 String NOT = String.Empty;
 
@@ -2216,8 +2216,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 4. Verifica el Layout para Articulo 69B contra la estructura de la tabla en la base de datos.
                 DescripcionPaso = "Importar estructura configurada tabla NOTIF";
                 NumeroPaso = "2.1";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importar estructura configurada tabla notificaciones", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importar estructura configurada tabla notificaciones", MssgGral = "Defecografía General" });
                 ValidateBookLN(Layout69BFile, "LN.TB_ART_RFC_NOTIFICACIONES", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -2226,8 +2226,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 5.- Importar los articulos desde CSV, por medio de SP de inserccion en tbs.
                 DescripcionPaso = "Importar información desde archivo CSV";
                 NumeroPaso = "2.2";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importandoinfo notificaciones", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Importandoinfo notificaciones", MssgGral = "Defecografía General" });
                 ImportLN(NOT, Layout69BFile, "LN.TB_ART_RFC_NOTIFICACIONES", ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -2235,8 +2235,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 6. Con las fechas de actualizacion realiza la comparacion y muestra el resultado.
                 DescripcionPaso = "Resultado de la descarga";
                 NumeroPaso = "2.3";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Mostrando comparativa notificaciones", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Mostrando comparativa notificaciones", MssgGral = "Defecografía General" });
                 GetResultImportNotifications(ref Result);
                 if (!Result) throw new Exception();
                 #endregion
@@ -2250,16 +2250,16 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 #region 7.- Cerrar bitacora de descarga.
                 DescripcionPaso = "Cerrar bitácora de descarga";
                 NumeroPaso = "2.4";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Cerrando bitácora de descarga", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Cerrando bitácora de descarga", MssgGral = "Defecografía General" });
                 CloseBitacoraNot();
                 #endregion
 
                 #region 8.- Envio de Correo Informativo
                 DescripcionPaso = "Envio de correo informativo";
                 NumeroPaso = "2.5";
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Enviando correo informativo", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Enviando correo informativo", MssgGral = "Defecografía General" });
 
                 if (AutoSend)
                     Email_NOT(BitacoraNotInfo.Id, ref Result, String.Empty, String.Empty);
@@ -2272,8 +2272,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     DescripcionPaso = "Ejecutando query que obtiene la fecha de actualizacion de listas";
                     NumeroPaso = "2.6";
-                    callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                    { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Ejecutando query que obtiene la fecha de actualizacion de listas", MssgGral = "Actualizando Fechas..." });
+                    callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                    { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Ejecutando query que obtiene la fecha de actualizacion de listas", MssgGral = "Actualizando Fechas..." });
                     GetLastResultNotifications();
                     Finish("Proceso Terminado");
                 }
@@ -2917,7 +2917,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     throw new System.Exception("Error al configurar Correo || Se requiere configurar el administrador de correo electrónico");
 
                 //Templeate de correo
-                LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks.CLS_EmailTemplateInfo objTemplate = new LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks.CLS_EmailTemplate().GetEmailTemplate(LORVAVEX.EVRERA.GLOBAL.CONFIG.Email_Template_Ldoc_v52);
+                LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks.CLS_EmailTemplateInfo objTemplate = new LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks.CLS_EmailTemplate().GetEmailTemplate(LORVAVEX.PROCNASA.GLOBAL.CONFIG.Email_Template_Ldoc_v52);
 
                 CLS_CompaniaInfo infoCompania = new global::LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks.CLS_CompaniaBAL().GetCompaniaInfo();
                 if (infoCompania != null)
@@ -2967,7 +2967,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 MailBody = MailBody.Replace("$Cliente$", configInfo.ClientName);
                 MailBody = MailBody.Replace("$Compania$", ClientName);
                 MailBody = MailBody.Replace("$Id$", Result.Id.ToString());
-                MailBody = MailBody.Replace("$Empleado$", LORVAVEX.EVRERA.GLOBAL.gUsuario.Iniciales);
+                MailBody = MailBody.Replace("$Empleado$", LORVAVEX.PROCNASA.GLOBAL.gUsuario.Iniciales);
                 MailBody = MailBody.Replace("$Fhafin$", Result.FHA_FIN.ToString());
                 MailBody = MailBody.Replace("$Mensaje$", Texto_Resumen);
 
@@ -2993,13 +2993,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 else
                 {
                     foreach (string email in To.Split(new char[] { ';' }))
-                        if (!String.IsNullOrEmpty(email) && LORVAVEX.EVRERA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
+                        if (!String.IsNullOrEmpty(email) && LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
                             MailTo.Add(email);
 
                     if (!String.IsNullOrEmpty(CC))
                     {
                         foreach (string email in CC.Split(new char[] { ';' }))
-                            if (!String.IsNullOrEmpty(email) && LORVAVEX.EVRERA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
+                            if (!String.IsNullOrEmpty(email) && LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
                                 MailCC.Add(email);
                     }
                 }
@@ -3010,14 +3010,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     if (MailCC.Count == 0)
                     {
-                        LORVAVEX.EVRERA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass,
+                        LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass,
                             configInfo.SmtpLogin, objTemplate.DisplayName, MailTo, objTemplate.Subject, MailBody, false, true, null, configInfo.SmtpSSL);
 
                         Email = true;
                     }
                     else if (MailTo.Count > 0)
                     {
-                        LORVAVEX.EVRERA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass,
+                        LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass,
                             configInfo.SmtpLogin, objTemplate.DisplayName, MailTo, objTemplate.Subject, MailBody, false, true, null, configInfo.SmtpSSL, MailCC);
 
                         Email = true;
@@ -3063,7 +3063,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     throw new System.Exception("Error al configurar Correo || Se requiere configurar el administrador de correo electrónico");
 
                 //Templeate de correo
-                LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks.CLS_EmailTemplateInfo objTemplate = new LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks.CLS_EmailTemplate().GetEmailTemplate(LORVAVEX.EVRERA.GLOBAL.CONFIG.Email_Template_Ldoc_v53);
+                LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks.CLS_EmailTemplateInfo objTemplate = new LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks.CLS_EmailTemplate().GetEmailTemplate(LORVAVEX.PROCNASA.GLOBAL.CONFIG.Email_Template_Ldoc_v53);
 
                 CLS_CompaniaInfo infoCompania = new global::LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks.CLS_CompaniaBAL().GetCompaniaInfo();
                 if (infoCompania != null)
@@ -3111,7 +3111,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 MailBody = MailBody.Replace("$Cliente$", configInfo.ClientName);
                 MailBody = MailBody.Replace("$Compania$", ClientName);
                 MailBody = MailBody.Replace("$Id$", Result.Id.ToString());
-                MailBody = MailBody.Replace("$Empleado$", LORVAVEX.EVRERA.GLOBAL.gUsuario.Iniciales);
+                MailBody = MailBody.Replace("$Empleado$", LORVAVEX.PROCNASA.GLOBAL.gUsuario.Iniciales);
                 MailBody = MailBody.Replace("$Fhafin$",Result.FHA_FIN.ToString());
                 MailBody = MailBody.Replace("$Mensaje$", Texto_Resumen);
 
@@ -3137,13 +3137,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 else
                 {
                     foreach (string email in To.Split(new char[] { ';' }))
-                        if (!String.IsNullOrEmpty(email) && LORVAVEX.EVRERA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
+                        if (!String.IsNullOrEmpty(email) && LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
                             MailTo.Add(email);
 
                     if (!String.IsNullOrEmpty(CC))
                     {
                         foreach (string email in CC.Split(new char[] { ';' }))
-                            if (!String.IsNullOrEmpty(email) && LORVAVEX.EVRERA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
+                            if (!String.IsNullOrEmpty(email) && LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.IsValidEmailAddress(email))
                                 MailCC.Add(email);
                     }
                 }
@@ -3154,13 +3154,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     if (MailCC.Count == 0)
                     {
-                        LORVAVEX.EVRERA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass, configInfo.SmtpLogin, objTemplate.DisplayName, MailTo, objTemplate.Subject, MailBody, false, true, null, configInfo.SmtpSSL);
+                        LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass, configInfo.SmtpLogin, objTemplate.DisplayName, MailTo, objTemplate.Subject, MailBody, false, true, null, configInfo.SmtpSSL);
 
                         Email = true;
                     }
                     else if (MailTo.Count > 0)
                     {
-                        LORVAVEX.EVRERA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass, configInfo.SmtpLogin, objTemplate.DisplayName, MailTo, objTemplate.Subject, MailBody, false, true, null, configInfo.SmtpSSL, MailCC);
+                        LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass, configInfo.SmtpLogin, objTemplate.DisplayName, MailTo, objTemplate.Subject, MailBody, false, true, null, configInfo.SmtpSSL, MailCC);
 
                         Email = true;
                     }
@@ -3259,7 +3259,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 MailBodyCompleto = MailBodyCompleto.Replace("$Cliente$", configInfo.ClientName);
                 MailBodyCompleto = MailBodyCompleto.Replace("$Id_Anterior$", InfoDOF.Id.ToString());
                 MailBodyCompleto = MailBodyCompleto.Replace("$Id_Nuevo$", InfoNot.Id.ToString());
-                MailBodyCompleto = MailBodyCompleto.Replace("$Empleado$", LORVAVEX.EVRERA.GLOBAL.gUsuario.Iniciales);
+                MailBodyCompleto = MailBodyCompleto.Replace("$Empleado$", LORVAVEX.PROCNASA.GLOBAL.gUsuario.Iniciales);
                 MailBodyCompleto = MailBodyCompleto.Replace("$FhaFin_Anterior$", InfoDOF.FHA_FIN.ToString());
                 MailBodyCompleto = MailBodyCompleto.Replace("$FhaFin_Nuevo$", InfoNot.FHA_FIN.ToString());
                 MailBodyCompleto = MailBodyCompleto.Replace("$Mensaje_Anterior$", Texto_Resumen1);
@@ -3269,7 +3269,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 // The whole AdministratorEmail string is added as a single recipient and is not
                 // split on ";" as in the other mail methods.
                 ListMailTo.Add(configInfo.AdministratorEmail);
-                LORVAVEX.EVRERA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass, configInfo.SmtpLogin, "Listas Negras (" + configInfo.SmtpLogin + ")", ListMailTo, "Lista DOF y Notificaciones", MailBodyCompleto);
+                LORVAVEX.PROCNASA.BusinessLayer.CLS_Email.SendEmailMessage(configInfo.SmtpServer, configInfo.SmtpPort, configInfo.SmtpLogin, configInfo.SmtpPass, configInfo.SmtpLogin, "Listas Negras (" + configInfo.SmtpLogin + ")", ListMailTo, "Lista DOF y Notificaciones", MailBodyCompleto);
 
                 // Both records are marked as sent only after SendEmailMessage returns. A send
                 // failure leaves both unmarked.
@@ -3328,8 +3328,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 GetResultImportDOF(ref Result);
                 if (!Result) throw new Exception();
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Finalizando proceso", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Finalizando proceso", MssgGral = "Defecografía General" });
 
                 Send_Email_DOF(IdBitacora, ref Result, To, CC);
                 if (!Result) throw new Exception();
@@ -3355,8 +3355,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 GetResultImportNotifications(ref Result);
                 if (!Result) throw new Exception();
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Finalizando proceso", MssgGral = "Defecografía General" });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Finalizando proceso", MssgGral = "Defecografía General" });
 
                 Email_NOT(IdBitacora, ref Result, To, CC);
                 if (!Result) throw new Exception();
@@ -3382,8 +3382,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         {
             try
             {
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar artículos cargados", MssgGral = "Actualizando Fechas..." });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar artículos cargados", MssgGral = "Actualizando Fechas..." });
 
                 LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Bitacoras.CLS_BitacoraDOFBAL BAL = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Bitacoras.CLS_BitacoraDOFBAL();
                 LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA.ValidacionWebService ws = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA.ValidacionWebService();
@@ -3465,14 +3465,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                 
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djc, TableValue = ResultLastTable });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djc, TableValue = ResultLastTable });
 
                 // BoolValue is true when the DOF list is considered outdated.
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djd, MssgGral = msgVS, BoolValue = isCorrect });
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                {    StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.diq });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djd, MssgGral = msgVS, BoolValue = isCorrect });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                {    StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.diq });
 
             }
             catch (Exception ex)
@@ -3489,8 +3489,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         {
             try
             {
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar artículos cargados", MssgGral = "Actualizando Fechas..." });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.dff, MssgDet = "Validar artículos cargados", MssgGral = "Actualizando Fechas..." });
 
                 LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Bitacoras.CLS_BitacoraNotificacionesBAL BAL = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Bitacoras.CLS_BitacoraNotificacionesBAL();
                     
@@ -3561,13 +3561,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     msgVS = "Sin cambios";
 
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djc, TableValue = ResultLastTable });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djc, TableValue = ResultLastTable });
 
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.djd, MssgGral = msgVS, BoolValue = isCorrect });
-                callback.FireEvent(new LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundResponseInfo()
-                { StepCustom = LORVAVEX.EVRERA.BackgroundTask.CLS_BackgroundConstants.diq });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.djd, MssgGral = msgVS, BoolValue = isCorrect });
+                callback.FireEvent(new LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponseInfo()
+                { StepCustom = LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundConstants.diq });
             }
             catch (Exception ex)
             {

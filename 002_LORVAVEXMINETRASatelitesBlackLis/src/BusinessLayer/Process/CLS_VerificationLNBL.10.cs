@@ -2,11 +2,9 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Invoices;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verification;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Bitacoras;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Parameters;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA;

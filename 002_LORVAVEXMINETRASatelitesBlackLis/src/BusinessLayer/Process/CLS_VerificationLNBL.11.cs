@@ -84,7 +84,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 // Download, book load and stored-procedure validation run in this order, and each
                 // one aborts the run on failure. The per-RFC check therefore never starts after a
                 // failed download or load.
-                BAL.DownloadLayout(ListType.Art69B, ref _result);
+                BAL.DownloadLayout(CLS_DownloadBL.ListType.Art69B, ref _result);
                 if (_result == false)
                 {
                     AddError(string.Concat(BAL.ErrorList));
@@ -233,7 +233,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 // The value each download returns is kept and later passed to ValidateBookLN with
                 // "RFC". lastData belongs to the 69-B list, add to the DOF list and and to the
                 // notifications list.
-                lastData = BAL.DownloadLayout(ListType.Art69B, ref _result);
+                lastData = BAL.DownloadLayout(CLS_DownloadBL.ListType.Art69B, ref _result);
 
                 if (_result == false)
                 {
@@ -246,7 +246,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     NumeroPaso = "006";
                     DescripcionPaso = "Descargando las versiones públicas del SAT que contiene información del DOF Artículo 69-B";
                     callback.FireEvent(new CLS_BackgroundResponseInfo() { StepCustom = "getMessageBySteps", MssgDet = "Un momento por favor, nos encontramos con el SAT descargando la información pública del DOF Artículo 69-B - Definitivos.", MssgGral = "Descargando listados SAT" });
-                    add = BAL.DownloadLayoutDOF(ListType.Art69B, ref _result);
+                    add = BAL.DownloadLayoutDOF(CLS_DownloadBL.ListType.Art69B, ref _result);
 
                     if (_result == false)
                     {
@@ -257,7 +257,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     NumeroPaso = "007";
                     DescripcionPaso = "Descargando las versiones publicas del SAT que contiene información de las Notificaciones Artículo 69-B";
                     callback.FireEvent(new CLS_BackgroundResponseInfo() { StepCustom = "getMessageBySteps", MssgDet = "Un momento por favor, nos encontramos con el SAT descargando la información pública de las Notificaciones del Artículo 69-B.", MssgGral = "Descargando listados SAT" });
-                    and = BAL.DownloadLayoutNotifications(ListType.Art69B, ref _result);
+                    and = BAL.DownloadLayoutNotifications(CLS_DownloadBL.ListType.Art69B, ref _result);
 
                     if (_result == false)
                     {

@@ -85,7 +85,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 DescripcionPaso = c.cu(58916106);
                 callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58913459), MssgGral = c.cu(58856337) });
                     
-                    LinkErrorList = download.DownloadLayout(CLS_DownloadBL.ListType.Art69B, out flag);
+                    LinkErrorList = download.DownloadLayout(CLS_DownloadBL.ListType.Art69B, ref flag);
 
                     if (flag == false)
                     {
@@ -101,7 +101,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         DescripcionPaso = c.cu(58916343);
 
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58916275), MssgGral = c.cu(58856337) });
-                        LinkErrorListDOF = download.DownloadLayoutDOF(CLS_DownloadBL.ListType.Art69B, out flag);
+                        LinkErrorListDOF = download.DownloadLayoutDOF(CLS_DownloadBL.ListType.Art69B, ref flag);
                         if (flag == false)
                         {
                             AddError(string.Concat(download.ErrorList));
@@ -112,7 +112,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         DescripcionPaso = c.cu(58916420);
 
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58916365), MssgGral = c.cu(58856337) });
-                        LinkErrorListNOT = download.DownloadLayoutNotifications(CLS_DownloadBL.ListType.Art69B, out flag);
+                        LinkErrorListNOT = download.DownloadLayoutNotifications(CLS_DownloadBL.ListType.Art69B, ref flag);
                         if (flag == false)
                         {
                             AddError(string.Concat(download.ErrorList));
@@ -132,7 +132,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     
                     // The book template for the list is validated before the list itself, so
                     // ValidateBookLN runs against the current layout.
-                    download.ValidateBookArticulos69And69B(c.cu(58880118), out flag);
+                    download.ValidateBookArticulos69And69B(c.cu(58880118), ref flag);
                     
                     if (flag == false)
                     {
@@ -146,7 +146,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     // download. The main list uses LinkErrorList, DOF uses LinkErrorListDOF, and
                     // notifications use LinkErrorListNOT. Because of this, the downloads of step 3
                     // must finish before this step.
-                    download.ValidateBookLN(LinkErrorList, c.cu(58863379), out flag);
+                    download.ValidateBookLN(LinkErrorList, c.cu(58863379), ref flag);
                     if (flag == false)
                     {
                         throw (new Exception());
@@ -157,14 +157,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         NumeroPaso = c.cu(58916516);
                         DescripcionPaso = c.cu(58916526);
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58916731), MssgGral = c.cu(58856337) });
-                        download.ValidateBookArticulos69And69B(c.cu(58857490), out flag);
+                        download.ValidateBookArticulos69And69B(c.cu(58857490), ref flag);
                         if (flag == false)
                         {
                             AddError(string.Concat(download.ErrorList));
                             throw (new Exception());
                         }
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58916616), MssgGral = c.cu(58856337) });
-                        download.ValidateBookLN(LinkErrorListDOF, c.cu(58860638), out flag);
+                        download.ValidateBookLN(LinkErrorListDOF, c.cu(58860638), ref flag);
                         if (flag == false)
                         {
                             throw (new Exception());
@@ -176,14 +176,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         NumeroPaso = c.cu(58916822);
                         DescripcionPaso = c.cu(58916800);
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58916758), MssgGral = c.cu(58856337) });
-                        download.ValidateBookArticulos69And69B(c.cu(58866492), out flag);
+                        download.ValidateBookArticulos69And69B(c.cu(58866492), ref flag);
                         if (flag == false)
                         {
                             AddError(string.Concat(download.ErrorList));
                             throw (new Exception());
                         }
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58912848), MssgGral = c.cu(58856337) });
-                        download.ValidateBookLN(LinkErrorListNOT, c.cu(58860599), out flag);
+                        download.ValidateBookLN(LinkErrorListNOT, c.cu(58860599), ref flag);
                         if (flag == false)
                         {
                             throw (new Exception());
@@ -198,7 +198,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     // The stored procedure for each list is validated with the same argument as
                     // that list's book validation in step 3.1. This step must come before the
                     // verification in step 4 uses that procedure.
-                    download.ValidateStoreProcedure(c.cu(58880118), out flag);
+                    download.ValidateStoreProcedure(c.cu(58880118), ref flag);
                     if (flag == false)
                     {
                         AddError(string.Concat(download.ErrorList));
@@ -209,7 +209,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     {
                         NumeroPaso = c.cu(58907773);
                         DescripcionPaso = c.cu(58912800);
-                        download.ValidateStoreProcedure(c.cu(58857490), out flag);
+                        download.ValidateStoreProcedure(c.cu(58857490), ref flag);
                         if (flag == false)
                         {
                             AddError(string.Concat(download.ErrorList));
@@ -218,7 +218,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                         NumeroPaso = c.cu(58907701);
                         DescripcionPaso = c.cu(58913014);
-                        download.ValidateStoreProcedure(c.cu(58866492), out flag);
+                        download.ValidateStoreProcedure(c.cu(58866492), ref flag);
                         if (flag == false)
                         {
                             AddError(string.Concat(download.ErrorList));
@@ -237,7 +237,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                     // This verifies the main list's records on the shared connection and writes
                     // them against the entry created before the try.
-                    ValidateGeneralArticulo69B_ByList(Origen, TipoVerificacion, out flag, ref sqlCon, BitacoraId, SaveInvoiceV, InvoiceModule, OriginVer, LogName);
+                    ValidateGeneralArticulo69B_ByList(Origen, TipoVerificacion, ref flag, ref sqlCon, BitacoraId, SaveInvoiceV, InvoiceModule, OriginVer, LogName);
                     if (flag == false)
                     {
                         // On failure an error row goes into the process log before the throw. The
@@ -310,7 +310,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58913025), MssgGral = c.cu(58856337) });
 
                         CLS_VerificationDOFBL verificarDOF = new CLS_VerificationDOFBL();
-                        verificarDOF.ValidateGeneralDOF69B_ByList(Origen, TipoVerificacion, out flag, ref sqlCon, Lastid_DOF, SaveInvoiceV, InvoiceModule, OriginVer, LogName);
+                        verificarDOF.ValidateGeneralDOF69B_ByList(Origen, TipoVerificacion, ref flag, ref sqlCon, Lastid_DOF, SaveInvoiceV, InvoiceModule, OriginVer, LogName);
                         if (flag == false)
                         {
                             insertBitacoraProcesosBlackLists(IdBitacoraProceso, ("FIN DE PASO  INICIO DE ARCHIVOS DE VERIFICACIÓN"), ("Proceso Terminado con errores"), string.Empty);
@@ -379,7 +379,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58913265), MssgGral = c.cu(58856337) });
 
                         CLS_VerificationNotificationsBL verificarNOT = new CLS_VerificationNotificationsBL();
-                        verificarNOT.ValidateGeneralNOT69B_ByList(Origen, TipoVerificacion, out flag, ref sqlCon, Lastid_OTH, SaveInvoiceV, InvoiceModule, OriginVer, LogName);
+                        verificarNOT.ValidateGeneralNOT69B_ByList(Origen, TipoVerificacion, ref flag, ref sqlCon, Lastid_OTH, SaveInvoiceV, InvoiceModule, OriginVer, LogName);
                         if (flag == false)
                         {
                             insertBitacoraProcesosBlackLists(IdBitacoraProceso, ("FIN DE PASO  INICIO DE ARCHIVOS DE VERIFICACIÓN"), ("Proceso Terminado con errores"), string.Empty);
@@ -428,7 +428,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58913720), MssgGral = c.cu(58856337) });
 
 
-                        NewResumen69B(Origen, out flag, ref sqlCon);
+                        NewResumen69B(Origen, ref flag, ref sqlCon);
                         if (flag == false)
                         {
                             insertBitacoraProcesosBlackLists(IdBitacoraProceso, ("INSERT INTO TABLA RESUMEN "), ("Proceso Terminado con errores"), string.Empty);
@@ -451,7 +451,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     // disposed before it is replaced, so repeated runs do not keep old tables
                     // alive.
                     if (dtResultGeneral != null) dtResultGeneral.Dispose();
-                    dtResultGeneral = LoadGridGeneralA69B(CLS_Enums_Info.LoadType.CargarGridVericacion, TipoVerificacion, Origen, out flag, ref sqlCon);
+                    dtResultGeneral = LoadGridGeneralA69B(CLS_Enums_Info.LoadType.CargarGridVericacion, TipoVerificacion, Origen, ref flag, ref sqlCon);
                     if (flag == false)
                     {
                         insertBitacoraProcesosBlackLists(IdBitacoraProceso, ("CARGA DE EXCEL POR GRID"), ("Proceso Terminado con errores"), string.Empty);
@@ -475,7 +475,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         NumeroPaso = c.cu(58913352);
                         DescripcionPaso = c.cu(58913394);
                         if (dtResultDOFGeneral != null) dtResultDOFGeneral.Dispose();
-                        dtResultDOFGeneral = verificarDOF.LoadGridDOFGeneralA69B(Origen, CLS_Enums_Info.LoadType.CargarGridVericacion, out flag, ref sqlCon);
+                        dtResultDOFGeneral = verificarDOF.LoadGridDOFGeneralA69B(Origen, CLS_Enums_Info.LoadType.CargarGridVericacion, ref flag, ref sqlCon);
                         if (flag == false)
                         {
                             insertBitacoraProcesosBlackLists(IdBitacoraProceso, ("CARGA DE EXCEL POR GRID DOF"), ("Proceso Terminado con errores"), string.Empty);
@@ -493,7 +493,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         DescripcionPaso = c.cu(58913281);
                         if (dtResultNotifGeneral != null) dtResultNotifGeneral.Dispose();
                         CLS_VerificationNotificationsBL verificarNOT = new CLS_VerificationNotificationsBL();
-                        dtResultNotifGeneral = verificarNOT.LoadGridNOTGeneralA69B(Origen, CLS_Enums_Info.LoadType.CargarGridVericacion, out flag, ref sqlCon);
+                        dtResultNotifGeneral = verificarNOT.LoadGridNOTGeneralA69B(Origen, CLS_Enums_Info.LoadType.CargarGridVericacion, ref flag, ref sqlCon);
                         if (flag == false)
                         {
                             insertBitacoraProcesosBlackLists(IdBitacoraProceso, ("CARGA DE EXCEL POR GRID NOT"), ("Proceso Terminado con errores"), string.Empty);
@@ -510,7 +510,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         NumeroPaso = c.cu(58913327);
                         DescripcionPaso = c.cu(58913497);
                         if (dtResumenGeneral != null) dtResumenGeneral.Dispose();
-                        dtResumenGeneral = LoadGridGeneralResumen69B(Origen, CLS_Enums_Info.LoadType.CargarGridVericacion, CLS_Enums_Info.GeneralOrIndividual.General, out flag, ref sqlCon);
+                        dtResumenGeneral = LoadGridGeneralResumen69B(Origen, CLS_Enums_Info.LoadType.CargarGridVericacion, CLS_Enums_Info.GeneralOrIndividual.General, ref flag, ref sqlCon);
                         if (flag == false)
                         {
                             insertBitacoraProcesosBlackLists(IdBitacoraProceso, ("CARGA DE EXCEL POR GRID Resumen"), ("Proceso Terminado con errores"), string.Empty);
@@ -529,7 +529,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     DescripcionPaso = c.cu(58913486);
                     // The returned log text can be null. The process log therefore stores an empty
                     // string in that case, while the callback receives the raw value.
-                    var log = UltimaVerificacion(CLS_Enums_Info.ArticleType.Articulo69B, out flag);
+                    var log = UltimaVerificacion(CLS_Enums_Info.ArticleType.Articulo69B, ref flag);
                     if (flag == false)
                     {
                         insertBitacoraProcesosBlackLists(1, ("ULTIMA VERIFICACIÓN"), ("Proceso Terminado con errores"), string.Empty);

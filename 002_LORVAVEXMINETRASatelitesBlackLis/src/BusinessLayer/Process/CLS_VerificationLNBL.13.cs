@@ -3,16 +3,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
     using System;
     using System.Data;
     using System.Data.SqlClient;
-    using LORVAVEX.MINETRA.Core.BusinessLayer;
-    using LORVAVEX.MINETRA.Core.DataLayer;
-    using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Catalog;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verification;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-    using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Catalog;
     using LORVAVEX.PROCNASA.BackgroundTask;
-    using LORVAVEX.PROCNASA.Satelites.SATCore.BusinessLayer;
-    using LORVAVEX.PROCNASA.Satelites.SATCore.DataLayer;
 
     public partial class CLS_VerificationLNBL
     {

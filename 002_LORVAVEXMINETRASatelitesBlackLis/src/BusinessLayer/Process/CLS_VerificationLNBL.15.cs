@@ -452,7 +452,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 LORVAVEX.PROCNASA.GLOBAL.CONFIG.CONN_STRING_PASS = LORVAVEX.PROCNASA.GLOBAL.CONFIG.PassConnectionString;
                 LORVAVEX.PROCNASA.GLOBAL.CONFIG.CONN_STRING_BOOK = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
 
-                LORVAVEX.PROCNASA.GLOBAL.CONFIG.CLAVE_SISTEMA = Minetra.EbookCrypt.UseCrypt();
+                LORVAVEX.PROCNASA.GLOBAL.CONFIG.CLAVE_SISTEMA = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Various.CLS_ConstValues.CLAVE_SISTEMA;
 
                 // Only the System database is checked. If the check fails, CONFIG has already been
                 // switched to this project.

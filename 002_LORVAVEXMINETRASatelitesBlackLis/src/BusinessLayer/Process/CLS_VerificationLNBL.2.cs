@@ -9,30 +9,12 @@ using System.Linq;
 using System.Threading;
 using System.Web.Services.Protocols;
 using Ionic.Zip;
-using LORVAVEX.MINETRA.Connect;
-using LORVAVEX.MINETRA.Logic.LogicLayer;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Service;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Utilities;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CAT;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Process;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.OrianaBAL;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.XmlServices;
 using LORVAVEX.MINETRA.WinForms.Common;
-using LORVAVEX.MINETRA.WinForms.Common.Container;
 using ClosedXML.Excel;
-using LORVAVEX.MINETRA.Core.BusinessLayer;
-using LORVAVEX.MINETRA.Core.EntityObjects;
-using LORVAVEX.MINETRA.Logic.BAL;
-using LORVAVEX.ENTERPRISE.Entity.ORIANA;
 using LORVAVEX.PROCNASA.BackgroundTask;
-using ThoughtWorks.QRCode.Codec;
-using LORVAVEX.MINETRA.Logic.FinancesModule.ChartOfAccounts;
-using LORVAVEX.MINETRA.Logic.SecurityModule.Base;
-using LORVAVEX.MINETRA.Public.Extras.SendGrid;
 using System.Runtime.Remoting.Contexts;
-using LORVAVEX.MINETRA.Public.Extras.COLS_Firmas;
-using LORVAVEX.MINETRA.Public.Extras;
 using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
 
 
@@ -314,8 +296,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 // A bare exception is thrown only to jump into the catch, so a failed send ends in
                 // StopByError rather than Finish.
                 if (!_resultado) throw new Exception();
-                // Without SendForm.SI, success raises no Finish event.
-                if (SendForm == SendForm.SI) Finish("Proceso Terminado con exito!!!");
+                // Without SendForm.ConFormulario, success raises no Finish event.
+                if (SendForm == SendForm.ConFormulario) Finish("Proceso Terminado con exito!!!");
 
             }
             catch (Exception)

@@ -9,38 +9,19 @@ using System.Reflection;
 
 using CoreProject = LORVAVEX.MINETRA.CoreFoundation;
 using MinetraCore = LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer;
-using MinetraPresentation = LORVAVEX.MINETRA.Presentation.Forms;
 using Procnasa = LORVAVEX.PROCNASA.BusinessLayer;
 using Backgrounds = LORVAVEX.PROCNASA.BackgroundTask;
-using Profiling = LORVAVEX.PROCNASA.Configuration;
 using EntityObjectCore = LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
 using EntityObjectBLnet = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-using EntityObjectMinetra = LORVAVEX.MINETRA.RecursosFinancieros.DatosComunes.EntityObjects;
-using EntityObjectLex = LORVAVEX.LexBook.EntityObjects;
-using EntityobjectProcnasa = LORVAVEX.PROCNASA.EntityObjects;
-using EntityObjectinteg = LORVAVEX.LORVAVEXIntegration.EntityObjetcs;
-using PacACProcnasa = LORVAVEX.PROCNASA.Presentation.Printer.PacAc;
-using PacCCProcnasa = LORVAVEX.PROCNASA.Presentation.Printer.PacCc;
-using PacEMProcnasa = LORVAVEX.PROCNASA.Presentation.Printer.PacEm;
-using PagProcnasa = LORVAVEX.PROCNASA.Presentation.Printer.Pag;
 using DefaultBooksBAL = LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks;
 using EntityObjects = LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
-using IBJournalBAL = LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.IBJournal;
 using InternalBookBAL = LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks;
-using ReceiptBAL = LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.Receipt;
-using ComprobanteBAL = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Comprobantes;
 using ComprobanteDAL = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes;
-using LORVAVEX.PROCNASA.INTEGRATION.Library;
 using System.Runtime.InteropServices;
-using Hanselman.ForEachAsync;
 using System.Collections.Concurrent;
 using BlackListsBAL = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer;
 using BlackListsDAL = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer;
-using LORVAVEX.PROCNASA.INTEGRATION.Library.Control;
-using LORVAVEX.PROCNASA.INTEGRATION.Library.Structs;
-using LORVAVEX.PROCNASA.LIB.BusinessLayer.Utilities;
 using System.Xml.Serialization;
-using LORVAVEX.MINETRA.Satelites.Utils;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.DefaultBooks;
 using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
 using MinetraEntityObject = LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
@@ -49,7 +30,6 @@ using System.Data.SqlClient;
 using LORVAVEX.PROCNASA.BackgroundTask;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verification;
-using LORVAVEX.MINETRA.RecursosFinancieros.Comunes.BusinessLayer.Interfaces;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification;
 using LORVAVEX.PROCNASA.BusinessLayer;
@@ -308,10 +288,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     // A failed delete is swallowed, so cleanup never replaces an export or send
                     // exception, which still reaches the outer catch. The folder is removed only
-                    // when DeleteFile is Borrar.
+                    // when DeleteFile is Eliminar.
                     try
                     {
-                        if (DeleteFile == EntityObjectBLnet.CLS_Enums_Info.DeleteFile.Borrar && System.IO.Directory.Exists(linkg))
+                        if (DeleteFile == EntityObjectBLnet.CLS_Enums_Info.DeleteFile.Eliminar && System.IO.Directory.Exists(linkg))
                         {
                             System.IO.Directory.Delete(linkg, true);
                         }

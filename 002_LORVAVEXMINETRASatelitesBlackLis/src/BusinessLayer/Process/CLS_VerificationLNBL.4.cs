@@ -7,10 +7,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
     using LORVAVEX.PROCNASA.BackgroundTask;
 
-    using MINETRA.CoreFoundation.Tools;
     using MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-    using MINETRA.Satelites.BlackListsNET.Core.EntityObjects.BlackList69;
-    using MINETRA.Satelites.BlackListsNET.Core.EntityObjects.BlackList69B;
     using MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
     using MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Process;
     using Core.EntityObjects.Resources.Languages;
@@ -19,8 +16,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
     using Core.DataLayer;
     using MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks;
     using MINETRA.CoreFoundation.eBook.EntityObjects.DefaultBooks;
-    using MINETRA.CoreFoundation.eBook.EntityObjects.BusinessModel;
-    using MINETRA.CoreFoundation.eBook.BusinessLayer.BusinessModel;
     #endregion
 
     public partial class CLS_VerificationLNBL
@@ -457,9 +452,9 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     throw new Exception();
                 }
-                // Finish runs only when SendForm is FormEnviado; otherwise the caller closes the
+                // Finish runs only when SendForm is ConFormulario; otherwise the caller closes the
                 // process.
-                if (SendForm == CLS_Enums_Info.SendForm.FormEnviado)
+                if (SendForm == CLS_Enums_Info.SendForm.ConFormulario)
                 {
                     this.Finish(MessageResourcesLibrary.MensajeFinish);
                 }
@@ -530,7 +525,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     throw new Exception();
                 }
-                if (SendForm == CLS_Enums_Info.SendForm.FormEnviado)
+                if (SendForm == CLS_Enums_Info.SendForm.ConFormulario)
                 {
                     this.Finish(MessageResourcesLibrary.MensajeFinish);
                 }

@@ -13,17 +13,14 @@ using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.DefaultBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Artdata81;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verification;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataAccessLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 
 using LORVAVEX.MINETRA.CoreFoundation.EntityObjects;
 using LORVAVEX.PROCNASA.BusinessLayer;
 using LORVAVEX.PROCNASA.Classes;
 using LORVAVEX.PROCNASA.DataAccess;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.CommonFunctionsLibraries;
 
 using System.IO;
 using System.Reflection;
@@ -39,7 +36,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// Emails the concentrated report for an article. It validates the company, SMTP settings
         /// and template, resolves the recipients, then exports one report per module (two for
         /// Ambos), zips them, sends them when SendMail is Enviar, and deletes the files when
-        /// DeleteFile is Borrar. Errors never escape: they go to AddError and _result is set to
+        /// DeleteFile is Eliminar. Errors never escape: they go to AddError and _result is set to
         /// false.
         /// </summary>
         public virtual void SendMailConcentradoLNAll(CLS_Enums_Info.ArticleType Article, CLS_Enums_Info.InvoicesModule Modulo, CLS_Enums_Info.SendMail SendMail, CLS_Enums_Info.DeleteFile DeleteFile, SqlConnection Connection, ref bool _result)
@@ -369,7 +366,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         {
                             // Any error while deleting is ignored, so cleanup never replaces the
                             // exception from the export or send.
-                            if (DeleteFile == CLS_Enums_Info.DeleteFile.Borrar)
+                            if (DeleteFile == CLS_Enums_Info.DeleteFile.Eliminar)
                             {
                                 if (File.Exists(pathNameFileExportedLN))
                                 {
@@ -699,7 +696,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// as its own statement, so a failure part way through leaves the earlier rows inserted.
         /// Any exception propagates to the caller.
         /// </summary>
-        public void AddBitarcoraVerification(string origen, DataTable dt)
+        public void AddBitarcoraVerification(CLS_Enums_Info.OriginVerification origen, DataTable dt)
         {
             string fechaPublicacion, fechaCertificacion, fechaActualizacion;
             string valores;

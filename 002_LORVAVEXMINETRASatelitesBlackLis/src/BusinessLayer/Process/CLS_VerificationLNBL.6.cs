@@ -382,10 +382,8 @@ tmpStrOrigen, CONFIG.SystemConnectionString);
                                 MssgDet = "Consultando DOF...",
                                 MssgGral = "69B"
                             });
-                            // No connection is passed here, unlike the same call in
-                            // LoadDefaultValuesTotal.
                             dtResultDOFIndividual = _offical.LoadGridDOFIndividualA69B(Origen, CLS_Enums_Info.LoadType.CargarGridOrdenado,
-                           ref _result);
+                           ref _result, ref sqlConn);
                             if (!_result) { throw new Exception(); }
 
                             callback.FireEvent(new CLS_BackgroundResponseInfo
@@ -420,10 +418,10 @@ tmpStrOrigen, CONFIG.SystemConnectionString);
                                 MssgGral = "69B"
                             });
 
-                            // Called without the shared connection. The general notification table
+                            // The general notification table
                             // is sent under StepDTResults, the same step the general grids use.
                             dtResultNotifGeneral = _notif.LoadGridNOTGeneralA69B(Origen, CLS_Enums_Info.LoadType.CargarGridOrdenado,
-                             ref _result);
+                             ref _result, ref sqlConn);
                             if (!_result) { throw new Exception(); }
                             callback.FireEvent(new CLS_BackgroundResponseInfo
                             { StepCustom = CLS_Enums_Info.HistorialCloudTask_Step.StepDTResults, TableValue = dtResultNotifGeneral });

@@ -12,8 +12,8 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA;
-using LORVAVEX.EVRERA.BackgroundTask;
-using LORVAVEX.EVRERA.BusinessLayer;
+using LORVAVEX.PROCNASA.BackgroundTask;
+using LORVAVEX.PROCNASA.BusinessLayer;
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 {
     public partial class CLS_VerificationLNBL

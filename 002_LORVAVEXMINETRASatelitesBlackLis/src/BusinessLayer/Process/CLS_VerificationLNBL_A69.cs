@@ -68,7 +68,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 DescripcionPaso = "Validar que los libros con los actualizados.";
                 callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = "BACKGROUND_PROCESS_STATIC_TEXT", MssgDet = "Validando el libro.", MssgGral = "Validar que los libros con los actualizados." });
 
-                DwBl.ValidateBookArticulos69And69B(CLS_DownloadBL.DownloadI.Download, ref _result);
+                DwBl.ValidateBookArticulos69And69B("LN.TB_ART_69A", ref _result);
                 if (!_result)
                 {
                     AddError(String.Concat(DwBl.ErrorList));
@@ -79,7 +79,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                 // This step uses LayoutPath from the download step, so the download must come
                 // first.
-                DwBl.ValidateBookLN(LayoutPath, CLS_DownloadBL.LNBL.LNBL, ref _result);
+                DwBl.ValidateBookLN(LayoutPath, "LN.TB_ART_69", ref _result);
                 if (!_result)
                 {
                     throw new System.Exception();
@@ -89,7 +89,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 DescripcionPaso = "Validar los Store procedure de la base de datos y actualizarlos de ser necesario.";
                 // The stored procedures are checked, and updated if needed, before the
                 // verification step that runs against the database.
-                DwBl.ValidateStoreProcedure(CLS_DownloadBL.DownloadI.Download, ref _result);
+                DwBl.ValidateStoreProcedure("LN.TB_ART_69A", ref _result);
 
                 if (!_result)
                 {
@@ -270,7 +270,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 DescripcionPaso = "Validar que los libros con los actualizados.";
                 callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = "BACKGROUND_PROCESS_STATIC_TEXT", MssgDet = "Validando el libro.", MssgGral = "Validar que los libros con los actualizados." });
 
-                DwBl.ValidateBookArticulos69And69B(CLS_DownloadBL.DownloadI.Download, ref _result);
+                DwBl.ValidateBookArticulos69And69B("LN.TB_ART_69A", ref _result);
                 if (!_result)
                 {
                     AddError(String.Concat(DwBl.ErrorList));
@@ -279,7 +279,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                 callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = "BACKGROUND_PROCESS_STATIC_TEXT", MssgDet = "Validando la información del layout.", MssgGral = "Validar que los libros con los actualizados." });
 
-                DwBl.ValidateBookLN(LayoutPath, CLS_DownloadBL.LNBL.LNBL, ref _result);
+                DwBl.ValidateBookLN(LayoutPath, "LN.TB_ART_69", ref _result);
                 if (!_result)
                 {
                     throw new System.Exception();
@@ -287,7 +287,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                 NumeroPaso = "1.3";
                 DescripcionPaso = "Validar los Store procedure de la base de datos y actualizarlos de ser necesario.";
-                DwBl.ValidateStoreProcedure(CLS_DownloadBL.DownloadI.Download, ref _result);
+                DwBl.ValidateStoreProcedure("LN.TB_ART_69A", ref _result);
 
                 if (!_result)
                 {
@@ -447,7 +447,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 DescripcionPaso = "Validar que los libros con los actualizados.";
                 callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = "BACKGROUND_PROCESS_STATIC_TEXT", MssgDet = "Validando el libro.", MssgGral = "Validar que los libros con los actualizados." });
 
-                DwBl.ValidateBookArticulos69And69B(CLS_DownloadBL.DownloadI.Download, ref _result);
+                DwBl.ValidateBookArticulos69And69B("LN.TB_ART_69A", ref _result);
                 if (!_result)
                 {
                     AddError(String.Concat(DwBl.ErrorList));
@@ -456,7 +456,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                 callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = "BACKGROUND_PROCESS_STATIC_TEXT", MssgDet = "Validando la información del layout.", MssgGral = "Validar que los libros con los actualizados." });
 
-                DwBl.ValidateBookLN(LayoutPath, CLS_DownloadBL.LNBL.LNBL, ref _result);
+                DwBl.ValidateBookLN(LayoutPath, "LN.TB_ART_69", ref _result);
                 if (!_result)
                 {
                     throw new System.Exception();
@@ -464,7 +464,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                 NumeroPaso = "1.3";
                 DescripcionPaso = "Validar los Store procedure de la base de datos y actualizarlos de ser necesario.";
-                DwBl.ValidateStoreProcedure(CLS_DownloadBL.DownloadI.Download, ref _result);
+                DwBl.ValidateStoreProcedure("LN.TB_ART_69A", ref _result);
 
                 if (!_result)
                 {

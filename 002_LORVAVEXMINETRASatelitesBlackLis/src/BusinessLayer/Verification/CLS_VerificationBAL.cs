@@ -6,16 +6,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
     using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
     using LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Download;
-    using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
+    using Funciones = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Catalogos;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Download;
-    using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Reports;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
-    using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Verification;
     using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA;
     using LORVAVEX.MINETRA.WinForms.Common;
     using LORVAVEX.PROCNASA;
@@ -541,9 +539,9 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                 }
                 // Obtener RFCs de proveedores y/o cliente, dependiendo el Filtro
                 CLS_Articulo69DAL Articulo69DAL = new CLS_Articulo69DAL();
-                // OriginType.GeneralE reads suppliers and customers together. Any other origin is
+                // OriginType.Todos reads suppliers and customers together. Any other origin is
                 // passed on to pick one of them.
-                if (Origen != OriginType.GeneralE)
+                if (Origen != OriginType.Todos)
                 {
                     dtRFCsTemp = Articulo69DAL.GetSuppliersOrClient(Origen, Connection);
                 }
@@ -807,7 +805,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                 string SaveIn = ConnectionHelper.LNDownloadTableName;
                 // Obtener RFCs de proveedores y/o cliente, dependiendo el Filtro
                 CLS_Articulo69DAL Articulo69DAL = new CLS_Articulo69DAL();
-                if (Origen != OriginType.GeneralE)
+                if (Origen != OriginType.Todos)
                 {
                     dtRFCsTemp = Articulo69DAL.GetSuppliersOrClient(Origen, Connection);
                 }
@@ -859,7 +857,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                     DataTable dtRFCsList = new DataTable();
                     dtRFCsList.Columns.Add("RFC", typeof(string));
                     // Obtenemos los RFCs a procesar de la tabla de clientes o proveedores
-                    if (Origen != OriginType.GeneralE)
+                    if (Origen != OriginType.Todos)
                     {
                         // The RFC list is queried a second time here. The service receives
                         // dtRFCsList, while the RFC individual table further down is filled from

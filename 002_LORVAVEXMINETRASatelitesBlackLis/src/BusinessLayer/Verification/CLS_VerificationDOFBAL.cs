@@ -11,12 +11,10 @@ using System.Threading;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Download;
 using LORVAVEX.PROCNASA;
 using LORVAVEX.PROCNASA.BackgroundTask;
-using LORVAVEX.PROCNASA.ComponentModel;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using System.Xml;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
-using MinetraCore.Latam;
 using System.IO;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA;
 
@@ -104,7 +102,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                     {
                         CLS_Articulo69DAL dl = new CLS_Articulo69DAL();
 
-                        if (Origen != OriginType.Ambos)
+                        if (Origen != OriginType.Todos)
                         {
                             // Ambos selects clients and suppliers together. Any other origin
                             // selects only that side.
@@ -163,7 +161,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                     DataRow dr;
                     dtTemp = null;
                     CLS_Articulo69DAL DataLayerArt69B = new CLS_Articulo69DAL();
-                    if (Origen != OriginType.Ambos)
+                    if (Origen != OriginType.Todos)
                     {
                         dtTemp = DataLayerArt69B.GetSuppliersOrClient(Origen, Connection);
                     }

@@ -7,7 +7,6 @@ using System.Data.SqlTypes;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.ValidateRFCNASA;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.LogServiceLORVAVEX;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;

@@ -34,6 +34,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
 
         #region Properties
         private string _ConnectionString;
+        private CLS_ComprobantesScripts cHelper = new CLS_ComprobantesScripts();
         public string ConnectionString
         {
             get { return this._ConnectionString; }
@@ -81,7 +82,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 // PRM_Origen.
                 parametros.Add("PRM_RFC", RFC);
                 parametros.Add("PRM_Origen", Origin);
-                if (Module == InvoicesModule.Facturacion)
+                if (Module == InvoicesModule.Guardata)
                 {
                     _dHeader = SqlHelper.GetTableFromStoredProcedure("USP_Comprobantes_GetRelatedInvoicesByRFCAndOrigin", parametros, this.ConnectionString, 999);
                     _dDetails = SqlHelper.GetTableFromStoredProcedure("USP_Comprobantes_GetRelatedInvoicesDetailsByRFCAndOrigin", parametros, this.ConnectionString, 999);
@@ -144,7 +145,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
 
                 // Facturacion reads the header table in the connection's own dbo schema; every
                 // other module value reads it from the minetra-audit-viewer database.
-                if (Module == InvoicesModule.Facturacion)
+                if (Module == InvoicesModule.Guardata)
                 {
                     _HeaderTableName = objTable.GetHeaderTableName(cFurnAlias);
                     _cSchema = "dbo.";
@@ -226,7 +227,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 string _Condicion = string.Empty;
                 // Unlike GetResult, the lookup here uses the view names cFurn and cClnt rather
                 // than the two-letter aliases, and the seal column name differs by module.
-                if (Module == InvoicesModule.Facturacion)
+                if (Module == InvoicesModule.Guardata)
                 {
                     _HeaderTableName = objTable.GetHeaderTableName(cFurn);
                     _CampoSelloSAT = "selloSAT";
@@ -292,7 +293,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 // declare and set before running the text. Facturacion reads from dbo; any other
                 // module reads from minetra-audit-viewer, with the complement, payment and
                 // related-document tables listed ahead of the header.
-                if (Module == InvoicesModule.Facturacion)
+                if (Module == InvoicesModule.Guardata)
                 {
                     _HeaderTableName = objTable.GetHeaderTableName(cFurnAlias);
                     _ArticulosCFDSchema = "[DC].[CFD],";
@@ -361,7 +362,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 // Facturacion pairs the header with the DC and DP tables; any other module pairs
                 // it with DA and DR in the audit database. Both join details on UUIDPago and the
                 // document table on DocumentoPagoID.
-                if (Module == InvoicesModule.Facturacion)
+                if (Module == InvoicesModule.Guardata)
                 {
                     _HeaderTableName = objTable.GetHeaderTableName(cFurnAlias);
                     _DcDp = objTable.GetHeaderTableName(cDetailsAlias);
@@ -572,7 +573,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
 
                 if (!string.IsNullOrEmpty(_htFurn))
                 {
-                    if (Modulo == InvoicesModule.Facturacion || Modulo == InvoicesModule.Ambos)
+                    if (Modulo == InvoicesModule.Guardata || Modulo == InvoicesModule.Ambos)
                     {
                         _sbBuilder.AppendLine(@"with");
                         _sbBuilder.AppendLine(_Declarations.Replace("[dbo]", string.Empty) ?? string.Empty);
@@ -829,7 +830,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                         _sbBuilder.AppendLine(@";");
                     }
                 }
-                else if (Modulo == InvoicesModule.Facturacion)
+                else if (Modulo == InvoicesModule.Guardata)
                 {
                     if (string.IsNullOrEmpty(_htFurn))
                     {
@@ -939,7 +940,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
 
                 // Same table and database choice as in GetResult; both query branches below differ
                 // only in that choice.
-                if (Module == InvoicesModule.Facturacion)
+                if (Module == InvoicesModule.Guardata)
                 {
                     _HeaderTableName = objTable.GetHeaderTableName(cFurnAlias);
                     _cSchema = "dbo.";
@@ -962,7 +963,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                     // is searched as an empty string.
                     string _uuid = (UUID ?? string.Empty).Replace("'", "''");
 
-                    if (Module == InvoicesModule.Facturacion)
+                    if (Module == InvoicesModule.Guardata)
                     {
                         // with(nolock) lets the read see uncommitted rows, so a UUID written in an
                         // open transaction can be found before it commits.
@@ -1030,7 +1031,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 string _uuid = (UUID ?? string.Empty).Replace("'", "''");
 
 
-                if (Module == InvoicesModule.Facturacion)
+                if (Module == InvoicesModule.Guardata)
                 {
                     _HeaderTableName = objTable.GetHeaderTableName(cFurnAlias);
 

@@ -370,7 +370,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.DOF
                     sbScript.AppendLine(",dof.[EstatusInvestigacionGeneral] ");
                     sbScript.AppendLine(",dof.[UsuarioCambioEstatusGeneral] ");
                     sbScript.AppendLine(",RP." + DB.Proveedores.CLS_Reporte_Operacion_PDFDAL.IdNegocio + " AS [VerificarRFC] ");
-                    sbScript.AppendLine(",'" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.NADA) + "' AS [ForzadoDOF] ");
+                    sbScript.AppendLine(",'" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.Ninguno) + "' AS [ForzadoDOF] ");
                     sbScript.AppendLine(",o.[id] ORG_ID ");
                     sbScript.AppendLine(",o.[organization_name] AS [ORG_NAME] ");
                     sbScript.AppendLine(",PI.[id] PI_ID "); 
@@ -401,15 +401,15 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.DOF
                     sbScript.AppendLine("");
                     #region SELECT FINAL
                     // Any list row whose FhaAltaDoc is 20 or more days before ULTIMAACTUALIZACION
-                    // is first retagged to the NADA origin and then deleted. Only rows under 20
+                    // is first retagged to the Ninguno origin and then deleted. Only rows under 20
                     // days old survive. For example, day 1 against day 21 gives DATEDIFF 20 and
                     // the row is dropped; day 2 against day 21 gives 19 and the row is kept.
                     sbScript.Append(@"
 IF EXISTS ( SELECT *  FROM #rfcDOF69BGeneralLista WHERE DATEDIFF(day, FhaAltaDoc, ULTIMAACTUALIZACION) >= 20 AND ORIGEN_GENERAL = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.DOF69B) + @"')
 BEGIN
-    UPDATE t SET t.ORIGEN_GENERAL =  '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.NADA) + @"' FROM #rfcDOF69BGeneralLista t WHERE DATEDIFF(day, FhaAltaDoc, ULTIMAACTUALIZACION) >= 20 AND ORIGEN_GENERAL = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.DOF69B) + @"'
+    UPDATE t SET t.ORIGEN_GENERAL =  '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.Ninguno) + @"' FROM #rfcDOF69BGeneralLista t WHERE DATEDIFF(day, FhaAltaDoc, ULTIMAACTUALIZACION) >= 20 AND ORIGEN_GENERAL = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.DOF69B) + @"'
 END
-Delete from #rfcDOF69BGeneralLista where ORIGEN_GENERAL = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.NADA) + @"'
+Delete from #rfcDOF69BGeneralLista where ORIGEN_GENERAL = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.Ninguno) + @"'
 
     IF EXISTS (SELECT * FROM #rfcDOF69BGeneralLista X )
        BEGIN  
@@ -531,7 +531,7 @@ Delete from #rfcDOF69BGeneralLista where ORIGEN_GENERAL = '" + Convert.ToInt32(E
                     sbScript.AppendLine(",dof.[EstatusInvestigacionGeneral] ");
                     sbScript.AppendLine(",dof.[UsuarioCambioEstatusGeneral] ");
                     sbScript.AppendLine(",RP." + DB.Proveedores.CLS_Reporte_Operacion_PDFDAL.IdNegocio + " AS [VerificarRFC] ");
-                    sbScript.AppendLine(",'" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.NADA) + "' AS [ForzadoDOF] ");
+                    sbScript.AppendLine(",'" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.Ninguno) + "' AS [ForzadoDOF] ");
                     sbScript.AppendLine(",o.[id] ORG_ID ");  
                     sbScript.AppendLine(",o.[organization_name] ORG_NAME ");
                     sbScript.AppendLine(",PI.[id] PI_ID "); 
@@ -565,15 +565,15 @@ Delete from #rfcDOF69BGeneralLista where ORIGEN_GENERAL = '" + Convert.ToInt32(E
 
                     #region SELECT FINAL
                     // Same 20-day rule as the general list. A row whose FhaAltaDoc is at least 20
-                    // days before ULTIMAACTUALIZACION is retagged to NADA and deleted. An empty
+                    // days before ULTIMAACTUALIZACION is retagged to Ninguno and deleted. An empty
                     // list leaves @inputRFCDOF untouched, because the ELSE branch reads from a
                     // WHERE 1=2 query that returns no rows.
                     sbScript.Append(@"
 IF EXISTS ( SELECT *  FROM #rfcDOF69BIndividualLista WHERE DATEDIFF(day, FhaAltaDoc, ULTIMAACTUALIZACION) >= 20 AND ORIGEN_INDIV = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.DOF69B) + @"')
 BEGIN
-    UPDATE t SET t.ORIGEN_INDIV =  '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.NADA) + @"' FROM #rfcDOF69BIndividualLista t WHERE DATEDIFF(day, FhaAltaDoc, ULTIMAACTUALIZACION) >= 20 AND ORIGEN_INDIV = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.DOF69B) + @"'
+    UPDATE t SET t.ORIGEN_INDIV =  '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.Ninguno) + @"' FROM #rfcDOF69BIndividualLista t WHERE DATEDIFF(day, FhaAltaDoc, ULTIMAACTUALIZACION) >= 20 AND ORIGEN_INDIV = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.DOF69B) + @"'
 END
-Delete from #rfcDOF69BIndividualLista where ORIGEN_INDIV = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.NADA) + @"' 
+Delete from #rfcDOF69BIndividualLista where ORIGEN_INDIV = '" + Convert.ToInt32(EntityObjects.CLS_Enums_Info.ArticleType.Ninguno) + @"' 
 
     IF EXISTS (SELECT * FROM #rfcDOF69BIndividualLista X )
        BEGIN  

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
-using LORVAVEX.EVRERA.DataAccess;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Digitalizador;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
@@ -32,8 +32,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Digitalizador 
     public CLS_Digitalizador_DAL() {
       // The connection string is taken from global config only when it is non-empty; otherwise it
       // stays null until a caller sets ConnectionString.
-      if (!string.IsNullOrEmpty(LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString)) 
-        ConnectionString = LORVAVEX.EVRERA.GLOBAL.CONFIG.SystemConnectionString; 
+      if (!string.IsNullOrEmpty(LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString)) 
+        ConnectionString = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString; 
     }
     #endregion
 

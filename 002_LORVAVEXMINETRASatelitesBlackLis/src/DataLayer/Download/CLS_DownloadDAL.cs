@@ -80,7 +80,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Download
             finally
             {
 
-                oBCP.Dispose();
+                ((IDisposable)oBCP).Dispose();
             }
 
         }
@@ -107,7 +107,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Download
                 }
                 finally
                 {
-                    oBCP.Dispose();
+                    ((IDisposable)oBCP).Dispose();
                 }
             }
             catch (Exception ex) { }
@@ -789,7 +789,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Download
                 }
                 finally
                 {
-                    oBCP.Dispose();
+                    ((IDisposable)oBCP).Dispose();
                 }
             }
             catch (Exception ex)

@@ -1325,7 +1325,7 @@ INSERT INTO TRAZA_REVISION_NOTY_EST(IdEmpresa,Id_Prov,RFC,RazonSocial,UsuarioCam
                 CLS_MAESTRA objMaestra = new CLS_MAESTRA();
                 objMaestra.GetHeaderTableName(BookName);
                 string strOrigin = string.Empty;
-                if (Origin != CLS_Enums_Info.OriginType.All)
+                if (Origin != CLS_Enums_Info.OriginType.Todos)
                     strOrigin = string.Format(" WHERE OriginRFC = {0}", Origin);
 
                 return SqlHelper.ExecuteDatatable("SELECT * FROM [" + HeaderTableName + "] WITH (NOLOCK) " + strOrigin + "", ConnectionString);

@@ -427,11 +427,11 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
             {
                 #region Full los datos temporales en el data.request
                  
-                var _ExecutablePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Replace(@"file:\", string.Empty);
+                var _ExecutablePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Replace(@"file:\", string.Empty).Replace("file:", string.Empty);
 
                 // The configuration file must exist before CLS_ConfigCorp reads it; otherwise the
                 // call stops here with this message.
-                if (!File.Exists(_ExecutablePath + @"Data\procnasa.xml"))
+                if (!File.Exists(_ExecutablePath + @"\Data\procnasa.xml"))
                 {
                     throw new Exception("No encontre el archivo de configuración en Data.Request!");
                 }

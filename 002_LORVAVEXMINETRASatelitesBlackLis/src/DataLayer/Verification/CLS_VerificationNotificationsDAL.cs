@@ -6,14 +6,8 @@ using System.Text;
 
 using static LORVAVEX.PROCNASA.GLOBAL;
 
-using Minetra.CRNASA.Entity;
 
-using LORVAVEX.MINETRA.DevHelpers;
-using LORVAVEX.MINETRA.DevHelpers.ClsCrypt;
-using LORVAVEX.MINETRA.DevHelpers.ClsObjectClass;
 
-using LORVAVEX.PROCNASA.Compartido;
-using LORVAVEX.PROCNASA.MODEL;
 using LORVAVEX.PROCNASA.DataAccess;
 
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;

@@ -1,0 +1,39 @@
+using System.Windows.Forms;
+
+/// <summary>
+/// Stand-in for the host's details screen, which is not part of this code (jobs.md J20): a window that
+/// shows what the menu option handed it.
+/// </summary>
+public class DetailsForm : Form
+{
+    #region Fields
+
+    private readonly Label label;
+
+    #endregion
+
+    #region Constructors
+
+    public DetailsForm()
+    {
+        label = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
+        Controls.Add(label);
+        ClientSize = new System.Drawing.Size(480, 240);
+        StartPosition = FormStartPosition.CenterParent;
+        Text = Name = nameof(DetailsForm);
+    }
+
+    #endregion
+
+    #region Methods
+
+    /// <summary>
+    /// Summary mode given by the menu option.
+    /// </summary>
+    public void bkj(bool value)
+    {
+        label.Text = value.ToString();
+    }
+
+    #endregion
+}

@@ -1,0 +1,27 @@
+using System.Windows.Forms;
+
+/// <summary>
+/// Stand-in for the host's main screen, which is not part of this code (jobs.md J20): a window that
+/// shows what the menu option handed it.
+/// </summary>
+public class MainForm : Form
+{
+    #region Fields
+
+    private readonly Label label;
+
+    #endregion
+
+    #region Constructors
+
+    public MainForm()
+    {
+        label = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
+        Controls.Add(label);
+        ClientSize = new System.Drawing.Size(480, 240);
+        StartPosition = FormStartPosition.CenterParent;
+        Text = Name = nameof(MainForm);
+    }
+
+    #endregion
+}

@@ -1,0 +1,39 @@
+using System.Windows.Forms;
+
+/// <summary>
+/// Stand-in for the host's search screen, which is not part of this code (jobs.md J20): a window that
+/// shows what the menu option handed it.
+/// </summary>
+public class SearchForm : Form
+{
+    #region Fields
+
+    private readonly Label label;
+
+    #endregion
+
+    #region Constructors
+
+    public SearchForm()
+    {
+        label = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
+        Controls.Add(label);
+        ClientSize = new System.Drawing.Size(480, 240);
+        StartPosition = FormStartPosition.CenterParent;
+        Text = Name = nameof(SearchForm);
+    }
+
+    #endregion
+
+    #region Methods
+
+    /// <summary>
+    /// Text to search given by the menu option.
+    /// </summary>
+    public void aww(string value)
+    {
+        label.Text = value.ToString();
+    }
+
+    #endregion
+}

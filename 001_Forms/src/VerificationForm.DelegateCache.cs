@@ -1,0 +1,24 @@
+using System.Data;
+
+public sealed partial class VerificationForm
+{
+    private sealed partial class DelegateCache
+    {
+        #region Methods
+
+        /// <summary>
+        /// Row actions of UpdateRowsStatus for the verified, pending-payment and pending-SAT tables: each
+        /// sets the row's investigation mark.
+        /// </summary>
+        public void aiy(DataRow row) { SetMark(row); }
+        public void aiz(DataRow row) { SetMark(row); }
+        public void aja(DataRow row) { SetMark(row); }
+
+        private static void SetMark(DataRow row)
+        {
+            row[ResourceStrings.acb(-136602480).ToUpper()] = true;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+using System.Data;
+
+public sealed partial class VerificationForm2
+{
+    private sealed partial class ProcessingContext
+    {
+        #region Methods
+
+        /// <summary>
+        /// Row actions of MarkRowsByRfc for the Article 69-B, preliminary, definitive and general tables:
+        /// each writes the text of the call into the row's investigation status column.
+        /// </summary>
+        public void aum(DataRow row) { SetStatus(row); }
+        public void aun(DataRow row) { SetStatus(row); }
+        public void auo(DataRow row) { SetStatus(row); }
+        public void aup(DataRow row) { SetStatus(row); }
+
+        private void SetStatus(DataRow row)
+        {
+            row[ResourceStrings.acb(-136602446).ToUpper()] = rfcList;
+        }
+
+        #endregion
+    }
+}

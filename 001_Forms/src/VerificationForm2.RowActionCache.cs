@@ -1,0 +1,24 @@
+using System.Data;
+
+public sealed partial class VerificationForm2
+{
+    private sealed partial class RowActionCache
+    {
+        #region Methods
+
+        /// <summary>
+        /// Row actions of MarkRowsByRfc for the Article 69-B, preliminary and definitive tables: each sets
+        /// the row's investigation mark.
+        /// </summary>
+        public void aue(DataRow row) { SetMark(row); }
+        public void auf(DataRow row) { SetMark(row); }
+        public void aug(DataRow row) { SetMark(row); }
+
+        private static void SetMark(DataRow row)
+        {
+            row[ResourceStrings.acb(-136602480).ToUpper()] = true;
+        }
+
+        #endregion
+    }
+}

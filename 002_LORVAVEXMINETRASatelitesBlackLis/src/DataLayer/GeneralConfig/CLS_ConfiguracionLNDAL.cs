@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
+using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
+using LORVAVEX.PROCNASA.DataAccess;
+
+namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.GeneralConfig
+{
+    /// <summary>
+    /// ConfiguracionLN Datalayer: one row holds the general settings.
+    /// </summary>
+    public class CLS_ConfiguracionLNDAL
+    {
+        #region Constants
+        public const string BookName = "ConfiguracionLN";
+        #endregion
+
+        #region Members
+        private string m_ConnectionString;
+        #endregion
+
+        #region Business Methods
+        /// <summary>
+        /// The book lives in the system database; without settings nothing is read.
+        /// </summary>
+        public CLS_ConfiguracionLNDAL()
+        {
+            if (LORVAVEX.PROCNASA.GLOBAL.CONFIG != null)
+            {
+                ConnectionString = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
+            }
+        }
+
+        public string ConnectionString
+        {
+            get
+            {
+                return m_ConnectionString;
+            }
+            set
+            {
+                m_ConnectionString = value;
+            }
+        }
+
+        private string HeaderTableName()
+        {
+            if (String.IsNullOrEmpty(ConnectionString))
+            {
+                return string.Empty;
+            }
+            CLS_MAESTRA cls_maestra = new CLS_MAESTRA
+            {
+                ConnectionString = ConnectionString
+            };
+            return cls_maestra.GetHeaderTableName(BookName);
+        }
+
+        /// <summary>
+        /// Returns the settings row with the lowest Id, or null when the book or the row is missing.
+        /// </summary>
+        public CLS_ConfiguracionLNInfo GetEntityObject()
+        {
+            string tableName = HeaderTableName();
+            if (!string.IsNullOrEmpty(tableName))
+            {
+                DataTable dt = SqlHelper.ExecuteDatatable(String.Format(@"Select TOP 1 * From {0} Order By Id", tableName), ConnectionString);
+                if (dt != null && dt.Rows.Count > 0)
+                {
+                    return getEntityObject(dt.Rows[0]);
+                }
+            }
+            return null;
+        }
+
+        private CLS_ConfiguracionLNInfo getEntityObject(DataRow row)
+        {
+            CLS_ConfiguracionLNInfo info = new CLS_ConfiguracionLNInfo();
+            if (row[CLS_ConfiguracionLNInfo.FieldNames.Id] != Convert.DBNull)
+            {
+                info.Id = Convert.ToInt32(row[CLS_ConfiguracionLNInfo.FieldNames.Id]);
+            }
+            if (row[CLS_ConfiguracionLNInfo.FieldNames.DirDescargaXML] != Convert.DBNull)
+            {
+                info.DirDescargaXML = row[CLS_ConfiguracionLNInfo.FieldNames.DirDescargaXML].ToString();
+            }
+            if (row[CLS_ConfiguracionLNInfo.FieldNames.DirDescargaCSV] != Convert.DBNull)
+            {
+                info.DirDescargaCSV = row[CLS_ConfiguracionLNInfo.FieldNames.DirDescargaCSV].ToString();
+            }
+            if (row[CLS_ConfiguracionLNInfo.FieldNames.IdProject] != Convert.DBNull && !String.IsNullOrEmpty(row[CLS_ConfiguracionLNInfo.FieldNames.IdProject].ToString()))
+            {
+                info.IdProject = Convert.ToInt32(row[CLS_ConfiguracionLNInfo.FieldNames.IdProject]);
+            }
+            if (row.Table.Columns.Contains(CLS_ConfiguracionLNInfo.FieldNames.UrlWebServices) && row[CLS_ConfiguracionLNInfo.FieldNames.UrlWebServices] != Convert.DBNull)
+            {
+                info.UrlWebServices = row[CLS_ConfiguracionLNInfo.FieldNames.UrlWebServices].ToString();
+            }
+            return info;
+        }
+
+        /// <summary>
+        /// Inserts the settings row and returns its Id, or 0 when the book does not exist.
+        /// </summary>
+        public Int32 Insert(CLS_ConfiguracionLNInfo ConfiguracionLN)
+        {
+            if (ConfiguracionLN != null && !String.IsNullOrEmpty(HeaderTableName()))
+            {
+                List<CLS_FieldValues> lstHeader = new List<CLS_FieldValues>();
+                lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.DirDescargaXML, ConfiguracionLN.DirDescargaXML, ModEnums.FieldType.STRING));
+                lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.DirDescargaCSV, ConfiguracionLN.DirDescargaCSV, ModEnums.FieldType.STRING));
+                lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.IdProject, ConfiguracionLN.IdProject.ToString().Trim(), ModEnums.FieldType.NUMERIC));
+                lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.UrlWebServices, ConfiguracionLN.UrlWebServices, ModEnums.FieldType.STRING));
+                return Functions.InsertinBook(BookName, lstHeader, null, ConnectionString);
+            }
+            return 0;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Data;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.MINETRA.CoreFoundation.Welravia.EntityObjects;
+using LORVAVEX.PROCNASA;
+
+namespace LORVAVEX.MINETRA.CoreFoundation.Welravia.BusinessLayer
+{
+    /// <summary>
+    /// The client's configuration (table ClientConfiguration of the Estuder database), with the
+    /// client's name.
+    /// </summary>
+    public class CLS_ClientConfiguration
+    {
+        #region Metodos
+        /// <summary>
+        /// The client's name, SMTP settings and administrator e-mail, or null when the client has
+        /// no configuration.
+        /// </summary>
+        public CLS_WelraviaConfigurationInfo GetConfig()
+        {
+            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT TOP 1 ClientName, SmtpServer, SmtpPort, SmtpLogin, SmtpPass, SmtpSSL, AdministratorEmail FROM ClientConfiguration ORDER BY Id",
+                GLOBAL.CONFIG.EstuderConnectionString);
+            if (table.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = table.Rows[0];
+            return new CLS_WelraviaConfigurationInfo
+            {
+                ClientName = row["ClientName"] == DBNull.Value ? null : row["ClientName"].ToString(),
+                SmtpServer = row["SmtpServer"] == DBNull.Value ? null : row["SmtpServer"].ToString(),
+                SmtpPort = row["SmtpPort"] == DBNull.Value ? 25 : Convert.ToInt32(row["SmtpPort"]),
+                SmtpLogin = row["SmtpLogin"] == DBNull.Value ? null : row["SmtpLogin"].ToString(),
+                SmtpPass = row["SmtpPass"] == DBNull.Value ? null : row["SmtpPass"].ToString(),
+                SmtpSSL = row["SmtpSSL"] != DBNull.Value && Convert.ToBoolean(row["SmtpSSL"]),
+                AdministratorEmail = row["AdministratorEmail"] == DBNull.Value ? null : row["AdministratorEmail"].ToString()
+            };
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Data;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
+using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
+
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
+{
+    /// <summary>
+    /// The host's e-mail templates (table EmailTemplate of the system database), one per name.
+    /// </summary>
+    public class CLS_EmailTemplate
+    {
+        #region Propiedades
+        /// <summary>
+        /// When not set, the system database of GLOBAL.CONFIG.
+        /// </summary>
+        public string ConnectionString { get; set; }
+        #endregion
+
+        #region Metodos
+        /// <summary>
+        /// The template with that name, or null when there is none.
+        /// </summary>
+        public CLS_EmailTemplateInfo GetEmailTemplate(string Name)
+        {
+            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Id, Name, EmailSender, DisplayName, Subject, Body FROM EmailTemplate WHERE Name = @Name",
+                CLS_MAESTRA.GetConnectionString(ConnectionString), "@Name", Name);
+            if (table.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = table.Rows[0];
+            return new CLS_EmailTemplateInfo
+            {
+                Id = Convert.ToInt32(row["Id"]),
+                Name = Convert.ToString(row["Name"]),
+                EmailSender = row["EmailSender"] == DBNull.Value ? null : row["EmailSender"].ToString(),
+                DisplayName = row["DisplayName"] == DBNull.Value ? null : row["DisplayName"].ToString(),
+                Subject = row["Subject"] == DBNull.Value ? null : row["Subject"].ToString(),
+                Body = row["Body"] == DBNull.Value ? null : row["Body"].ToString()
+            };
+        }
+
+        /// <summary>
+        /// Stores the template under its name: replaces the one of that name, or adds it. Sets
+        /// the template's Id.
+        /// </summary>
+        public void Save(CLS_EmailTemplateInfo Template)
+        {
+            string connectionString = CLS_MAESTRA.GetConnectionString(ConnectionString);
+            object[] values = { "@Name", Template.Name, "@EmailSender", Template.EmailSender, "@DisplayName", Template.DisplayName, "@Subject", Template.Subject, "@Body", Template.Body };
+            if (CLS_DataAccess.ExecuteNonQuery("UPDATE EmailTemplate SET EmailSender = @EmailSender, DisplayName = @DisplayName, Subject = @Subject, Body = @Body WHERE Name = @Name", connectionString, values) == 0)
+            {
+                CLS_DataAccess.ExecuteNonQuery("INSERT INTO EmailTemplate (Name, EmailSender, DisplayName, Subject, Body) VALUES (@Name, @EmailSender, @DisplayName, @Subject, @Body)", connectionString, values);
+            }
+            Template.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT Id FROM EmailTemplate WHERE Name = @Name", connectionString, "@Name", Template.Name));
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.DefaultBooks
+{
+    /// <summary>
+    /// A supplier: a document of the default book Proveedores.
+    /// </summary>
+    public class CLS_SupplierInfo
+    {
+        #region Propiedades
+        public int Id { get; set; }
+        public string RFC { get; set; }
+        public string RazonSocial { get; set; }
+        #endregion
+    }
+}
