@@ -22,7 +22,6 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Process;
 using LORVAVEX.MINETRA.WinForms;
 using LORVAVEX.MINETRA.WinForms.Common;
-using LORVAVEX.MINETRA.WinForms.Common.Classes;
 using LORVAVEX.MINETRA.WinForms.eBOOK;
 using LORVAVEX.MINETRA.WinForms.eBOOK.Forms;
 using LORVAVEX.PROCNASA.BackgroundTask;

@@ -1,4 +1,3 @@
-using DevExpress.XtraTreeList;
 using System;
 using ch = DevExpress.XtraEditors.Repository;
 

@@ -14,7 +14,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using System.Data.SqlClient;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using LORVAVEX.MINETRA.CoreFoundation.Chk_Net.BusinessLayer;

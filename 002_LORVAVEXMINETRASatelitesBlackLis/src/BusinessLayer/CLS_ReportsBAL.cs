@@ -17,6 +17,7 @@ using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enu
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
 {
+    using Resources = global::BlackListCore.Properties.Resources;
     /// <summary>
     /// Registers or updates the stored report definitions (name, description, type, SQL text and
     /// filter questions) through CLS_ReportBAL, one method per report. Every get-or-create method

@@ -7,6 +7,7 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Notificaciones
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Catalogos;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
+using LORVAVEX.PROCNASA.DataAccess;
 using F = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_BitacoraResumenLNInfo.FieldNames;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
@@ -21,7 +22,11 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
     {
         #region Constants
         public const string ProcedureName = "SP_RESUMEN_GENERAL_69B";
-        public const string ListaSAT69B = "LN.TB_ART_69B";
+        /// <summary>
+        /// The SAT's 69-B list as the verification reads it: the book RFCArticulo69B, which the
+        /// install creates (the raw download table LN.TB_ART_69B exists only after a download).
+        /// </summary>
+        public const string ListaSAT69B = CLS_Articulo69B_BAL.BookName;
         public const string TipoSAT = "Artículo 69-B";
         public const string TipoDOF = "DOF 69-B";
         public const string TipoNotificacion = "Notificación 69-B";
@@ -29,7 +34,17 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
 
         #region Metodos privados
         /// <summary>
-        /// Table of a book in the database of the connection; empty when the book does not exist.
+        /// A table name as the install creates it: one bracketed name, dots included
+        /// (LN.TB_ART_RFC_DOF_CABECERA is a table of the default schema).
+        /// </summary>
+        private static string Quote(string Table)
+        {
+            return "[" + Table.Replace("]", "]]") + "]";
+        }
+
+        /// <summary>
+        /// Table of a book in the database of the connection (bracketed); empty when the book
+        /// does not exist.
         /// </summary>
         private static string HeaderTableName(string BookName, SqlConnection Connection)
         {
@@ -41,8 +56,28 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
                     Connection.Open();
                 }
                 object value = command.ExecuteScalar();
-                return value == null || value == DBNull.Value ? string.Empty : value.ToString();
+                return value == null || value == DBNull.Value ? string.Empty : Quote(value.ToString());
             }
+        }
+
+        /// <summary>
+        /// Same, through SqlHelper and a connection string, so that during an install it runs on
+        /// the install's transaction and sees the books the install has just created.
+        /// </summary>
+        private static string HeaderTableName(string BookName, string ConnectionString)
+        {
+            object value = SqlHelper.ExecuteScalar("SELECT HeaderTableName FROM Book WHERE Name = N'" + BookName.Replace("'", "''") + "'", ConnectionString);
+            return value == null || value == DBNull.Value ? string.Empty : Quote(value.ToString());
+        }
+
+        private static string RequiredTable(string BookName, string ConnectionString)
+        {
+            string table = HeaderTableName(BookName, ConnectionString);
+            if (string.IsNullOrEmpty(table))
+            {
+                throw new Exception("No existe el libro " + BookName);
+            }
+            return table;
         }
 
         private static string RequiredTable(string BookName, SqlConnection Connection)
@@ -100,48 +135,40 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
         /// </summary>
         public void CreateStoredProcedureResumen69B()
         {
-            using (SqlConnection connection = new SqlConnection(LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString))
+            string connection = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
+            string resumen = RequiredTable(CLS_BitacoraResumenLNBAL.BookName, connection);
+            string sat = RequiredTable(ListaSAT69B, connection);
+            string dof = RequiredTable(CLS_LN69BDOFBAL.BookName, connection);
+            string notificaciones = RequiredTable(CLS_LN69BNOTIFICACIONESBAL.BookName, connection);
+            string proveedores = HeaderTableName(CLS_Enums_Info.OriginType.Proveedores.ToString(), connection);
+            string clientes = HeaderTableName(CLS_Enums_Info.OriginType.Clientes.ToString(), connection);
+
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("CREATE PROCEDURE " + ProcedureName + " @Origen NVARCHAR(50)");
+            sb.AppendLine("AS");
+            sb.AppendLine("BEGIN");
+            sb.AppendLine("DELETE FROM " + resumen + " WHERE " + F.Origen + " = @Origen;");
+            foreach (string[] catalogo in new string[][] { new string[] { CLS_Enums_Info.OriginType.Proveedores.ToString(), proveedores }, new string[] { CLS_Enums_Info.OriginType.Clientes.ToString(), clientes } })
             {
-                string resumen = RequiredTable(CLS_BitacoraResumenLNBAL.BookName, connection);
-                string sat = RequiredTable(ListaSAT69B, connection);
-                string dof = RequiredTable(CLS_LN69BDOFBAL.BookName, connection);
-                string notificaciones = RequiredTable(CLS_LN69BNOTIFICACIONESBAL.BookName, connection);
-                string proveedores = HeaderTableName(CLS_Enums_Info.OriginType.Proveedores.ToString(), connection);
-                string clientes = HeaderTableName(CLS_Enums_Info.OriginType.Clientes.ToString(), connection);
-
-                StringBuilder sb = new StringBuilder();
-                sb.AppendLine("CREATE PROCEDURE " + ProcedureName + " @Origen NVARCHAR(50)");
-                sb.AppendLine("AS");
-                sb.AppendLine("BEGIN");
-                sb.AppendLine("DELETE FROM " + resumen + " WHERE " + F.Origen + " = @Origen;");
-                foreach (string[] catalogo in new string[][] { new string[] { CLS_Enums_Info.OriginType.Proveedores.ToString(), proveedores }, new string[] { CLS_Enums_Info.OriginType.Clientes.ToString(), clientes } })
+                if (string.IsNullOrEmpty(catalogo[1]))
                 {
-                    if (string.IsNullOrEmpty(catalogo[1]))
-                    {
-                        continue;
-                    }
-                    sb.AppendLine("IF @Origen = '" + catalogo[0] + "'");
-                    sb.AppendLine("INSERT INTO " + resumen + " (" + F.RFC + ", " + F.RazonSocial + ", " + F.Origen + ", " + F.TipoSAT + ", " + F.TipoDOF + ", " + F.TipoNotificacion + ", " + F.SAT + ", " + F.DOF + ", " + F.Notificaciones + ")");
-                    sb.AppendLine("SELECT C.RFC, '', @Origen,");
-                    sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + sat + " L WHERE L.RFC = C.RFC) THEN '" + TipoSAT + "' ELSE '' END,");
-                    sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + dof + " L WHERE L.RFC = C.RFC) THEN '" + TipoDOF + "' ELSE '' END,");
-                    sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + notificaciones + " L WHERE L.RFC = C.RFC) THEN '" + TipoNotificacion + "' ELSE '' END,");
-                    sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + sat + " L WHERE L.RFC = C.RFC) THEN 1 ELSE 0 END,");
-                    sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + dof + " L WHERE L.RFC = C.RFC) THEN 1 ELSE 0 END,");
-                    sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + notificaciones + " L WHERE L.RFC = C.RFC) THEN 1 ELSE 0 END");
-                    sb.AppendLine("FROM (SELECT DISTINCT RFC FROM " + catalogo[1] + " WHERE RFC IS NOT NULL) C;");
+                    continue;
                 }
-                sb.AppendLine("END");
-
-                using (SqlCommand drop = new SqlCommand("IF OBJECT_ID('" + ProcedureName + "', 'P') IS NOT NULL DROP PROCEDURE " + ProcedureName, connection))
-                {
-                    drop.ExecuteNonQuery();
-                }
-                using (SqlCommand create = new SqlCommand(sb.ToString(), connection))
-                {
-                    create.ExecuteNonQuery();
-                }
+                sb.AppendLine("IF @Origen = '" + catalogo[0] + "'");
+                sb.AppendLine("INSERT INTO " + resumen + " (" + F.RFC + ", " + F.RazonSocial + ", " + F.Origen + ", " + F.TipoSAT + ", " + F.TipoDOF + ", " + F.TipoNotificacion + ", " + F.SAT + ", " + F.DOF + ", " + F.Notificaciones + ")");
+                sb.AppendLine("SELECT C.RFC, '', @Origen,");
+                sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + sat + " L WHERE L.RFC = C.RFC) THEN '" + TipoSAT + "' ELSE '' END,");
+                sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + dof + " L WHERE L.RFC = C.RFC) THEN '" + TipoDOF + "' ELSE '' END,");
+                sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + notificaciones + " L WHERE L.RFC = C.RFC) THEN '" + TipoNotificacion + "' ELSE '' END,");
+                sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + sat + " L WHERE L.RFC = C.RFC) THEN 1 ELSE 0 END,");
+                sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + dof + " L WHERE L.RFC = C.RFC) THEN 1 ELSE 0 END,");
+                sb.AppendLine("CASE WHEN EXISTS (SELECT 1 FROM " + notificaciones + " L WHERE L.RFC = C.RFC) THEN 1 ELSE 0 END");
+                sb.AppendLine("FROM (SELECT DISTINCT RFC FROM " + catalogo[1] + " WHERE RFC IS NOT NULL) C;");
             }
+            sb.AppendLine("END");
+
+            SqlHelper.ExecuteNonQuery("IF OBJECT_ID('" + ProcedureName + "', 'P') IS NOT NULL DROP PROCEDURE " + ProcedureName, connection);
+            SqlHelper.ExecuteNonQuery(sb.ToString(), connection);
         }
 
         /// <summary>
@@ -196,10 +223,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
         /// </summary>
         private static string SystemSummaryTable()
         {
-            using (SqlConnection connection = new SqlConnection(LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString))
-            {
-                return RequiredTable(CLS_BitacoraResumenLNBAL.BookName, connection);
-            }
+            return RequiredTable(CLS_BitacoraResumenLNBAL.BookName, LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
         }
 
         /// <summary>

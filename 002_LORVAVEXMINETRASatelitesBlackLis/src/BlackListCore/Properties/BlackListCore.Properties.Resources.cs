@@ -398,5 +398,36 @@ namespace BlackListCore.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        internal static byte[] Image1 {
+            get {
+                // Report template of the first "acuse"; absent from the embedded table, so null
+                // (the attachment is then stored without data).
+                object obj = ResourceManager.GetObject("Image1", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        internal static byte[] Image2 {
+            get {
+                object obj = ResourceManager.GetObject("Image2", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        internal static string ScriptDOFGeneral69B {
+            get {
+                // The three ScriptDOFGeneral69B* entries are embedded with empty text, which makes
+                // the report use its DAL query instead.
+                return ResourceManager.GetString("ScriptDOFGeneral69B", resourceCulture);
+            }
+        }
+        internal static string ScriptDOFGeneral69BTotal {
+            get {
+                return ResourceManager.GetString("ScriptDOFGeneral69BTotal", resourceCulture);
+            }
+        }
+        internal static string ScriptDOFGeneral69BTotalAV {
+            get {
+                return ResourceManager.GetString("ScriptDOFGeneral69BTotalAV", resourceCulture);
+            }
+        }
     }
 }

@@ -487,8 +487,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
                         break;
                 }
 
-                // An unknown btnIcon leaves myImage null, and this throws inside the try, reaching
-                // the caller as a plain Exception.
+                // The icons are not in the repository (the resource table holds no images), and
+                // "coBlackListsNET.ico" (the integrador button's) has no case: a blank 16x16 icon
+                // stands in, so the button is still created.
+                if (myImage == null) myImage = new System.Drawing.Bitmap(16, 16);
                 myImage.Save(destinationIcon);
 
                 return destinationIcon;

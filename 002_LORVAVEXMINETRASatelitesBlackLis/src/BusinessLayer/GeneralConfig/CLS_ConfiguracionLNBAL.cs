@@ -53,6 +53,29 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralCon
         }
 
         /// <summary>
+        /// Saves the settings edited on the configuration screen: inserts them when none are
+        /// saved yet, otherwise overwrites the folders, project and web-service address of the
+        /// saved row (whatever Id the caller's object carries).
+        /// </summary>
+        public void SaveGeneralConfigInfo(CLS_ConfiguracionLNInfo info)
+        {
+            if (info == null)
+            {
+                throw new ArgumentNullException("info");
+            }
+            CLS_ConfiguracionLNInfo saved = clsConfiguracionLNDAL.GetEntityObject();
+            if (saved == null)
+            {
+                info.Id = clsConfiguracionLNDAL.Insert(info);
+            }
+            else
+            {
+                info.Id = saved.Id;
+                clsConfiguracionLNDAL.Update(info);
+            }
+        }
+
+        /// <summary>
         /// Saves the default settings when none exist: the download folders under the common
         /// application data folder (ending in a separator, as the callers append file names to
         /// them), the system database (IdProject 0) and the local web services.

@@ -18,7 +18,6 @@ using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.DefaultBooks;
 using LORVAVEX.MINETRA.WinForms.Common;
 
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Digitalizador;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.Business.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using static LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info;
@@ -222,7 +221,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 // it is always null here.
                 if (this.LorvavexProcess == null)
                 {
-                    CLS_LorvavexProcess_BAL ProcessBAL = new CLS_LorvavexProcess_BAL();
                     this.LorvavexProcess = new CLS_LorvavexProcess_Info
                     {
                         Id = 1,

@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading;
 using System.Data;
 using Ionic.Zip;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.Business.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Download;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
@@ -19,7 +18,7 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Bitacoras;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Bitacoras;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Notificaciones;
-using LORVAVEX.MINETRA.CoreFoundation.Welravia.EntityObjects;
+using LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.DefaultBooks;
 using global::LORVAVEX.MINETRA.Satelites.BlackListsNET.Core;
 
@@ -328,7 +327,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
             {
                 if (LorvavexProcess == null)
                 {
-                    CLS_LorvavexProcess_BAL ProcessBAL = new CLS_LorvavexProcess_BAL();
 
                     LorvavexProcess = new CLS_LorvavexProcess_Info
                     {
@@ -1578,7 +1576,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 if (tbResultados == null)
                     throw new System.Exception("No se econtro el id de bitácora");
 
-                CLS_WelraviaConfigurationInfo configInfo = new global::LORVAVEX.MINETRA.CoreFoundation.Welravia.BusinessLayer.CLS_ClientConfiguration().GetConfig();
+                CLS_EstuderConfigurationInfo configInfo = new global::LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer.CLS_ClientConfiguration().GetConfig();
                 if (configInfo == null)
                     throw new System.Exception("Error al configurar Correo || La configuracion del correo está vacía");
                 if (configInfo.AdministratorEmail == null)
@@ -2908,7 +2906,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 if (Result == null)
                     throw new System.Exception("No se econtro el id de bitácora");
 
-                CLS_WelraviaConfigurationInfo configInfo = new global::LORVAVEX.MINETRA.CoreFoundation.Welravia.BusinessLayer.CLS_ClientConfiguration().GetConfig();
+                CLS_EstuderConfigurationInfo configInfo = new global::LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer.CLS_ClientConfiguration().GetConfig();
                 if (configInfo == null)
                     throw new System.Exception("Error al configurar Correo || La configuracion del correo está vacía");
                 if (configInfo.AdministratorEmail == null)
@@ -3054,7 +3052,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 if (Result == null)
                     throw new System.Exception("No se econtro el id de bitácora");
 
-                CLS_WelraviaConfigurationInfo configInfo = new global::LORVAVEX.MINETRA.CoreFoundation.Welravia.BusinessLayer.CLS_ClientConfiguration().GetConfig();
+                CLS_EstuderConfigurationInfo configInfo = new global::LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer.CLS_ClientConfiguration().GetConfig();
                 if (configInfo == null)
                     throw new System.Exception("Error al configurar Correo || La configuracion del correo está vacía");
                 if (configInfo.AdministratorEmail == null)
@@ -3196,7 +3194,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 if (InfoDOF == null)
                     throw new System.Exception("No se econtro el id de bitácora");
 
-                CLS_WelraviaConfigurationInfo configInfo = new global::LORVAVEX.MINETRA.CoreFoundation.Welravia.BusinessLayer.CLS_ClientConfiguration().GetConfig();
+                CLS_EstuderConfigurationInfo configInfo = new global::LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer.CLS_ClientConfiguration().GetConfig();
                 if (configInfo == null)
                     throw new System.Exception("Error al configurar Correo || La configuracion del correo está vacía");
                 if (configInfo.AdministratorEmail == null)

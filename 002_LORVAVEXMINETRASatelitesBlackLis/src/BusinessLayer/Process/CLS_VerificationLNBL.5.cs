@@ -17,7 +17,6 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verification;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 
-using LORVAVEX.MINETRA.CoreFoundation.EntityObjects;
 using LORVAVEX.PROCNASA.BusinessLayer;
 using LORVAVEX.PROCNASA.Classes;
 using LORVAVEX.PROCNASA.DataAccess;

@@ -108,14 +108,32 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.GeneralConfig
         {
             if (ConfiguracionLN != null && !String.IsNullOrEmpty(HeaderTableName()))
             {
-                List<CLS_FieldValues> lstHeader = new List<CLS_FieldValues>();
-                lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.DirDescargaXML, ConfiguracionLN.DirDescargaXML, ModEnums.FieldType.STRING));
-                lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.DirDescargaCSV, ConfiguracionLN.DirDescargaCSV, ModEnums.FieldType.STRING));
-                lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.IdProject, ConfiguracionLN.IdProject.ToString().Trim(), ModEnums.FieldType.NUMERIC));
-                lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.UrlWebServices, ConfiguracionLN.UrlWebServices, ModEnums.FieldType.STRING));
-                return Functions.InsertinBook(BookName, lstHeader, null, ConnectionString);
+                return Functions.InsertinBook(BookName, HeaderValues(ConfiguracionLN), null, ConnectionString);
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Updates the settings row ConfiguracionLN.Id and returns its Id, or 0 when the book or
+        /// the row does not exist.
+        /// </summary>
+        public Int32 Update(CLS_ConfiguracionLNInfo ConfiguracionLN)
+        {
+            if (ConfiguracionLN != null && !String.IsNullOrEmpty(HeaderTableName()))
+            {
+                return Functions.UpdateinBook(BookName, HeaderValues(ConfiguracionLN), null, ConfiguracionLN.Id, ConnectionString);
+            }
+            return 0;
+        }
+
+        private List<CLS_FieldValues> HeaderValues(CLS_ConfiguracionLNInfo ConfiguracionLN)
+        {
+            List<CLS_FieldValues> lstHeader = new List<CLS_FieldValues>();
+            lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.DirDescargaXML, ConfiguracionLN.DirDescargaXML, ModEnums.FieldType.STRING));
+            lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.DirDescargaCSV, ConfiguracionLN.DirDescargaCSV, ModEnums.FieldType.STRING));
+            lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.IdProject, ConfiguracionLN.IdProject.ToString().Trim(), ModEnums.FieldType.NUMERIC));
+            lstHeader.Add(new CLS_FieldValues(CLS_ConfiguracionLNInfo.FieldNames.UrlWebServices, ConfiguracionLN.UrlWebServices, ModEnums.FieldType.STRING));
+            return lstHeader;
         }
         #endregion
     }

@@ -8,8 +8,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.CHK_NET.EntityObjects
         #region Propiedades
         public int Id { get; set; }
         public string KeyValueName { get; set; }
-        public string Name { get; set; }
-        public string Description { get; set; }
         #endregion
     }
 }

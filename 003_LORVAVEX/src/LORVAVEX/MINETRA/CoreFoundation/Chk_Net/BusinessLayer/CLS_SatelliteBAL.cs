@@ -24,7 +24,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Chk_Net.BusinessLayer
         /// </summary>
         public CLS_SatelliteInfo GetSatellite(string KeyValueName)
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Id, KeyValueName, Name, Description FROM Satellite WHERE KeyValueName = @KeyValueName",
+            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Id, KeyValueName FROM Satellite WHERE KeyValueName = @KeyValueName",
                 CLS_MAESTRA.GetConnectionString(ConnectionString), "@KeyValueName", KeyValueName);
             if (table.Rows.Count == 0)
             {
@@ -34,9 +34,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Chk_Net.BusinessLayer
             return new CLS_SatelliteInfo
             {
                 Id = Convert.ToInt32(row["Id"]),
-                KeyValueName = Convert.ToString(row["KeyValueName"]),
-                Name = row["Name"] == DBNull.Value ? null : row["Name"].ToString(),
-                Description = row["Description"] == DBNull.Value ? null : row["Description"].ToString()
+                KeyValueName = Convert.ToString(row["KeyValueName"])
             };
         }
         #endregion

@@ -82,9 +82,12 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer
                 CLS_DataAccess.ExecuteNonQuery(sql.ToString(), ConnectionString, parameters.ToArray());
             }
 
-            if (Details != null && !string.IsNullOrEmpty(detailTable))
+            if (Details != null)
             {
-                CLS_DataAccess.ExecuteNonQuery(string.Format("DELETE FROM {0} WHERE FK_Id = @Id", Quote(detailTable)), ConnectionString, "@Id", Id);
+                if (!string.IsNullOrEmpty(detailTable))
+                {
+                    CLS_DataAccess.ExecuteNonQuery(string.Format("DELETE FROM {0} WHERE FK_Id = @Id", Quote(detailTable)), ConnectionString, "@Id", Id);
+                }
                 InsertDetails(detailTable, Details, Id, numDoc == null ? 0 : Convert.ToInt32(numDoc), ConnectionString);
             }
             return Id;

@@ -14,12 +14,12 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
     {
         #region Metodos
         /// <summary>
-        /// The client's SMTP settings and administrator e-mail, or null when the client has no
+        /// The client's name, SMTP settings and administrator e-mail, or null when the client has no
         /// configuration.
         /// </summary>
         public CLS_EstuderConfigurationInfo GetConfig()
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT TOP 1 SmtpServer, SmtpPort, SmtpLogin, SmtpPass, SmtpSSL, AdministratorEmail FROM ClientConfiguration ORDER BY Id",
+            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT TOP 1 ClientName, SmtpServer, SmtpPort, SmtpLogin, SmtpPass, SmtpSSL, AdministratorEmail FROM ClientConfiguration ORDER BY Id",
                 GLOBAL.CONFIG.EstuderConnectionString);
             if (table.Rows.Count == 0)
             {
@@ -28,6 +28,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
             DataRow row = table.Rows[0];
             return new CLS_EstuderConfigurationInfo
             {
+                ClientName = row["ClientName"] == DBNull.Value ? null : row["ClientName"].ToString(),
                 SmtpServer = row["SmtpServer"] == DBNull.Value ? null : row["SmtpServer"].ToString(),
                 SmtpPort = row["SmtpPort"] == DBNull.Value ? 25 : Convert.ToInt32(row["SmtpPort"]),
                 SmtpLogin = row["SmtpLogin"] == DBNull.Value ? null : row["SmtpLogin"].ToString(),

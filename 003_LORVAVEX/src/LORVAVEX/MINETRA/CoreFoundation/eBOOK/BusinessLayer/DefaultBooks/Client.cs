@@ -36,7 +36,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer.DefaultBooks
             {
                 return null;
             }
-            return new CLS_ClientInfo { Id = Convert.ToInt32(row["Id"]), RFC = CLS_DefaultBook.Text(row, "RFC"), RazonSocial = CLS_DefaultBook.Text(row, "RazonSocial") };
+            return new CLS_ClientInfo { Id = Convert.ToInt32(row["Id"]) };
         }
 
         /// <summary>

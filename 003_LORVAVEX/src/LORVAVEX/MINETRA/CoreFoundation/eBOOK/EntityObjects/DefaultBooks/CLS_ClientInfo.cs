@@ -7,8 +7,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.EntityObjects.DefaultBooks
     {
         #region Propiedades
         public int Id { get; set; }
-        public string RFC { get; set; }
-        public string RazonSocial { get; set; }
         #endregion
     }
 }

@@ -33,7 +33,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks
             }
             return new CLS_CompaniaInfo
             {
-                Id = Convert.ToInt32(row["Id"]),
                 Rfc = CLS_DefaultBook.Text(row, "Rfc"),
                 RazonSocial = CLS_DefaultBook.Text(row, "RazonSocial"),
                 NombreComercial = CLS_DefaultBook.Text(row, "NombreComercial")

@@ -34,7 +34,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks
             {
                 return null;
             }
-            return new CLS_SupplierInfo { Id = Convert.ToInt32(row["Id"]), RFC = CLS_DefaultBook.Text(row, "RFC"), RazonSocial = CLS_DefaultBook.Text(row, "RazonSocial") };
+            return new CLS_SupplierInfo { Id = Convert.ToInt32(row["Id"]) };
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         /// </summary>
         public CLS_EmailTemplateInfo GetEmailTemplate(string Name)
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Id, Name, EmailSender, DisplayName, Subject, Body FROM EmailTemplate WHERE Name = @Name",
+            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Name, EmailSender, DisplayName, Subject, Body FROM EmailTemplate WHERE Name = @Name",
                 CLS_MAESTRA.GetConnectionString(ConnectionString), "@Name", Name);
             if (table.Rows.Count == 0)
             {
@@ -33,7 +33,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
             DataRow row = table.Rows[0];
             return new CLS_EmailTemplateInfo
             {
-                Id = Convert.ToInt32(row["Id"]),
                 Name = Convert.ToString(row["Name"]),
                 EmailSender = row["EmailSender"] == DBNull.Value ? null : row["EmailSender"].ToString(),
                 DisplayName = row["DisplayName"] == DBNull.Value ? null : row["DisplayName"].ToString(),
@@ -43,8 +42,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         }
 
         /// <summary>
-        /// Stores the template under its name: replaces the one of that name, or adds it. Sets
-        /// the template's Id.
+        /// Stores the template under its name: replaces the one of that name, or adds it.
         /// </summary>
         public void Save(CLS_EmailTemplateInfo Template)
         {
@@ -54,7 +52,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
             {
                 CLS_DataAccess.ExecuteNonQuery("INSERT INTO EmailTemplate (Name, EmailSender, DisplayName, Subject, Body) VALUES (@Name, @EmailSender, @DisplayName, @Subject, @Body)", connectionString, values);
             }
-            Template.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT Id FROM EmailTemplate WHERE Name = @Name", connectionString, "@Name", Template.Name));
         }
         #endregion
     }

@@ -39,7 +39,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
                     "@ConfigKey", ConfigKey, "@BookName", BookName);
                 id = GetId(ConfigKey);
             }
-            return new CLS_IntegradorConfigInfo { Id = id, ConfigKey = ConfigKey, BookName = BookName };
+            return new CLS_IntegradorConfigInfo { Id = id };
         }
         #endregion
     }

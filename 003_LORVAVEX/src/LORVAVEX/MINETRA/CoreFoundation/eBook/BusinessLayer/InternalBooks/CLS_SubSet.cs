@@ -43,7 +43,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         /// <summary>
         /// The subset with that name, added for the book when it does not exist yet.
         /// </summary>
-        internal CLS_SubsetInfo GetOrCreate(string Name, string BookName, string Description)
+        public CLS_SubsetInfo GetOrCreate(string Name, string BookName, string Description)
         {
             CLS_SubsetInfo subset = GetSubSetConfiguration(Name);
             if (subset == null)

@@ -6,7 +6,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.DefaultBooks
     public class CLS_CompaniaInfo
     {
         #region Propiedades
-        public int Id { get; set; }
         public string Rfc { get; set; }
         public string RazonSocial { get; set; }
         public string NombreComercial { get; set; }

@@ -6,7 +6,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks
     public class CLS_EmailTemplateInfo
     {
         #region Propiedades
-        public int Id { get; set; }
         public string Name { get; set; }
         public string EmailSender { get; set; }
         public string DisplayName { get; set; }

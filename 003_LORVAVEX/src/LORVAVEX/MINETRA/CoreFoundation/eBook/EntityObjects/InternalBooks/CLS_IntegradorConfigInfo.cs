@@ -8,8 +8,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks
     {
         #region Propiedades
         public int Id { get; set; }
-        public string ConfigKey { get; set; }
-        public string BookName { get; set; }
         #endregion
     }
 }

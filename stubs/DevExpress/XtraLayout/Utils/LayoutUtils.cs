@@ -1,0 +1,34 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.Utils): layout visibility and the layout padding (left, right, top, bottom).
+namespace DevExpress.XtraLayout.Utils
+{
+    public enum LayoutVisibility
+    {
+        Always,
+        Never,
+        OnlyInCustomization,
+        OnlyInRuntime
+    }
+
+    public struct Padding
+    {
+        public Padding(int all) : this(all, all, all, all)
+        {
+        }
+
+        public Padding(int left, int right, int top, int bottom)
+        {
+            Left = left;
+            Right = right;
+            Top = top;
+            Bottom = bottom;
+        }
+
+        public int Left { get; set; }
+
+        public int Right { get; set; }
+
+        public int Top { get; set; }
+
+        public int Bottom { get; set; }
+    }
+}
