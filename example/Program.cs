@@ -15,6 +15,9 @@ namespace BlackListsNET.Example
             string[] rest = args.Length > 0 ? System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(args, 1)) : args;
             switch (mode)
             {
+                case "job": return JobMode.Run(rest);
+                case "schema": return SchemaMode.Run(rest);
+                case "menu": return MenuMode.Run(rest);
                 default:
                     Console.WriteLine("usage: BlackListsNET.Example.exe job|menu|install …");
                     return 2;

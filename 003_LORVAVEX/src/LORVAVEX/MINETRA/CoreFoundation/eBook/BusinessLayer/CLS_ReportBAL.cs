@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
+using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.PROCNASA;
 
 namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
@@ -11,7 +12,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
     /// <summary>
     /// The report catalogue of the system database (tables Reports and ReportQuestions): the SQL
     /// each report runs and its filter questions; the report's template file is its attachment
-    /// in sysFileAttach (ProgramSec "CLS_Report", IdSec = report Id).
+    /// (CLS_FileAttach, ProgramSec "CLS_Report", IdSec = report Id).
     /// </summary>
     public class CLS_ReportBAL
     {
@@ -82,14 +83,13 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         /// </summary>
         public string GetRPTFilePath(string PathReport, int ReportId)
         {
-            DataTable dt = CLS_DataAccess.ExecuteDatatable("SELECT FileName, FileData FROM sysFileAttach WHERE ProgramSec = @ProgramSec AND IdSec = @IdSec ORDER BY FileAttach_Id DESC", ConnectionString,
-                "@ProgramSec", AttachProgramSec, "@IdSec", ReportId);
-            if (dt.Rows.Count == 0 || dt.Rows[0]["FileData"] == DBNull.Value)
+            CLS_FileAttachInfo attachment = new CLS_FileAttach { ConnectionString = ConnectionString }.GetFileAttach(AttachProgramSec, ReportId, true);
+            if (attachment == null || attachment.FileData == null)
             {
                 throw new Exception("El reporte no tiene archivo de formato.");
             }
-            string file = Path.Combine(PathReport, Convert.ToString(dt.Rows[0]["FileName"]));
-            File.WriteAllBytes(file, (byte[])dt.Rows[0]["FileData"]);
+            string file = Path.Combine(PathReport, attachment.FileName);
+            File.WriteAllBytes(file, attachment.FileData);
             return file;
         }
         #endregion

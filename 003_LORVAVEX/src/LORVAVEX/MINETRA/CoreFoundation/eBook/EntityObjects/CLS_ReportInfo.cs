@@ -9,9 +9,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects
         #region Enumeraciones
         public enum eReportType
         {
-            Desconocido = 0,
-            Listado = 1,
-            Formato = 2
+            Desconocido = 0
         }
         #endregion
 

@@ -9,10 +9,6 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects
         public enum eType
         {
             /// <summary>
-            /// Created by the eBook designer.
-            /// </summary>
-            Designer = 0,
-            /// <summary>
             /// Created by a module's installer from its book structure; the module owns its fields.
             /// </summary>
             Forms = 1
