@@ -18,6 +18,7 @@ namespace BlackListsNET.Example
                 case "job": return JobMode.Run(rest);
                 case "schema": return SchemaMode.Run(rest);
                 case "menu": return MenuMode.Run(rest);
+                case "install": return InstallMode.Run(rest);
                 default:
                     Console.WriteLine("usage: BlackListsNET.Example.exe job|menu|install …");
                     return 2;

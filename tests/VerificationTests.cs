@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using System.Threading;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Process;
+using LORVAVEX.PROCNASA;
+using LORVAVEX.PROCNASA.BackgroundTask;
+using LORVAVEX.PROCNASA.BusinessLayer;
+using LORVAVEX.PROCNASA.Classes;
+using Xunit;
+
+namespace BlackListsNET.Tests
+{
+    /// <summary>
+    /// A database of its own on the SQL Server stand-in (127.0.0.1,14330) with the host schema
+    /// (003_LORVAVEX/sql), the verification-log book and an empty general-settings book
+    /// (ConfiguracionLN), created as the installer creates them.
+    /// </summary>
+    public class VerificationDatabase
+    {
+        public const string ConnectionString = "Data Source=127.0.0.1,14330;Initial Catalog=BLN_VERIFICATION_TESTS;User ID=sa;Password=BlackLists.2026";
+
+        public VerificationDatabase()
+        {
+            UseSettings();
+            foreach (string script in Directory.GetFiles(FindSqlDir(), "*.sql"))
+            {
+                foreach (string batch in Regex.Split(File.ReadAllText(script), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                {
+                    if (batch.Trim().Length > 0)
+                    {
+                        Query(batch);
+                    }
+                }
+            }
+            foreach (CLS_BookStructure structure in new CLS_BookStructure[] { new CLS_HistorialVerificacionArticulo69BAL().GetBookStructure("BlackListsNET"), new CLS_ConfiguracionLNBAL().GetBookStructure("BlackListsNET") })
+            {
+                bool changed = false;
+                new CLS_BookStructureDAL { ConnectionString = ConnectionString }.VerifyBookStruct(structure.Book, structure.Template, ref changed);
+            }
+        }
+
+        public static DataTable Query(string sql)
+        {
+            using (SqlConnection connection = new SqlConnection(ConnectionString))
+            using (SqlCommand command = new SqlCommand(sql, connection))
+            {
+                DataTable table = new DataTable();
+                new SqlDataAdapter(command).Fill(table);
+                return table;
+            }
+        }
+
+        /// <summary>
+        /// What the host sets before it calls the satellite: its configuration and user.
+        /// </summary>
+        public void UseSettings()
+        {
+            GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA") { SystemConnectionString = ConnectionString, EstuderConnectionString = ConnectionString, CONN_STRING_BOOK = ConnectionString, CONN_STRING_SIST = ConnectionString };
+            GLOBAL.gUsuario = new CLS_USUARIO { Login = "TEST", Iniciales = "TST" };
+        }
+
+        private static string FindSqlDir([CallerFilePath] string sourceFile = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(sourceFile)), "003_LORVAVEX", "sql");
+        }
+    }
+
+    /// <summary>
+    /// Verification jobs driven through CLS_VerificationLNBL as the job server's CLS_Execute drives
+    /// them (no form: the run is on the calling thread and leaves its summary in strResult) and as
+    /// a form drives them (FORM: a thread of its own, reports through OnCallback).
+    /// </summary>
+    [Collection("GLOBAL.CONFIG")]
+    public class VerificationTests : IClassFixture<VerificationDatabase>
+    {
+        public VerificationTests(VerificationDatabase database)
+        {
+            database.UseSettings();
+        }
+
+        /// <summary>
+        /// The text CLS_Execute.CreateResponse splits: id|ok|description|log id|…, ten fields.
+        /// </summary>
+        private static string[] ResponseFields(CLS_VerificationLNBL verification)
+        {
+            return verification.strResult.Replace("<ERROR>", string.Empty).Replace("</ERROR>", string.Empty).Split('|');
+        }
+
+        /// <summary>
+        /// J6: a general article-69 verification against the local tables stores its log record,
+        /// then stops at its first step because the module's general settings are missing, and
+        /// says so to the job server with the record's id.
+        /// </summary>
+        [Fact]
+        public void GeneralVerificationStoresItsLogAndReportsMissingSettings()
+        {
+            CLS_VerificationLNBL verification = new CLS_VerificationLNBL(string.Empty)
+            {
+                VerifyType = CLS_Enums_Info.VerificationType.Local,
+                ArtType = CLS_Enums_Info.ArticleType.Articulo69,
+                StyleType = CLS_Enums_Info.GeneralOrIndividual.General,
+                OriginType = CLS_Enums_Info.OriginType.Todos,
+                OriginVer = CLS_Enums_Info.OriginVerification.Todos,
+            };
+
+            verification.Start();
+
+            string[] fields = ResponseFields(verification);
+            Assert.Equal(10, fields.Length);
+            Assert.Equal("false", fields[1]);
+            Assert.Contains("parametros generales", fields[2]);
+            Assert.True(verification.BitacoraId > 0);
+            Assert.Equal(verification.BitacoraId.ToString(), fields[3]);
+            string table = VerificationDatabase.Query("SELECT HeaderTableName FROM Book WHERE Name = 'HistorialVerificacionArticulo69'").Rows[0][0].ToString();
+            Assert.Equal(1, Convert.ToInt32(VerificationDatabase.Query("SELECT COUNT(*) FROM [" + table + "] WHERE Id = " + verification.BitacoraId).Rows[0][0]));
+        }
+
+        /// <summary>
+        /// J9: the new-RFC monitor's first step, the concentrator's process log
+        /// (insertBitacoraProcesosBlackLists), holds the maker's hidden values, so every run stops
+        /// by error; the stop reaches the job server as a failed response.
+        /// </summary>
+        [Fact]
+        public void JobRunReportsItsStopToTheJobServer()
+        {
+            CLS_VerificationLNBL verification = new CLS_VerificationLNBL(string.Empty)
+            {
+                ArtType = CLS_Enums_Info.ArticleType.Articulo69,
+                OriginType = CLS_Enums_Info.OriginType.Todos,
+            };
+
+            verification.VerifyNewRFCAndStatus();
+
+            Assert.StartsWith("<ERROR>", verification.strResult);
+            string[] fields = ResponseFields(verification);
+            Assert.Equal(10, fields.Length);
+            Assert.Equal("false", fields[1]);
+            Assert.False(string.IsNullOrEmpty(fields[2]));
+            Assert.Null(verification.dtResultNewRFCSAT);
+        }
+
+        /// <summary>
+        /// J9 from a form: the stop reaches the form through OnCallback (closing step, error step,
+        /// then the log id), on the run's own thread.
+        /// </summary>
+        [Fact]
+        public void FormRunReportsItsStopThroughOnCallback()
+        {
+            CLS_LorvavexProcess_Info process = new CLS_LorvavexProcess_Info { PROCESSID = "1", MODULE = "BlackListsNet", NAME = "Test", FORM = true };
+            CLS_VerificationLNBL verification = new CLS_VerificationLNBL(process, string.Empty) { ArtType = CLS_Enums_Info.ArticleType.Articulo69 };
+            List<string> steps = new List<string>();
+            ManualResetEvent ended = new ManualResetEvent(false);
+            verification.OnCallback += (sender, e) =>
+            {
+                lock (steps)
+                {
+                    steps.Add(e.StepCustom);
+                }
+                if (e.StepCustom == GLOBAL.BACKGROUND_STEPS_TEXTS.CUSTOM)
+                {
+                    ended.Set();
+                }
+            };
+
+            verification.VerifyNewRFCAndStatus();
+
+            // The run is on its own thread: the call returns at once and leaves no job summary.
+            Assert.Null(verification.strResult);
+            Assert.True(ended.WaitOne(30000));
+            lock (steps)
+            {
+                Assert.Equal(new[] { CLS_BackgroundConstants.diq, CLS_BackgroundConstants.dje, GLOBAL.BACKGROUND_STEPS_TEXTS.CUSTOM }, steps.ToArray());
+            }
+        }
+    }
+}
