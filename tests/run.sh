@@ -4,6 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
+bash stubs/SqlServer/start.sh
 dotnet build tests/BlackListsNET.Tests.csproj -nologo -v q
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 set +e

@@ -46,7 +46,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         #region Properties
 
         /// <summary>
-        /// Read by the Server0 Status reply, so each step updates them before it starts.
+        /// Read by the Server0 activity reply (OnResponseRequested), so each step updates them
+        /// before it starts.
         /// </summary>
         public String DescripcionPaso = string.Empty;
         public String NumeroPaso = string.Empty;

@@ -37,7 +37,7 @@ namespace LORVAVEX.MINETRA.WinForms
             GeneralSmallImageCollection = new ImageCollection(baseComponents);
             RepositoryItemProgressBar1 = new RepositoryItemProgressBar();
             FormNameBarStaticItem = new BarStaticItem();
-            IconOptions = new FormIconOptions();
+            IconOptions = new FormIconOptions(this);
             SuspendLayout();
             RibbonControl.Dock = DockStyle.Top;
             ClientPanel.Dock = DockStyle.Fill;
