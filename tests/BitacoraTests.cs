@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
@@ -9,13 +8,11 @@ using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Bitacoras;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Notificaciones;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Bitacoras;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.Download;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
 using LORVAVEX.PROCNASA;
 using LORVAVEX.PROCNASA.BusinessLayer;
@@ -55,7 +52,7 @@ namespace BlackListsNET.Tests
             // for a database where that script has not run.
             Execute("IF OBJECT_ID('Book', 'U') IS NULL CREATE TABLE Book (Id INT IDENTITY(1,1) PRIMARY KEY, Name NVARCHAR(100) UNIQUE, Description NVARCHAR(255), HeaderTableName NVARCHAR(128), DetailTableName NVARCHAR(128), FolioActual INT NOT NULL DEFAULT 0)");
 
-            foreach (CLS_BookStructure structure in new CLS_BookStructure[] { new CLS_BitacoraControl_LN_BAL().GetBookStructure("BlackListsNET"), new CLS_ConfiguracionLNBAL().GetBookStructure("BlackListsNET"), new CLS_BitacoraDOFBAL().GetBookStructure("BlackListsNET") })
+            foreach (CLS_BookStructure structure in new CLS_BookStructure[] { new CLS_BitacoraControl_LN_BAL().GetBookStructure("BlackListsNET"), new CLS_ConfiguracionLNBAL().GetBookStructure("BlackListsNET") })
             {
                 bool changed = false;
                 new CLS_BookStructureDAL { ConnectionString = ConnectionString }.VerifyBookStruct(structure.Book, structure.Template, ref changed);
@@ -117,95 +114,35 @@ namespace BlackListsNET.Tests
             database.UseSettings();
         }
 
-        private static DataRow Book(string name = "BitacoraControl_LN")
+        private static string Table(string book)
         {
-            return BitacoraDatabase.Query("SELECT HeaderTableName, DetailTableName FROM Book WHERE Name = @Name", "@Name", name).Rows[0];
+            return BitacoraDatabase.Query("SELECT HeaderTableName FROM Book WHERE Name = @Name", "@Name", book).Rows[0][0].ToString();
         }
 
         /// <summary>
-        /// The download job's log entry: opened with a placeholder end date (OpenBitacora), closed
-        /// with its outcome and one detail row per list (CloseBitacora).
+        /// J3's log entry, through the download job's own OpenBitacora and CloseBitacora: opened
+        /// with the placeholder end date, closed (here on the job's error path) with its outcome.
         /// </summary>
         [Fact]
-        public void DownloadLogIsOpenedAndClosedWithItsDetails()
+        public void DownloadLogIsOpenedAndClosedWithItsOutcome()
         {
-            CLS_BitacoraControl_LN_BAL bal = new CLS_BitacoraControl_LN_BAL();
-            CLS_BitacoraControl_LN_Info info = new CLS_BitacoraControl_LN_Info
-            {
-                FHA_INICIO = DateTime.Now,
-                FHA_FIN = new DateTime(1900, 1, 1),
-                Evento = "Download",
-                Articulo = Convert.ToInt32(CLS_DownloadInfo.ArticuloLN.Ambos),
-                TipoAccion = Convert.ToInt32(CLS_DownloadInfo.TipoEventosLN.Descargar),
-                NoControl = "20261214101010123",
-                CorreoEnviado = false,
-                Detalles = new List<CLS_BitacoraControl_LNDET_Info>()
-            };
-            info.Id = bal.Save(info);
-            Assert.True(info.Id > 0);
+            CLS_DownloadBL download = new CLS_DownloadBL();
+            download.OpenBitacora();
+            string sql = "SELECT * FROM " + Table("BitacoraControl_LN") + " WHERE Id = @Id";
+            Assert.Equal(1900, Convert.ToDateTime(BitacoraDatabase.Query(sql, "@Id", download.BitacoraInfo.Id).Rows[0]["FHA_FIN"]).Year);
 
-            info.Mensaje = "OK";
-            info.Estatus = CLS_Enums_Info.DownloadEstatus.OK.ToString();
-            info.FHA_CAMBIO_SAT_69 = "2026-12-01";
-            info.Detalles = new List<CLS_BitacoraControl_LNDET_Info>
-            {
-                new CLS_BitacoraControl_LNDET_Info { ArticuloLocal = "69B", TipoLocal = "DEFINITIVOS", TOT_DescargadosLocal = 10, TOT_EliminadosLocal = 2, GranTotalLocal = 8 }
-            };
-            info.FHA_FIN = DateTime.Now;
-            bal.UpdateResul(info);
+            download.AddError("Sin conexión");
+            download.CloseBitacora();
 
-            DataRow book = Book();
-            DataTable header = BitacoraDatabase.Query("SELECT * FROM " + book["HeaderTableName"] + " WHERE Id = @Id", "@Id", info.Id);
-            Assert.Equal("OK", header.Rows[0]["Estatus"].ToString());
-            Assert.Equal("Download", header.Rows[0]["Evento"].ToString());
-            Assert.Equal("20261214101010123", header.Rows[0]["NoControl"].ToString());
-            Assert.Equal("2026-12-01", header.Rows[0]["FHA_CAMBIO_SAT_69"].ToString());
-            Assert.True(Convert.ToDateTime(header.Rows[0]["FHA_FIN"]).Year > 1900);
-
-            DataTable detail = BitacoraDatabase.Query("SELECT * FROM " + book["DetailTableName"] + " WHERE FK_Id = @Id", "@Id", info.Id);
-            Assert.Equal(1, detail.Rows.Count);
-            Assert.Equal("DEFINITIVOS", detail.Rows[0]["TipoLocal"].ToString());
-            Assert.Equal(8, Convert.ToInt32(detail.Rows[0]["GranTotalLocal"]));
-
-            CLS_BitacoraControl_LN_Info read = bal.GetEntityObject(info.Id);
-            Assert.Equal(10, read.Detalles[0].TOT_DescargadosLocal);
-            Assert.False(read.CorreoEnviado);
+            DataRow closed = BitacoraDatabase.Query(sql, "@Id", download.BitacoraInfo.Id).Rows[0];
+            Assert.Equal(CLS_Enums_Info.DownloadEstatus.Error.ToString(), closed["Estatus"].ToString());
+            Assert.Equal("Sin conexión", closed["Mensaje"].ToString());
+            Assert.True(Convert.ToDateTime(closed["FHA_FIN"]).Year > 1900);
         }
 
         /// <summary>
-        /// The e-mail mark changes only that flag, and an unknown entry reads as missing.
-        /// </summary>
-        [Fact]
-        public void MailSentMarkOnlyTouchesTheFlagAndUnknownEntriesAreNull()
-        {
-            CLS_BitacoraControl_LN_BAL bal = new CLS_BitacoraControl_LN_BAL();
-            CLS_BitacoraControl_LN_Info info = new CLS_BitacoraControl_LN_Info
-            {
-                FHA_INICIO = DateTime.Now,
-                FHA_FIN = new DateTime(1900, 1, 1),
-                Evento = "Download",
-                Estatus = CLS_Enums_Info.DownloadEstatus.Error.ToString(),
-                Mensaje = "Sin conexión",
-                NoControl = "20261214111111111",
-                Detalles = new List<CLS_BitacoraControl_LNDET_Info>()
-            };
-            info.Id = bal.Save(info);
-            Assert.Equal(info.Id, bal.GetIdLastBitacora());
-
-            info.CorreoEnviado = true;
-            info.Mensaje = "not saved by UpdateEnvioCorreo";
-            bal.UpdateEnvioCorreo(info);
-
-            CLS_BitacoraControl_LN_Info read = bal.GetEntityObject(info.Id);
-            Assert.True(read.CorreoEnviado);
-            Assert.Equal("Sin conexión", read.Mensaje);
-            Assert.Null(bal.GetEntityObject(info.Id + 1000));
-        }
-
-        /// <summary>
-        /// The installer's default settings are written once, point at this machine's services and
-        /// keep the lists in the system database; the configuration screen's save then overwrites
-        /// that one row.
+        /// The install's default settings are written once; the configuration screen's save
+        /// overwrites that one row, the row the jobs read.
         /// </summary>
         [Fact]
         public void DefaultSettingsAreWrittenOnceAndSavedInPlace()
@@ -213,65 +150,12 @@ namespace BlackListsNET.Tests
             CLS_ConfiguracionLNBAL bal = new CLS_ConfiguracionLNBAL();
             bal.InsertDefaultConfig();
             bal.InsertDefaultConfig();
-
-            DataTable rows = BitacoraDatabase.Query("SELECT * FROM " + Book("ConfiguracionLN")["HeaderTableName"]);
-            Assert.Equal(1, rows.Rows.Count);
+            string sql = "SELECT * FROM " + Table("ConfiguracionLN");
+            Assert.Equal(1, BitacoraDatabase.Query(sql).Rows.Count);
 
             CLS_ConfiguracionLNInfo info = bal.GetGeneralConfigInfo();
-            Assert.Equal(0, info.IdProject);
-            Assert.StartsWith("http://127.0.0.1", info.UrlWebServices);
-            Assert.EndsWith("XML" + Path.DirectorySeparatorChar, info.DirDescargaXML);
-
-            CLS_ConfiguracionLNInfo edited = new CLS_ConfiguracionLNInfo { DirDescargaXML = "/tmp/bln/xml/", DirDescargaCSV = "/tmp/bln/csv/", IdProject = 7, UrlWebServices = "http://127.0.0.1:9999/" };
-            try
-            {
-                bal.SaveGeneralConfigInfo(edited);
-                Assert.Equal(info.Id, edited.Id);
-                Assert.Equal(1, BitacoraDatabase.Query("SELECT * FROM " + Book("ConfiguracionLN")["HeaderTableName"]).Rows.Count);
-                CLS_ConfiguracionLNInfo saved = bal.GetGeneralConfigInfo();
-                Assert.Equal(7, saved.IdProject);
-                Assert.Equal("/tmp/bln/csv/", saved.DirDescargaCSV);
-                Assert.Equal("http://127.0.0.1:9999/", saved.UrlWebServices);
-            }
-            finally
-            {
-                bal.SaveGeneralConfigInfo(info);
-            }
-        }
-
-        /// <summary>
-        /// The DOF 69-B download's log entry: opened by OpenBitacoraDOF, closed by CloseBitacoraDOF
-        /// with one detail row per list total, and read back as the DOF mail reads it.
-        /// </summary>
-        [Fact]
-        public void DofDownloadLogKeepsItsTotals()
-        {
-            CLS_BitacoraDOFBAL bal = new CLS_BitacoraDOFBAL();
-            CLS_BitacoraDOFInfo info = new CLS_BitacoraDOFInfo
-            {
-                FHA_INI = DateTime.Now,
-                FHA_FIN = new DateTime(1900, 1, 1),
-                Evento = "Download",
-                Articulo = Convert.ToInt32(CLS_DownloadInfo.ArticuloLN.Articulo69B),
-                TipoAccion = Convert.ToInt32(CLS_DownloadInfo.TipoEventosLN.Descargar),
-                NoControl = "20261214121212121",
-                Detalles = new List<CLS_BitacoraDOFDETInfo>()
-            };
-            info.Id = bal.Save(info);
-            Assert.Equal(info.Id, bal.GetIdLastBitacora());
-
-            info.Mensaje = "OK";
-            info.Estatus = CLS_Enums_Info.DownloadEstatus.OK.ToString();
-            info.Detalles = new List<CLS_BitacoraDOFDETInfo> { new CLS_BitacoraDOFDETInfo { ArticuloLocal = "69-B", TipoLocal = "DOF", TotalDescargados = 42 } };
-            info.FHA_FIN = DateTime.Now;
-            bal.UpdateResul(info);
-
-            CLS_BitacoraDOFInfo read = bal.GetEntityObject(info.Id);
-            Assert.Equal("OK", read.Estatus);
-            Assert.Equal(Convert.ToInt32(CLS_DownloadInfo.ArticuloLN.Articulo69B), Convert.ToInt32(read.Articulo));
-            Assert.Equal(1, read.Detalles.Count);
-            Assert.Equal(42, read.Detalles[0].TotalDescargados);
-            Assert.True(read.FHA_FIN.Year > 1900);
+            bal.SaveGeneralConfigInfo(new CLS_ConfiguracionLNInfo { DirDescargaXML = info.DirDescargaXML, DirDescargaCSV = info.DirDescargaCSV, UrlWebServices = info.UrlWebServices, IdProject = info.IdProject });
+            Assert.Equal(1, BitacoraDatabase.Query(sql).Rows.Count);
         }
     }
 

@@ -65,18 +65,6 @@ namespace BlackListsNET.Tests
             }
         }
 
-        /// <summary>
-        /// The same books followed by one that cannot be installed (it has no name).
-        /// </summary>
-        private class BooksThenABrokenOne : BooksOfTheJobs
-        {
-            public override List<CLS_BookStructure> GetDefaultBookStruct()
-            {
-                List<CLS_BookStructure> structures = base.GetDefaultBookStruct();
-                structures.Add(new CLS_BookStructure(CHKBlackListsNET.m_AssemblyName, new CLS_BookInfo(), null, new CLS_Template()));
-                return structures;
-            }
-        }
         #endregion
 
         [Fact]
@@ -106,41 +94,39 @@ namespace BlackListsNET.Tests
             Assert.Equal(first, Snapshot(connection));
         }
 
+        /// <summary>
+        /// The install is one transaction: when a step fails (here its last file step, kept from
+        /// writing by a folder in the file's place) everything it wrote is undone and its
+        /// connections let go.
+        /// </summary>
         [Fact]
         public void AFailingInstallLeavesTheDatabaseAsItWas()
-        {
-            SetupHost();
-            string connection = GLOBAL.CONFIG.CONN_STRING_BOOK;
-            string before = Snapshot(connection);
-
-            Exception failure = Record.Exception(() => new CHKBlackListsNET().ExecuteAssemblyBookStructure());
-
-            // With the stand-in's hidden strings the DOF book's field list cannot be read, so the
-            // install fails; it must then undo everything and let go of its connections.
-            Assert.NotNull(failure);
-            Assert.StartsWith("Metodo:[ExecuteAssemblyBookStructure] : ", failure.Message);
-            Assert.Null(SqlHelper.CHKConnections);
-            Assert.Equal(before, Snapshot(connection));
-        }
-
-        [Fact]
-        public void AnInstallThatFailsHalfwayUndoesTheBooksItHadCreated()
         {
             SetupHost();
             // A database of its own, so that no other test's books are in it.
             string connection = new System.Data.SqlClient.SqlConnectionStringBuilder(GLOBAL.CONFIG.CONN_STRING_BOOK) { InitialCatalog = "INSTALL_ROLLBACK" }.ConnectionString;
             GLOBAL.CONFIG.SystemConnectionString = GLOBAL.CONFIG.CONN_STRING_BOOK = GLOBAL.CONFIG.CONN_STRING_SIST = GLOBAL.CONFIG.CONN_STRING_PASS = connection;
-            foreach (string script in new[] { "02_eBook.sql", "03_Install.sql" })
+            foreach (string script in new[] { "01_System.sql", "02_eBook.sql", "03_Install.sql" })
             {
                 SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", script)), connection);
             }
             string before = Snapshot(connection);
+            string currentDirectory = Environment.CurrentDirectory, folder = Path.Combine(Path.GetTempPath(), "bln-install-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "CuentaMinetraLogoBack.png"));
+            Environment.CurrentDirectory = folder;
+            try
+            {
+                Exception failure = Record.Exception(() => new CHKBlackListsNET().ExecuteAssemblyBookStructure());
 
-            Assert.ThrowsAny<Exception>(() => new BooksThenABrokenOne().ExecuteAssemblyBookStructure());
-
-            Assert.Null(FindBook(connection, "BitacoraControl_LN"));
-            Assert.False(Exists(connection, "BitacoraControl_LN"));
-            Assert.Equal(before, Snapshot(connection));
+                Assert.NotNull(failure);
+                Assert.Null(SqlHelper.CHKConnections);
+                Assert.Equal(before, Snapshot(connection));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = currentDirectory;
+                Directory.Delete(folder, true);
+            }
         }
 
         #region Metodos

@@ -6,6 +6,9 @@ using LORVAVEX.PROCNASA.BusinessLayer;
 using LORVAVEX.PROCNASA.DataAccess;
 using Xunit;
 
+// Every test class sets the static GLOBAL.CONFIG: the classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BlackListsNET.Tests
 {
     /// <summary>

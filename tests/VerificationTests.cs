@@ -50,11 +50,12 @@ namespace BlackListsNET.Tests
             }
         }
 
-        public static DataTable Query(string sql)
+        public static DataTable Query(string sql, params SqlParameter[] parameters)
         {
             using (SqlConnection connection = new SqlConnection(ConnectionString))
             using (SqlCommand command = new SqlCommand(sql, connection))
             {
+                command.Parameters.AddRange(parameters);
                 DataTable table = new DataTable();
                 new SqlDataAdapter(command).Fill(table);
                 return table;
@@ -64,9 +65,9 @@ namespace BlackListsNET.Tests
         /// <summary>
         /// What the host sets before it calls the satellite: its configuration and user.
         /// </summary>
-        public void UseSettings()
+        public static void UseSettings(string connectionString = ConnectionString)
         {
-            GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA") { SystemConnectionString = ConnectionString, EstuderConnectionString = ConnectionString, CONN_STRING_BOOK = ConnectionString, CONN_STRING_SIST = ConnectionString };
+            GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA") { SystemConnectionString = connectionString, EstuderConnectionString = connectionString, CONN_STRING_BOOK = connectionString, CONN_STRING_SIST = connectionString };
             GLOBAL.gUsuario = new CLS_USUARIO { Login = "TEST", Iniciales = "TST" };
         }
 
@@ -86,7 +87,7 @@ namespace BlackListsNET.Tests
     {
         public VerificationTests(VerificationDatabase database)
         {
-            database.UseSettings();
+            VerificationDatabase.UseSettings();
         }
 
         /// <summary>
@@ -123,22 +124,62 @@ namespace BlackListsNET.Tests
             Assert.True(verification.BitacoraId > 0);
             Assert.Equal(verification.BitacoraId.ToString(), fields[3]);
             string table = VerificationDatabase.Query("SELECT HeaderTableName FROM Book WHERE Name = 'HistorialVerificacionArticulo69'").Rows[0][0].ToString();
-            Assert.Equal(1, Convert.ToInt32(VerificationDatabase.Query("SELECT COUNT(*) FROM [" + table + "] WHERE Id = " + verification.BitacoraId).Rows[0][0]));
+            Assert.Equal(1, Convert.ToInt32(VerificationDatabase.Query("SELECT COUNT(*) FROM [" + table + "] WHERE Id = @Id", new SqlParameter("@Id", verification.BitacoraId)).Rows[0][0]));
+        }
+
+        private static List<string> Rfcs(string book)
+        {
+            string table = VerificationDatabase.Query("SELECT HeaderTableName FROM Book WHERE Name = @Name", new SqlParameter("@Name", book)).Rows[0][0].ToString();
+            List<string> rfcs = new List<string>();
+            foreach (DataRow row in VerificationDatabase.Query("SELECT RFC FROM [" + table + "] ORDER BY RFC").Rows)
+            {
+                rfcs.Add(row[0].ToString());
+            }
+            return rfcs;
         }
 
         /// <summary>
-        /// J9: the new-RFC monitor's first step, the concentrator's process log
-        /// (insertBitacoraProcesosBlackLists), holds the maker's hidden values, so every run stops
-        /// by error; the stop reaches the job server as a failed response.
+        /// J10: the counterparts of the company's invoices (gMaestraSat; the company is the
+        /// schema's AAA010101AAA) join the lists: issuers of received invoices the suppliers,
+        /// receivers of issued invoices the clients, both the individual list (Otros), each RFC
+        /// once, whatever its case, and nothing twice on a second run.
+        /// </summary>
+        [Fact]
+        public void InvoiceCounterpartsJoinTheSupplierClientAndIndividualLists()
+        {
+            VerificationDatabase.Query("IF OBJECT_ID('gMaestraSat', 'U') IS NOT NULL DROP TABLE gMaestraSat");
+            VerificationDatabase.Query("CREATE TABLE gMaestraSat (Id INT IDENTITY(1,1) PRIMARY KEY, UUIDSAT NVARCHAR(40), rfcemisorsat NVARCHAR(13), rfcRECEPTORSAT NVARCHAR(13), TotalSAT DECIMAL(18,2))");
+            VerificationDatabase.Query("INSERT INTO gMaestraSat (UUIDSAT, rfcemisorsat, rfcRECEPTORSAT, TotalSAT) VALUES ('U1', 'PRV010101AB1', 'AAA010101AAA', 100), ('U2', 'AAA010101AAA', 'CLI010101AB1', 200), ('U3', 'aaa010101aaa', 'cli010101ab1', 300), ('U4', 'XXX010101XX1', 'YYY010101YY1', 400)");
+            VerificationDatabase.Query("IF OBJECT_ID('Otros', 'U') IS NULL CREATE TABLE Otros (Id INT IDENTITY(1,1) PRIMARY KEY, NUM_DOC INT NULL, RFC NVARCHAR(255) NULL, RazonSocial NVARCHAR(255) NULL)");
+            VerificationDatabase.Query("IF NOT EXISTS (SELECT 1 FROM Book WHERE Name = 'Otros') INSERT INTO Book (Name, Description, HeaderTableName, DetailTableName, FolioActual) VALUES ('Otros', 'Otros', 'Otros', NULL, 0)");
+            VerificationDatabase.Query("DELETE FROM Otros; DELETE FROM Clientes; DELETE FROM Proveedores");
+
+            CLS_VerificationLNBL verification = new CLS_VerificationLNBL(string.Empty);
+            verification.UnificarComprobantesGM();
+            verification.UnificarComprobantesGM();
+
+            Assert.False(verification.HasError);
+            Assert.Equal(new[] { "PRV010101AB1" }, Rfcs("Proveedores"));
+            Assert.Equal(new[] { "CLI010101AB1" }, Rfcs("Clientes"));
+            Assert.Equal(new[] { "CLI010101AB1", "PRV010101AB1" }, Rfcs("Otros"));
+        }
+
+        /// <summary>
+        /// The J9 runs below meet a database that refuses their login, so they stop by error.
+        /// </summary>
+        private static void RefuseLogins()
+        {
+            VerificationDatabase.UseSettings(new SqlConnectionStringBuilder(VerificationDatabase.ConnectionString) { Password = "refused" }.ConnectionString);
+        }
+
+        /// <summary>
+        /// J9 from the job server: a run that stops reports it as a failed response with its log id.
         /// </summary>
         [Fact]
         public void JobRunReportsItsStopToTheJobServer()
         {
-            CLS_VerificationLNBL verification = new CLS_VerificationLNBL(string.Empty)
-            {
-                ArtType = CLS_Enums_Info.ArticleType.Articulo69,
-                OriginType = CLS_Enums_Info.OriginType.Todos,
-            };
+            RefuseLogins();
+            CLS_VerificationLNBL verification = new CLS_VerificationLNBL(string.Empty) { ArtType = CLS_Enums_Info.ArticleType.Articulo69 };
 
             verification.VerifyNewRFCAndStatus();
 
@@ -146,26 +187,26 @@ namespace BlackListsNET.Tests
             string[] fields = ResponseFields(verification);
             Assert.Equal(10, fields.Length);
             Assert.Equal("false", fields[1]);
-            Assert.False(string.IsNullOrEmpty(fields[2]));
-            Assert.Null(verification.dtResultNewRFCSAT);
+            Assert.Equal(verification.BitacoraId.ToString(), fields[3]);
         }
 
         /// <summary>
-        /// J9 from a form: the stop reaches the form through OnCallback (closing step, error step,
-        /// then the log id), on the run's own thread.
+        /// J9 from a form (FORM): the run is on its own thread, and its stop reaches the form
+        /// through OnCallback (closing step, error step, then the log id).
         /// </summary>
         [Fact]
         public void FormRunReportsItsStopThroughOnCallback()
         {
+            RefuseLogins();
             CLS_LorvavexProcess_Info process = new CLS_LorvavexProcess_Info { PROCESSID = "1", MODULE = "BlackListsNet", NAME = "Test", FORM = true };
             CLS_VerificationLNBL verification = new CLS_VerificationLNBL(process, string.Empty) { ArtType = CLS_Enums_Info.ArticleType.Articulo69 };
-            List<string> steps = new List<string>();
+            List<CLS_BackgroundResponseInfo> steps = new List<CLS_BackgroundResponseInfo>();
             ManualResetEvent ended = new ManualResetEvent(false);
             verification.OnCallback += (sender, e) =>
             {
                 lock (steps)
                 {
-                    steps.Add(e.StepCustom);
+                    steps.Add(e);
                 }
                 if (e.StepCustom == GLOBAL.BACKGROUND_STEPS_TEXTS.CUSTOM)
                 {
@@ -175,12 +216,12 @@ namespace BlackListsNET.Tests
 
             verification.VerifyNewRFCAndStatus();
 
-            // The run is on its own thread: the call returns at once and leaves no job summary.
             Assert.Null(verification.strResult);
             Assert.True(ended.WaitOne(30000));
             lock (steps)
             {
-                Assert.Equal(new[] { CLS_BackgroundConstants.diq, CLS_BackgroundConstants.dje, GLOBAL.BACKGROUND_STEPS_TEXTS.CUSTOM }, steps.ToArray());
+                Assert.Equal(new[] { CLS_BackgroundConstants.diq, CLS_BackgroundConstants.dje, GLOBAL.BACKGROUND_STEPS_TEXTS.CUSTOM }, steps.ConvertAll(step => step.StepCustom).ToArray());
+                Assert.Equal(verification.BitacoraId, steps[2].IntValue);
             }
         }
     }

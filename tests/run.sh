@@ -4,6 +4,11 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
+if [ -z "${DISPLAY:-}" ]; then
+  Xvfb :98 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  xvfb=$!; trap 'kill $xvfb 2>/dev/null || true' EXIT
+  export DISPLAY=:98
+fi
 bash stubs/SqlServer/start.sh
 dotnet build tests/BlackListsNET.Tests.csproj -nologo -v q
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)

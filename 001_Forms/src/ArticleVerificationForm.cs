@@ -22,7 +22,7 @@ using System.Windows.Forms;
   {
     /// <summary>
     /// Dates are kept as raw strings and parsed only during load. A caller must set LastUpdate, and
-    /// for the Fha article type also StartDate and ExpirationDate, before the form is shown. A null
+    /// for the Articulo69 article type also StartDate and ExpirationDate, before the form is shown. A null
     /// value parses to DateTime.MinValue and shows red; text that cannot be parsed makes the load
     /// fail.
     /// </summary>
@@ -132,7 +132,7 @@ using System.Windows.Forms;
         // Comparing formatted days ignores the time of day. An update at 23:59 turns red one
         // minute later, at 00:00, because the local date changes.
         this.lblInformationFhaSo.ForeColor = lastUpdateDay == dateTime.ToString("yyyy-MM-dd") ? Color.Green : Color.Red;
-        // Only the Fha article type shows the start, review, expiration and submitted rows. Other
+        // Only the Articulo69 article type shows the start, review, expiration and submitted rows. Other
         // types blank or hide them.
         if (this.GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
         {

@@ -145,7 +145,7 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 				this.verification.OnCallback += this.OnVerificationCallback;
 				this.verification.ArtType = this.GetArticleType();
 				// The article type goes in through ArtType. The second argument is always the
-				// PRODUCT value.
+				// Articulo69 value.
 				this.verification.LoadDefaulValuesNewRFC(this.GetOriginType(), Convert.ToInt32(CLS_Enums_Info.ArticleType.Articulo69));
 			}
 		}
@@ -205,7 +205,7 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 	private DataTable LoadSubproductRecords()
 	{
 		string text = string.Empty;
-		// UNDEFINED adds no origin filter, so every origin is loaded. Other values are formatted
+		// Todos adds no origin filter, so every origin is loaded. Other values are formatted
 		// into the SQL text by their enum name.
 		if (this.GetOriginType() != CLS_Enums_Info.OriginType.Todos)
 		{

@@ -507,7 +507,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                     cartisol5 = SaveInvoiceTotals.Guardar;
                 }
             }
-            // An unmatched module value keeps EmissionOnlyOption9.
+            // An unmatched module value keeps Ninguno.
             if (cParameterList.Count > 6)
             {
                 if (cParameterList[6].ToString() == ResourceStrings.acb(-136591443))
@@ -1073,8 +1073,8 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     }
     /// <summary>
     /// Directions are split without dropping empty entries, so element 0 always exists. Only that
-    /// first entry decides Received or Emitted for the whole batch, and any value other than the
-    /// marker means Emitted.
+    /// first entry decides Recibidas or Emitidas for the whole batch, and any value other than the
+    /// marker means Emitidas.
     /// </summary>
     private void ViewPdfSubset(string ids, InvoicesModule cfdDirection, string directions)
     {
@@ -1110,7 +1110,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             directionList[0] == ResourceStrings.acb(-136590252) ? eCFDDirection.Recibidas : eCFDDirection.Emitidas);
     }
     /// <summary>
-    /// Same flow as DownloadXmlSubset. The first direction entry decides Received or Emitted for
+    /// Same flow as DownloadXmlSubset. The first direction entry decides Recibidas or Emitidas for
     /// every file.
     /// </summary>
     private void DownloadPdfSubset(string ids, InvoicesModule cfdDirection, string directions)
@@ -1187,7 +1187,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 totalInvoices = TotalInvoices.ConTotalFacturacion;
             }
-            // Emission for -136591443, Reception for -136591451, and EmissionReception for
+            // Guardata for -136591443, AuditaNET for -136591451, and Ambos for
             // anything else.
             if (lstParameters[3].ToString() == ResourceStrings.acb(-136591443))
             {
@@ -1217,7 +1217,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 cartisol4 = DeleteFile.Eliminar;
             }
-            // Unlike the other entries, an unmatched origin keeps Ingresos.
+            // Unlike the other entries, an unmatched origin keeps Todos.
             if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
             {
                 cartisol3 = OriginType.Todos;
@@ -1396,7 +1396,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// <summary>
     /// Same as ShowVerificationMainForm plus parameters 7 and 8. Each is true only for the
     /// -136591451 value and false otherwise or when absent. The title gets an extra suffix, and
-    /// origin verification is fixed to AccountBalancesChart.
+    /// origin verification is fixed to Todos.
     /// </summary>
     private void ShowVerificationMainFormTotals(List<string> lstParameters)
     {

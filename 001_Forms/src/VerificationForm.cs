@@ -726,7 +726,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
     private void VerificationForm_Load(object sender, EventArgs e)
     {
         // The designer adds the tabs in the order NotFound, Verified, PendingPayment, PendingSat.
-        // Hiding indexes 0, 2 and 3 therefore leaves only the Verified tab for ArticuloCuarenta.
+        // Hiding indexes 0, 2 and 3 therefore leaves only the Verified tab for Articulo69B.
         // Reordering the tabs in InitializeComponent changes which tab survives.
         if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69B)
         {
@@ -1538,7 +1538,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                         mensaje = ResourceStrings.acb(-136607196) + textEstatus + ResourceStrings.acb(-136607206) + (count == 1 ? ResourceStrings.acb(-136606996) : ResourceStrings.acb(-136607088)) + (count == 1 ? ResourceStrings.acb(-136607009) : ResourceStrings.acb(-136606981) + count + ResourceStrings.acb(-136606989));
                     }
 
-                    // On the pending tabs a confirmed change is applied only for ArticuloTresTer,
+                    // On the pending tabs a confirmed change is applied only for Articulo69,
                     // with the article type replaced by the pending-specific value. For any other
                     // type, answering Yes does nothing.
                     if (MessageBox.Show(mensaje, ResourceStrings.acb(-136607214), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
@@ -1938,7 +1938,7 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
 
             // Unlike ChangeEstatus, this handler also covers the not-found tab. The verified tab
             // applies the change for any article type, and the other three only for
-            // ArticuloTresTer.
+            // Articulo69.
             if (xtcArticle69B.SelectedTabPage == tpVerified)
             {
                 int count = gvVerified.SelectedCount;

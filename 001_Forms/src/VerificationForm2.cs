@@ -1042,7 +1042,7 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
 
     /// <summary>
     /// Per-list status change. Article 69-B passes the form's own article type. Preliminary and
-    /// Definitive map to Preliminar69BATO and Definitivo69BAP, and change only when the form's
+    /// Definitive map to Articulo69 and Articulo69, and change only when the form's
     /// article type is General. The General tab has no branch here.
     /// </summary>
     private void ChangeInvestigation(object Sender, ItemClickEventArgs EventArgs)

@@ -356,7 +356,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                 m_ProcessSearch.AutoSend = this.GetAutoSend();
                 m_ProcessSearch.InvoiceMod = this.GetInvoiceModule();
                 m_ProcessSearch.SaveInvoice = GetSaveInvoice();
-                // A manual run always uses NoRevision. This overrides the value Load copied from
+                // A manual run always uses SAT. This overrides the value Load copied from
                 // GetOriginVerification.
                 m_ProcessSearch.OriginVer = CLS_Enums_Info.OriginVerification.SAT;
 
@@ -632,7 +632,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
         if (GetArticleType() == ArticleType.Articulo69B)
         {
             // The indexes follow the TabPages order set in InitializeComponent: 0 monitored, 1
-            // valid, 2 incomplete, 3 unreachable. For ART69B only the valid tab stays visible.
+            // valid, 2 incomplete, 3 unreachable. For Articulo69B only the valid tab stays visible.
             // Reordering the pages in the designer changes which tabs these lines hide.
             this.xtabConsultasAutomaticas.TabPages[0].PageVisible = false;
             this.xtabConsultasAutomaticas.TabPages[2].PageVisible = false;
@@ -714,8 +714,8 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
         LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginVerification originVer = this.GetOriginVerification();
         this.m_ProcessSearch.OriginVer = originVer;
 
-        // The defaults always load with OriginType.Todos. Any article type other than ART69B is
-        // loaded as ArticuloEF4874. The Load/Total/TotalAV choice mirrors the one in Execute.
+        // The defaults always load with OriginType.Todos. Any article type other than Articulo69B is
+        // loaded as Articulo69. The Load/Total/TotalAV choice mirrors the one in Execute.
         if (!blnTotalFormValue)
         {
             if (this.GetArticleType() == ArticleType.Articulo69B)
@@ -1188,7 +1188,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
             }
             else if (step == ResourceStrings.GetString(-136601691))
             {
-                // Only for the Anterior verification type is the caption reset here. The tooltip
+                // Only for the Local verification type is the caption reset here. The tooltip
                 // time is refreshed for every type.
                 if (this.GetVerificationType() == VerificationType.Local)
                     lblExpirationCaption.Text = ResourceStrings.GetString(-136601933);
@@ -1656,7 +1656,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                                  ResourceStrings.GetString(-136606981) + this.m_IncompletasGrid.SelectedCount.ToString() + ResourceStrings.GetString(-136606989));
                     }
                     // On the incomplete and unreachable tabs, the status is changed only when the
-                    // article type is ArticuloEF4874. It is passed as that tab's own article
+                    // article type is Articulo69. It is passed as that tab's own article
                     // subtype, and the matching table is given. For other types the prompt still
                     // appears, and Yes changes nothing.
                     if (MessageBox.Show(txtComentario, ResourceStrings.GetString(-136607214), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
@@ -1822,8 +1822,8 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
     #endregion
 
     /// <summary>
-    /// Opens the response detail for exactly one checked row. The origin is Comisionista or
-    /// Receptor when the company name, upper-cased, equals one of two reserved values, and All
+    /// Opens the response detail for exactly one checked row. The origin is Proveedores or
+    /// Clientes when the company name, upper-cased, equals one of two reserved values, and Todos
     /// otherwise. The incomplete and unreachable tabs switch the article type to their own subtype.
     /// The monitored tab has no branch. This button is disabled there by
     /// xtabConsultasAutomaticas_SelectedPageChanged.
@@ -2059,7 +2059,7 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
     /// <summary>
     /// General counterpart of the per-row status change. It works on all four tabs, including the
     /// monitored one, and passes only the selector and the status. On every tab except the valid
-    /// one it acts only for ArticuloEF4874. Load hides this submenu for ART69B.
+    /// one it acts only for Articulo69. Load hides this submenu for Articulo69B.
     /// </summary>
     private void OnBtnEstatusInvestigacionGeneralItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {

@@ -105,7 +105,7 @@ public sealed partial class VerificationMainForm2
             btnOpcVerLisNegras.Visibility = BarItemVisibility.Always;
         }
 
-        // Imagenes shows only the e-mail button. Etiquetas also shows the general options and
+        // Articulo69 shows only the e-mail button. Articulo69B also shows the general options and
         // additional buttons.
         if (GetArticleType() == CLS_Enums_Info.ArticleType.Articulo69)
         {
@@ -380,7 +380,7 @@ public sealed partial class VerificationMainForm2
                 ObjVerifyLns.SetIsAuto(false);
                 ObjVerifyLns.SetWithForm(true);
                 ObjVerifyLns.SetWithServer0(false);
-                // The mail option is always CON_CORREO here, whatever GetSendMailOption returns.
+                // The mail option is always Enviar here, whatever GetSendMailOption returns.
                 ObjVerifyLns.SendMailConcentradoAll(GetArticleType(), GetInvoiceModuleKind(), CLS_Enums_Info.SendMail.Enviar, GetDeleteFileOption(), CLS_Enums_Info.SendForm.ConFormulario,Connection);
             }
             else if (dialogResult == DialogResult.No)

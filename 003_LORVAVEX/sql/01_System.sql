@@ -4,6 +4,8 @@
 --   GroupRelations: the business positions of each group of users (CLS_GROUP.GetAllRelations).
 --   Projects: the projects (companies) of this system and their databases (CLS_Project.GetProjectFromSys,
 --             used by the project switch of CLS_Execute.ValidateProject and BlackListsMenuOption.LoadProject).
+--   DEF_PROYECTOS, PROGRAMAS: the corporate database's companies and their programs (CLS_VerificationDAL.GetProyectCorp,
+--             read through Data/procnasa.xml for the concentrated reports).
 -- Run by the example's schema mode: batches are split on lines holding only GO.
 
 IF OBJECT_ID('dbo.Usuarios', 'U') IS NULL
@@ -66,4 +68,39 @@ VALUES (1, 1, 'MINETRA', '1', '1',
     '127.0.0.1,14330', 'MINETRA', 'sa', 'BlackLists.2026',
     '127.0.0.1,14330', 'MINETRA', 'sa', 'BlackLists.2026',
     '127.0.0.1,14330', 'MINETRA', 'sa', 'BlackLists.2026')
+GO
+
+IF OBJECT_ID('dbo.DEF_PROYECTOS', 'U') IS NULL
+CREATE TABLE dbo.DEF_PROYECTOS (
+    COD_PRO NVARCHAR(20) PRIMARY KEY,
+    NOM_PROY NVARCHAR(150) NULL,
+    BD_EMPRESA NVARCHAR(128) NULL,
+    NOM_EMPRESA NVARCHAR(250) NULL,
+    DIRECCION1 NVARCHAR(250) NULL,
+    BASE_DATOS NVARCHAR(128) NULL
+)
+GO
+
+IF OBJECT_ID('dbo.PROGRAMAS', 'U') IS NULL
+CREATE TABLE dbo.PROGRAMAS (
+    COD_PRO NVARCHAR(20) NOT NULL,
+    Tema NVARCHAR(100) NULL,
+    Skin NVARCHAR(100) NULL,
+    Empresa NVARCHAR(250) NULL,
+    Logotipo VARBINARY(MAX) NULL,
+    Color NVARCHAR(50) NULL,
+    NombreCorto NVARCHAR(50) NULL,
+    DescrBase NVARCHAR(250) NULL
+)
+GO
+
+-- Project 1 as a company of the corporate database.
+IF NOT EXISTS (SELECT 1 FROM dbo.DEF_PROYECTOS WHERE COD_PRO = '1')
+INSERT INTO dbo.DEF_PROYECTOS (COD_PRO, NOM_PROY, BD_EMPRESA, NOM_EMPRESA, DIRECCION1, BASE_DATOS)
+VALUES ('1', 'MINETRA', 'MINETRA', 'Empresa de ejemplo', '', 'MINETRA')
+GO
+
+IF NOT EXISTS (SELECT 1 FROM dbo.PROGRAMAS WHERE COD_PRO = '1')
+INSERT INTO dbo.PROGRAMAS (COD_PRO, Tema, Skin, Empresa, Color, NombreCorto, DescrBase)
+VALUES ('1', '', '', 'Empresa de ejemplo', '', 'EJEMPLO', 'MINETRA')
 GO

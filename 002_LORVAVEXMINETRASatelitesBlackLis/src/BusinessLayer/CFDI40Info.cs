@@ -1,4 +1,5 @@
 using System;
+using LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
 {
@@ -11,9 +12,16 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
         public static class ConfigNode
         {
             /// <summary>
-            /// Sender of the article 69-B warnings.
+            /// Sender of the article 69-B warnings: the host's SMTP login (ClientConfiguration),
+            /// the sender of the host's own mails.
             /// </summary>
-            public const string CONS_A69B = "listasnegras@minetra.local";
+            public static string CONS_A69B
+            {
+                get
+                {
+                    return new CLS_ClientConfiguration().GetConfig()?.SmtpLogin;
+                }
+            }
         }
         #endregion
     }

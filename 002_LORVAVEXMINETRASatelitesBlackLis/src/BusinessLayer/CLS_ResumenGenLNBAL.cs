@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
+using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Notificaciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Catalogos;
@@ -44,7 +45,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
 
         /// <summary>
         /// Table of a book in the database of the connection (bracketed); empty when the book
-        /// does not exist.
+        /// does not exist. An open connection no longer shows its password, so CLS_MAESTRA
+        /// (which opens its own connection from a connection string) cannot serve it.
         /// </summary>
         private static string HeaderTableName(string BookName, SqlConnection Connection)
         {
@@ -61,13 +63,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
         }
 
         /// <summary>
-        /// Same, through SqlHelper and a connection string, so that during an install it runs on
+        /// Same, through CLS_MAESTRA and a connection string, so that during an install it runs on
         /// the install's transaction and sees the books the install has just created.
         /// </summary>
         private static string HeaderTableName(string BookName, string ConnectionString)
         {
-            object value = SqlHelper.ExecuteScalar("SELECT HeaderTableName FROM Book WHERE Name = N'" + BookName.Replace("'", "''") + "'", ConnectionString);
-            return value == null || value == DBNull.Value ? string.Empty : Quote(value.ToString());
+            string table = new CLS_MAESTRA { ConnectionString = ConnectionString }.GetHeaderTableName(BookName);
+            return string.IsNullOrEmpty(table) ? string.Empty : Quote(table);
         }
 
         private static string RequiredTable(string BookName, string ConnectionString)

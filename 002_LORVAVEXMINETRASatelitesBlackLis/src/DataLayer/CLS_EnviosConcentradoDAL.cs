@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-using LORVAVEX.PROCNASA.DataAccess;
 using F = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_EnviosConcentradoInfo.FieldNames;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
@@ -14,48 +12,16 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
   /// EnviosConcentrado Datalayer: who receives the consolidated mail of a module, by group,
   /// user or position.
   /// </summary>
-  public class CLS_EnviosConcentradoDAL
+  public class CLS_EnviosConcentradoDAL : CLS_BookDAL
   {
     #region Constants
     public const string BookName = "EnviosConcentrado";
     #endregion
 
-    #region Members
-    private string m_ConnectionString;
-    #endregion
-
     #region Business Methods
-    /// <summary>
-    /// The book lives in the system database.
-    /// </summary>
     public CLS_EnviosConcentradoDAL()
+      : base(BookName)
     {
-      ConnectionString = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
-    }
-
-    public string ConnectionString
-    {
-      get
-      {
-        return m_ConnectionString;
-      }
-      set
-      {
-        m_ConnectionString = value;
-      }
-    }
-
-    public string HeaderTableName()
-    {
-      if (String.IsNullOrEmpty(ConnectionString))
-      {
-        return string.Empty;
-      }
-      CLS_MAESTRA cls_maestra = new CLS_MAESTRA
-      {
-        ConnectionString = ConnectionString
-      };
-      return cls_maestra.GetHeaderTableName(BookName);
     }
 
     /// <summary>
@@ -64,12 +30,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
     /// </summary>
     public DataTable GetAll()
     {
-      string tableName = HeaderTableName();
-      if (string.IsNullOrEmpty(tableName))
-      {
-        return null;
-      }
-      return SqlHelper.ExecuteDatatable(String.Format("SELECT Id, {1}, {2}, {3}, {4} FROM {0} ORDER BY Id", tableName, F.Type, F.ModuleOrSatelite, F.UserOrGroupOrJob, F.Email), ConnectionString);
+      return Query(ConnectionString, "SELECT Id, " + F.Type + ", " + F.ModuleOrSatelite + ", " + F.UserOrGroupOrJob + ", " + F.Email + " FROM {0} ORDER BY Id");
     }
 
     /// <summary>
@@ -77,36 +38,21 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
     /// </summary>
     public CLS_EnviosConcentradoInfo GetEntityObject(string Type, string UserOrGroupOrJob, string ModuleOrSatelite)
     {
-      string tableName = HeaderTableName();
-      if (string.IsNullOrEmpty(tableName))
+      DataTable dt = Query(ConnectionString, "SELECT TOP 1 * FROM {0} WHERE " + F.Type + " = @Type AND " + F.UserOrGroupOrJob + " = @UserOrGroupOrJob AND UPPER(" + F.ModuleOrSatelite + ") = UPPER(@Module) ORDER BY Id",
+        "@Type", Type, "@UserOrGroupOrJob", UserOrGroupOrJob, "@Module", ModuleOrSatelite);
+      if (dt == null || dt.Rows.Count == 0)
       {
         return null;
       }
-      using (SqlConnection objConnection = new SqlConnection(ConnectionString))
-      using (SqlCommand objCommand = new SqlCommand(String.Format("SELECT TOP 1 * FROM {0} WHERE {1} = @Type AND {2} = @UserOrGroupOrJob AND UPPER({3}) = UPPER(@Module) ORDER BY Id", tableName, F.Type, F.UserOrGroupOrJob, F.ModuleOrSatelite), objConnection))
+      DataRow row = dt.Rows[0];
+      return new CLS_EnviosConcentradoInfo
       {
-        objCommand.Parameters.AddWithValue("@Type", (object)Type ?? DBNull.Value);
-        objCommand.Parameters.AddWithValue("@UserOrGroupOrJob", (object)UserOrGroupOrJob ?? DBNull.Value);
-        objCommand.Parameters.AddWithValue("@Module", (object)ModuleOrSatelite ?? DBNull.Value);
-        DataTable dt = new DataTable();
-        using (SqlDataAdapter adapter = new SqlDataAdapter(objCommand))
-        {
-          adapter.Fill(dt);
-        }
-        if (dt.Rows.Count == 0)
-        {
-          return null;
-        }
-        DataRow row = dt.Rows[0];
-        return new CLS_EnviosConcentradoInfo
-        {
-          Id = Convert.ToInt32(row["Id"]),
-          Type = row[F.Type].ToString(),
-          ModuleOrSatelite = row[F.ModuleOrSatelite].ToString(),
-          UserOrGroupOrJob = row[F.UserOrGroupOrJob].ToString(),
-          Email = row[F.Email].ToString()
-        };
-      }
+        Id = Convert.ToInt32(row["Id"]),
+        Type = row[F.Type].ToString(),
+        ModuleOrSatelite = row[F.ModuleOrSatelite].ToString(),
+        UserOrGroupOrJob = row[F.UserOrGroupOrJob].ToString(),
+        Email = row[F.Email].ToString()
+      };
     }
 
     public Int32 Insert(CLS_EnviosConcentradoInfo EnviosConcentrado)
@@ -130,7 +76,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
       {
         return 0;
       }
-      return SqlHelper.ExecuteNonQuery(String.Format("DELETE FROM {0} WHERE Id = {1}", tableName, Id), ConnectionString);
+      return CLS_DataAccess.ExecuteNonQuery(String.Format("DELETE FROM {0} WHERE Id = @Id", tableName), ConnectionString, "@Id", Id);
     }
     #endregion
   }

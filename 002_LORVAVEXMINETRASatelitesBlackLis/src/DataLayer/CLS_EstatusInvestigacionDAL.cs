@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
-using LORVAVEX.PROCNASA.DataAccess;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
 {
@@ -12,48 +10,16 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
   /// EstatusInvestigacion Datalayer: catalogue of the investigation statuses a user can give a
   /// listed taxpayer.
   /// </summary>
-  public class CLS_EstatusInvestigacionDAL
+  public class CLS_EstatusInvestigacionDAL : CLS_BookDAL
   {
     #region Constants
     public const string BookName = "EstatusInvestigacion";
     #endregion
 
-    #region Members
-    private string m_ConnectionString;
-    #endregion
-
     #region Business Methods
-    /// <summary>
-    /// The book lives in the system database.
-    /// </summary>
     public CLS_EstatusInvestigacionDAL()
+      : base(BookName)
     {
-      ConnectionString = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
-    }
-
-    public string ConnectionString
-    {
-      get
-      {
-        return m_ConnectionString;
-      }
-      set
-      {
-        m_ConnectionString = value;
-      }
-    }
-
-    private string HeaderTableName()
-    {
-      if (String.IsNullOrEmpty(ConnectionString))
-      {
-        return string.Empty;
-      }
-      CLS_MAESTRA cls_maestra = new CLS_MAESTRA
-      {
-        ConnectionString = ConnectionString
-      };
-      return cls_maestra.GetHeaderTableName(BookName);
     }
 
     /// <summary>
@@ -62,12 +28,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
     /// </summary>
     public DataTable GetAll()
     {
-      string tableName = HeaderTableName();
-      if (string.IsNullOrEmpty(tableName))
-      {
-        return null;
-      }
-      return SqlHelper.ExecuteDatatable(String.Format(@"SELECT Id, {1}, {2} FROM {0} ORDER BY Id", tableName, CLS_EstatusInvestigacionInfo.FielNames.Estatus, CLS_EstatusInvestigacionInfo.FielNames.Descripcion), ConnectionString);
+      return Query(ConnectionString, "SELECT Id, " + CLS_EstatusInvestigacionInfo.FielNames.Estatus + ", " + CLS_EstatusInvestigacionInfo.FielNames.Descripcion + " FROM {0} ORDER BY Id");
     }
 
     public Int32 Insert(CLS_EstatusInvestigacionInfo EstatusInvestigacion)

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Globalization;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using LORVAVEX.PROCNASA.DataAccess;
 using F = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_HistorialVerificacionArticulo69Info.FieldNames;
@@ -15,77 +13,21 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
   /// HistorialVerificacionArticulo69 Datalayer: one row per verification run (Art. 69, 69-B,
   /// DOF and notifications), with its totals.
   /// </summary>
-  public class CLS_HistorialVerificacionArticulo69DAL
+  public class CLS_HistorialVerificacionArticulo69DAL : CLS_BookDAL
   {
     #region Constants
     public const string BookName = "HistorialVerificacionArticulo69";
     #endregion
 
-    #region Members
-    private string m_ConnectionString;
-    #endregion
-
     #region Business Methods
-    /// <summary>
-    /// The book lives in the system database.
-    /// </summary>
     public CLS_HistorialVerificacionArticulo69DAL()
+      : base(BookName)
     {
-      ConnectionString = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
-    }
-
-    public string ConnectionString
-    {
-      get
-      {
-        return m_ConnectionString;
-      }
-      set
-      {
-        m_ConnectionString = value;
-      }
-    }
-
-    private string HeaderTableName(string Connection)
-    {
-      if (String.IsNullOrEmpty(Connection))
-      {
-        return string.Empty;
-      }
-      CLS_MAESTRA cls_maestra = new CLS_MAESTRA
-      {
-        ConnectionString = Connection
-      };
-      return cls_maestra.GetHeaderTableName(BookName);
-    }
-
-    /// <summary>
-    /// Runs a query on the book's table with the given parameters; null when the book does not
-    /// exist in that database.
-    /// </summary>
-    private DataTable Query(string Connection, string Sql, params SqlParameter[] Parameters)
-    {
-      string tableName = HeaderTableName(Connection);
-      if (string.IsNullOrEmpty(tableName))
-      {
-        return null;
-      }
-      using (SqlConnection objConnection = new SqlConnection(Connection))
-      using (SqlCommand objCommand = new SqlCommand(String.Format(Sql, tableName), objConnection))
-      {
-        objCommand.Parameters.AddRange(Parameters);
-        DataTable dt = new DataTable();
-        using (SqlDataAdapter adapter = new SqlDataAdapter(objCommand))
-        {
-          adapter.Fill(dt);
-        }
-        return dt;
-      }
     }
 
     public CLS_HistorialVerificacionArticulo69Info GetEntityObject(Int32 Id)
     {
-      DataTable dt = Query(ConnectionString, "SELECT * FROM {0} WHERE Id = @Id", new SqlParameter("@Id", Id));
+      DataTable dt = Query(ConnectionString, "SELECT * FROM {0} WHERE Id = @Id", "@Id", Id);
       if (dt != null && dt.Rows.Count > 0)
       {
         return getEntityObject(dt.Rows[0]);
@@ -99,7 +41,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
     public List<CLS_HistorialVerificacionArticulo69Info> GetEntityObjectByClave(string ClaveVerificacion)
     {
       List<CLS_HistorialVerificacionArticulo69Info> list = new List<CLS_HistorialVerificacionArticulo69Info>();
-      DataTable dt = Query(ConnectionString, "SELECT * FROM {0} WHERE " + F.ClaveVerificacion + " = @Clave ORDER BY Id", new SqlParameter("@Clave", (object)ClaveVerificacion ?? DBNull.Value));
+      DataTable dt = Query(ConnectionString, "SELECT * FROM {0} WHERE " + F.ClaveVerificacion + " = @Clave ORDER BY Id", "@Clave", ClaveVerificacion);
       if (dt != null)
       {
         foreach (DataRow row in dt.Rows)
@@ -115,12 +57,12 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
     /// </summary>
     public CLS_HistorialVerificacionArticulo69Info GetLastByArticulo(string[] Articulos, bool? Individual)
     {
-      List<SqlParameter> parameters = new List<SqlParameter>();
+      List<object> parameters = new List<object>();
       List<string> names = new List<string>();
       for (int i = 0; i < Articulos.Length; i++)
       {
         names.Add("@A" + i);
-        parameters.Add(new SqlParameter("@A" + i, Articulos[i]));
+        parameters.AddRange(new object[] { "@A" + i, Articulos[i] });
       }
       string sql = "SELECT TOP 1 * FROM {0} WHERE " + F.Articulo + " IN (" + string.Join(",", names) + ")";
       // An individual verification checks a single RFC; a general one a list.
@@ -144,9 +86,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
     /// </summary>
     public DataTable GetHistorial(string Connection, string NombreEmpresa, string RfcEmpresa, string[] Articulos)
     {
-      List<SqlParameter> parameters = new List<SqlParameter>();
-      parameters.Add(new SqlParameter("@Empresa", (object)NombreEmpresa ?? string.Empty));
-      parameters.Add(new SqlParameter("@RfcEmpresa", (object)RfcEmpresa ?? string.Empty));
+      List<object> parameters = new List<object>() { "@Empresa", NombreEmpresa ?? string.Empty, "@RfcEmpresa", RfcEmpresa ?? string.Empty };
       string sql = "SELECT @Empresa AS Empresa, @RfcEmpresa AS RfcEmpresa, H.* FROM {0} H";
       if (Articulos != null)
       {
@@ -154,7 +94,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
         for (int i = 0; i < Articulos.Length; i++)
         {
           names.Add("@A" + i);
-          parameters.Add(new SqlParameter("@A" + i, Articulos[i]));
+          parameters.AddRange(new object[] { "@A" + i, Articulos[i] });
         }
         sql += " WHERE H." + F.Articulo + " IN (" + string.Join(",", names) + ")";
       }

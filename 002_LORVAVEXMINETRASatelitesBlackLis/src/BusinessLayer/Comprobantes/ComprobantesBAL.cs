@@ -84,27 +84,27 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Comprobant
         public void AddBotonesVisualesToSubsetFacturas(int SubsetId, InvoicesModule Module)
         {
             bool audita = Module == InvoicesModule.AuditaNET;
-            string[,] buttons = new string[,]
+            string[] buttons = new string[]
             {
-                { "Ver PDF", ResourceStrings.acb(audita ? -136592194 : -136592240) },
-                { "Descargar PDF", ResourceStrings.acb(audita ? -136592160 : -136592143) },
-                { "Descargar XML", ResourceStrings.acb(audita ? -136592015 : -136592215) }
+                ResourceStrings.acb(audita ? -136592194 : -136592240),
+                ResourceStrings.acb(audita ? -136592160 : -136592143),
+                ResourceStrings.acb(audita ? -136592015 : -136592215)
             };
             CLS_Button bal = new CLS_Button();
-            for (int i = 0; i < buttons.GetLength(0); i++)
+            for (int i = 0; i < buttons.Length; i++)
             {
                 CLS_ButtonInfo button = new CLS_ButtonInfo
                 {
                     IdConfiguracion = SubsetId,
                     OptionTypeId = SubsetId.ToString(),
-                    ProgramName = buttons[i, 1],
+                    ProgramName = buttons[i],
                     ProgramSectionName = string.Empty,
                     Prompt = "BlackListsNET"
                 };
                 List<CLS_ButtonInfo> found = bal.FindBy(button);
                 if (found == null || found.Count == 0)
                 {
-                    button.Description = buttons[i, 0];
+                    button.Description = buttons[i];
                     button.MinetraOptionType = CLS_OptionTypeInfo.eMinetraElement.Satellite;
                     button.ProcessType = CLS_ButtonInfo.eType.MinetraBusinesProcess;
                     button.Order = i + 1;

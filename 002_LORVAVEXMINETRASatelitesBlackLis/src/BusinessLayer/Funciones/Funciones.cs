@@ -485,12 +485,15 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
                     case "rar":
                         myImage = Properties.Resources.rar;
                         break;
+                    case "coBlackListsNET.ico":
+                        // The integrador button's icon is not in the repository: a blank 16x16
+                        // icon stands in, so the install still creates the button.
+                        myImage = new System.Drawing.Bitmap(16, 16);
+                        break;
                 }
 
-                // The icons are not in the repository (the resource table holds no images), and
-                // "coBlackListsNET.ico" (the integrador button's) has no case: a blank 16x16 icon
-                // stands in, so the button is still created.
-                if (myImage == null) myImage = new System.Drawing.Bitmap(16, 16);
+                // An unknown btnIcon leaves myImage null, and this throws inside the try, reaching
+                // the caller as a plain Exception.
                 myImage.Save(destinationIcon);
 
                 return destinationIcon;

@@ -34,6 +34,12 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
         private int IdZipFiles;
         private readonly CLS_VerificationDAL CLS_Data = new CLS_VerificationDAL();
         private string connectionString = string.Empty;
+        /// <summary>
+        /// Field initializers run on every construction, so each new instance decrypts both values,
+        /// and a decryption error surfaces from the constructor.
+        /// </summary>
+        private readonly string IdWeb = CLS_Encryption.AES256_Decrypt("ENCRYPTED_WS_ID_PLACEHOLDER");
+        private readonly string UserWeb = CLS_Encryption.AES256_Decrypt("ENCRYPTED_WS_USER_PLACEHOLDER");
 
         /// <summary>
         /// Gets or sets the connection string.

@@ -2,60 +2,23 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
-using LORVAVEX.PROCNASA.DataAccess;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.GeneralConfig
 {
     /// <summary>
     /// ConfiguracionLN Datalayer: one row holds the general settings.
     /// </summary>
-    public class CLS_ConfiguracionLNDAL
+    public class CLS_ConfiguracionLNDAL : CLS_BookDAL
     {
         #region Constants
         public const string BookName = "ConfiguracionLN";
         #endregion
 
-        #region Members
-        private string m_ConnectionString;
-        #endregion
-
         #region Business Methods
-        /// <summary>
-        /// The book lives in the system database; without settings nothing is read.
-        /// </summary>
         public CLS_ConfiguracionLNDAL()
+            : base(BookName)
         {
-            if (LORVAVEX.PROCNASA.GLOBAL.CONFIG != null)
-            {
-                ConnectionString = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
-            }
-        }
-
-        public string ConnectionString
-        {
-            get
-            {
-                return m_ConnectionString;
-            }
-            set
-            {
-                m_ConnectionString = value;
-            }
-        }
-
-        private string HeaderTableName()
-        {
-            if (String.IsNullOrEmpty(ConnectionString))
-            {
-                return string.Empty;
-            }
-            CLS_MAESTRA cls_maestra = new CLS_MAESTRA
-            {
-                ConnectionString = ConnectionString
-            };
-            return cls_maestra.GetHeaderTableName(BookName);
         }
 
         /// <summary>
@@ -63,14 +26,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.GeneralConfig
         /// </summary>
         public CLS_ConfiguracionLNInfo GetEntityObject()
         {
-            string tableName = HeaderTableName();
-            if (!string.IsNullOrEmpty(tableName))
+            DataTable dt = Query(ConnectionString, @"Select TOP 1 * From {0} Order By Id");
+            if (dt != null && dt.Rows.Count > 0)
             {
-                DataTable dt = SqlHelper.ExecuteDatatable(String.Format(@"Select TOP 1 * From {0} Order By Id", tableName), ConnectionString);
-                if (dt != null && dt.Rows.Count > 0)
-                {
-                    return getEntityObject(dt.Rows[0]);
-                }
+                return getEntityObject(dt.Rows[0]);
             }
             return null;
         }

@@ -476,7 +476,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
                 _strbQuery.AppendLine("FROM DEF_PROYECTOS inner join PROGRAMAS on");
                 _strbQuery.AppendLine("DEF_PROYECTOS.COD_PRO = PROGRAMAS.COD_PRO");
                 _strbQuery.AppendLine("WHERE");
-                _strbQuery.AppendLine("DEF_PROYECTOS.COD_PRO = @COD_PRO");
+                // The host's project (GLOBAL.CONFIG.ProjectCode), embedded like the initials above.
+                _strbQuery.AppendLine("DEF_PROYECTOS.COD_PRO = '" + (CONFIG.ProjectCode ?? string.Empty).Replace("'", "''") + "'");
 
                 return SqlHelper.ExecuteDatatable(_strbQuery.ToString(), _connectionString, 999);
 

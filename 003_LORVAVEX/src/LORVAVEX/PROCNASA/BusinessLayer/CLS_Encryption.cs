@@ -39,11 +39,20 @@ namespace LORVAVEX.PROCNASA.BusinessLayer
         }
 
         /// <summary>
-        /// Decrypts a text made by Encrypt. A text that is not such a cipher text throws.
+        /// Decrypts a text made by Encrypt. A text that is not Base64 at all holds no cipher text and
+        /// gives the empty text; a cipher text that does not decrypt with the key throws.
         /// </summary>
         public static string AES256_Decrypt(string CipherText)
         {
-            byte[] all = Convert.FromBase64String(CipherText ?? string.Empty);
+            byte[] all;
+            try
+            {
+                all = Convert.FromBase64String(CipherText ?? string.Empty);
+            }
+            catch (FormatException)
+            {
+                return string.Empty;
+            }
             using (Aes aes = Aes.Create())
             {
                 aes.Key = Key;

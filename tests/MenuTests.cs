@@ -1,0 +1,95 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using LORVAVEX.PROCNASA;
+using LORVAVEX.PROCNASA.BusinessLayer;
+using LORVAVEX.PROCNASA.Classes;
+using LORVAVEX.PROCNASA.DataAccess;
+using Xunit;
+
+namespace BlackListsNET.Tests
+{
+    /// <summary>
+    /// The host main window's call: BlackListsMenuOption(key) + PerformOption, after the host has read its
+    /// settings (example/MINETRA.xml) and signed the user in. Needs the SQL stand-in and an X display.
+    /// </summary>
+    [Collection("GLOBAL.CONFIG")]
+    public class MenuTests
+    {
+        static readonly string Root = FindRoot();
+
+        static string FindRoot([CallerFilePath] string sourceFile = "")
+        {
+            return Path.GetDirectoryName(Path.GetDirectoryName(sourceFile));
+        }
+
+        public MenuTests()
+        {
+            GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA", Path.Combine(Root, "example"));
+            GLOBAL.CONFIG.Read();
+            GLOBAL.CONFIG.CONN_STRING_SIST = GLOBAL.CONFIG.EstuderConnectionString;
+            GLOBAL.CONFIG.CONN_STRING_PASS = GLOBAL.CONFIG.PassConnectionString;
+            GLOBAL.CONFIG.CONN_STRING_BOOK = GLOBAL.CONFIG.SystemConnectionString;
+            SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", "01_System.sql")), GLOBAL.CONFIG.SystemConnectionString);
+            GLOBAL.gUsuario = CLS_USUARIO.GetUsuaurioByLogin_("ADMIN");
+        }
+
+        /// <summary>
+        /// Runs the option; the first visible form of type T that opens is noted and closed (after 30 s
+        /// every open form is closed, so that a wrong dialog cannot hang the run).
+        /// </summary>
+        static Type PerformAndCloseFirst<T>(BlackListsMenuOption option) where T : Form
+        {
+            Type opened = null;
+            Stopwatch clock = Stopwatch.StartNew();
+            EventHandler idle = (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form is T && form.Visible)
+                    {
+                        opened = opened ?? form.GetType();
+                        form.Close();
+                    }
+                    else if (clock.Elapsed > TimeSpan.FromSeconds(30))
+                    {
+                        form.Close();
+                    }
+                }
+            };
+            Application.Idle += idle;
+            try
+            {
+                option.PerformOption();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+            }
+            return opened;
+        }
+
+        [Fact]
+        public void ArticleVerificationKeyOpensItsScreen()
+        {
+            BlackListsMenuOption option = new BlackListsMenuOption("-136592298");
+            option.ParameterList.Add("-136591443");
+            option.ParameterList.Add("-136591443");
+
+            Assert.Equal(typeof(ArticleVerificationForm2), PerformAndCloseFirst<ArticleVerificationForm2>(option));
+        }
+
+        [Fact]
+        public void VerificationKeyWithoutParametersIsTurnedAwayBeforeAnyScreen()
+        {
+            BlackListsMenuOption option = new BlackListsMenuOption("-136592375");
+
+            Exception refused = Assert.Throws<Exception>(() => PerformAndCloseFirst<Form>(option));
+
+            Assert.Equal(ResourceStrings.acb(-136591427), refused.Message);
+        }
+    }
+}
