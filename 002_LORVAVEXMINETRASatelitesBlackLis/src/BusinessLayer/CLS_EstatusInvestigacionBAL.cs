@@ -22,7 +22,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
         /// <summary>
         /// Column of the result grids that shows the status.
         /// </summary>
-        public const string ColumnEstatus = "EstatusInvestigacion";
+        private const string ColumnEstatus = "EstatusInvestigacion";
         #endregion
 
         #region Variables

@@ -22,12 +22,12 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
     public class CLS_ResumenGenLNBAL
     {
         #region Constants
-        public const string ProcedureName = "SP_RESUMEN_GENERAL_69B";
+        private const string ProcedureName = "SP_RESUMEN_GENERAL_69B";
         /// <summary>
         /// The SAT's 69-B list as the verification reads it: the book RFCArticulo69B, which the
         /// install creates (the raw download table LN.TB_ART_69B exists only after a download).
         /// </summary>
-        public const string ListaSAT69B = CLS_Articulo69B_BAL.BookName;
+        private const string ListaSAT69B = CLS_Articulo69B_BAL.BookName;
         public const string TipoSAT = "Artículo 69-B";
         public const string TipoDOF = "DOF 69-B";
         public const string TipoNotificacion = "Notificación 69-B";

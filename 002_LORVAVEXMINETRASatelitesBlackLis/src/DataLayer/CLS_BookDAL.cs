@@ -1,7 +1,7 @@
 using System;
 using System.Data;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
 {
@@ -30,6 +30,11 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
 
     public string ConnectionString { get; set; }
 
+    protected string Book
+    {
+      get { return m_BookName; }
+    }
+
     /// <summary>
     /// The book's header table in the database of Connection; empty when there is no
     /// connection string or no such book.
@@ -56,7 +61,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
     protected DataTable Query(string Connection, string Sql, params object[] Parameters)
     {
       string tableName = HeaderTableName(Connection);
-      return string.IsNullOrEmpty(tableName) ? null : CLS_DataAccess.ExecuteDatatable(String.Format(Sql, tableName), Connection, Parameters);
+      return string.IsNullOrEmpty(tableName) ? null : SqlHelper.ExecuteDatatable(String.Format(Sql, tableName), Connection, Parameters);
     }
     #endregion
   }

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
+using LORVAVEX.PROCNASA.DataAccess;
 using F = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_EnviosConcentradoInfo.FieldNames;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
@@ -76,7 +76,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
       {
         return 0;
       }
-      return CLS_DataAccess.ExecuteNonQuery(String.Format("DELETE FROM {0} WHERE Id = @Id", tableName), ConnectionString, "@Id", Id);
+      return SqlHelper.ExecuteNonQuery(String.Format("DELETE FROM {0} WHERE Id = @Id", tableName), ConnectionString, "@Id", Id);
     }
     #endregion
   }

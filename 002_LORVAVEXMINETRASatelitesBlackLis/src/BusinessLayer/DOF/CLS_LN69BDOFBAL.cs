@@ -20,13 +20,33 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF
     {
         #region Constants
         public const string BookName = "LN.TB_ART_RFC_DOF_CABECERA";
-        public const string BookDescription = "Lista DOF 69-B";
-        public const string LayoutFile = "XML_LN_DOF69B.txt";
+        private const string BookDescription = "Lista DOF 69-B";
+        private const string LayoutFile = "XML_LN_DOF69B.txt";
         public const string TemplateVersion = "1.0.0.0";
         #endregion
 
         #region Variables
         private bool _CHK;
+        private readonly string m_BookName;
+        private readonly string m_BookDescription;
+        private readonly string m_LayoutFile;
+        #endregion
+
+        #region Constructors
+        public CLS_LN69BDOFBAL()
+            : this(BookName, BookDescription, LayoutFile)
+        {
+        }
+
+        /// <summary>
+        /// Another 69-B list imported the same way (the notifications).
+        /// </summary>
+        protected CLS_LN69BDOFBAL(string BookName, string BookDescription, string LayoutFile)
+        {
+            m_BookName = BookName;
+            m_BookDescription = BookDescription;
+            m_LayoutFile = LayoutFile;
+        }
         #endregion
 
         #region Properties
@@ -63,12 +83,24 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF
         /// </summary>
         private List<string> FixedColumns()
         {
-            return new List<string>()
+            List<string> list = new List<string>()
             {
                 CLS_BookFieldsBuilder.Header("RFC", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, "13"),
                 CLS_BookFieldsBuilder.Header("NombreContribuyente", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Large),
                 CLS_BookFieldsBuilder.Header("Situacion", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Medium),
-                CLS_BookFieldsBuilder.Header("NumeroOficio", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Medium),
+                CLS_BookFieldsBuilder.Header("NumeroOficio", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Medium)
+            };
+            list.AddRange(ListColumns());
+            return list;
+        }
+
+        /// <summary>
+        /// Fixed fields of this list only: the dates of the office and of its publication.
+        /// </summary>
+        protected virtual List<string> ListColumns()
+        {
+            return new List<string>()
+            {
                 CLS_BookFieldsBuilder.Header("FechaOficio", CLS_TemplateDatatypes.Date_DATATYPE, CLS_TemplateDatatypes.None),
                 CLS_BookFieldsBuilder.Header("FechaPublicacionDOF", CLS_TemplateDatatypes.Date_DATATYPE, CLS_TemplateDatatypes.None)
             };
@@ -91,7 +123,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF
                 throw new Exception("No están configuradas las carpetas de descarga de Listas Negras.");
             }
             DataSet ds = new DataSet();
-            ds.ReadXml(Path.Combine(configInfo.DirDescargaXML, LayoutFile));
+            ds.ReadXml(Path.Combine(configInfo.DirDescargaXML, m_LayoutFile));
             List<string> list = new List<string>();
             foreach (DataRow row in ds.Tables["LN69_Map"].Rows)
             {
@@ -125,7 +157,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF
         {
             List<string> list = ImportColumns();
             list.AddRange(CHK ? FixedColumns() : LayoutColumns(OriginalConnection));
-            return CLS_BookFieldsBuilder.BookStructure(AssemblyName, BookName, BookDescription, TemplateVersion, list);
+            return CLS_BookFieldsBuilder.BookStructure(AssemblyName, m_BookName, m_BookDescription, TemplateVersion, list);
         }
         #endregion
     }

@@ -38,7 +38,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
         /// <summary>
         /// Places the fields one under the other (Y 25, 45, 65 …, TabIndex 5, 10, 15 …).
         /// </summary>
-        public static CLS_Template_Field_Collection Build(List<string> Entries)
+        private static CLS_Template_Field_Collection Build(List<string> Entries)
         {
             CLS_Template_Field_Collection TemplateCollection = new CLS_Template_Field_Collection();
             int PosY = 5;

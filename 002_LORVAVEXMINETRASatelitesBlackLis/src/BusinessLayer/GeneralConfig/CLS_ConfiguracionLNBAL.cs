@@ -17,11 +17,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralCon
         #region Constants
         public const string BookName = CLS_ConfiguracionLNDAL.BookName;
         public const string TemplateVersion = "1.0.0.0";
-        /// <summary>
-        /// Base address of the web services written by InsertDefaultConfig; the services run on
-        /// this machine.
-        /// </summary>
-        public const string DefaultUrlWebServices = "http://127.0.0.1:8085/";
         #endregion
 
         #region Variables
@@ -78,19 +73,20 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralCon
         /// <summary>
         /// Saves the default settings when none exist: the download folders under the common
         /// application data folder (ending in a separator, as the callers append file names to
-        /// them), the system database (IdProject 0) and the local web services.
+        /// them), the system database (IdProject 0) and the web services of the host's settings
+        /// (UrlWebServices).
         /// </summary>
         public void InsertDefaultConfig()
         {
             if (clsConfiguracionLNDAL.GetEntityObject() == null)
             {
-                string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "MINETRA", "BlackListsNET");
+                string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BlackListsNET");
                 CLS_ConfiguracionLNInfo info = new CLS_ConfiguracionLNInfo
                 {
                     DirDescargaXML = Path.Combine(root, "XML") + Path.DirectorySeparatorChar,
                     DirDescargaCSV = Path.Combine(root, "CSV") + Path.DirectorySeparatorChar,
                     IdProject = 0,
-                    UrlWebServices = DefaultUrlWebServices
+                    UrlWebServices = LORVAVEX.PROCNASA.GLOBAL.CONFIG?.UrlWebServices
                 };
                 clsConfiguracionLNDAL.Insert(info);
             }

@@ -1,131 +1,38 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
-using System.IO;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
-using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
 
 namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Notificaciones
 {
     /// <summary>
-    /// Book the 69-B notifications list is imported into (LN.TB_ART_RFC_NOTIFICACIONES). With CHK (install)
-    /// the fields are a fixed list; otherwise they come from the layout map the download job
-    /// saved (LN69_Map rows: NameForManual, Type, Lenght), the same map ImportarCSVLN fills the
-    /// table from.
+    /// Book the 69-B notifications list is imported into (LN.TB_ART_RFC_NOTIFICACIONES), built as
+    /// the DOF list's (CLS_LN69BDOFBAL) but for its own layout file and last fixed fields.
     /// </summary>
-    public class CLS_LN69BNOTIFICACIONESBAL
+    public class CLS_LN69BNOTIFICACIONESBAL : CLS_LN69BDOFBAL
     {
         #region Constants
-        public const string BookName = "LN.TB_ART_RFC_NOTIFICACIONES";
-        public const string BookDescription = "Lista Notificaciones 69-B";
-        public const string LayoutFile = "XML_LN_NOT69B.txt";
-        public const string TemplateVersion = "1.0.0.0";
-        #endregion
-
-        #region Variables
-        private bool _CHK;
-        #endregion
-
-        #region Properties
-        /// <summary>
-        /// True selects the fixed field list; false, the downloaded layout.
-        /// </summary>
-        public bool CHK
-        {
-            get { return _CHK; }
-            set { _CHK = value; }
-        }
+        public new const string BookName = "LN.TB_ART_RFC_NOTIFICACIONES";
+        private const string BookDescription = "Lista Notificaciones 69-B";
+        private const string LayoutFile = "XML_LN_NOT69B.txt";
         #endregion
 
         #region Metodos
-        /// <summary>
-        /// Columns every imported list has besides the layout's: who captured it and when, the
-        /// row number and the mass-capture fields ImportarCSVLN leaves empty.
-        /// </summary>
-        private static List<string> ImportColumns()
+        public CLS_LN69BNOTIFICACIONESBAL()
+            : base(BookName, BookDescription, LayoutFile)
         {
-            return new List<string>()
-            {
-                CLS_BookFieldsBuilder.Header("CapturoProyecto", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Default),
-                CLS_BookFieldsBuilder.Header("iniciales", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Default),
-                CLS_BookFieldsBuilder.Header("No", CLS_TemplateDatatypes.Numeric_DATATYPE, CLS_TemplateDatatypes.None),
-                CLS_BookFieldsBuilder.Header("NF", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Default),
-                CLS_BookFieldsBuilder.Header("IdCapturaMasiva", CLS_TemplateDatatypes.Numeric_DATATYPE, CLS_TemplateDatatypes.None),
-                CLS_BookFieldsBuilder.Header("NA", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Default)
-            };
         }
 
         /// <summary>
-        /// Fixed fields of the list.
+        /// Fixed fields of this list only: the date of the notice and the document's address.
         /// </summary>
-        private List<string> FixedColumns()
+        protected override List<string> ListColumns()
         {
             return new List<string>()
             {
-                CLS_BookFieldsBuilder.Header("RFC", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, "13"),
-                CLS_BookFieldsBuilder.Header("NombreContribuyente", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Large),
-                CLS_BookFieldsBuilder.Header("Situacion", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Medium),
-                CLS_BookFieldsBuilder.Header("NumeroOficio", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Medium),
                 CLS_BookFieldsBuilder.Header("FechaNotificacion", CLS_TemplateDatatypes.Date_DATATYPE, CLS_TemplateDatatypes.None),
                 CLS_BookFieldsBuilder.Header("URLDocumento", CLS_TemplateDatatypes.Alfanumeric_DATATYPE, CLS_TemplateDatatypes.Length_Large)
             };
-        }
-
-        /// <summary>
-        /// Fields of the layout map in DirDescargaXML: varchar (its length, MAX or above 4000 as
-        /// free text), date and bit.
-        /// </summary>
-        private List<string> LayoutColumns(string OriginalConnection)
-        {
-            CLS_ConfiguracionLNBAL config = new CLS_ConfiguracionLNBAL();
-            if (!string.IsNullOrEmpty(OriginalConnection))
-            {
-                config.ConnectionString = OriginalConnection;
-            }
-            CLS_ConfiguracionLNInfo configInfo = config.GetGeneralConfigInfo();
-            if (configInfo == null || string.IsNullOrEmpty(configInfo.DirDescargaXML))
-            {
-                throw new Exception("No están configuradas las carpetas de descarga de Listas Negras.");
-            }
-            DataSet ds = new DataSet();
-            ds.ReadXml(Path.Combine(configInfo.DirDescargaXML, LayoutFile));
-            List<string> list = new List<string>();
-            foreach (DataRow row in ds.Tables["LN69_Map"].Rows)
-            {
-                string name = row["NameForManual"].ToString();
-                string type = row["Type"].ToString().ToUpper();
-                string length = row["Lenght"].ToString().ToUpper();
-                if (type == "DATE")
-                {
-                    list.Add(CLS_BookFieldsBuilder.Header(name, CLS_TemplateDatatypes.Date_DATATYPE, CLS_TemplateDatatypes.None));
-                }
-                else if (type == "BIT")
-                {
-                    list.Add(CLS_BookFieldsBuilder.Header(name, CLS_TemplateDatatypes.Boolean_DATATYPE, CLS_TemplateDatatypes.None));
-                }
-                else if (length == "MAX" || string.IsNullOrEmpty(length) || Convert.ToInt32(length) > 4000)
-                {
-                    list.Add(CLS_BookFieldsBuilder.Header(name, CLS_TemplateDatatypes.Text_DATATYPE, CLS_TemplateDatatypes.None));
-                }
-                else
-                {
-                    list.Add(CLS_BookFieldsBuilder.Header(name, CLS_TemplateDatatypes.Alfanumeric_DATATYPE, length));
-                }
-            }
-            return list;
-        }
-
-        /// <summary>
-        /// Obtiene la estructura del libro de la lista
-        /// </summary>
-        public CLS_BookStructure GetBookStructure(string AssemblyName, string OriginalConnection)
-        {
-            List<string> list = ImportColumns();
-            list.AddRange(CHK ? FixedColumns() : LayoutColumns(OriginalConnection));
-            return CLS_BookFieldsBuilder.BookStructure(AssemblyName, BookName, BookDescription, TemplateVersion, list);
         }
         #endregion
     }

@@ -145,7 +145,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
             }
         }
 
-        public virtual void ExportToExcelLN(CLS_Enums_Info.ArticleType Article, CLS_Enums_Info.InvoicesModule Module, string Folder, SqlConnection Connection)
+        private void ExportToExcelLN(CLS_Enums_Info.ArticleType Article, CLS_Enums_Info.InvoicesModule Module, string Folder, SqlConnection Connection)
         {
             try
             {

@@ -143,7 +143,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         public DataTable dtResultDOFIndividual;
         public DataTable dtResultNotifGeneral;
         public DataTable dtResultNotifIndividual;
-        public DataTable dtResultNewRFC;
         public DataTable dtResultNewRFCSAT;
         public DataTable dtResultNewRFCDOF;
         public DataTable dtResultNewRFCNOT;

@@ -11,8 +11,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
     public class CLS_ComprobantesScripts
     {
         #region Constants
-        public const string TablaConsolidado = "CONSOLIDADO";
-        public const string TablaFacturasConsolidado = "FACTURASCONSOLIDADO";
+        private const string TablaConsolidado = "CONSOLIDADO";
+        private const string TablaFacturasConsolidado = "FACTURASCONSOLIDADO";
         #endregion
 
         #region Metodos

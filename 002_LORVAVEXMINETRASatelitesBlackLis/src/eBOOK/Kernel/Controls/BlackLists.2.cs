@@ -22,13 +22,13 @@ namespace eBOOK.Kernel.Controls
         /// </summary>
         private const string QRY_BLACK_LISTS_FORMAT = "SELECT {0}, {1}, {2} FROM {3}";
         /// <summary>
-        /// {0} table, {1} key column, {2} key.
+        /// {0} table, {1} key column; the key is the parameter @Id.
         /// </summary>
-        private const string QRY_DEL_BYID = "DELETE FROM {0} WHERE {1} = {2}";
+        private const string QRY_DEL_BYID = "DELETE FROM {0} WHERE {1} = @Id";
         /// <summary>
-        /// {0} table, {1} key.
+        /// {0} table; the key is the parameter @Id.
         /// </summary>
-        private const string SQL_SELECT_BY_ID = "SELECT * FROM {0} WHERE " + BLC_PK_ID + " = {1}";
+        private const string SQL_SELECT_BY_ID = "SELECT * FROM {0} WHERE " + BLC_PK_ID + " = @Id";
         #endregion
 
         #region Mensajes

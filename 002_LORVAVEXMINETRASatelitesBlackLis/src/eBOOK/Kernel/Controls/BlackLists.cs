@@ -133,7 +133,7 @@ namespace eBOOK.Kernel.Controls
                 {
                     // The id is matched against the primary key column BLC_PK_ID. Convert.ToInt32
                     // turns a null scalar into 0.
-                    return Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format(QRY_DEL_BYID, TableName, BLC_PK_ID, black_list_id), ConnectionString()));
+                    return Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format(QRY_DEL_BYID, TableName, BLC_PK_ID), ConnectionString(), "@Id", black_list_id));
                 }
 
                 return 0;
@@ -153,7 +153,7 @@ namespace eBOOK.Kernel.Controls
             {
                 if (!string.IsNullOrEmpty(TableName))
                 {
-                    DataTable result = SqlHelper.ExecuteDatatable(string.Format(SQL_SELECT_BY_ID, TableName, black_list_id), ConnectionString());
+                    DataTable result = SqlHelper.ExecuteDatatable(string.Format(SQL_SELECT_BY_ID, TableName), ConnectionString(), "@Id", black_list_id);
 
                     // An id with no row gives null rather than an exception. If several rows
                     // match, only the first is mapped.

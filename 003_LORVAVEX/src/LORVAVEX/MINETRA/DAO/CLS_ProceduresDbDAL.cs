@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.PROCNASA;
 
@@ -23,7 +23,7 @@ namespace LORVAVEX.MINETRA.DAO
         /// </summary>
         public CLS_ProceduresDbInfo GetProcedureByName(string Name)
         {
-            DataTable dt = CLS_DataAccess.ExecuteDatatable("SELECT Id, Name, Description, Code, StoredProcedure, BaseStoredProcedure FROM ProceduresDb WHERE Name = @Name", ConnectionString, "@Name", Name);
+            DataTable dt = SqlHelper.ExecuteDatatable("SELECT Id, Name, Description, Code, StoredProcedure, BaseStoredProcedure FROM ProceduresDb WHERE Name = @Name", ConnectionString, "@Name", Name);
             return dt.Rows.Count > 0 ? GetEntityObject(dt.Rows[0]) : null;
         }
 
@@ -32,7 +32,7 @@ namespace LORVAVEX.MINETRA.DAO
         /// </summary>
         public CLS_ProceduresDbInfo GetProcedureById(int Id)
         {
-            DataTable dt = CLS_DataAccess.ExecuteDatatable("SELECT Id, Name, Description, Code, StoredProcedure, BaseStoredProcedure FROM ProceduresDb WHERE Id = @Id", ConnectionString, "@Id", Id);
+            DataTable dt = SqlHelper.ExecuteDatatable("SELECT Id, Name, Description, Code, StoredProcedure, BaseStoredProcedure FROM ProceduresDb WHERE Id = @Id", ConnectionString, "@Id", Id);
             return dt.Rows.Count > 0 ? GetEntityObject(dt.Rows[0]) : null;
         }
 
@@ -42,7 +42,7 @@ namespace LORVAVEX.MINETRA.DAO
         public List<CLS_ProceduresDbInfo> GetProcedures()
         {
             List<CLS_ProceduresDbInfo> list = new List<CLS_ProceduresDbInfo>();
-            foreach (DataRow row in CLS_DataAccess.ExecuteDatatable("SELECT Id, Name, Description, Code, StoredProcedure, BaseStoredProcedure FROM ProceduresDb ORDER BY Name", ConnectionString).Rows)
+            foreach (DataRow row in SqlHelper.ExecuteDatatable("SELECT Id, Name, Description, Code, StoredProcedure, BaseStoredProcedure FROM ProceduresDb ORDER BY Name", ConnectionString).Rows)
             {
                 list.Add(GetEntityObject(row));
             }
@@ -56,13 +56,13 @@ namespace LORVAVEX.MINETRA.DAO
         {
             if (Info.Id > 0)
             {
-                CLS_DataAccess.ExecuteNonQuery("UPDATE ProceduresDb SET Name = @Name, Description = @Description, Code = @Code, StoredProcedure = @StoredProcedure WHERE Id = @Id", ConnectionString,
+                SqlHelper.ExecuteNonQuery("UPDATE ProceduresDb SET Name = @Name, Description = @Description, Code = @Code, StoredProcedure = @StoredProcedure WHERE Id = @Id", ConnectionString,
                     "@Name", Info.Name, "@Description", Info.Description, "@Code", Info.Code, "@StoredProcedure", Info.StoredProcedure, "@Id", Info.Id);
                 return Info.Id;
             }
-            CLS_DataAccess.ExecuteNonQuery("INSERT INTO ProceduresDb (Name, Description, Code, StoredProcedure) VALUES (@Name, @Description, @Code, @StoredProcedure)", ConnectionString,
+            SqlHelper.ExecuteNonQuery("INSERT INTO ProceduresDb (Name, Description, Code, StoredProcedure) VALUES (@Name, @Description, @Code, @StoredProcedure)", ConnectionString,
                 "@Name", Info.Name, "@Description", Info.Description, "@Code", Info.Code, "@StoredProcedure", Info.StoredProcedure);
-            Info.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT Id FROM ProceduresDb WHERE Name = @Name", ConnectionString, "@Name", Info.Name));
+            Info.Id = Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT Id FROM ProceduresDb WHERE Name = @Name", ConnectionString, "@Name", Info.Name));
             return Info.Id;
         }
 
@@ -71,7 +71,7 @@ namespace LORVAVEX.MINETRA.DAO
         /// </summary>
         public void UpdateBaseStoredProcedure(CLS_ProceduresDbInfo Info)
         {
-            CLS_DataAccess.ExecuteNonQuery("UPDATE ProceduresDb SET BaseStoredProcedure = StoredProcedure WHERE Id = @Id", ConnectionString, "@Id", Info.Id);
+            SqlHelper.ExecuteNonQuery("UPDATE ProceduresDb SET BaseStoredProcedure = StoredProcedure WHERE Id = @Id", ConnectionString, "@Id", Info.Id);
             Info.BaseStoredProcedure = Info.StoredProcedure;
         }
 

@@ -64,6 +64,10 @@ namespace LORVAVEX.PROCNASA.BusinessLayer
         public string MinetraLnNOT69B { get; set; }
         public string Email_Template_Ldoc_v52 { get; set; }
         public string Email_Template_Ldoc_v53 { get; set; }
+        /// <summary>
+        /// Base address of the satellite's web services (the default of its general settings).
+        /// </summary>
+        public string UrlWebServices { get; set; }
 
         /// <summary>
         /// The settings file this configuration reads.
@@ -123,6 +127,7 @@ namespace LORVAVEX.PROCNASA.BusinessLayer
             MinetraLnNOT69B = GetValue(root, "MinetraLnNOT69B");
             Email_Template_Ldoc_v52 = GetValue(root, "Email_Template_Ldoc_v52");
             Email_Template_Ldoc_v53 = GetValue(root, "Email_Template_Ldoc_v53");
+            UrlWebServices = GetValue(root, "UrlWebServices");
         }
 
         /// <summary>

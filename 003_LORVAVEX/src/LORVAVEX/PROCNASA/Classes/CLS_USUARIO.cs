@@ -83,7 +83,7 @@ namespace LORVAVEX.PROCNASA.Classes
         /// <summary>
         /// Hex SHA-256 of the UTF-8 text, in upper case.
         /// </summary>
-        public static string HashPassword(string Password)
+        private static string HashPassword(string Password)
         {
             using (SHA256 sha = SHA256.Create())
             {

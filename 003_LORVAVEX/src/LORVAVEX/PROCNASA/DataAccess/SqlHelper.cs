@@ -15,7 +15,9 @@ namespace LORVAVEX.PROCNASA.DataAccess
     /// its own connection; one given a SqlConnection opens it when it is closed and then closes it
     /// again, and leaves an open one open. While an install holds its connections and
     /// transactions (CHKConnections), a method given one of the install's connection strings runs
-    /// on the install's open connection inside its transaction.
+    /// on the install's open connection inside its transaction. Values go in as parameters given
+    /// as name/value pairs: "@Name", value, "@Id", 3 … (null is sent as NULL; a SqlParameter as
+    /// value gives the parameter its type, e.g. for a NULL binary).
     /// </summary>
     public static class SqlHelper
     {
@@ -69,12 +71,42 @@ namespace LORVAVEX.PROCNASA.DataAccess
             return CHKConnections == null ? null : CHKConnections.GetTransaction(connectionString);
         }
 
-        static SqlCommand NewCommand(string sql, SqlConnection connection, SqlTransaction transaction, int timeout)
+        /// <summary>
+        /// Runs the action on the install's connection and transaction for that connection string,
+        /// or on a connection of its own.
+        /// </summary>
+        static T Run<T>(string connectionString, Func<SqlConnection, SqlTransaction, T> action)
+        {
+            SqlTransaction transaction = InstallTransaction(connectionString);
+            if (transaction != null)
+            {
+                return action(transaction.Connection, transaction);
+            }
+            using (SqlConnection connection = new SqlConnection(connectionString))
+            {
+                return action(connection, null);
+            }
+        }
+
+        static SqlCommand NewCommand(string sql, SqlConnection connection, SqlTransaction transaction, int timeout, object[] parameters = null)
         {
             SqlCommand command = new SqlCommand(sql, connection, transaction);
             if (timeout >= 0)
             {
                 command.CommandTimeout = timeout;
+            }
+            for (int i = 0; parameters != null && i + 1 < parameters.Length; i += 2)
+            {
+                SqlParameter typed = parameters[i + 1] as SqlParameter;
+                if (typed != null)
+                {
+                    typed.ParameterName = (string)parameters[i];
+                    command.Parameters.Add(typed);
+                }
+                else
+                {
+                    command.Parameters.AddWithValue((string)parameters[i], parameters[i + 1] ?? DBNull.Value);
+                }
             }
             return command;
         }
@@ -88,15 +120,12 @@ namespace LORVAVEX.PROCNASA.DataAccess
 
         public static DataTable ExecuteDatatable(string sql, string connectionString, int timeout)
         {
-            SqlTransaction transaction = InstallTransaction(connectionString);
-            if (transaction != null)
-            {
-                return ExecuteDatatable(sql, transaction.Connection, transaction, timeout);
-            }
-            using (SqlConnection connection = new SqlConnection(connectionString))
-            {
-                return ExecuteDatatable(sql, connection, null, timeout);
-            }
+            return Run(connectionString, (connection, transaction) => ExecuteDatatable(sql, connection, transaction, timeout));
+        }
+
+        public static DataTable ExecuteDatatable(string sql, string connectionString, params object[] parameters)
+        {
+            return Run(connectionString, (connection, transaction) => ExecuteDatatable(sql, connection, transaction, -1, parameters));
         }
 
         public static DataTable ExecuteDatatable(string sql, SqlConnection connection)
@@ -112,7 +141,7 @@ namespace LORVAVEX.PROCNASA.DataAccess
             return ExecuteDatatable(sql, connection, null, timeout);
         }
 
-        static DataTable ExecuteDatatable(string sql, SqlConnection connection, SqlTransaction transaction, int timeout)
+        static DataTable ExecuteDatatable(string sql, SqlConnection connection, SqlTransaction transaction, int timeout, object[] parameters = null)
         {
             bool opened = OpenIfClosed(connection);
             try
@@ -120,7 +149,7 @@ namespace LORVAVEX.PROCNASA.DataAccess
                 DataTable result = new DataTable();
                 foreach (string batch in SplitBatches(sql))
                 {
-                    using (SqlCommand command = NewCommand(batch, connection, transaction, timeout))
+                    using (SqlCommand command = NewCommand(batch, connection, transaction, timeout, parameters))
                     using (SqlDataAdapter adapter = new SqlDataAdapter(command))
                     {
                         DataTable dt = new DataTable();
@@ -148,15 +177,12 @@ namespace LORVAVEX.PROCNASA.DataAccess
 
         public static int ExecuteNonQuery(string sql, string connectionString, int timeout)
         {
-            SqlTransaction transaction = InstallTransaction(connectionString);
-            if (transaction != null)
-            {
-                return ExecuteNonQuery(sql, transaction.Connection, transaction, timeout);
-            }
-            using (SqlConnection connection = new SqlConnection(connectionString))
-            {
-                return ExecuteNonQuery(sql, connection, null, timeout);
-            }
+            return Run(connectionString, (connection, transaction) => ExecuteNonQuery(sql, connection, transaction, timeout));
+        }
+
+        public static int ExecuteNonQuery(string sql, string connectionString, params object[] parameters)
+        {
+            return Run(connectionString, (connection, transaction) => ExecuteNonQuery(sql, connection, transaction, -1, parameters));
         }
 
         public static int ExecuteNonQuery(string sql, SqlConnection connection)
@@ -172,7 +198,7 @@ namespace LORVAVEX.PROCNASA.DataAccess
             return ExecuteNonQuery(sql, connection, null, timeout);
         }
 
-        static int ExecuteNonQuery(string sql, SqlConnection connection, SqlTransaction transaction, int timeout)
+        static int ExecuteNonQuery(string sql, SqlConnection connection, SqlTransaction transaction, int timeout, object[] parameters = null)
         {
             bool opened = OpenIfClosed(connection);
             try
@@ -180,7 +206,7 @@ namespace LORVAVEX.PROCNASA.DataAccess
                 int total = 0;
                 foreach (string batch in SplitBatches(sql))
                 {
-                    using (SqlCommand command = NewCommand(batch, connection, transaction, timeout))
+                    using (SqlCommand command = NewCommand(batch, connection, transaction, timeout, parameters))
                     {
                         int rows = command.ExecuteNonQuery();
                         if (rows > 0)
@@ -201,15 +227,16 @@ namespace LORVAVEX.PROCNASA.DataAccess
         #region "ExecuteScalar"
         public static object ExecuteScalar(string sql, string connectionString)
         {
-            SqlTransaction transaction = InstallTransaction(connectionString);
-            if (transaction != null)
-            {
-                return ExecuteScalar(sql, transaction.Connection, transaction);
-            }
-            using (SqlConnection connection = new SqlConnection(connectionString))
-            {
-                return ExecuteScalar(sql, connection, null);
-            }
+            return Run(connectionString, (connection, transaction) => ExecuteScalar(sql, connection, transaction));
+        }
+
+        /// <summary>
+        /// With parameters: the first column of the first row, or null when there is no row or it
+        /// holds NULL.
+        /// </summary>
+        public static object ExecuteScalar(string sql, string connectionString, params object[] parameters)
+        {
+            return Run(connectionString, (connection, transaction) => ExecuteScalar(sql, connection, transaction, parameters));
         }
 
         public static object ExecuteScalar(string sql, SqlConnection connection)
@@ -223,18 +250,23 @@ namespace LORVAVEX.PROCNASA.DataAccess
         /// </summary>
         public static object ExecuteScalar(string sql, SqlConnection connection, SqlTransaction transaction)
         {
+            return ExecuteScalar(sql, connection, transaction, null);
+        }
+
+        static object ExecuteScalar(string sql, SqlConnection connection, SqlTransaction transaction, object[] parameters)
+        {
             bool opened = OpenIfClosed(connection);
             try
             {
                 object result = null;
                 foreach (string batch in SplitBatches(sql))
                 {
-                    using (SqlCommand command = NewCommand(batch, connection, transaction, -1))
+                    using (SqlCommand command = NewCommand(batch, connection, transaction, -1, parameters))
                     {
                         result = command.ExecuteScalar();
                     }
                 }
-                return result;
+                return parameters != null && result == DBNull.Value ? null : result;
             }
             finally
             {
@@ -246,15 +278,7 @@ namespace LORVAVEX.PROCNASA.DataAccess
         #region "Stored procedures"
         public static DataTable GetTableFromStoredProcedure(string procedureName, Hashtable parameters, string connectionString, int timeout)
         {
-            SqlTransaction transaction = InstallTransaction(connectionString);
-            if (transaction != null)
-            {
-                return GetTableFromStoredProcedure(procedureName, parameters, transaction.Connection, transaction, timeout);
-            }
-            using (SqlConnection connection = new SqlConnection(connectionString))
-            {
-                return GetTableFromStoredProcedure(procedureName, parameters, connection, null, timeout);
-            }
+            return Run(connectionString, (connection, transaction) => GetTableFromStoredProcedure(procedureName, parameters, connection, transaction, timeout));
         }
 
         /// <summary>
@@ -306,23 +330,8 @@ namespace LORVAVEX.PROCNASA.DataAccess
         /// </summary>
         public static bool StoreProcedureExists(string procedureName)
         {
-            string sql = "SELECT COUNT(*) FROM INFORMATION_SCHEMA.ROUTINES WHERE ROUTINE_TYPE = 'PROCEDURE' AND ROUTINE_NAME = @Name";
-            SqlTransaction transaction = InstallTransaction(GLOBAL.CONFIG.SystemConnectionString);
-            if (transaction != null)
-            {
-                using (SqlCommand command = new SqlCommand(sql, transaction.Connection, transaction))
-                {
-                    command.Parameters.AddWithValue("@Name", procedureName);
-                    return Convert.ToInt32(command.ExecuteScalar()) > 0;
-                }
-            }
-            using (SqlConnection connection = new SqlConnection(GLOBAL.CONFIG.SystemConnectionString))
-            using (SqlCommand command = new SqlCommand(sql, connection))
-            {
-                command.Parameters.AddWithValue("@Name", procedureName);
-                connection.Open();
-                return Convert.ToInt32(command.ExecuteScalar()) > 0;
-            }
+            return Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.ROUTINES WHERE ROUTINE_TYPE = 'PROCEDURE' AND ROUTINE_NAME = @Name",
+                GLOBAL.CONFIG.SystemConnectionString, "@Name", procedureName)) > 0;
         }
         #endregion
 

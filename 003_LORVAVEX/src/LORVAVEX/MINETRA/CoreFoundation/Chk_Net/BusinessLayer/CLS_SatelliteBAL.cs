@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using LORVAVEX.MINETRA.CoreFoundation.CHK_NET.EntityObjects;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 
 namespace LORVAVEX.MINETRA.CoreFoundation.Chk_Net.BusinessLayer
@@ -24,7 +24,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Chk_Net.BusinessLayer
         /// </summary>
         public CLS_SatelliteInfo GetSatellite(string KeyValueName)
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Id, KeyValueName FROM Satellite WHERE KeyValueName = @KeyValueName",
+            DataTable table = SqlHelper.ExecuteDatatable("SELECT Id, KeyValueName FROM Satellite WHERE KeyValueName = @KeyValueName",
                 CLS_MAESTRA.GetConnectionString(ConnectionString), "@KeyValueName", KeyValueName);
             if (table.Rows.Count == 0)
             {

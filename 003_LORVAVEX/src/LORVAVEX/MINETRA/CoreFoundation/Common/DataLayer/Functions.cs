@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 
 namespace LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer
@@ -33,8 +33,8 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer
             ConnectionString = CLS_MAESTRA.GetConnectionString(ConnectionString);
             string headerTable = GetTable(BookName, ConnectionString, out string detailTable);
 
-            CLS_DataAccess.ExecuteNonQuery("UPDATE Book SET FolioActual = FolioActual + 1 WHERE Name = @Name", ConnectionString, "@Name", BookName);
-            int folio = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT FolioActual FROM Book WHERE Name = @Name", ConnectionString, "@Name", BookName));
+            SqlHelper.ExecuteNonQuery("UPDATE Book SET FolioActual = FolioActual + 1 WHERE Name = @Name", ConnectionString, "@Name", BookName);
+            int folio = Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT FolioActual FROM Book WHERE Name = @Name", ConnectionString, "@Name", BookName));
 
             List<CLS_FieldValues> fields = new List<CLS_FieldValues>(Header ?? new List<CLS_FieldValues>());
             if (!fields.Exists(f => string.Equals(f.FieldName, "NUM_DOC", StringComparison.OrdinalIgnoreCase)))
@@ -43,7 +43,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer
             }
             List<object> parameters = new List<object>();
             string sql = BuildInsert(headerTable, fields, parameters) + "; SELECT SCOPE_IDENTITY()";
-            int id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar(sql, ConnectionString, parameters.ToArray()));
+            int id = Convert.ToInt32(SqlHelper.ExecuteScalar(sql, ConnectionString, parameters.ToArray()));
 
             InsertDetails(detailTable, Details, id, folio, ConnectionString);
             return id;
@@ -59,8 +59,8 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer
             ConnectionString = CLS_MAESTRA.GetConnectionString(ConnectionString);
             string headerTable = GetTable(BookName, ConnectionString, out string detailTable);
 
-            object numDoc = CLS_DataAccess.ExecuteScalar(string.Format("SELECT NUM_DOC FROM {0} WHERE Id = @Id", Quote(headerTable)), ConnectionString, "@Id", Id);
-            if (numDoc == null && Convert.ToInt32(CLS_DataAccess.ExecuteScalar(string.Format("SELECT COUNT(*) FROM {0} WHERE Id = @Id", Quote(headerTable)), ConnectionString, "@Id", Id)) == 0)
+            object numDoc = SqlHelper.ExecuteScalar(string.Format("SELECT NUM_DOC FROM {0} WHERE Id = @Id", Quote(headerTable)), ConnectionString, "@Id", Id);
+            if (numDoc == null && Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format("SELECT COUNT(*) FROM {0} WHERE Id = @Id", Quote(headerTable)), ConnectionString, "@Id", Id)) == 0)
             {
                 return 0;
             }
@@ -79,14 +79,14 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer
                 sql.Append(" WHERE Id = @Id");
                 parameters.Add("@Id");
                 parameters.Add(Id);
-                CLS_DataAccess.ExecuteNonQuery(sql.ToString(), ConnectionString, parameters.ToArray());
+                SqlHelper.ExecuteNonQuery(sql.ToString(), ConnectionString, parameters.ToArray());
             }
 
             if (Details != null)
             {
                 if (!string.IsNullOrEmpty(detailTable))
                 {
-                    CLS_DataAccess.ExecuteNonQuery(string.Format("DELETE FROM {0} WHERE FK_Id = @Id", Quote(detailTable)), ConnectionString, "@Id", Id);
+                    SqlHelper.ExecuteNonQuery(string.Format("DELETE FROM {0} WHERE FK_Id = @Id", Quote(detailTable)), ConnectionString, "@Id", Id);
                 }
                 InsertDetails(detailTable, Details, Id, numDoc == null ? 0 : Convert.ToInt32(numDoc), ConnectionString);
             }
@@ -127,7 +127,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer
                 };
                 fields.AddRange(detail);
                 List<object> parameters = new List<object>();
-                CLS_DataAccess.ExecuteNonQuery(BuildInsert(detailTable, fields, parameters), ConnectionString, parameters.ToArray());
+                SqlHelper.ExecuteNonQuery(BuildInsert(detailTable, fields, parameters), ConnectionString, parameters.ToArray());
             }
         }
 

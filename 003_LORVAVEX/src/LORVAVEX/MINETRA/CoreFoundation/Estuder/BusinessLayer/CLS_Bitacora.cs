@@ -1,5 +1,5 @@
 using System;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
 using LORVAVEX.PROCNASA;
 
@@ -16,7 +16,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         /// </summary>
         public void PushBitacora(int UserId, CLS_BitacoraInfo.eType Type, string Description)
         {
-            CLS_DataAccess.ExecuteNonQuery("INSERT INTO Bitacora (IdUsuario, Tipo, Descripcion, Fecha) VALUES (@IdUsuario, @Tipo, @Descripcion, @Fecha)",
+            SqlHelper.ExecuteNonQuery("INSERT INTO Bitacora (IdUsuario, Tipo, Descripcion, Fecha) VALUES (@IdUsuario, @Tipo, @Descripcion, @Fecha)",
                 GLOBAL.CONFIG.EstuderConnectionString, "@IdUsuario", UserId, "@Tipo", Type.ToString(), "@Descripcion", Description, "@Fecha", DateTime.Now);
         }
         #endregion

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
 using LORVAVEX.PROCNASA;
 
@@ -19,7 +19,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         /// </summary>
         public CLS_EstuderConfigurationInfo GetConfig()
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT TOP 1 ClientName, SmtpServer, SmtpPort, SmtpLogin, SmtpPass, SmtpSSL, AdministratorEmail FROM ClientConfiguration ORDER BY Id",
+            DataTable table = SqlHelper.ExecuteDatatable("SELECT TOP 1 ClientName, SmtpServer, SmtpPort, SmtpLogin, SmtpPass, SmtpSSL, AdministratorEmail FROM ClientConfiguration ORDER BY Id",
                 GLOBAL.CONFIG.EstuderConnectionString);
             if (table.Rows.Count == 0)
             {
@@ -43,7 +43,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         /// </summary>
         public void InstallBackgroundImage(string Path)
         {
-            CLS_DataAccess.ExecuteNonQuery("UPDATE ClientConfiguration SET BackgroundImage = @Path", GLOBAL.CONFIG.EstuderConnectionString, "@Path", Path);
+            SqlHelper.ExecuteNonQuery("UPDATE ClientConfiguration SET BackgroundImage = @Path", GLOBAL.CONFIG.EstuderConnectionString, "@Path", Path);
         }
         #endregion
     }

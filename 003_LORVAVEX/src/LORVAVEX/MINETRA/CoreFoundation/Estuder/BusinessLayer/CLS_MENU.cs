@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
 using LORVAVEX.PROCNASA;
 
@@ -51,7 +51,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
             sql.Append(" ORDER BY Id");
 
             List<CLS_MenuInfo> list = new List<CLS_MenuInfo>();
-            foreach (DataRow row in CLS_DataAccess.ExecuteDatatable(sql.ToString(), ConnectionString, parameters.ToArray()).Rows)
+            foreach (DataRow row in SqlHelper.ExecuteDatatable(sql.ToString(), ConnectionString, parameters.ToArray()).Rows)
             {
                 list.Add(new CLS_MenuInfo
                 {
@@ -103,12 +103,12 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
 
         private int Insert(CLS_MenuInfo Menu, CLS_MenuOptionInfo Option)
         {
-            CLS_DataAccess.ExecuteNonQuery("INSERT INTO MENU (ParentId, Caption, Description, ProgramCode, OptionType, OptionId, AssemblyPath, Parameters, Icon, UrlDocumentation, Shortcut) " +
+            SqlHelper.ExecuteNonQuery("INSERT INTO MENU (ParentId, Caption, Description, ProgramCode, OptionType, OptionId, AssemblyPath, Parameters, Icon, UrlDocumentation, Shortcut) " +
                 "VALUES (@ParentId, @Caption, @Description, @ProgramCode, @OptionType, @OptionId, @AssemblyPath, @Parameters, @Icon, @UrlDocumentation, @Shortcut)", ConnectionString,
                 "@ParentId", Menu.ParentId, "@Caption", Menu.Caption, "@Description", Menu.Description, "@ProgramCode", Menu.ProgramCode, "@OptionType", Option.OptionType,
                 "@OptionId", Option.OptionId, "@AssemblyPath", Option.AssemblyPath, "@Parameters", Option.Parameters, "@Icon", new SqlParameter { SqlDbType = SqlDbType.VarBinary, Size = -1, Value = (object)Option.Icon ?? DBNull.Value },
                 "@UrlDocumentation", Option.UrlDocumentation, "@Shortcut", Option.Shortcut);
-            Menu.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT MAX(Id) FROM MENU WHERE ParentId = @ParentId AND Caption = @Caption", ConnectionString,
+            Menu.Id = Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT MAX(Id) FROM MENU WHERE ParentId = @ParentId AND Caption = @Caption", ConnectionString,
                 "@ParentId", Menu.ParentId, "@Caption", Menu.Caption));
             return Menu.Id;
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.PROCNASA;
 
 namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
@@ -23,13 +23,13 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         /// </summary>
         public int RibbonAddPage(string Caption, string ProgramCode)
         {
-            object id = CLS_DataAccess.ExecuteScalar("SELECT MIN(Id) FROM RibbonPage WHERE Caption = @Caption", ConnectionString, "@Caption", Caption);
+            object id = SqlHelper.ExecuteScalar("SELECT MIN(Id) FROM RibbonPage WHERE Caption = @Caption", ConnectionString, "@Caption", Caption);
             if (id != null)
             {
                 return Convert.ToInt32(id);
             }
-            CLS_DataAccess.ExecuteNonQuery("INSERT INTO RibbonPage (Caption, ProgramCode) VALUES (@Caption, @ProgramCode)", ConnectionString, "@Caption", Caption, "@ProgramCode", ProgramCode);
-            return Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT MIN(Id) FROM RibbonPage WHERE Caption = @Caption", ConnectionString, "@Caption", Caption));
+            SqlHelper.ExecuteNonQuery("INSERT INTO RibbonPage (Caption, ProgramCode) VALUES (@Caption, @ProgramCode)", ConnectionString, "@Caption", Caption, "@ProgramCode", ProgramCode);
+            return Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT MIN(Id) FROM RibbonPage WHERE Caption = @Caption", ConnectionString, "@Caption", Caption));
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         /// </summary>
         public void RibbonFixGroupProgramCode(int PageId, string ProgramCode)
         {
-            CLS_DataAccess.ExecuteNonQuery("UPDATE RibbonGroup SET ProgramCode = @ProgramCode WHERE PageId = @PageId AND (ProgramCode IS NULL OR ProgramCode = '')", ConnectionString,
+            SqlHelper.ExecuteNonQuery("UPDATE RibbonGroup SET ProgramCode = @ProgramCode WHERE PageId = @PageId AND (ProgramCode IS NULL OR ProgramCode = '')", ConnectionString,
                 "@ProgramCode", ProgramCode, "@PageId", PageId);
         }
 
@@ -47,14 +47,14 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         /// </summary>
         public int RibbonAddGroup(int PageId, int Order, string Caption, string ProgramCode)
         {
-            object id = CLS_DataAccess.ExecuteScalar("SELECT MIN(Id) FROM RibbonGroup WHERE PageId = @PageId AND Caption = @Caption", ConnectionString, "@PageId", PageId, "@Caption", Caption);
+            object id = SqlHelper.ExecuteScalar("SELECT MIN(Id) FROM RibbonGroup WHERE PageId = @PageId AND Caption = @Caption", ConnectionString, "@PageId", PageId, "@Caption", Caption);
             if (id == null)
             {
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO RibbonGroup (PageId, Orden, Caption, ProgramCode) VALUES (@PageId, @Orden, @Caption, @ProgramCode)", ConnectionString,
+                SqlHelper.ExecuteNonQuery("INSERT INTO RibbonGroup (PageId, Orden, Caption, ProgramCode) VALUES (@PageId, @Orden, @Caption, @ProgramCode)", ConnectionString,
                     "@PageId", PageId, "@Orden", Order, "@Caption", Caption, "@ProgramCode", ProgramCode);
-                return Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT MIN(Id) FROM RibbonGroup WHERE PageId = @PageId AND Caption = @Caption", ConnectionString, "@PageId", PageId, "@Caption", Caption));
+                return Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT MIN(Id) FROM RibbonGroup WHERE PageId = @PageId AND Caption = @Caption", ConnectionString, "@PageId", PageId, "@Caption", Caption));
             }
-            CLS_DataAccess.ExecuteNonQuery("UPDATE RibbonGroup SET Orden = @Orden WHERE Id = @Id AND Orden <> @Orden", ConnectionString, "@Orden", Order, "@Id", Convert.ToInt32(id));
+            SqlHelper.ExecuteNonQuery("UPDATE RibbonGroup SET Orden = @Orden WHERE Id = @Id AND Orden <> @Orden", ConnectionString, "@Orden", Order, "@Id", Convert.ToInt32(id));
             return Convert.ToInt32(id);
         }
 
@@ -65,7 +65,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         public void RibbonAddItems(int GroupId, List<string> Captions, string ProgramCode)
         {
             HashSet<string> present = new HashSet<string>(StringComparer.Ordinal);
-            foreach (DataRow row in CLS_DataAccess.ExecuteDatatable("SELECT Caption FROM RibbonItem WHERE GroupId = @GroupId", ConnectionString, "@GroupId", GroupId).Rows)
+            foreach (DataRow row in SqlHelper.ExecuteDatatable("SELECT Caption FROM RibbonItem WHERE GroupId = @GroupId", ConnectionString, "@GroupId", GroupId).Rows)
             {
                 present.Add(Convert.ToString(row["Caption"]));
             }
@@ -75,13 +75,13 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
                 {
                     continue;
                 }
-                object menuId = CLS_DataAccess.ExecuteScalar("SELECT MIN(Id) FROM MENU WHERE Caption = @Caption AND ProgramCode = @ProgramCode AND OptionType IS NOT NULL", ConnectionString,
+                object menuId = SqlHelper.ExecuteScalar("SELECT MIN(Id) FROM MENU WHERE Caption = @Caption AND ProgramCode = @ProgramCode AND OptionType IS NOT NULL", ConnectionString,
                     "@Caption", Captions[i], "@ProgramCode", ProgramCode);
                 if (menuId == null)
                 {
                     throw new Exception(string.Format("No existe la opción de menú '{0}' del programa {1}.", Captions[i], ProgramCode));
                 }
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO RibbonItem (GroupId, Orden, Caption, MenuId, ProgramCode) VALUES (@GroupId, @Orden, @Caption, @MenuId, @ProgramCode)", ConnectionString,
+                SqlHelper.ExecuteNonQuery("INSERT INTO RibbonItem (GroupId, Orden, Caption, MenuId, ProgramCode) VALUES (@GroupId, @Orden, @Caption, @MenuId, @ProgramCode)", ConnectionString,
                     "@GroupId", GroupId, "@Orden", i + 1, "@Caption", Captions[i], "@MenuId", Convert.ToInt32(menuId), "@ProgramCode", ProgramCode);
             }
         }
@@ -92,11 +92,11 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         public void RibbonRemoveMissingItems(int GroupId, List<string> Captions)
         {
             HashSet<string> keep = new HashSet<string>(Captions, StringComparer.Ordinal);
-            foreach (DataRow row in CLS_DataAccess.ExecuteDatatable("SELECT Id, Caption FROM RibbonItem WHERE GroupId = @GroupId", ConnectionString, "@GroupId", GroupId).Rows)
+            foreach (DataRow row in SqlHelper.ExecuteDatatable("SELECT Id, Caption FROM RibbonItem WHERE GroupId = @GroupId", ConnectionString, "@GroupId", GroupId).Rows)
             {
                 if (!keep.Contains(Convert.ToString(row["Caption"])))
                 {
-                    CLS_DataAccess.ExecuteNonQuery("DELETE FROM RibbonItem WHERE Id = @Id", ConnectionString, "@Id", Convert.ToInt32(row["Id"]));
+                    SqlHelper.ExecuteNonQuery("DELETE FROM RibbonItem WHERE Id = @Id", ConnectionString, "@Id", Convert.ToInt32(row["Id"]));
                 }
             }
         }
@@ -106,7 +106,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer
         /// </summary>
         public void RibbonRemoveEmptyGroups(int PageId)
         {
-            CLS_DataAccess.ExecuteNonQuery("DELETE FROM RibbonGroup WHERE PageId = @PageId AND NOT EXISTS (SELECT 1 FROM RibbonItem WHERE RibbonItem.GroupId = RibbonGroup.Id)", ConnectionString,
+            SqlHelper.ExecuteNonQuery("DELETE FROM RibbonGroup WHERE PageId = @PageId AND NOT EXISTS (SELECT 1 FROM RibbonItem WHERE RibbonItem.GroupId = RibbonGroup.Id)", ConnectionString,
                 "@PageId", PageId);
         }
         #endregion

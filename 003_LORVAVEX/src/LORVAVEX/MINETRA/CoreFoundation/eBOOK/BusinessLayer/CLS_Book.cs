@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 
@@ -26,7 +27,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer
         /// </summary>
         public CLS_BookInfo GetBook(string Name)
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Id, Name, Description, HeaderTableName, DetailTableName, FolioActual FROM Book WHERE Name = @Name",
+            DataTable table = SqlHelper.ExecuteDatatable("SELECT Id, Name, Description, HeaderTableName, DetailTableName, FolioActual FROM Book WHERE Name = @Name",
                 CLS_MAESTRA.GetConnectionString(ConnectionString), "@Name", Name);
             if (table.Rows.Count == 0)
             {

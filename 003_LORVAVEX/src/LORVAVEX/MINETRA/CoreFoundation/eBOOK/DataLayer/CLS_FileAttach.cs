@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 
 namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer
@@ -44,7 +44,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer
         /// </summary>
         public int Insert(CLS_FileAttachInfo Info)
         {
-            Info.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("INSERT INTO sysFileAttach (IdSec, ProgramSec, FileData, FileName, ContentType, AttachDate) " +
+            Info.Id = Convert.ToInt32(SqlHelper.ExecuteScalar("INSERT INTO sysFileAttach (IdSec, ProgramSec, FileData, FileName, ContentType, AttachDate) " +
                 "VALUES (@IdSec, @ProgramSec, @FileData, @FileName, @ContentType, @AttachDate); SELECT SCOPE_IDENTITY()", GetConnectionString(), Values(Info)));
             return Info.Id;
         }
@@ -59,18 +59,18 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer
                 Insert(Info);
                 return;
             }
-            CLS_DataAccess.ExecuteNonQuery("UPDATE sysFileAttach SET IdSec = @IdSec, ProgramSec = @ProgramSec, FileData = @FileData, FileName = @FileName, ContentType = @ContentType, AttachDate = @AttachDate WHERE FileAttach_Id = @Id",
+            SqlHelper.ExecuteNonQuery("UPDATE sysFileAttach SET IdSec = @IdSec, ProgramSec = @ProgramSec, FileData = @FileData, FileName = @FileName, ContentType = @ContentType, AttachDate = @AttachDate WHERE FileAttach_Id = @Id",
                 GetConnectionString(), Values(Info));
         }
 
         public void Delete(int Id)
         {
-            CLS_DataAccess.ExecuteNonQuery("DELETE FROM sysFileAttach WHERE FileAttach_Id = @Id", GetConnectionString(), "@Id", Id);
+            SqlHelper.ExecuteNonQuery("DELETE FROM sysFileAttach WHERE FileAttach_Id = @Id", GetConnectionString(), "@Id", Id);
         }
 
         private List<CLS_FileAttachInfo> Find(string ProgramSec, int IdSec, bool WithData)
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT FileAttach_Id, IdSec, ProgramSec, FileName, ContentType, AttachDate" + (WithData ? ", FileData" : string.Empty) +
+            DataTable table = SqlHelper.ExecuteDatatable("SELECT FileAttach_Id, IdSec, ProgramSec, FileName, ContentType, AttachDate" + (WithData ? ", FileData" : string.Empty) +
                 " FROM sysFileAttach WHERE ProgramSec = @ProgramSec AND IdSec = @IdSec ORDER BY FileAttach_Id DESC", GetConnectionString(), "@ProgramSec", ProgramSec, "@IdSec", IdSec);
             List<CLS_FileAttachInfo> attachments = new List<CLS_FileAttachInfo>();
             foreach (DataRow row in table.Rows)

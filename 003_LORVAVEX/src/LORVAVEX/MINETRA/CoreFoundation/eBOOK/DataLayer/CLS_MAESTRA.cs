@@ -1,5 +1,5 @@
 using System;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.PROCNASA;
 
 namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer
@@ -47,7 +47,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer
 
         private string GetTableName(string column, string BookName)
         {
-            object value = CLS_DataAccess.ExecuteScalar("SELECT " + column + " FROM Book WHERE Name = @Name", GetConnectionString(ConnectionString), "@Name", BookName);
+            object value = SqlHelper.ExecuteScalar("SELECT " + column + " FROM Book WHERE Name = @Name", GetConnectionString(ConnectionString), "@Name", BookName);
             return value == null ? string.Empty : Convert.ToString(value).Trim();
         }
 

@@ -21,6 +21,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         #endregion
 
         #region Propiedades
+        // Public on purpose: CHKBlackListsNET reads them through GetType().GetProperties().
         public SqlConnection ConnectionBook { get; private set; }
         public SqlTransaction TransactionBook { get; private set; }
         public SqlConnection ConnectionSist { get; private set; }

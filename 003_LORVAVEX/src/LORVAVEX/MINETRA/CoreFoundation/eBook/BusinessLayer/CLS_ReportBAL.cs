@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.PROCNASA;
@@ -17,7 +17,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
     public class CLS_ReportBAL
     {
         #region Constantes
-        public const string AttachProgramSec = "CLS_Report";
+        private const string AttachProgramSec = "CLS_Report";
         #endregion
 
         #region Propiedades
@@ -30,7 +30,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         /// </summary>
         public CLS_ReportInfo GetReport(string Name)
         {
-            DataTable dt = CLS_DataAccess.ExecuteDatatable("SELECT Id, Name, Description, ReportType, SQLStatement, ActualizarPorChk FROM Reports WHERE Name = @Name", ConnectionString, "@Name", Name);
+            DataTable dt = SqlHelper.ExecuteDatatable("SELECT Id, Name, Description, ReportType, SQLStatement, ActualizarPorChk FROM Reports WHERE Name = @Name", ConnectionString, "@Name", Name);
             if (dt.Rows.Count == 0)
             {
                 return null;
@@ -55,22 +55,22 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         {
             if (Info.Id > 0)
             {
-                CLS_DataAccess.ExecuteNonQuery("UPDATE Reports SET Name = @Name, Description = @Description, ReportType = @ReportType, SQLStatement = @SQLStatement WHERE Id = @Id", ConnectionString,
+                SqlHelper.ExecuteNonQuery("UPDATE Reports SET Name = @Name, Description = @Description, ReportType = @ReportType, SQLStatement = @SQLStatement WHERE Id = @Id", ConnectionString,
                     "@Name", Info.Name, "@Description", Info.Description, "@ReportType", (int)Info.ReportType, "@SQLStatement", Info.SQLStatement, "@Id", Info.Id);
             }
             else
             {
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO Reports (Name, Description, ReportType, SQLStatement, ActualizarPorChk) VALUES (@Name, @Description, @ReportType, @SQLStatement, @ActualizarPorChk)", ConnectionString,
+                SqlHelper.ExecuteNonQuery("INSERT INTO Reports (Name, Description, ReportType, SQLStatement, ActualizarPorChk) VALUES (@Name, @Description, @ReportType, @SQLStatement, @ActualizarPorChk)", ConnectionString,
                     "@Name", Info.Name, "@Description", Info.Description, "@ReportType", (int)Info.ReportType, "@SQLStatement", Info.SQLStatement, "@ActualizarPorChk", Info.ActualizarPorChk);
-                Info.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT Id FROM Reports WHERE Name = @Name", ConnectionString, "@Name", Info.Name));
+                Info.Id = Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT Id FROM Reports WHERE Name = @Name", ConnectionString, "@Name", Info.Name));
             }
 
-            CLS_DataAccess.ExecuteNonQuery("DELETE FROM ReportQuestions WHERE ReportId = @ReportId", ConnectionString, "@ReportId", Info.Id);
+            SqlHelper.ExecuteNonQuery("DELETE FROM ReportQuestions WHERE ReportId = @ReportId", ConnectionString, "@ReportId", Info.Id);
             int order = 0;
             foreach (CLS_ReportQuestionInfo question in Questions ?? new List<CLS_ReportQuestionInfo>())
             {
                 question.ReportId = Info.Id;
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO ReportQuestions (ReportId, Orden, FilterName, FilterPrompt, FieldType, CompareOperator, Obligatorio) VALUES (@ReportId, @Orden, @FilterName, @FilterPrompt, @FieldType, @CompareOperator, @Obligatorio)", ConnectionString,
+                SqlHelper.ExecuteNonQuery("INSERT INTO ReportQuestions (ReportId, Orden, FilterName, FilterPrompt, FieldType, CompareOperator, Obligatorio) VALUES (@ReportId, @Orden, @FilterName, @FilterPrompt, @FieldType, @CompareOperator, @Obligatorio)", ConnectionString,
                     "@ReportId", Info.Id, "@Orden", ++order, "@FilterName", question.FilterName, "@FilterPrompt", question.FilterPrompt, "@FieldType", question.FieldType,
                     "@CompareOperator", question.CompareOperator, "@Obligatorio", question.Obligatorio);
             }

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
+using LORVAVEX.PROCNASA.DataAccess;
 
 namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
 {
@@ -22,7 +23,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
         /// <summary>
         /// Suffix of the detail table of a book whose catalogue row names none.
         /// </summary>
-        public const string DetailTableSuffix = "_Detalle";
+        private const string DetailTableSuffix = "_Detalle";
         private static readonly string[] HeaderKeyColumns = { "Id", "NUM_DOC" };
         private static readonly string[] DetailKeyColumns = { "Id", "FK_Id", "Num_Doc" };
         #endregion
@@ -74,7 +75,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
         /// The SQL type of a field's column. Text types take the field's length (255 when it has
         /// none, MAX above 4000); unknown types are kept as text.
         /// </summary>
-        public static string GetSqlType(CLS_Template_Fields field)
+        private static string GetSqlType(CLS_Template_Fields field)
         {
             string type = RemoveAccents(field.FieldType ?? string.Empty).Trim().ToUpperInvariant();
             switch (type)
@@ -118,7 +119,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
         /// </summary>
         private bool VerifyBookRow(CLS_BookInfo book, bool hasDetail)
         {
-            DataTable stored = CLS_DataAccess.ExecuteDatatable("SELECT Id, HeaderTableName, DetailTableName FROM Book WHERE Name = @Name", ConnectionString, "@Name", book.Name);
+            DataTable stored = SqlHelper.ExecuteDatatable("SELECT Id, HeaderTableName, DetailTableName FROM Book WHERE Name = @Name", ConnectionString, "@Name", book.Name);
             if (stored.Rows.Count > 0)
             {
                 DataRow row = stored.Rows[0];
@@ -128,7 +129,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
                 if (hasDetail && string.IsNullOrEmpty(book.DetailTableName))
                 {
                     book.DetailTableName = book.HeaderTableName + DetailTableSuffix;
-                    CLS_DataAccess.ExecuteNonQuery("UPDATE Book SET HeaderTableName = @HeaderTableName, DetailTableName = @DetailTableName WHERE Id = @Id", ConnectionString,
+                    SqlHelper.ExecuteNonQuery("UPDATE Book SET HeaderTableName = @HeaderTableName, DetailTableName = @DetailTableName WHERE Id = @Id", ConnectionString,
                         "@HeaderTableName", book.HeaderTableName, "@DetailTableName", book.DetailTableName, "@Id", book.Id);
                     return true;
                 }
@@ -137,9 +138,9 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
 
             book.HeaderTableName = TableName(book.HeaderTableName, book.Name);
             book.DetailTableName = hasDetail ? (string.IsNullOrEmpty(book.DetailTableName) ? book.HeaderTableName + DetailTableSuffix : book.DetailTableName) : null;
-            CLS_DataAccess.ExecuteNonQuery("INSERT INTO Book (Name, Description, HeaderTableName, DetailTableName, FolioActual) VALUES (@Name, @Description, @HeaderTableName, @DetailTableName, @FolioActual)", ConnectionString,
+            SqlHelper.ExecuteNonQuery("INSERT INTO Book (Name, Description, HeaderTableName, DetailTableName, FolioActual) VALUES (@Name, @Description, @HeaderTableName, @DetailTableName, @FolioActual)", ConnectionString,
                 "@Name", book.Name, "@Description", book.Description ?? book.Name, "@HeaderTableName", book.HeaderTableName, "@DetailTableName", book.DetailTableName, "@FolioActual", book.ActualFolio);
-            book.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT Id FROM Book WHERE Name = @Name", ConnectionString, "@Name", book.Name));
+            book.Id = Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT Id FROM Book WHERE Name = @Name", ConnectionString, "@Name", book.Name));
             return true;
         }
 
@@ -173,12 +174,12 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
                     sql.AppendFormat(", {0} {1} NULL", Quote(field.FieldName), GetSqlType(field));
                 }
                 sql.Append(")");
-                CLS_DataAccess.ExecuteNonQuery(sql.ToString(), ConnectionString);
+                SqlHelper.ExecuteNonQuery(sql.ToString(), ConnectionString);
                 return true;
             }
             foreach (CLS_Template_Fields field in missing)
             {
-                CLS_DataAccess.ExecuteNonQuery(string.Format("ALTER TABLE {0} ADD {1} {2} NULL", Quote(tableName), Quote(field.FieldName), GetSqlType(field)), ConnectionString);
+                SqlHelper.ExecuteNonQuery(string.Format("ALTER TABLE {0} ADD {1} {2} NULL", Quote(tableName), Quote(field.FieldName), GetSqlType(field)), ConnectionString);
             }
             return missing.Count > 0;
         }
@@ -191,7 +192,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
             DataTable probe;
             try
             {
-                probe = CLS_DataAccess.ExecuteDatatable(string.Format("SELECT * FROM {0} WHERE 1 = 0", Quote(tableName)), ConnectionString);
+                probe = SqlHelper.ExecuteDatatable(string.Format("SELECT * FROM {0} WHERE 1 = 0", Quote(tableName)), ConnectionString);
             }
             catch (System.Data.SqlClient.SqlException)
             {
@@ -212,13 +213,13 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
         private bool VerifyTemplate(int bookId, CLS_Template template, List<CLS_Template_Fields> fields)
         {
             bool changed = false;
-            DataTable stored = CLS_DataAccess.ExecuteDatatable("SELECT Id, Version, TemplateType FROM Template WHERE BookId = @BookId AND Description = @Description", ConnectionString,
+            DataTable stored = SqlHelper.ExecuteDatatable("SELECT Id, Version, TemplateType FROM Template WHERE BookId = @BookId AND Description = @Description", ConnectionString,
                 "@BookId", bookId, "@Description", template.Description ?? string.Empty);
             if (stored.Rows.Count == 0)
             {
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO Template (BookId, Description, Version, TemplateType) VALUES (@BookId, @Description, @Version, @TemplateType)", ConnectionString,
+                SqlHelper.ExecuteNonQuery("INSERT INTO Template (BookId, Description, Version, TemplateType) VALUES (@BookId, @Description, @Version, @TemplateType)", ConnectionString,
                     "@BookId", bookId, "@Description", template.Description ?? string.Empty, "@Version", template.Version, "@TemplateType", (int)template.TemplateType);
-                template.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT MAX(Id) FROM Template WHERE BookId = @BookId AND Description = @Description", ConnectionString,
+                template.Id = Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT MAX(Id) FROM Template WHERE BookId = @BookId AND Description = @Description", ConnectionString,
                     "@BookId", bookId, "@Description", template.Description ?? string.Empty));
                 changed = true;
             }
@@ -228,14 +229,14 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
                 template.Id = Convert.ToInt32(row["Id"]);
                 if (!string.Equals(Convert.ToString(row["Version"]), template.Version ?? string.Empty) || Convert.ToInt32(row["TemplateType"]) != (int)template.TemplateType)
                 {
-                    CLS_DataAccess.ExecuteNonQuery("UPDATE Template SET Version = @Version, TemplateType = @TemplateType WHERE Id = @Id", ConnectionString,
+                    SqlHelper.ExecuteNonQuery("UPDATE Template SET Version = @Version, TemplateType = @TemplateType WHERE Id = @Id", ConnectionString,
                         "@Version", template.Version, "@TemplateType", (int)template.TemplateType, "@Id", template.Id);
                     changed = true;
                 }
             }
 
             HashSet<string> storedFields = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            foreach (DataRow row in CLS_DataAccess.ExecuteDatatable("SELECT FieldName FROM TemplateField WHERE TemplateId = @TemplateId", ConnectionString, "@TemplateId", template.Id).Rows)
+            foreach (DataRow row in SqlHelper.ExecuteDatatable("SELECT FieldName FROM TemplateField WHERE TemplateId = @TemplateId", ConnectionString, "@TemplateId", template.Id).Rows)
             {
                 storedFields.Add(row["FieldName"].ToString());
             }
@@ -243,7 +244,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer
             {
                 if (storedFields.Add(field.FieldName))
                 {
-                    CLS_DataAccess.ExecuteNonQuery("INSERT INTO TemplateField (TemplateId, FieldName, Description, FieldType, Length, SectionType, TabIndex, Hide, isMandatory, Read_Only, DefaultValue) " +
+                    SqlHelper.ExecuteNonQuery("INSERT INTO TemplateField (TemplateId, FieldName, Description, FieldType, Length, SectionType, TabIndex, Hide, isMandatory, Read_Only, DefaultValue) " +
                         "VALUES (@TemplateId, @FieldName, @Description, @FieldType, @Length, @SectionType, @TabIndex, @Hide, @isMandatory, @Read_Only, @DefaultValue)", ConnectionString,
                         "@TemplateId", template.Id, "@FieldName", field.FieldName, "@Description", field.Description, "@FieldType", field.FieldType, "@Length", field.Length,
                         "@SectionType", field.SectionType == 'D' ? "D" : "E", "@TabIndex", field.TabIndex, "@Hide", field.Hide, "@isMandatory", field.isMandatory,

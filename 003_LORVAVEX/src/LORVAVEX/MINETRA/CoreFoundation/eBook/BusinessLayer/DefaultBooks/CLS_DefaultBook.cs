@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 
@@ -61,8 +61,8 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks
                 return null;
             }
             DataTable documents = Column == null
-                ? CLS_DataAccess.ExecuteDatatable(string.Format("SELECT TOP 1 * FROM [{0}] ORDER BY Id", table), ConnectionString)
-                : CLS_DataAccess.ExecuteDatatable(string.Format("SELECT TOP 1 * FROM [{0}] WHERE UPPER([{1}]) = UPPER(@Value) ORDER BY Id", table, Column), ConnectionString, "@Value", Value);
+                ? SqlHelper.ExecuteDatatable(string.Format("SELECT TOP 1 * FROM [{0}] ORDER BY Id", table), ConnectionString)
+                : SqlHelper.ExecuteDatatable(string.Format("SELECT TOP 1 * FROM [{0}] WHERE UPPER([{1}]) = UPPER(@Value) ORDER BY Id", table, Column), ConnectionString, "@Value", Value);
             return documents.Rows.Count == 0 ? null : documents.Rows[0];
         }
 

@@ -1,5 +1,5 @@
 using System;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.PROCNASA;
 
 namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
@@ -21,22 +21,22 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
             int bookId = BookStruct.Book.Id;
             if (bookId <= 0)
             {
-                bookId = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT Id FROM Book WHERE Name = @Name", connectionString, "@Name", BookStruct.Book.Name) ?? 0);
+                bookId = Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT Id FROM Book WHERE Name = @Name", connectionString, "@Name", BookStruct.Book.Name) ?? 0);
             }
             if (bookId <= 0)
             {
                 throw new Exception(string.Format("El libro {0} no está registrado.", BookStruct.Book.Name));
             }
-            object id = CLS_DataAccess.ExecuteScalar("SELECT Id FROM AppExtAssemblyBookConfig WHERE AssemblyName = @AssemblyName AND BookId = @BookId", connectionString,
+            object id = SqlHelper.ExecuteScalar("SELECT Id FROM AppExtAssemblyBookConfig WHERE AssemblyName = @AssemblyName AND BookId = @BookId", connectionString,
                 "@AssemblyName", AssemblyName, "@BookId", bookId);
             if (id == null)
             {
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO AppExtAssemblyBookConfig (AssemblyName, BookId, TemplateId, TemplateName) VALUES (@AssemblyName, @BookId, @TemplateId, @TemplateName)", connectionString,
+                SqlHelper.ExecuteNonQuery("INSERT INTO AppExtAssemblyBookConfig (AssemblyName, BookId, TemplateId, TemplateName) VALUES (@AssemblyName, @BookId, @TemplateId, @TemplateName)", connectionString,
                     "@AssemblyName", AssemblyName, "@BookId", bookId, "@TemplateId", TemplateId, "@TemplateName", BookStruct.TemplateName);
             }
             else
             {
-                CLS_DataAccess.ExecuteNonQuery("UPDATE AppExtAssemblyBookConfig SET TemplateId = @TemplateId, TemplateName = @TemplateName WHERE Id = @Id", connectionString,
+                SqlHelper.ExecuteNonQuery("UPDATE AppExtAssemblyBookConfig SET TemplateId = @TemplateId, TemplateName = @TemplateName WHERE Id = @Id", connectionString,
                     "@TemplateId", TemplateId, "@TemplateName", BookStruct.TemplateName, "@Id", Convert.ToInt32(id));
             }
         }

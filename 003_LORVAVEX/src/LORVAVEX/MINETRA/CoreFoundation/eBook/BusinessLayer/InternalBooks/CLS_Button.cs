@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.EntityObjects.InternalBooks;
 using LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
@@ -32,7 +32,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         /// </summary>
         public List<CLS_ButtonInfo> FindBy(CLS_ButtonInfo Button)
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT " + Columns + " FROM Button WHERE IdConfiguracion = @IdConfiguracion AND ProgramName = @ProgramName AND ProgramSectionName = @ProgramSectionName AND Prompt = @Prompt",
+            DataTable table = SqlHelper.ExecuteDatatable("SELECT " + Columns + " FROM Button WHERE IdConfiguracion = @IdConfiguracion AND ProgramName = @ProgramName AND ProgramSectionName = @ProgramSectionName AND Prompt = @Prompt",
                 CLS_MAESTRA.GetConnectionString(ConnectionString), "@IdConfiguracion", Button.IdConfiguracion, "@ProgramName", Button.ProgramName ?? string.Empty,
                 "@ProgramSectionName", Button.ProgramSectionName ?? string.Empty, "@Prompt", Button.Prompt ?? string.Empty);
             List<CLS_ButtonInfo> buttons = new List<CLS_ButtonInfo>();
@@ -75,12 +75,12 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
             };
             if (Button.Id > 0)
             {
-                CLS_DataAccess.ExecuteNonQuery("UPDATE Button SET IdConfiguracion = @IdConfiguracion, ProgramName = @ProgramName, ProgramSectionName = @ProgramSectionName, Prompt = @Prompt, Description = @Description, " +
+                SqlHelper.ExecuteNonQuery("UPDATE Button SET IdConfiguracion = @IdConfiguracion, ProgramName = @ProgramName, ProgramSectionName = @ProgramSectionName, Prompt = @Prompt, Description = @Description, " +
                     "Enabled = @Enabled, Orden = @Orden, MinetraOptionType = @MinetraOptionType, ProcessType = @ProcessType, MinetraParameters = @MinetraParameters, OptionTypeId = @OptionTypeId, " +
                     "ExeFullPath = @ExeFullPath, ExeParameters = @ExeParameters, IconPath = @IconPath WHERE Id = @Id", connectionString, values);
                 return Button.Id;
             }
-            Button.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("INSERT INTO Button (IdConfiguracion, ProgramName, ProgramSectionName, Prompt, Description, Enabled, Orden, MinetraOptionType, ProcessType, MinetraParameters, OptionTypeId, ExeFullPath, ExeParameters, IconPath) " +
+            Button.Id = Convert.ToInt32(SqlHelper.ExecuteScalar("INSERT INTO Button (IdConfiguracion, ProgramName, ProgramSectionName, Prompt, Description, Enabled, Orden, MinetraOptionType, ProcessType, MinetraParameters, OptionTypeId, ExeFullPath, ExeParameters, IconPath) " +
                 "VALUES (@IdConfiguracion, @ProgramName, @ProgramSectionName, @Prompt, @Description, @Enabled, @Orden, @MinetraOptionType, @ProcessType, @MinetraParameters, @OptionTypeId, @ExeFullPath, @ExeParameters, @IconPath); SELECT SCOPE_IDENTITY()",
                 connectionString, values));
             return Button.Id;
@@ -91,7 +91,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         /// </summary>
         public void UploadIconImageFile(int Id, string Path, string User)
         {
-            CLS_DataAccess.ExecuteNonQuery("UPDATE Button SET Icon = @Icon, IconPath = @IconPath, LastUser = @LastUser WHERE Id = @Id", CLS_MAESTRA.GetConnectionString(ConnectionString),
+            SqlHelper.ExecuteNonQuery("UPDATE Button SET Icon = @Icon, IconPath = @IconPath, LastUser = @LastUser WHERE Id = @Id", CLS_MAESTRA.GetConnectionString(ConnectionString),
                 "@Icon", File.ReadAllBytes(Path), "@IconPath", Path, "@LastUser", User, "@Id", Id);
         }
         #endregion

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 
@@ -24,7 +24,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         /// </summary>
         public CLS_EmailTemplateInfo GetEmailTemplate(string Name)
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Name, EmailSender, DisplayName, Subject, Body FROM EmailTemplate WHERE Name = @Name",
+            DataTable table = SqlHelper.ExecuteDatatable("SELECT Name, EmailSender, DisplayName, Subject, Body FROM EmailTemplate WHERE Name = @Name",
                 CLS_MAESTRA.GetConnectionString(ConnectionString), "@Name", Name);
             if (table.Rows.Count == 0)
             {
@@ -48,9 +48,9 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         {
             string connectionString = CLS_MAESTRA.GetConnectionString(ConnectionString);
             object[] values = { "@Name", Template.Name, "@EmailSender", Template.EmailSender, "@DisplayName", Template.DisplayName, "@Subject", Template.Subject, "@Body", Template.Body };
-            if (CLS_DataAccess.ExecuteNonQuery("UPDATE EmailTemplate SET EmailSender = @EmailSender, DisplayName = @DisplayName, Subject = @Subject, Body = @Body WHERE Name = @Name", connectionString, values) == 0)
+            if (SqlHelper.ExecuteNonQuery("UPDATE EmailTemplate SET EmailSender = @EmailSender, DisplayName = @DisplayName, Subject = @Subject, Body = @Body WHERE Name = @Name", connectionString, values) == 0)
             {
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO EmailTemplate (Name, EmailSender, DisplayName, Subject, Body) VALUES (@Name, @EmailSender, @DisplayName, @Subject, @Body)", connectionString, values);
+                SqlHelper.ExecuteNonQuery("INSERT INTO EmailTemplate (Name, EmailSender, DisplayName, Subject, Body) VALUES (@Name, @EmailSender, @DisplayName, @Subject, @Body)", connectionString, values);
             }
         }
         #endregion

@@ -1,5 +1,5 @@
 using System;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 
@@ -23,7 +23,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         /// </summary>
         public int GetId(string ConfigKey)
         {
-            object id = CLS_DataAccess.ExecuteScalar("SELECT Id FROM IntegradorConfig WHERE ConfigKey = @ConfigKey", CLS_MAESTRA.GetConnectionString(ConnectionString), "@ConfigKey", ConfigKey);
+            object id = SqlHelper.ExecuteScalar("SELECT Id FROM IntegradorConfig WHERE ConfigKey = @ConfigKey", CLS_MAESTRA.GetConnectionString(ConnectionString), "@ConfigKey", ConfigKey);
             return id == null ? 0 : Convert.ToInt32(id);
         }
 
@@ -35,7 +35,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
             int id = GetId(ConfigKey);
             if (id <= 0)
             {
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO IntegradorConfig (ConfigKey, BookName) VALUES (@ConfigKey, @BookName)", CLS_MAESTRA.GetConnectionString(ConnectionString),
+                SqlHelper.ExecuteNonQuery("INSERT INTO IntegradorConfig (ConfigKey, BookName) VALUES (@ConfigKey, @BookName)", CLS_MAESTRA.GetConnectionString(ConnectionString),
                     "@ConfigKey", ConfigKey, "@BookName", BookName);
                 id = GetId(ConfigKey);
             }

@@ -1,5 +1,5 @@
 using System;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.PROCNASA;
 
@@ -17,19 +17,19 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         public void Save(CLS_ProgramParametersInfo Info)
         {
             string connectionString = GLOBAL.CONFIG.CONN_STRING_BOOK;
-            object id = CLS_DataAccess.ExecuteScalar("SELECT Id FROM ProgramParameters WHERE ProcedureId = @ProcedureId AND Name = @Name", connectionString,
+            object id = SqlHelper.ExecuteScalar("SELECT Id FROM ProgramParameters WHERE ProcedureId = @ProcedureId AND Name = @Name", connectionString,
                 "@ProcedureId", Info.ProcedureId, "@Name", Info.Name);
             if (id == null)
             {
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO ProgramParameters (ProcedureId, Name, DataType, DefaultValue) VALUES (@ProcedureId, @Name, @DataType, @DefaultValue)", connectionString,
+                SqlHelper.ExecuteNonQuery("INSERT INTO ProgramParameters (ProcedureId, Name, DataType, DefaultValue) VALUES (@ProcedureId, @Name, @DataType, @DefaultValue)", connectionString,
                     "@ProcedureId", Info.ProcedureId, "@Name", Info.Name, "@DataType", Info.DataType, "@DefaultValue", Info.DefaultValue);
-                Info.Id = Convert.ToInt32(CLS_DataAccess.ExecuteScalar("SELECT Id FROM ProgramParameters WHERE ProcedureId = @ProcedureId AND Name = @Name", connectionString,
+                Info.Id = Convert.ToInt32(SqlHelper.ExecuteScalar("SELECT Id FROM ProgramParameters WHERE ProcedureId = @ProcedureId AND Name = @Name", connectionString,
                     "@ProcedureId", Info.ProcedureId, "@Name", Info.Name));
             }
             else
             {
                 Info.Id = Convert.ToInt32(id);
-                CLS_DataAccess.ExecuteNonQuery("UPDATE ProgramParameters SET DataType = @DataType, DefaultValue = @DefaultValue WHERE Id = @Id", connectionString,
+                SqlHelper.ExecuteNonQuery("UPDATE ProgramParameters SET DataType = @DataType, DefaultValue = @DefaultValue WHERE Id = @Id", connectionString,
                     "@DataType", Info.DataType, "@DefaultValue", Info.DefaultValue, "@Id", Info.Id);
             }
         }

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 
@@ -24,7 +24,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
         /// </summary>
         public CLS_SubsetInfo GetSubSetConfiguration(string Name)
         {
-            DataTable table = CLS_DataAccess.ExecuteDatatable("SELECT Id, Name, BookName, Description FROM Subset WHERE Name = @Name",
+            DataTable table = SqlHelper.ExecuteDatatable("SELECT Id, Name, BookName, Description FROM Subset WHERE Name = @Name",
                 CLS_MAESTRA.GetConnectionString(ConnectionString), "@Name", Name);
             if (table.Rows.Count == 0)
             {
@@ -48,7 +48,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.InternalBooks
             CLS_SubsetInfo subset = GetSubSetConfiguration(Name);
             if (subset == null)
             {
-                CLS_DataAccess.ExecuteNonQuery("INSERT INTO Subset (Name, BookName, Description) VALUES (@Name, @BookName, @Description)",
+                SqlHelper.ExecuteNonQuery("INSERT INTO Subset (Name, BookName, Description) VALUES (@Name, @BookName, @Description)",
                     CLS_MAESTRA.GetConnectionString(ConnectionString), "@Name", Name, "@BookName", BookName, "@Description", Description);
                 subset = GetSubSetConfiguration(Name);
             }
