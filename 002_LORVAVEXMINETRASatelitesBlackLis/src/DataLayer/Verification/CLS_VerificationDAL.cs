@@ -476,10 +476,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
                 _strbQuery.AppendLine("FROM DEF_PROYECTOS inner join PROGRAMAS on");
                 _strbQuery.AppendLine("DEF_PROYECTOS.COD_PRO = PROGRAMAS.COD_PRO");
                 _strbQuery.AppendLine("WHERE");
-                // The host's project (GLOBAL.CONFIG.ProjectCode), embedded like the initials above.
-                _strbQuery.AppendLine("DEF_PROYECTOS.COD_PRO = '" + (CONFIG.ProjectCode ?? string.Empty).Replace("'", "''") + "'");
+                _strbQuery.AppendLine("DEF_PROYECTOS.COD_PRO = @COD_PRO");
 
-                return SqlHelper.ExecuteDatatable(_strbQuery.ToString(), _connectionString, 999);
+                // @COD_PRO is the host's project (GLOBAL.CONFIG.ProjectCode).
+                return SqlHelper.ExecuteDatatable(_strbQuery.ToString(), _connectionString, 999, "@COD_PRO", CONFIG.ProjectCode ?? string.Empty);
 
             }
             catch (Exception e)

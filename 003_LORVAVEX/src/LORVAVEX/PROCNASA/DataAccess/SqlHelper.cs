@@ -125,7 +125,12 @@ namespace LORVAVEX.PROCNASA.DataAccess
 
         public static DataTable ExecuteDatatable(string sql, string connectionString, params object[] parameters)
         {
-            return Run(connectionString, (connection, transaction) => ExecuteDatatable(sql, connection, transaction, -1, parameters));
+            return ExecuteDatatable(sql, connectionString, -1, parameters);
+        }
+
+        public static DataTable ExecuteDatatable(string sql, string connectionString, int timeout, params object[] parameters)
+        {
+            return Run(connectionString, (connection, transaction) => ExecuteDatatable(sql, connection, transaction, timeout, parameters));
         }
 
         public static DataTable ExecuteDatatable(string sql, SqlConnection connection)
