@@ -3,25 +3,32 @@ using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
+using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.PROCNASA.DataAccess;
 using static LORVAVEX.PROCNASA.GLOBAL;
 
 /// <summary>
-/// Shows the Art. 69 list (RFCArticulo69) in a grid whose find box the caller fills, e.g. with the RFC of the
-/// row it was opened from.
+/// Shows a list book (the Art. 69 list, RFCArticulo69, unless a subclass names another) in a grid whose find box
+/// the caller fills, e.g. with the RFC of the row it was opened from.
 /// </summary>
 public class FirstFilterForm : Form
 {
     #region Fields
 
     private readonly GridControl resultsGridControl;
+    private readonly string bookName;
 
     #endregion
 
     #region Constructors
 
-    public FirstFilterForm()
+    public FirstFilterForm() : this("RFCArticulo69")
     {
+    }
+
+    protected FirstFilterForm(string BookName)
+    {
+        bookName = BookName;
         resultsGridControl = new GridControl();
         ResultsGridView = new GridView();
         resultsGridControl.Dock = DockStyle.Fill;
@@ -31,7 +38,7 @@ public class FirstFilterForm : Form
         Controls.Add(resultsGridControl);
         ClientSize = new System.Drawing.Size(900, 500);
         StartPosition = FormStartPosition.CenterParent;
-        Text = Name = nameof(FirstFilterForm);
+        Text = Name = GetType().Name;
         Load += OnFormLoad;
     }
 
@@ -52,7 +59,8 @@ public class FirstFilterForm : Form
     {
         try
         {
-            resultsGridControl.DataSource = SqlHelper.ExecuteDatatable("SELECT * FROM RFCArticulo69", CONFIG.SystemConnectionString);
+            string table = new CLS_MAESTRA { ConnectionString = CONFIG.SystemConnectionString }.GetHeaderTableName(bookName);
+            resultsGridControl.DataSource = SqlHelper.ExecuteDatatable(string.Format("SELECT * FROM [{0}]", table), CONFIG.SystemConnectionString);
         }
         catch (Exception ex)
         {

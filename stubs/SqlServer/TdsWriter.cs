@@ -30,7 +30,7 @@ namespace SqlServerStandIn
 
     public sealed class TdsWriter
     {
-        public const ushort DoneFinal = 0, DoneMore = 1, DoneError = 2, DoneCount = 0x10, DoneAttn = 0x20;
+        public const ushort DoneMore = 1, DoneError = 2, DoneCount = 0x10, DoneAttn = 0x20;
         public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // SQL_Latin1_General_CP1_CI_AS
 
         readonly MemoryStream buf = new MemoryStream();

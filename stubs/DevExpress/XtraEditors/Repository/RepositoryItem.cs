@@ -15,8 +15,6 @@ namespace DevExpress.XtraEditors.Repository
 
         public bool AutoHeight { get; set; }
 
-        /// <summary>The editor kind, as RepositoryItemCollection.Add takes it ("CheckEdit", "TextEdit" …).</summary>
-        public abstract string EditorTypeName { get; }
 
         public virtual void BeginInit()
         {

@@ -7,10 +7,6 @@ namespace DevExpress.XtraEditors.Repository
 {
     public class RepositoryItemTextEdit : RepositoryItem
     {
-        public override string EditorTypeName
-        {
-            get { return "TextEdit"; }
-        }
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -20,11 +16,6 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemButtonEdit()
         {
             Buttons = new EditorButtonCollection();
-        }
-
-        public override string EditorTypeName
-        {
-            get { return "ButtonEdit"; }
         }
 
         public EditorButtonCollection Buttons { get; private set; }
@@ -45,20 +36,11 @@ namespace DevExpress.XtraEditors.Repository
             Items.Changed += delegate { OnPropertiesChanged(); };
         }
 
-        public override string EditorTypeName
-        {
-            get { return "ComboBoxEdit"; }
-        }
-
         public ComboBoxItemCollection Items { get; private set; }
     }
 
     public class RepositoryItemCheckedComboBoxEdit : RepositoryItemButtonEdit
     {
-        public override string EditorTypeName
-        {
-            get { return "CheckedComboBoxEdit"; }
-        }
     }
 
     public class RepositoryItemCheckEdit : RepositoryItem
@@ -69,11 +51,6 @@ namespace DevExpress.XtraEditors.Repository
         {
             ImageOptions = new CheckEditImageOptions();
             ImageOptions.Changed += delegate { OnPropertiesChanged(); };
-        }
-
-        public override string EditorTypeName
-        {
-            get { return "CheckEdit"; }
         }
 
         public CheckEditImageOptions ImageOptions { get; private set; }
@@ -145,9 +122,5 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemProgressBar : RepositoryItem
     {
-        public override string EditorTypeName
-        {
-            get { return "ProgressBarControl"; }
-        }
     }
 }

@@ -28,7 +28,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         private bool columnAutoWidth = true;
         private bool showFooter;
-        private bool showGroupPanel = true;
 
         internal GridOptionsView(GridView view) : base(view)
         {
@@ -46,13 +45,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             get { return showFooter; }
             set { showFooter = value; OnChanged(); }
-        }
-
-        /// <summary>The "drag a column here to group" panel; there is no such panel here, the value is kept.</summary>
-        public bool ShowGroupPanel
-        {
-            get { return showGroupPanel; }
-            set { showGroupPanel = value; OnChanged(); }
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid): the grid view, which shows the grid control's data source on its DataGridView:
-// columns (caption, visibility, order, width, format, check boxes), filters (ActiveFilterString, find box) over a DataView, grouping as row order,
+// columns (caption, visibility, order, width, format, check boxes), the find box as a filter over a DataView, grouping as row order,
 // selection, footer summaries, and row access by row handle (the row's index in the shown order).
 using System;
 using System.Collections;
@@ -23,7 +23,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         private object source;
         private DataView dataView;
         private IList rows;
-        private string activeFilter = string.Empty;
         private string findFilterText = string.Empty;
         private int sortLock;
         private bool columnsDirty;
@@ -61,17 +60,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Summaries per group; rows are not folded into groups here, so they are kept, not shown.</summary>
         public GridGroupSummaryItemCollection GroupSummary { get; private set; }
 
-        /// <summary>A filter in DataView.RowFilter syntax ("[Field] = 'x'"); empty shows every row.</summary>
-        public string ActiveFilterString
-        {
-            get { return activeFilter; }
-            set
-            {
-                activeFilter = value ?? string.Empty;
-                ApplyFilter();
-            }
-        }
-
         /// <summary>The find box's text: only rows that contain it (in a shown column) are shown; "quoted" text is taken as one phrase.</summary>
         public string FindFilterText
         {
@@ -98,36 +86,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             get { return GetSelectedRows().Length; }
         }
 
-        /// <summary>The handle of the row with the current cell.</summary>
-        public int FocusedRowHandle
-        {
-            get
-            {
-                DataGridView grid = Grid;
-                if (grid != null && grid.CurrentCell != null)
-                {
-                    return grid.CurrentCell.RowIndex;
-                }
-                return RowCount > 0 ? 0 : GridControl.InvalidRowHandle;
-            }
-            set
-            {
-                DataGridView grid = Grid;
-                if (grid == null || value < 0 || value >= grid.Rows.Count)
-                {
-                    return;
-                }
-                foreach (DataGridViewCell cell in grid.Rows[value].Cells)
-                {
-                    if (cell.Visible)
-                    {
-                        grid.CurrentCell = cell;
-                        break;
-                    }
-                }
-            }
-        }
-
         private DataGridView Grid
         {
             get { return host == null ? null : host.Grid; }
@@ -146,12 +104,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public object GetRow(int rowHandle)
         {
             return rows != null && rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle] : null;
-        }
-
-        public DataRow GetDataRow(int rowHandle)
-        {
-            DataRowView rowView = GetRow(rowHandle) as DataRowView;
-            return rowView == null ? null : rowView.Row;
         }
 
         public object GetRowCellValue(int rowHandle, string fieldName)
@@ -676,14 +628,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             UpdateFooter();
         }
 
-        /// <summary>Keeps the rows that pass ActiveFilterString and contain the find box's text.</summary>
+        /// <summary>Keeps the rows that contain the find box's text.</summary>
         private void ApplyFilter()
         {
             if (dataView == null)
             {
                 return;
             }
-            string filter = activeFilter;
+            string filter = string.Empty;
             string find = findFilterText.Trim();
             if (find.Length >= 2 && find[0] == '"' && find[find.Length - 1] == '"')
             {
@@ -704,10 +656,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                         any.Append("CONVERT(").Append(QuoteName(column.FieldName)).Append(", 'System.String') LIKE ").Append(pattern);
                     }
                 }
-                if (any.Length > 0)
-                {
-                    filter = filter.Length > 0 ? "(" + filter + ") AND (" + any + ")" : any.ToString();
-                }
+                filter = any.ToString();
             }
             if (dataView.RowFilter != filter)
             {
