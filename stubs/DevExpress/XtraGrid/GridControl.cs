@@ -210,31 +210,20 @@ namespace DevExpress.XtraGrid
     }
 
     /// <summary>The views of a grid control (the main view and the level templates).</summary>
-    public class ViewRepositoryCollection : IEnumerable<BaseView>
+    public class ViewRepositoryCollection : DevExpress.Utils.OwnedItemCollection<BaseView>
     {
         private readonly GridControl owner;
-        private readonly List<BaseView> views = new List<BaseView>();
 
         internal ViewRepositoryCollection(GridControl owner)
         {
             this.owner = owner;
         }
 
-        public int Count
-        {
-            get { return views.Count; }
-        }
-
-        public BaseView this[int index]
-        {
-            get { return views[index]; }
-        }
-
         public void Add(BaseView view)
         {
-            if (!views.Contains(view))
+            if (!Items.Contains(view))
             {
-                views.Add(view);
+                Items.Add(view);
                 view.GridControl = owner;
             }
         }
@@ -249,17 +238,7 @@ namespace DevExpress.XtraGrid
 
         public bool Contains(BaseView view)
         {
-            return views.Contains(view);
-        }
-
-        public IEnumerator<BaseView> GetEnumerator()
-        {
-            return views.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return views.GetEnumerator();
+            return Items.Contains(view);
         }
     }
 }

@@ -238,29 +238,18 @@ namespace DevExpress.XtraLayout
         }
     }
 
-    public class LayoutGroupItemCollection : IEnumerable<BaseLayoutItem>
+    public class LayoutGroupItemCollection : DevExpress.Utils.OwnedItemCollection<BaseLayoutItem>
     {
         private readonly LayoutControlGroup owner;
-        private readonly List<BaseLayoutItem> items = new List<BaseLayoutItem>();
 
         internal LayoutGroupItemCollection(LayoutControlGroup owner)
         {
             this.owner = owner;
         }
 
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        public BaseLayoutItem this[int index]
-        {
-            get { return items[index]; }
-        }
-
         public void Add(BaseLayoutItem item)
         {
-            items.Add(item);
+            Items.Add(item);
             item.Parent = owner;
             LayoutControl control = owner.Owner;
             if (control != null)
@@ -275,16 +264,6 @@ namespace DevExpress.XtraLayout
             {
                 Add(item);
             }
-        }
-
-        public IEnumerator<BaseLayoutItem> GetEnumerator()
-        {
-            return items.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return items.GetEnumerator();
         }
     }
 }

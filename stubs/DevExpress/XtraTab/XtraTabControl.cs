@@ -143,44 +143,23 @@ namespace DevExpress.XtraTab
         }
     }
 
-    public class XtraTabPageCollection : IEnumerable<XtraTabPage>
+    public class XtraTabPageCollection : DevExpress.Utils.OwnedItemCollection<XtraTabPage>
     {
         private readonly XtraTabControl owner;
-        private readonly List<XtraTabPage> pages = new List<XtraTabPage>();
 
         internal XtraTabPageCollection(XtraTabControl owner)
         {
             this.owner = owner;
         }
 
-        public int Count
-        {
-            get { return pages.Count; }
-        }
-
-        public XtraTabPage this[int index]
-        {
-            get { return pages[index]; }
-        }
-
         public void AddRange(XtraTabPage[] range)
         {
             foreach (XtraTabPage page in range)
             {
-                pages.Add(page);
+                Items.Add(page);
                 page.TabControl = owner;
             }
             owner.SyncPages();
-        }
-
-        public IEnumerator<XtraTabPage> GetEnumerator()
-        {
-            return pages.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return pages.GetEnumerator();
         }
     }
 }

@@ -81,85 +81,43 @@ namespace DevExpress.XtraBars.Ribbon
         }
     }
 
-    public class RibbonPageCollection : IEnumerable<RibbonPage>
+    public class RibbonPageCollection : DevExpress.Utils.OwnedItemCollection<RibbonPage>
     {
         private readonly RibbonControl owner;
-        private readonly List<RibbonPage> pages = new List<RibbonPage>();
 
         internal RibbonPageCollection(RibbonControl owner)
         {
             this.owner = owner;
         }
 
-        public int Count
-        {
-            get { return pages.Count; }
-        }
-
-        public RibbonPage this[int index]
-        {
-            get { return pages[index]; }
-        }
-
         public void AddRange(RibbonPage[] range)
         {
             foreach (RibbonPage page in range)
             {
-                pages.Add(page);
+                Items.Add(page);
                 page.Ribbon = owner;
             }
             owner.RequestRebuild();
         }
-
-        public IEnumerator<RibbonPage> GetEnumerator()
-        {
-            return pages.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return pages.GetEnumerator();
-        }
     }
 
-    public class RibbonPageGroupCollection : IEnumerable<RibbonPageGroup>
+    public class RibbonPageGroupCollection : DevExpress.Utils.OwnedItemCollection<RibbonPageGroup>
     {
         private readonly RibbonPage owner;
-        private readonly List<RibbonPageGroup> groups = new List<RibbonPageGroup>();
 
         internal RibbonPageGroupCollection(RibbonPage owner)
         {
             this.owner = owner;
         }
 
-        public int Count
-        {
-            get { return groups.Count; }
-        }
-
-        public RibbonPageGroup this[int index]
-        {
-            get { return groups[index]; }
-        }
-
         public void AddRange(RibbonPageGroup[] range)
         {
             foreach (RibbonPageGroup group in range)
             {
-                groups.Add(group);
+                Items.Add(group);
                 group.Page = owner;
             }
             owner.OnChanged();
-        }
-
-        public IEnumerator<RibbonPageGroup> GetEnumerator()
-        {
-            return groups.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return groups.GetEnumerator();
         }
     }
 }

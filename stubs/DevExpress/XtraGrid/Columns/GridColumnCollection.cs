@@ -5,35 +5,24 @@ using DevExpress.XtraGrid.Views.Grid;
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class GridColumnCollection : IEnumerable<GridColumn>
+    public class GridColumnCollection : DevExpress.Utils.OwnedItemCollection<GridColumn>
     {
         private readonly GridView view;
-        private readonly List<GridColumn> columns = new List<GridColumn>();
 
         internal GridColumnCollection(GridView view)
         {
             this.view = view;
         }
 
-        public int Count
-        {
-            get { return columns.Count; }
-        }
-
-        public GridColumn this[int index]
-        {
-            get { return columns[index]; }
-        }
-
         /// <summary>The column of a field (or, failing that, of that name); null when there is none.</summary>
         public GridColumn this[string fieldName]
         {
-            get { return ColumnByFieldName(fieldName) ?? columns.Find(c => c.Name == fieldName); }
+            get { return ColumnByFieldName(fieldName) ?? Items.Find(c => c.Name == fieldName); }
         }
 
         private GridColumn ColumnByFieldName(string fieldName)
         {
-            return columns.Find(c => string.Equals(c.FieldName, fieldName, System.StringComparison.OrdinalIgnoreCase));
+            return Items.Find(c => string.Equals(c.FieldName, fieldName, System.StringComparison.OrdinalIgnoreCase));
         }
 
         public void AddRange(GridColumn[] range)
@@ -47,31 +36,21 @@ namespace DevExpress.XtraGrid.Columns
 
         public void Clear()
         {
-            foreach (GridColumn column in columns)
+            foreach (GridColumn column in Items)
             {
                 column.View = null;
             }
-            columns.Clear();
+            Items.Clear();
             view.OnColumnsChanged();
         }
 
         private void Attach(GridColumn column)
         {
-            if (!columns.Contains(column))
+            if (!Items.Contains(column))
             {
-                columns.Add(column);
+                Items.Add(column);
                 column.View = view;
             }
-        }
-
-        public IEnumerator<GridColumn> GetEnumerator()
-        {
-            return columns.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return columns.GetEnumerator();
         }
     }
 }
