@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer;
@@ -130,15 +129,7 @@ namespace BlackListsNET.Tests
         }
 
         #region Metodos
-        private static readonly string Root = FindRoot();
-
-        /// <summary>
-        /// The repository: the folder above this source file's folder (tests/).
-        /// </summary>
-        private static string FindRoot([CallerFilePath] string sourceFile = "")
-        {
-            return Path.GetDirectoryName(Path.GetDirectoryName(sourceFile));
-        }
+        private static readonly string Root = TestHost.Root;
 
         private static DataRow FindBook(string connection, string name)
         {
@@ -207,7 +198,7 @@ namespace BlackListsNET.Tests
         {
             string root = Root;
             Assembly example = Assembly.Load("BlackListsNET.Example");
-            string settings = Path.Combine(root, "example");
+            string settings = TestHost.SettingsFor("BLN_INSTALL_TESTS");
             Assert.Equal(0, (int)example.GetType("BlackListsNET.Example.SchemaMode", true).GetMethod("Run").Invoke(null, new object[] { new[] { settings, Path.Combine(root, "003_LORVAVEX", "sql") } }));
             example.GetType("BlackListsNET.Example.JobMode", true).GetMethod("SetupHost", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { settings, "ADMIN" });
         }

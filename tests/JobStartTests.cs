@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using LORVAVEX.PROCNASA;
 using LORVAVEX.PROCNASA.BusinessLayer;
 using LORVAVEX.PROCNASA.DataAccess;
@@ -13,20 +12,13 @@ namespace BlackListsNET.Tests
 {
     /// <summary>
     /// The job server's call CLS_Execute.ExecuteOption against the SQL stand-in, with the example's
-    /// settings (example/MINETRA.xml) and the host schema (003_LORVAVEX/sql/01_System.sql).
+    /// settings (example/MINETRA.xml) on a database of its own and the host schema
+    /// (003_LORVAVEX/sql/01_System.sql).
     /// </summary>
     public class JobStartTests
     {
-        static readonly string Root = FindRoot();
-        static readonly string SettingsPath = Path.Combine(Root, "example");
-
-        /// <summary>
-        /// The repository: the folder above this source file's folder (tests/).
-        /// </summary>
-        static string FindRoot([CallerFilePath] string sourceFile = "")
-        {
-            return Path.GetDirectoryName(Path.GetDirectoryName(sourceFile));
-        }
+        static readonly string Root = TestHost.Root;
+        static readonly string SettingsPath = TestHost.SettingsFor("BLN_JOBSTART_TESTS");
 
         /// <summary>
         /// What the host has done before it calls: its configuration read, its schema in place.

@@ -2,8 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.GeneralConfig;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
 using LORVAVEX.PROCNASA;
 using LORVAVEX.PROCNASA.BusinessLayer;
 using LORVAVEX.PROCNASA.Classes;
@@ -14,21 +16,16 @@ namespace BlackListsNET.Tests
 {
     /// <summary>
     /// The host main window's call: BlackListsMenuOption(key) + PerformOption, after the host has read its
-    /// settings (example/MINETRA.xml) and signed the user in. Needs the SQL stand-in and an X display.
+    /// settings (example/MINETRA.xml, on a database of its own) and signed the user in. Needs the SQL stand-in and an X display.
     /// </summary>
     [Collection("GLOBAL.CONFIG")]
     public class MenuTests
     {
-        static readonly string Root = FindRoot();
-
-        static string FindRoot([CallerFilePath] string sourceFile = "")
-        {
-            return Path.GetDirectoryName(Path.GetDirectoryName(sourceFile));
-        }
+        static readonly string Root = TestHost.Root;
 
         public MenuTests()
         {
-            GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA", Path.Combine(Root, "example"));
+            GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA", TestHost.SettingsFor("BLN_MENU_TESTS"));
             GLOBAL.CONFIG.Read();
             GLOBAL.CONFIG.CONN_STRING_SIST = GLOBAL.CONFIG.EstuderConnectionString;
             GLOBAL.CONFIG.CONN_STRING_PASS = GLOBAL.CONFIG.PassConnectionString;
@@ -90,6 +87,22 @@ namespace BlackListsNET.Tests
             Exception refused = Assert.Throws<Exception>(() => PerformAndCloseFirst<Form>(option));
 
             Assert.Equal(ResourceStrings.acb(-136591427), refused.Message);
+        }
+
+        /// <summary>
+        /// The configuration screen (-136592080) saves through CLS_ConfiguracionLNBAL: on a host
+        /// without the module's settings book nothing is written, and the save fails with the
+        /// reason, which the screen shows while it stays open.
+        /// </summary>
+        [Fact]
+        public void SettingsSaveFailsWithoutTheirBook()
+        {
+            SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", "02_eBook.sql")), GLOBAL.CONFIG.SystemConnectionString);
+            CLS_ConfiguracionLNInfo info = new CLS_ConfiguracionLNInfo { DirDescargaCSV = "csv", DirDescargaXML = "xml" };
+
+            Exception failure = Assert.Throws<Exception>(() => new CLS_ConfiguracionLNBAL().SaveGeneralConfigInfo(info));
+
+            Assert.Contains(CLS_ConfiguracionLNDAL.BookName, failure.Message);
         }
     }
 }

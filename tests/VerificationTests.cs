@@ -147,11 +147,8 @@ namespace BlackListsNET.Tests
         [Fact]
         public void InvoiceCounterpartsJoinTheSupplierClientAndIndividualLists()
         {
-            VerificationDatabase.Query("IF OBJECT_ID('gMaestraSat', 'U') IS NOT NULL DROP TABLE gMaestraSat");
-            VerificationDatabase.Query("CREATE TABLE gMaestraSat (Id INT IDENTITY(1,1) PRIMARY KEY, UUIDSAT NVARCHAR(40), rfcemisorsat NVARCHAR(13), rfcRECEPTORSAT NVARCHAR(13), TotalSAT DECIMAL(18,2))");
+            VerificationDatabase.Query("DELETE FROM gMaestraSat");
             VerificationDatabase.Query("INSERT INTO gMaestraSat (UUIDSAT, rfcemisorsat, rfcRECEPTORSAT, TotalSAT) VALUES ('U1', 'PRV010101AB1', 'AAA010101AAA', 100), ('U2', 'AAA010101AAA', 'CLI010101AB1', 200), ('U3', 'aaa010101aaa', 'cli010101ab1', 300), ('U4', 'XXX010101XX1', 'YYY010101YY1', 400)");
-            VerificationDatabase.Query("IF OBJECT_ID('Otros', 'U') IS NULL CREATE TABLE Otros (Id INT IDENTITY(1,1) PRIMARY KEY, NUM_DOC INT NULL, RFC NVARCHAR(255) NULL, RazonSocial NVARCHAR(255) NULL)");
-            VerificationDatabase.Query("IF NOT EXISTS (SELECT 1 FROM Book WHERE Name = 'Otros') INSERT INTO Book (Name, Description, HeaderTableName, DetailTableName, FolioActual) VALUES ('Otros', 'Otros', 'Otros', NULL, 0)");
             VerificationDatabase.Query("DELETE FROM Otros; DELETE FROM Clientes; DELETE FROM Proveedores");
 
             CLS_VerificationLNBL verification = new CLS_VerificationLNBL(string.Empty);
@@ -173,7 +170,8 @@ namespace BlackListsNET.Tests
         }
 
         /// <summary>
-        /// J9 from the job server: a run that stops reports it as a failed response with its log id.
+        /// J9 from the job server: a run that stops reports it as a failed response with its cause
+        /// and its log id.
         /// </summary>
         [Fact]
         public void JobRunReportsItsStopToTheJobServer()
@@ -187,6 +185,7 @@ namespace BlackListsNET.Tests
             string[] fields = ResponseFields(verification);
             Assert.Equal(10, fields.Length);
             Assert.Equal("false", fields[1]);
+            Assert.StartsWith("Error: insertBitacoraProcesosBlackLists: ", fields[2]);
             Assert.Equal(verification.BitacoraId.ToString(), fields[3]);
         }
 

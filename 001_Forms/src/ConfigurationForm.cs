@@ -81,7 +81,8 @@ public class ConfigurationForm : Form
     }
 
     /// <summary>
-    /// Both folders are required; the configuration is saved and the window closes.
+    /// Both folders are required; the configuration is saved and the window closes. When nothing
+    /// could be saved the reason is shown and the window stays open.
     /// </summary>
     private void OnSave(object sender, EventArgs e)
     {

@@ -3,8 +3,10 @@
 --   Book: the book catalogue (CLS_MAESTRA, CLS_Book, Functions.InsertinBook/UpdateinBook; the
 --         install's CLS_BookStructureDAL adds the module's books). FolioActual is the last folio
 --         given to a document of the book.
---   Compania, Clientes, Proveedores, ListadoAN_69B, eBOOK_TIPOS: the host's own books (header
---         tables: Id, NUM_DOC and the fields) with their catalogue rows.
+--   Compania, Clientes, Proveedores, Otros, ListadoAN_69B, eBOOK_TIPOS: the host's own books (header
+--         tables: Id, NUM_DOC and the fields) with their catalogue rows. Otros is the individual RFC list.
+--   gMaestraSat: the host's invoice master, filled by the host's invoice modules (the columns this
+--         program reads: the invoices' origin, amounts, date and RFCs).
 --   BookCatalog_Aliases: the descriptions of the books' columns.
 --   EmailTemplate, Subset, IntegradorConfig, Button, Satellite, sysFileAttach.
 -- Estuder database, GLOBAL.CONFIG.EstuderConnectionString:
@@ -64,6 +66,31 @@ CREATE TABLE dbo.Proveedores (
 )
 GO
 
+IF OBJECT_ID('dbo.Otros', 'U') IS NULL
+CREATE TABLE dbo.Otros (
+    Id INT IDENTITY(1,1) PRIMARY KEY,
+    NUM_DOC INT NULL,
+    RFC NVARCHAR(255) NULL,
+    RazonSocial NVARCHAR(255) NULL,
+    NombreComercial NVARCHAR(255) NULL,
+    TipoDeUsoCFDI NVARCHAR(255) NULL
+)
+GO
+
+IF OBJECT_ID('dbo.gMaestraSat', 'U') IS NULL
+CREATE TABLE dbo.gMaestraSat (
+    Num_doc INT NULL,
+    UUIDSAT NVARCHAR(40) NULL,
+    origensat NVARCHAR(50) NULL,
+    TotalSAT DECIMAL(18,2) NULL,
+    IvaSAT DECIMAL(18,2) NULL,
+    SubtotalSAT DECIMAL(18,2) NULL,
+    FechaFacturacionSAT DATETIME NULL,
+    rfcemisorsat NVARCHAR(13) NULL,
+    rfcRECEPTORSAT NVARCHAR(13) NULL
+)
+GO
+
 IF OBJECT_ID('dbo.ListadoAN_69B', 'U') IS NULL
 CREATE TABLE dbo.ListadoAN_69B (
     Id INT IDENTITY(1,1) PRIMARY KEY,
@@ -92,6 +119,10 @@ GO
 
 IF NOT EXISTS (SELECT 1 FROM dbo.Book WHERE Name = 'Proveedores')
 INSERT INTO dbo.Book (Name, Description, HeaderTableName, DetailTableName, FolioActual) VALUES ('Proveedores', 'Proveedores', 'Proveedores', NULL, 0)
+GO
+
+IF NOT EXISTS (SELECT 1 FROM dbo.Book WHERE Name = 'Otros')
+INSERT INTO dbo.Book (Name, Description, HeaderTableName, DetailTableName, FolioActual) VALUES ('Otros', 'Otros', 'Otros', NULL, 0)
 GO
 
 IF NOT EXISTS (SELECT 1 FROM dbo.Book WHERE Name = 'ListadoAN_69B')

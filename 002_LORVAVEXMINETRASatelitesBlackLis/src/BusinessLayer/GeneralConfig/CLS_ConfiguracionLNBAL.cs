@@ -50,7 +50,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralCon
         /// <summary>
         /// Saves the settings edited on the configuration screen: inserts them when none are
         /// saved yet, otherwise overwrites the folders, project and web-service address of the
-        /// saved row (whatever Id the caller's object carries).
+        /// saved row (whatever Id the caller's object carries). Throws when the book is missing
+        /// and nothing was saved.
         /// </summary>
         public void SaveGeneralConfigInfo(CLS_ConfiguracionLNInfo info)
         {
@@ -62,6 +63,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralCon
             if (saved == null)
             {
                 info.Id = clsConfiguracionLNDAL.Insert(info);
+                if (info.Id == 0)
+                {
+                    throw new Exception("Error al guardar los parametros generales del módulo BlackListsNET: no existe el libro " + CLS_ConfiguracionLNDAL.BookName);
+                }
             }
             else
             {

@@ -670,6 +670,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
             catch (Exception e)
             {
                 saveLog(Translate.error + e.Message, Translate.Error);
+                AddError(Translate.error + e.Message);
                 StopByError();
                 return;
             }
