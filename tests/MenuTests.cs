@@ -3,8 +3,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Comprobantes;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.GeneralConfig;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
 using LORVAVEX.PROCNASA;
 using LORVAVEX.PROCNASA.BusinessLayer;
@@ -87,6 +89,29 @@ namespace BlackListsNET.Tests
             Exception refused = Assert.Throws<Exception>(() => PerformAndCloseFirst<Form>(option));
 
             Assert.Equal(ResourceStrings.acb(-136591427), refused.Message);
+        }
+
+        /// <summary>
+        /// The result-by-id tools (-136592031 GuardaTa, -136592113 AuditaNET) read an invoice of the
+        /// module's book (GuardaTa's FR) through ComprobantesBAL; one without its XML is refused.
+        /// </summary>
+        [Fact]
+        public void InvoiceResultByIdReadsTheModulesBook()
+        {
+            string connection = GLOBAL.CONFIG.SystemConnectionString;
+            foreach (string script in new[] { "02_eBook.sql", "04_Invoices.sql" })
+            {
+                SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", script)), connection);
+            }
+            string insert = "INSERT INTO FR (UUID, Serie, Folio, emisor, EmisorRFC, ReceptorRFC, VersionCFDI, Total, TipoCambio, XMLGENERATED) VALUES ('{0}', 'A', '1001', 'PROVEEDOR', 'PRV010101AB1', 'AAA010101AAA', '4.0', 1160.5, 1, {1}); SELECT SCOPE_IDENTITY()";
+            int withXml = Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format(insert, "U-1", "'<cfdi:Comprobante/>'"), connection));
+            int withoutXml = Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format(insert, "U-2", "NULL"), connection));
+
+            CLS_ResultInfo result = new ComprobantesBAL().GetResult(withXml, CLS_Enums_Info.InvoicesModule.Guardata);
+            Exception refused = Assert.Throws<Exception>(() => new ComprobantesBAL().GetResult(withoutXml, CLS_Enums_Info.InvoicesModule.Guardata));
+
+            Assert.Equal(new object[] { "1001", "U-1", "PRV010101AB1", "AAA010101AAA", 1160.5, "<cfdi:Comprobante/>" }, new object[] { result.Folio, result.UUID, result.RFCEmisor, result.RFCReceptor, result.Total, result.XML });
+            Assert.Equal("No se puede relacionar el comprobante si no existe el XML", refused.Message);
         }
 
         /// <summary>

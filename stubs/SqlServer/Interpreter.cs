@@ -359,10 +359,12 @@ namespace SqlServerStandIn
         string TableName(List<Tok> t, int i, out int end)
         {
             if (i < t.Count && t[i].Kind == TokKind.Var && IsTableVariable(t[i].Text)) { end = i + 1; return Tok.Id(t[i].Text).Render(); }
-            var parts = SqlRewriter.ResolveParts(SqlRewriter.NameParts(t, i, out end), this);
+            var raw = SqlRewriter.NameParts(t, i, out end);
+            var parts = SqlRewriter.ResolveParts(raw, this);
             if (parts.Count == 0) throw new SqlError(102, "Incorrect syntax near '" + (i < t.Count ? t[i].Text : "") + "'.", 15);
             if (parts.Count == 1 && parts[0].StartsWith("@") && IsTableVariable(parts[0])) return Tok.Id(parts[0]).Render();
-            return Tok.Id(string.Join(".", parts)).Render();
+            string db = SqlRewriter.DatabasePart(raw), schema = db == null ? null : DatabaseSchema(db);
+            return (schema == null ? "" : Tok.Id(schema).Render() + ".") + Tok.Id(string.Join(".", parts)).Render();
         }
 
         /// <summary>Splits "(a, b, c)" or "a, b, c" at top-level commas, starting at index i.</summary>

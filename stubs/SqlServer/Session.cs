@@ -84,7 +84,7 @@ namespace SqlServerStandIn
 
         internal object ObjectId(string name)
         {
-            var rs = Query("SELECT " + SqlRewriter.ObjectIdQuery(SqlRewriter.ObjectName(name, this)));
+            var rs = Query("SELECT " + SqlRewriter.ObjectIdQuery(name, this));
             return rs.Rows[0][0];
         }
 

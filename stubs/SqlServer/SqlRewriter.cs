@@ -214,6 +214,14 @@ namespace SqlServerStandIn
         public static string ObjectIdQuery(string name) =>
             "(SELECT oid FROM (SELECT rowid AS oid, name FROM sqlite_master WHERE type IN ('table','view') UNION ALL SELECT -rowid, name FROM sqlite_temp_master WHERE type='table' UNION ALL SELECT 1000000+rowid, name FROM __standin_procs) WHERE name = '" +
             name.Replace("'", "''") + "' COLLATE NOCASE LIMIT 1)";
+
+        /// <summary>OBJECT_ID('name'): a table of another database (a 3-part name) is looked up in that attached database.</summary>
+        public static string ObjectIdQuery(string text, IRewriteContext ctx)
+        {
+            string db = DatabasePart(NameParts(Tokenize(text), 0, out _)), schema = db == null ? null : ctx?.DatabaseSchema(db), name = ObjectName(text, ctx);
+            if (schema == null) return ObjectIdQuery(name);
+            return "(SELECT rowid FROM " + Tok.Id(schema).Render() + ".sqlite_master WHERE type IN ('table','view') AND name = '" + name.Replace("'", "''") + "' COLLATE NOCASE LIMIT 1)";
+        }
         #endregion
 
         #region rewrite
@@ -263,8 +271,8 @@ namespace SqlServerStandIn
                 if (name == "SCOPE_IDENTITY" || name == "IDENT_CURRENT") { t.RemoveRange(i, Close(t, i + 1) - i + 1); t.Insert(i, Tok.Raw("last_insert_rowid()")); continue; }
                 if (name == "OBJECT_ID" && i + 2 < t.Count && t[i + 2].Kind == TokKind.String)
                 {
-                    string obj = ObjectName(t[i + 2].Text, ctx);
-                    t.RemoveRange(i, Close(t, i + 1) - i + 1); t.Insert(i, Tok.Raw(ObjectIdQuery(obj))); continue;
+                    string obj = t[i + 2].Text;
+                    t.RemoveRange(i, Close(t, i + 1) - i + 1); t.Insert(i, Tok.Raw(ObjectIdQuery(obj, ctx))); continue;
                 }
                 if (name == "OBJECT_ID") { t[i] = Tok.Raw("SQL_OBJECT_ID"); continue; }
                 if (FunctionNames.TryGetValue(name, out var mapped)) { t[i] = Tok.Raw(mapped); continue; }

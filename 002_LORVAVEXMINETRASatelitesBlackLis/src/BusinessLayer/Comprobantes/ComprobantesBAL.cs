@@ -178,7 +178,12 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Comprobant
             {
                 string file = Path.Combine(folder, FileNameOf(result, ".pdf"));
                 File.WriteAllBytes(file, GetPDF(result, Direction));
-                System.Diagnostics.Process.Start(file);
+                // Mono does not hand a document to the desktop's handler through
+                // Process.Start(file) on Linux; xdg-open does that there.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + file + "\"");
+                else
+                    System.Diagnostics.Process.Start(file);
             }
         }
 
