@@ -33,7 +33,9 @@ namespace BlackListsNET.Tests
         public VerificationDatabase()
         {
             UseSettings();
-            foreach (string script in Directory.GetFiles(FindSqlDir(), "*.sql"))
+            string[] scripts = Directory.GetFiles(FindSqlDir(), "*.sql");
+            Array.Sort(scripts, StringComparer.Ordinal);
+            foreach (string script in scripts)
             {
                 foreach (string batch in Regex.Split(File.ReadAllText(script), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
                 {
