@@ -1,9 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.IO;
-using System.Runtime.CompilerServices;
-using System.Text.RegularExpressions;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
@@ -33,39 +30,13 @@ namespace BlackListsNET.Tests
         public BitacoraDatabase()
         {
             UseSettings();
-
-            string sqlDir = FindSqlDir();
-            string[] scripts = Directory.GetFiles(sqlDir, "*.sql");
-            Array.Sort(scripts, StringComparer.Ordinal);
-            foreach (string script in scripts)
-            {
-                foreach (string batch in Regex.Split(File.ReadAllText(script), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
-                {
-                    if (batch.Trim().Length > 0)
-                    {
-                        Execute(batch);
-                    }
-                }
-            }
-
-            // The host's book catalogue (DESIGN.md: table Book), as its schema script creates it,
-            // for a database where that script has not run.
-            Execute("IF OBJECT_ID('Book', 'U') IS NULL CREATE TABLE Book (Id INT IDENTITY(1,1) PRIMARY KEY, Name NVARCHAR(100) UNIQUE, Description NVARCHAR(255), HeaderTableName NVARCHAR(128), DetailTableName NVARCHAR(128), FolioActual INT NOT NULL DEFAULT 0)");
+            TestHost.RunSchema(ConnectionString);
 
             foreach (CLS_BookStructure structure in new CLS_BookStructure[] { new CLS_BitacoraControl_LN_BAL().GetBookStructure("BlackListsNET"), new CLS_ConfiguracionLNBAL().GetBookStructure("BlackListsNET") })
             {
                 bool changed = false;
                 new CLS_BookStructureDAL { ConnectionString = ConnectionString }.VerifyBookStruct(structure.Book, structure.Template, ref changed);
             }
-        }
-
-        /// <summary>
-        /// The repository's 003_LORVAVEX/sql, found from this source file's own path (the build
-        /// output may live outside the repository).
-        /// </summary>
-        private static string FindSqlDir([CallerFilePath] string sourceFile = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(sourceFile)), "003_LORVAVEX", "sql");
         }
 
         /// <summary>

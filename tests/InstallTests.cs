@@ -105,10 +105,7 @@ namespace BlackListsNET.Tests
             // A database of its own, so that no other test's books are in it.
             string connection = new System.Data.SqlClient.SqlConnectionStringBuilder(GLOBAL.CONFIG.CONN_STRING_BOOK) { InitialCatalog = "INSTALL_ROLLBACK" }.ConnectionString;
             GLOBAL.CONFIG.SystemConnectionString = GLOBAL.CONFIG.CONN_STRING_BOOK = GLOBAL.CONFIG.CONN_STRING_SIST = GLOBAL.CONFIG.CONN_STRING_PASS = connection;
-            foreach (string script in new[] { "01_System.sql", "02_eBook.sql", "03_Install.sql" })
-            {
-                SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", script)), connection);
-            }
+            TestHost.RunSchema(connection, "01_System.sql", "02_eBook.sql", "03_Install.sql");
             string before = Snapshot(connection);
             string currentDirectory = Environment.CurrentDirectory, folder = Path.Combine(Path.GetTempPath(), "bln-install-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "CuentaMinetraLogoBack.png"));
@@ -129,8 +126,6 @@ namespace BlackListsNET.Tests
         }
 
         #region Metodos
-        private static readonly string Root = TestHost.Root;
-
         private static DataRow FindBook(string connection, string name)
         {
             foreach (DataRow row in SqlHelper.ExecuteDatatable("SELECT Name, HeaderTableName, DetailTableName FROM Book", connection).Rows)
@@ -196,10 +191,9 @@ namespace BlackListsNET.Tests
         /// </summary>
         private static void SetupHost()
         {
-            string root = Root;
             Assembly example = Assembly.Load("BlackListsNET.Example");
             string settings = TestHost.SettingsFor("BLN_INSTALL_TESTS");
-            Assert.Equal(0, (int)example.GetType("BlackListsNET.Example.SchemaMode", true).GetMethod("Run").Invoke(null, new object[] { new[] { settings, Path.Combine(root, "003_LORVAVEX", "sql") } }));
+            Assert.Equal(0, (int)example.GetType("BlackListsNET.Example.SchemaMode", true).GetMethod("Run").Invoke(null, new object[] { new[] { settings, TestHost.SqlDir } }));
             example.GetType("BlackListsNET.Example.JobMode", true).GetMethod("SetupHost", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { settings, "ADMIN" });
         }
         #endregion

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using LORVAVEX.PROCNASA;
 using LORVAVEX.PROCNASA.BusinessLayer;
-using LORVAVEX.PROCNASA.DataAccess;
 using Xunit;
 
 // Every test class sets the static GLOBAL.CONFIG: the classes run one at a time.
@@ -17,7 +16,6 @@ namespace BlackListsNET.Tests
     /// </summary>
     public class JobStartTests
     {
-        static readonly string Root = TestHost.Root;
         static readonly string SettingsPath = TestHost.SettingsFor("BLN_JOBSTART_TESTS");
 
         /// <summary>
@@ -27,7 +25,7 @@ namespace BlackListsNET.Tests
         {
             GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA", SettingsPath);
             GLOBAL.CONFIG.Read();
-            SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", "01_System.sql")), GLOBAL.CONFIG.SystemConnectionString);
+            TestHost.RunSchema(GLOBAL.CONFIG.SystemConnectionString, "01_System.sql");
         }
 
         static CLS_ServerZeroClient.Response Execute(string args)

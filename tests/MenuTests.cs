@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Comprobantes;
@@ -23,8 +22,6 @@ namespace BlackListsNET.Tests
     [Collection("GLOBAL.CONFIG")]
     public class MenuTests
     {
-        static readonly string Root = TestHost.Root;
-
         public MenuTests()
         {
             GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA", TestHost.SettingsFor("BLN_MENU_TESTS"));
@@ -32,7 +29,7 @@ namespace BlackListsNET.Tests
             GLOBAL.CONFIG.CONN_STRING_SIST = GLOBAL.CONFIG.EstuderConnectionString;
             GLOBAL.CONFIG.CONN_STRING_PASS = GLOBAL.CONFIG.PassConnectionString;
             GLOBAL.CONFIG.CONN_STRING_BOOK = GLOBAL.CONFIG.SystemConnectionString;
-            SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", "01_System.sql")), GLOBAL.CONFIG.SystemConnectionString);
+            TestHost.RunSchema(GLOBAL.CONFIG.SystemConnectionString, "01_System.sql");
             GLOBAL.gUsuario = CLS_USUARIO.GetUsuaurioByLogin_("ADMIN");
         }
 
@@ -99,10 +96,7 @@ namespace BlackListsNET.Tests
         public void InvoiceResultByIdReadsTheModulesBook()
         {
             string connection = GLOBAL.CONFIG.SystemConnectionString;
-            foreach (string script in new[] { "02_eBook.sql", "04_Invoices.sql" })
-            {
-                SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", script)), connection);
-            }
+            TestHost.RunSchema(connection, "02_eBook.sql", "04_Invoices.sql");
             string insert = "INSERT INTO FR (UUID, Serie, Folio, emisor, EmisorRFC, ReceptorRFC, VersionCFDI, Total, TipoCambio, XMLGENERATED) VALUES ('{0}', 'A', '1001', 'PROVEEDOR', 'PRV010101AB1', 'AAA010101AAA', '4.0', 1160.5, 1, {1}); SELECT SCOPE_IDENTITY()";
             int withXml = Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format(insert, "U-1", "'<cfdi:Comprobante/>'"), connection));
             int withoutXml = Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format(insert, "U-2", "NULL"), connection));
@@ -122,7 +116,7 @@ namespace BlackListsNET.Tests
         [Fact]
         public void SettingsSaveFailsWithoutTheirBook()
         {
-            SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "003_LORVAVEX", "sql", "02_eBook.sql")), GLOBAL.CONFIG.SystemConnectionString);
+            TestHost.RunSchema(GLOBAL.CONFIG.SystemConnectionString, "02_eBook.sql");
             CLS_ConfiguracionLNInfo info = new CLS_ConfiguracionLNInfo { DirDescargaCSV = "csv", DirDescargaXML = "xml" };
 
             Exception failure = Assert.Throws<Exception>(() => new CLS_ConfiguracionLNBAL().SaveGeneralConfigInfo(info));

@@ -1,5 +1,8 @@
+using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using LORVAVEX.PROCNASA.DataAccess;
 
 namespace BlackListsNET.Tests
 {
@@ -15,9 +18,30 @@ namespace BlackListsNET.Tests
         /// </summary>
         public static readonly string Root = FindRoot();
 
+        /// <summary>
+        /// The host's schema scripts (003_LORVAVEX/sql).
+        /// </summary>
+        public static readonly string SqlDir = Path.Combine(Root, "003_LORVAVEX", "sql");
+
         private static string FindRoot([CallerFilePath] string sourceFile = "")
         {
             return Path.GetDirectoryName(Path.GetDirectoryName(sourceFile));
+        }
+
+        /// <summary>
+        /// Runs the named host scripts, or all of them in name order as the example's schema mode
+        /// does, against the database.
+        /// </summary>
+        public static void RunSchema(string connectionString, params string[] scripts)
+        {
+            if (scripts.Length == 0)
+            {
+                scripts = Directory.GetFiles(SqlDir, "*.sql").Select(Path.GetFileName).OrderBy(name => name, StringComparer.Ordinal).ToArray();
+            }
+            foreach (string script in scripts)
+            {
+                SqlHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(SqlDir, script)), connectionString);
+            }
         }
 
         /// <summary>

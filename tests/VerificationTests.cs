@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.IO;
-using System.Runtime.CompilerServices;
-using System.Text.RegularExpressions;
 using System.Threading;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
@@ -33,18 +30,7 @@ namespace BlackListsNET.Tests
         public VerificationDatabase()
         {
             UseSettings();
-            string[] scripts = Directory.GetFiles(FindSqlDir(), "*.sql");
-            Array.Sort(scripts, StringComparer.Ordinal);
-            foreach (string script in scripts)
-            {
-                foreach (string batch in Regex.Split(File.ReadAllText(script), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
-                {
-                    if (batch.Trim().Length > 0)
-                    {
-                        Query(batch);
-                    }
-                }
-            }
+            TestHost.RunSchema(ConnectionString);
             foreach (CLS_BookStructure structure in new CLS_BookStructure[] { new CLS_HistorialVerificacionArticulo69BAL().GetBookStructure("BlackListsNET"), new CLS_ConfiguracionLNBAL().GetBookStructure("BlackListsNET") })
             {
                 bool changed = false;
@@ -71,11 +57,6 @@ namespace BlackListsNET.Tests
         {
             GLOBAL.CONFIG = new CLS_Config99("SOFTWARE\\MINETRA") { SystemConnectionString = connectionString, EstuderConnectionString = connectionString, CONN_STRING_BOOK = connectionString, CONN_STRING_SIST = connectionString };
             GLOBAL.gUsuario = new CLS_USUARIO { Login = "TEST", Iniciales = "TST" };
-        }
-
-        private static string FindSqlDir([CallerFilePath] string sourceFile = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(sourceFile)), "003_LORVAVEX", "sql");
         }
     }
 
