@@ -178,11 +178,11 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 			GridColumn gridColumn2 = this.pendingGridView.Columns[ResourceStrings.acb(-136607571)];
 			// Groups by two columns, outer index 0 and inner index 1, and expands every group so
 			// the rows show.
+			this.pendingGridView.BeginSort();
 			gridColumn.GroupIndex = 0;
 			gridColumn2.GroupIndex = 1;
 			this.pendingGridView.EndSort();
 			this.pendingGridView.ExpandAllGroups();
-			this.pendingGridView.BeginSort();
 			this.pendingGridView.Columns[ResourceStrings.acb(-136587848)].Visible = false;
 			this.pendingGridView.Columns[ResourceStrings.acb(-136623000)].Visible = false;
 			// Auto width is off so that BestFitColumns sizes each column to its content instead of
@@ -193,7 +193,10 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 		}
 		else
 		{
-			MessageBox.Show(ResourceStrings.acb(-136622983));
+			if (!this.IsAutomatic())
+			{
+				MessageBox.Show(ResourceStrings.acb(-136622983));
+			}
 			replaceOperation = true;
 		}
 		if (!replaceOperation)
@@ -342,11 +345,11 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 			{
 				GridColumn pendingGroupColumn = this.pendingGridView.Columns[ResourceStrings.acb(-136586313)];
 				GridColumn pendingSubGroupColumn = this.pendingGridView.Columns[ResourceStrings.acb(-136607571)];
+				this.pendingGridView.BeginSort();
 				pendingGroupColumn.GroupIndex = 0;
 				pendingSubGroupColumn.GroupIndex = 1;
 				this.pendingGridView.EndSort();
 				this.pendingGridView.ExpandAllGroups();
-				this.pendingGridView.BeginSort();
 				this.pendingGridView.Columns[ResourceStrings.acb(-136587848)].Visible = false;
 				this.pendingGridView.Columns[ResourceStrings.acb(-136623000)].Visible = false;
 				this.pendingGridView.OptionsView.ColumnAutoWidth = false;
@@ -357,11 +360,11 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 			{
 				GridColumn secondGroupColumn = this.secondResultGridView.Columns[ResourceStrings.acb(-136586313)];
 				GridColumn secondSubGroupColumn = this.secondResultGridView.Columns[ResourceStrings.acb(-136607571)];
+				this.secondResultGridView.BeginSort();
 				secondGroupColumn.GroupIndex = 0;
 				secondSubGroupColumn.GroupIndex = 1;
 				this.secondResultGridView.EndSort();
 				this.secondResultGridView.ExpandAllGroups();
-				this.secondResultGridView.BeginSort();
 				this.secondResultGridView.Columns[ResourceStrings.acb(-136587848)].Visible = false;
 				this.secondResultGridView.Columns[ResourceStrings.acb(-136623000)].Visible = false;
 				this.secondResultGridView.OptionsView.ColumnAutoWidth = false;
@@ -372,11 +375,11 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 			{
 				GridColumn thirdGroupColumn = this.thirdResultGridView.Columns[ResourceStrings.acb(-136586313)];
 				GridColumn thirdSubGroupColumn = this.thirdResultGridView.Columns[ResourceStrings.acb(-136607571)];
+				this.thirdResultGridView.BeginSort();
 				thirdGroupColumn.GroupIndex = 0;
 				thirdSubGroupColumn.GroupIndex = 1;
 				this.thirdResultGridView.EndSort();
 				this.thirdResultGridView.ExpandAllGroups();
-				this.thirdResultGridView.BeginSort();
 				this.thirdResultGridView.Columns[ResourceStrings.acb(-136587848)].Visible = false;
 				this.thirdResultGridView.Columns[ResourceStrings.acb(-136623000)].Visible = false;
 				this.thirdResultGridView.OptionsView.ColumnAutoWidth = false;
