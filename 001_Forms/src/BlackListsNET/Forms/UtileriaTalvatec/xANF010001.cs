@@ -26,6 +26,7 @@ namespace BlackListsNET.Forms.UtileriaTalvatec
 
             // The whole script runs in one transaction, so the catalog inserts and the id updates
             // are committed together.
+            query.AppendLine("SET XACT_ABORT ON ");
             query.AppendLine("BEGIN TRAN ");
             query.AppendLine("		-------------------------------------------------------------------------------- ");
             query.AppendLine("		--------------- LLENAR CATÁLOGOS EN BASE A LA INFO DE gMaestraSAt ");
@@ -41,14 +42,16 @@ namespace BlackListsNET.Forms.UtileriaTalvatec
             query.AppendLine("			( ");
             query.AppendLine("				tipocomprobantesat ");
             query.AppendLine("			) ");
-            // GROUP BY yields one row per distinct value in the master table, so each value is
-            // inserted once per run; rows whose value is NULL form a single group of their own.
+            // GROUP BY yields one row per distinct value in the master table, so each value not
+            // already in the catalog is inserted once; rows whose value is NULL form a single
+            // group of their own.
             query.AppendLine("		SELECT  ");
             query.AppendLine("			tipocomprobantesat  ");
             query.AppendLine("		FROM  ");
             query.AppendLine("			dbo.gMaestraSat  ");
             query.AppendLine("		GROUP BY  ");
             query.AppendLine("			tipocomprobantesat ");
+            query.AppendLine("		EXCEPT SELECT tipocomprobantesat FROM dbo.TipoComprobanteSat ");
             query.AppendLine(" ");
             query.AppendLine("		-------------------------------------------------------------------------------- ");
             query.AppendLine("		--------------- INSERTAR CATÁLOGO DE Tipo OrigenSat ");
@@ -65,6 +68,7 @@ namespace BlackListsNET.Forms.UtileriaTalvatec
             query.AppendLine("			dbo.gMaestraSat  ");
             query.AppendLine("		GROUP BY  ");
             query.AppendLine("			OrigenSat ");
+            query.AppendLine("		EXCEPT SELECT OrigenSat FROM dbo.OrigenSat ");
             query.AppendLine(" ");
             query.AppendLine("		-------------------------------------------------------------------------------- ");
             query.AppendLine("		--------------- INSERTAR CATÁLOGO DE Tipo SerieSAT ");
@@ -97,6 +101,7 @@ namespace BlackListsNET.Forms.UtileriaTalvatec
             query.AppendLine("			dbo.gMaestraSat  ");
             query.AppendLine("		GROUP BY  ");
             query.AppendLine("			MesSat ");
+            query.AppendLine("		EXCEPT SELECT MesSat FROM dbo.MesSat ");
             query.AppendLine(" ");
             query.AppendLine("		-------------------------------------------------------------------------------- ");
             query.AppendLine("		--------------- INSERTAR CATÁLOGO DE Tipo MonedaSat ");
@@ -113,6 +118,7 @@ namespace BlackListsNET.Forms.UtileriaTalvatec
             query.AppendLine("			dbo.gMaestraSat  ");
             query.AppendLine("		GROUP BY  ");
             query.AppendLine("			MonedaSat ");
+            query.AppendLine("		EXCEPT SELECT MonedaSat FROM dbo.MonedaSat ");
             query.AppendLine(" ");
             query.AppendLine("		-------------------------------------------------------------------------------- ");
             query.AppendLine("		--------------- INSERTAR CATÁLOGO DE Tipo VersionSat ");
@@ -129,6 +135,7 @@ namespace BlackListsNET.Forms.UtileriaTalvatec
             query.AppendLine("			dbo.gMaestraSat  ");
             query.AppendLine("		GROUP BY  ");
             query.AppendLine("			VersionSat ");
+            query.AppendLine("		EXCEPT SELECT VersionSat FROM dbo.VersionSat ");
             query.AppendLine(" ");
             query.AppendLine("		-------------------------------------------------------------------------------- ");
             query.AppendLine("		--------------- INSERTAR CATÁLOGO DE Tipo MetodoDePagoSat ");
@@ -145,6 +152,7 @@ namespace BlackListsNET.Forms.UtileriaTalvatec
             query.AppendLine("			dbo.gMaestraSat  ");
             query.AppendLine("		GROUP BY  ");
             query.AppendLine("			MetodoDePagoSat ");
+            query.AppendLine("		EXCEPT SELECT MetodoDePagoSat FROM dbo.MetodoDePagoSat ");
             query.AppendLine(" ");
             // These queries only read back the catalogs inside the transaction and change nothing.
             query.AppendLine("		SELECT * FROM dbo.TipoComprobanteSAT ");
