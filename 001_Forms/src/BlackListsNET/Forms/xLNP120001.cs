@@ -116,6 +116,7 @@ namespace BlackListsNET.Forms
             }
             catch (Exception ex)
             {
+                bEnableEvents = true;
                 throw new Exception("Verificar(): " + ex.Message);
             }
         }
@@ -143,11 +144,11 @@ namespace BlackListsNET.Forms
                 // so any change to either SELECT must keep these columns and FHA_ALTA/FHA_CAMBIO.
                 GridColumn oGrupoOrigen = ResultGridView.Columns["ORIGEN"];
                 GridColumn oGrupoTipo = ResultGridView.Columns["TIPO"];
+                ResultGridView.BeginSort();
                 oGrupoOrigen.GroupIndex = 0;
                 oGrupoTipo.GroupIndex = 1;
                 ResultGridView.EndSort();
                 ResultGridView.ExpandAllGroups();
-                ResultGridView.BeginSort();
                 // The date columns are only hidden in the view. They stay in the DataTable that is
                 // bound and later emailed.
                 ResultGridView.Columns["FHA_ALTA"].Visible = false;
@@ -245,8 +246,14 @@ namespace BlackListsNET.Forms
                                 // restored. Only the send itself sees false.
                                 bdisable = VerificationBAL.AutoSend;
                                 VerificationBAL.AutoSend = false;
-                                VerificationBAL.SendResultNewRFC(CurrentArticle, table, strPara, strCC);
-                                VerificationBAL.AutoSend = bdisable;
+                                try
+                                {
+                                    VerificationBAL.SendResultNewRFC(CurrentArticle, table, strPara, strCC);
+                                }
+                                finally
+                                {
+                                    VerificationBAL.AutoSend = bdisable;
+                                }
                             }
                         }
                     }
@@ -254,6 +261,7 @@ namespace BlackListsNET.Forms
                 }
                 }
             catch (Exception) {
+                bEnableEvents = true;
                 throw;
             }
         }
