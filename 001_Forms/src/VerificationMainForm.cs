@@ -1460,9 +1460,9 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                 DataTable dtblValidas = new DataTable();
 
                 dtblValidas = (DataTable)dgvValidas.DataSource;
-                dtblRespuestasIncompletasGeneral = (DataTable)dgvIncompletas.DataSource;
-                dtblRespuestasSinConexionGeneral = (DataTable)dgvSinConexion.DataSource;
-                dtblRespuestasEnMonitoreoGeneral = (DataTable)dgvEnMonitoreo.DataSource;
+                DataTable dtblIncompletas = (DataTable)dgvIncompletas.DataSource;
+                DataTable dtblSinConexion = (DataTable)dgvSinConexion.DataSource;
+                DataTable dtblEnMonitoreo = (DataTable)dgvEnMonitoreo.DataSource;
 
                 int idHistorial = GetHistoryGeneralOrIndividual(tipoEstilo);
                 if (idHistorial == 0)
@@ -1507,8 +1507,8 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
                     bool autoSend = m_ProcessSearch.AutoSend;
                     m_ProcessSearch.AutoSend = false;
                     m_ProcessSearch.SendResult(idHistorial, GetArticleType(), dtblValidas, destinatarios, copias,
-                                               dtblRespuestasIncompletasGeneral, dtblRespuestasSinConexionGeneral,
-                                               dtblRespuestasEnMonitoreoGeneral, true);
+                                               dtblIncompletas, dtblSinConexion,
+                                               dtblEnMonitoreo, true);
                     m_ProcessSearch.AutoSend = autoSend;
                 }
                 else
@@ -2242,8 +2242,6 @@ public sealed partial class VerificationMainForm : LORVAVEX.MINETRA.WinForms.eBo
             this.bEnableEvents = true;
             return;
         }
-
-        this.bEnableEvents = true;
     }
 
     protected override void Dispose(bool disposing)
