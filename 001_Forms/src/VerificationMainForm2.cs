@@ -254,7 +254,7 @@ public sealed partial class VerificationMainForm2
                     // not.
                     foundRows = DsResultNegra.Select("ANIO='" + exp
                                                  + "' AND MES_FACTURADO='" + mes
-                                                 + "' AND EMP_ID='" + anio + "' AND VALIDACION = 'INVÁLIDA' AND DNBL ='" + false + "' AND IVA = 'NOT NULL'");
+                                                 + "' AND EMP_ID='" + anio + "' AND VALIDACION = 'INVÁLIDA' AND DNBL ='" + false + "' AND IVA IS NOT NULL");
                     DetailForm2 _frmBlackListLorvavex = new DetailForm2();
 
                     // Clone keeps the schema, so the detail form still gets the columns when
