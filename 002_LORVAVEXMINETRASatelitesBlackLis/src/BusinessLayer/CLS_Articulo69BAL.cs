@@ -411,7 +411,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
                 $"Pais,Pais,{CLS_TemplateDatatypes.Alfanumeric_DATATYPE},{CLS_TemplateDatatypes.Length_Medium},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.EMISOR_WORD}",
                 $"RazonSocial,RazonSocial,{CLS_TemplateDatatypes.Alfanumeric_DATATYPE},{CLS_TemplateDatatypes.Length_Large},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.EMISOR_WORD}",
                 $"RepresentanteLegal,RepresentanteLegal,{CLS_TemplateDatatypes.Alfanumeric_DATATYPE},{CLS_TemplateDatatypes.Length_Large},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.EMISOR_WORD}",
-                $"Email,Email,{CLS_TemplateDatatypes.Money_DATATYPE},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.EMISOR_WORD}",
+                $"Email,Email,{CLS_TemplateDatatypes.Alfanumeric_DATATYPE},{CLS_TemplateDatatypes.Length_Large},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.EMISOR_WORD}",
                 $"Obligaciones,Obligaciones,{CLS_TemplateDatatypes.Alfanumeric_DATATYPE},{CLS_TemplateDatatypes.Length_Medium},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.EMISOR_WORD}",
                 $"{CLS_TablasSistemaBAL.ViewFields.ContribuyenteSAT},{CLS_TablasSistemaBAL.ViewFields.ContribuyenteSAT},{CLS_TemplateDatatypes.Alfanumeric_DATATYPE},{CLS_TemplateDatatypes.Length_Medium},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.EMISOR_WORD}",
                 $"{CLS_TablasSistemaBAL.ViewFields.EstatusSAT},{CLS_TablasSistemaBAL.ViewFields.EstatusSAT},{CLS_TemplateDatatypes.Alfanumeric_DATATYPE},{CLS_TemplateDatatypes.EstatusSAT},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.FALSE_WORD},{CLS_TemplateDatatypes.None},{CLS_TemplateDatatypes.EMISOR_WORD}",
@@ -463,7 +463,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
                         break;
                     case CLS_TemplateDatatypes.Money_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Money_DATATYPE_FIELD; break;
                     case CLS_TemplateDatatypes.Text_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Text_DATATYPE_FIELD; break;
-                    case CLS_TemplateDatatypes.Boolean_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Boolean_DATATYPE; break;
+                    case CLS_TemplateDatatypes.Boolean_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Boolean_DATATYPE_FIELD; break;
                 }
                 // Length and BaseField are parsed only when their slot is not None.
                 // Convert.ToInt32 throws FormatException on non-numeric text.
@@ -590,7 +590,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer
                         break;
                     case CLS_TemplateDatatypes.Money_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Money_DATATYPE_FIELD; break;
                     case CLS_TemplateDatatypes.Text_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Text_DATATYPE_FIELD; break;
-                    case CLS_TemplateDatatypes.Boolean_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Boolean_DATATYPE; break;
+                    case CLS_TemplateDatatypes.Boolean_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Boolean_DATATYPE_FIELD; break;
                 }
                 if (arr[3] != CLS_TemplateDatatypes.None) Field.Length = Convert.ToInt32(arr[3]);
                 if (arr[6] != CLS_TemplateDatatypes.None) Field.BaseField = Convert.ToInt32(arr[6]);

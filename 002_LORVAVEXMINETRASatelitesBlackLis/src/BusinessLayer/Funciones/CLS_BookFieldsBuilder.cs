@@ -69,7 +69,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
                         break;
                     case CLS_TemplateDatatypes.Money_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Money_DATATYPE_FIELD; break;
                     case CLS_TemplateDatatypes.Text_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Text_DATATYPE_FIELD; break;
-                    case CLS_TemplateDatatypes.Boolean_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Boolean_DATATYPE; break;
+                    case CLS_TemplateDatatypes.Boolean_DATATYPE: Field.FieldType = CLS_TemplateDatatypes.Boolean_DATATYPE_FIELD; break;
                 }
                 int length = 0;
                 if (arr[3] != CLS_TemplateDatatypes.None)
