@@ -198,9 +198,9 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Download
                             // "LN69_" prefix take the first branch. All others, including "LN69B_"
                             // files, take the else branch.
                             if (item.Contains(TablaLN69))
-                                _downloadDAL.ImportarCSVLN(DirDescargaCSV + TablaLN69B, item ?? string.Empty, VersionSQL);
+                                _downloadDAL.ImportarCSVLN(DirDescargaCSV + TablaLN69, item ?? string.Empty, VersionSQLB);
                             else
-                                _downloadDAL.ImportarCSVLN(DirDescargaCSV + TablaLN69, item, VersionSQLB);
+                                _downloadDAL.ImportarCSVLN(DirDescargaCSV + TablaLN69B, item, VersionSQL);
 
                         }
 
@@ -473,7 +473,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Download
         /// </summary>
         public CLS_Template_Field_Collection GetFieldCollectionStructure69Dinamic(string OriginalConnection)
         {
-            if(!String.IsNullOrEmpty(OriginalConnection))
+            if(String.IsNullOrEmpty(OriginalConnection))
             {
                 OriginalConnection = this.ConnectionString;
             }
@@ -804,7 +804,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Download
         /// </summary>
         public CLS_Template_Field_Collection GetFieldCollectionStructure69BDinamic(string OriginalConnection)
         {
-            if (!String.IsNullOrEmpty(OriginalConnection))
+            if (String.IsNullOrEmpty(OriginalConnection))
             {
                 OriginalConnection = this.ConnectionString;
             }
