@@ -110,7 +110,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
 
                 foreach (String r in strDate)
                 {
-                    if (r.Contains("am") || r.Contains("pm"))
+                    if (r.Contains("/"))
                     {
                         strHourZone = r;
                         break;
@@ -123,7 +123,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones
                 Int32 year = 0;
                 int iRows = 0;
 
-                // No token contained "am" or "pm", so the split gives one empty element and the
+                // No token contained a slash, so the split gives one empty element and the
                 // whole input is read as a bare year. For example, "2013" gives 1 Jan 2013 through
                 // the defaults below. A value of 1900 or less leaves year at 0, and new DateTime
                 // then throws, which returns 1 Jan 1900.
