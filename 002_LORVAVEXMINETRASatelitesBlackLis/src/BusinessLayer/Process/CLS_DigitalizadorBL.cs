@@ -414,6 +414,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         {
             try
             {
+                HasError = false;
+                ErrorList = null;
                 NumeroPaso = "1.0";
                 DescripcionPaso = "Seleccionando información de Cliente";
                 bool Resultado = true;
@@ -446,8 +448,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
             }
             finally
             {
-                // HasError is only ever set to true in this class, so after one failure every
-                // later run of this instance also ends in StopByError.
+                // HasError and ErrorList are reset at the start of each run, so only errors of
+                // this run end in StopByError.
                 if (HasError)
                 {
                     StopByError();
@@ -533,6 +535,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         {
             try
             {
+                HasError = false;
+                ErrorList = null;
                 NumeroPaso = "1.0";
                 DescripcionPaso = "Eliminando registro";
                 bool Response = true;
@@ -612,7 +616,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     // fired by this class is dropped here.
                     if (this.LorvavexProcess != null && this.LorvavexProcess.FORM)
                     {
-                        callbackGral(this, pResponse.Response);
+                        callbackGral?.Invoke(this, pResponse.Response);
                     }
                     break;
             }
