@@ -305,6 +305,11 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                             AddError(string.Format(c.cu(58915725), ex.Message));
                         }
 
+                        if (flag == false)
+                        {
+                            throw (new Exception());
+                        }
+
                         NumeroPaso = c.cu(58907795);
                         DescripcionPaso = c.cu(58913148);
                         callback.FireEvent(new CLS_BackgroundResponseInfo { StepCustom = c.cu(58856385), MssgDet = c.cu(58913025), MssgGral = c.cu(58856337) });
