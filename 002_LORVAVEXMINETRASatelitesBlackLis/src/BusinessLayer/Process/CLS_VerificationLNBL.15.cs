@@ -284,12 +284,12 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 if (!string.IsNullOrEmpty(CNBAprocesarXML))
                 {
                     //Consultar Proyectos Que Pertenecen a la Misma CNB. 
-                    CNBAprocesarXML = "CNBAprocesarXML AS (SELECT Id = " + Environment.NewLine +
+                    CNBAprocesarXML = "WITH CNBAprocesarXML AS (SELECT Id = " + Environment.NewLine +
                                       "( " + Environment.NewLine +
-                                      "CASE " + Environment.NewLine +
-                                      CNBAprocesarXML + " " + Environment.NewLine +
+                                      "CASE WHEN " + Environment.NewLine +
+                                      CNBAprocesarXML + " THEN Id " + Environment.NewLine +
                                       "END)" + Environment.NewLine +
-                                      ")";
+                                      "FROM dbo.CHK_Projects)";
 
 
                     // Rows of CHK_Projects whose Id matches the expression's Id get Project =
