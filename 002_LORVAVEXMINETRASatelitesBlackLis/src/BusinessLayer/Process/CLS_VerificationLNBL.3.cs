@@ -667,11 +667,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                         // Tables are named by RFC. A DataSet rejects duplicate table names, so two
                         // companies with the same RFC end the loop with _result false.
-                        DT_Result.TableName = RFCCompania;
+                        if (DT_Result != null)
+                        {
+                            DT_Result.TableName = RFCCompania;
+                        }
 
                         // The consolidated schema is cloned from the first result. Later results
                         // are merged into it, and Merge adds any columns the first one lacked.
-                        if (this.DT_Result_Concentrado == null || this.DT_Result_Concentrado.Columns.Count == 0)
+                        if (DT_Result != null && (this.DT_Result_Concentrado == null || this.DT_Result_Concentrado.Columns.Count == 0))
                         {
                             this.DT_Result_Concentrado = DT_Result.Clone();
 
@@ -679,13 +682,16 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                         // A company with no rows still gets a placeholder row, so it appears in
                         // the consolidated report.
-                        if (DT_Result == null || DT_Result.Rows.Count == 0)
+                        if ((DT_Result == null || DT_Result.Rows.Count == 0) && this.DT_Result_Concentrado != null && this.DT_Result_Concentrado.Columns.Count > 0)
                         {
                             this.tw(Rsocial, Rows["CompañiaOrigen"].ToString(), Rows["RazonSocialOrigen"].ToString());
                         }
 
-                        this.DsConcentrado.Tables.Add(DT_Result);
-                        this.DT_Result_Concentrado.Merge(DT_Result);
+                        if (DT_Result != null)
+                        {
+                            this.DsConcentrado.Tables.Add(DT_Result);
+                            this.DT_Result_Concentrado.Merge(DT_Result);
+                        }
 
                         if (Detalles == ConcentratedReport.ConDetalles)
                         {
