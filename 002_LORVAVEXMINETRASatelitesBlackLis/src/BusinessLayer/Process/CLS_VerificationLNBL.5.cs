@@ -739,7 +739,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.FechaUltimaActualizacion]) + "',";
                         valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.RFC]) + "',";
                         valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.NombreRazonSocial]) + "',";
-                        valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.SituacionContribuyente]) + "',";
                         valores = valores + "'" + SqlText(origen) + "',";
                         valores += "GETDATE())";
                         SqlHelper.ExecuteNonQuery(query + valores, GLOBAL.CONFIG.SystemConnectionString);
@@ -772,7 +771,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.FechaUltimaActualizacion]) + "',";
                         valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.RFC]) + "',";
                         valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.NombreRazonSocial]) + "',";
-                        valores += "'',";
                         valores = valores + "'" + SqlText(origen) + "',";
                         valores += "GETDATE())";
                         SqlHelper.ExecuteNonQuery(query + valores, GLOBAL.CONFIG.SystemConnectionString);
@@ -806,7 +804,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.FechaUltimaActualizacion]) + "',";
                     valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.RFC]) + "',";
                     valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.NombreRazonSocial]) + "',";
-                    valores = valores + "'" + SqlText(drow[ConstanteCampos.NombreCampoSAT.Situacion]) + "',";
                     valores = valores + "'" + SqlText(origen) + "',";
                     valores += "GETDATE())";
                     SqlHelper.ExecuteNonQuery(query + valores, GLOBAL.CONFIG.SystemConnectionString);
