@@ -260,7 +260,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                     // The date and time parts are not zero-padded, so minute 5 appears as "5".
                     // This single-file name is used unless the reports are split.
-                    OutFolio = Application.StartupPath + @"\" + _RFC + @"\" + string.Format("Artículo 69 y 69-B RFC porcesados al {0}-{1}-{2} {3}:{4}:{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                    OutFolio = Application.StartupPath + @"\" + _RFC + @"\" + string.Format("Artículo 69 y 69-B RFC porcesados al {0}-{1}-{2} {3}.{4}.{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
                     ArchivoXLSX69_DOF = string.Empty;
                     ArchivoXLSX69B_NOT = string.Empty;
@@ -270,10 +270,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     // workbook with a distinct name. All four names share one timestamp pattern.
                     if (OriginVer == CLS_Enums_Info.OriginVerification.Todos && !_AllInOneFile)
                     {
-                        OutFolio = Application.StartupPath + @"\" + _RFC + @"\" + string.Format(@"Artículo 69 RFC procesados al {0}-{1}-{2} {3}:{4}:{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-                        ArchivoXLSX69_DOF = Application.StartupPath + @"\" + _RFC + @"\" + string.Format(@"Artículo 69-B RFC - DOF procesados al {0}-{1}-{2} {3}:{4}:{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-                        ArchivoXLSX69B_NOT = Application.StartupPath + @"\" + _RFC + @"\" + string.Format(@"Artículo 69-B RFC - NOT procesados al {0}-{1}-{2} {3}:{4}:{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-                        ArchivoXLSXSummaryLastVerification = Application.StartupPath + @"\" + _RFC + @"\" + string.Format(@"Artículo 69 y 69-B RFC - RESUMEN procesados al {0}-{1}-{2} {3}:{4}:{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                        OutFolio = Application.StartupPath + @"\" + _RFC + @"\" + string.Format(@"Artículo 69 RFC procesados al {0}-{1}-{2} {3}.{4}.{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                        ArchivoXLSX69_DOF = Application.StartupPath + @"\" + _RFC + @"\" + string.Format(@"Artículo 69-B RFC - DOF procesados al {0}-{1}-{2} {3}.{4}.{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                        ArchivoXLSX69B_NOT = Application.StartupPath + @"\" + _RFC + @"\" + string.Format(@"Artículo 69-B RFC - NOT procesados al {0}-{1}-{2} {3}.{4}.{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                        ArchivoXLSXSummaryLastVerification = Application.StartupPath + @"\" + _RFC + @"\" + string.Format(@"Artículo 69 y 69-B RFC - RESUMEN procesados al {0}-{1}-{2} {3}.{4}.{5}.xlsx", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
                     }
 
                     callback.FireEvent(new CLS_BackgroundResponseInfo() { StepCustom = "Init", MssgDet = "Archivo en formato excel generado.", MssgGral = "Enviando notificación" });
