@@ -79,7 +79,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                     Bitacora.FechaVerificacion = Convert.ToDateTime(Fecha);
                 }
                 // Filled only while the record still holds 0, from row 0 of dtRFCsInternos. A
-                // blank or DBNull TotalRegistros, or no table at all, gives 0.
+                // blank or DBNull TotalRegistros gives 0; no table at all gives TotalVericacion.
                 if (Bitacora.TotalVericacion == 0)
                 {
                     if (dtRFCsInternos != null && dtRFCsInternos.Rows.Count > 0)
@@ -95,7 +95,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                     }
                     else
                     {
-                        Bitacora.TotalVericacion = 0;
+                        Bitacora.TotalVericacion = TotalVericacion;
                     }
                 }
                 Bitacora.Message = mensaje;
@@ -440,11 +440,9 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                         dtRFCsTemp.TableName = "RFCs69";
                         DataSet DsRFC = new DataSet { Tables = { dtRFCsTemp } };
                         string DataXML = DsRFC.GetXml();
-                        // Up to five attempts, with a five-second sleep after every failure,
-                        // including the last one, so failures alone add 25 seconds. If all five
-                        // fail, no exception escapes. IndividualResult stays the empty table
-                        // created at the top, and an empty result set is stored and logged as
-                        // finished.
+                        // Up to five attempts, with a five-second sleep after each failure but
+                        // the last. If all five fail, the exception is thrown, and the outer
+                        // catch records it in the history.
                         while (flag && NoConsultasWS > 0)
                         {
                             try
@@ -463,6 +461,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                             {
                                 var Error = Ex.Message;
                                 NoConsultasWS--;
+                                if (NoConsultasWS == 0)
+                                {
+                                    throw new Exception("Error al verificar artículo 69 " + Ex.Message);
+                                }
                                 System.Threading.Thread.Sleep(5000);
                             }
                         }
@@ -595,8 +597,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                     bool flag = true;
                     // The whole list goes to the service in one request, unlike the 69-B general
                     // check, which splits it into chunks. Retry rules are the same: five attempts,
-                    // five seconds apart. If all fail, the empty ResultDataTable is stored without
-                    // an error.
+                    // five seconds apart. If all fail, the exception is thrown, and the outer catch
+                    // records it in the history.
                     while (flag && NoConsultasWS > 0)
                     {
                         try
@@ -612,6 +614,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                         {
                             var Error = Ex.Message;
                             NoConsultasWS--;
+                            if (NoConsultasWS == 0)
+                            {
+                                throw new Exception("Error al verificar artículo 69 " + Ex.Message);
+                            }
                             System.Threading.Thread.Sleep(5000);
                         }
                     }
@@ -728,8 +734,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                         dtRFCsTemp.TableName = "RFCs69";
                         DataSet DsRFC = new DataSet { Tables = { dtRFCsTemp } };
                         string DataXML = DsRFC.GetXml();
-                        // Five attempts, five seconds apart. If all fail, the empty
-                        // IndividualResult is stored and the run is still logged as finished.
+                        // Five attempts, five seconds apart. If all fail, the exception is thrown,
+                        // and the outer catch records it in the history.
                         while (flag && NoConsultasWS > 0)
                         {
                             try
@@ -745,6 +751,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                             {
                                 var Error = Ex.Message;
                                 NoConsultasWS--;
+                                if (NoConsultasWS == 0)
+                                {
+                                    throw new Exception("Error al verificar artículo 69B " + Ex.Message);
+                                }
                                 System.Threading.Thread.Sleep(5000);
                             }
                         }
