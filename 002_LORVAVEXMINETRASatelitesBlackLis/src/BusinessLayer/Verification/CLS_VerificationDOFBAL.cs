@@ -193,7 +193,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                             DataTable dtTemp2 = null;
                             // Intentos is shared by every batch and by the remainder, and only
                             // volver is reset per batch, so the five attempts cover the whole run.
-                            // Each failed attempt is logged and waits 5 seconds.
+                            // Each failed attempt is logged; the fifth is thrown, the others wait 5 seconds.
                             while ((volver == true) && Intentos > 0)
                             {
                                 try
@@ -246,6 +246,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                                     saveLog(ex.Message, "Error");
                                     string Mensaje = ex.Message;
                                     Intentos--;
+                                    if (Intentos <= 0) { throw; }
                                     System.Threading.Thread.Sleep(5000);
 
                                 }
@@ -319,6 +320,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                                 saveLog(ex.Message, "Error");
                                 string Mensaje = ex.Message;
                                 Intentos--;
+                                if (Intentos <= 0) { throw; }
                                 System.Threading.Thread.Sleep(5000);
 
                             }
@@ -537,13 +539,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                         {
                             string Mensaje = ex.Message;
                             Intentos--;
+                            if (Intentos <= 0) { throw; }
                             System.Threading.Thread.Sleep(5000);
 
                         }
 
                     }
-                    // If all five attempts failed, the empty table created at the start is what
-                    // gets stored. Unlike the list check, no book entry is recorded here.
+                    // Results are stored only after a successful call. Unlike the list check, no
+                    // book entry is recorded here.
                     DataLayerDownload.CreateTableTMP(loDataSet, TablaSQL, Connection);
                     DataLayerDownload.BulkIns(dtArticle69B, TablaSQL, loDataSet, Connection);
                 }
