@@ -162,8 +162,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
 
                     CLS_DownloadDAL Download = new CLS_DownloadDAL();
                     // These five attempts are shared by every batch of the run and are not reset
-                    // between batches. Once five calls have failed in total, later batches are not
-                    // sent.
+                    // between batches. Once five calls have failed in total, the run fails and no
+                    // later batch is sent.
                     int intentos = 5;
                     bool IsWebServiceWorking = true;
 
@@ -259,6 +259,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                                     // Each failed attempt is logged and costs a 5 second wait, so
                                     // five failures add about 25 seconds to the run.
                                     System.Threading.Thread.Sleep(5000);
+                                    if (intentos == 0) throw;
                                 }
                             }
                             // Reset for the next batch. IsWebServiceWorking goes back to true so
@@ -266,7 +267,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                             contador = 0;
                             dt_Origin.Clear();
                             ds.Tables.Clear();
-                            dtConsulta.Clear();
+                            if (dtConsulta != null) dtConsulta.Clear();
                             IsWebServiceWorking = true;
                         }
                     }
@@ -325,6 +326,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                                 string mensaje = ex.Message;
                                 intentos -= 1;
                                 System.Threading.Thread.Sleep(5000);
+                                if (intentos == 0) throw;
                             }
                         }
                     }
@@ -527,7 +529,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                     string xmlDoc = ds3.GetXml();
 
                     // Failed attempts here are not written to the log file. After five failures
-                    // dt_RfcVAlid stays the empty table created above.
+                    // the run fails.
                     while (IsWebServiceWorking && intentos > 0)
                     {
                         try
@@ -546,6 +548,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                             string mensaje = ex.Message;
                             intentos -= 1;
                             System.Threading.Thread.Sleep(5000);
+                            if (intentos == 0) throw;
                         }
                     }
                     Download.CreateTableTMP(RFC69BSat, tablename, Connection);
