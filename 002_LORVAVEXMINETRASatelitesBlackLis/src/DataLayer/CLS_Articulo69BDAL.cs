@@ -106,16 +106,16 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                     script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column Nombre_A4 VARCHAR(4000)");
                     script.AppendLine("GO");
                     script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column Num_Ordinal VARCHAR(500)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *RFC VARCHAR(36)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Nombre_D VARCHAR(300)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Num_Fecha_D1 VARCHAR(300)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Num_Fecha_D2 VARCHAR(300)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Num_Fecha_D3 VARCHAR(300)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Num_Num_Oficio_D32 VARCHAR(300)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Num_PubSAT_D4 VARCHAR(300)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Num_FechaSAT_D5 VARCHAR(300)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Num_PubDOF_D6 VARCHAR(300)");
-                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column *Num_FechaDOF_D7 VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#RFC] VARCHAR(36)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Nombre_D] VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Num_Fecha_D1] VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Num_Fecha_D2] VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Num_Fecha_D3] VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Num_Num_Oficio_D32] VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Num_PubSAT_D4] VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Num_FechaSAT_D5] VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Num_PubDOF_D6] VARCHAR(300)");
+                    script.AppendLine("Alter Table [" + v_HeaderTableA69B + "] alter column [#Num_FechaDOF_D7] VARCHAR(300)");
                     script.AppendLine("GO");
 
                     return SqlHelper.ExecuteNonQuery(script.ToString(), this.ConnectionString);
@@ -518,13 +518,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 sb.AppendLine("CREATE TABLE $PREDETERMINADA69B(Id int IDENTITY(1,1) NOT NULL," + CadenaDatos + ") WITH (DATA_COMPRESSION = PAGE)");
                 sb.AppendLine("END");
                 sb.AppendLine();
-                // The CadenaDatosCountby / CadenaDatosCountId row is inserted only while no row
+                // The CadenaDatosDos / CadenaDatosCountId row is inserted only while no row
                 // with ID -1 exists. INSERT pairs the two lists by position, so they must end up
                 // with the same number of entries.
                 sb.AppendLine("IF NOT EXISTS(select 1 from [$PREDETERMINADA69B] where [ID]=-1)");
                 sb.AppendLine("BEGIN");
                 sb.AppendLine("INSERT INTO [$PREDETERMINADA69B](" +
-                          "\n" + CadenaDatosCountby + "\n" +
+                          "\n" + CadenaDatosDos + "\n" +
                 ")VALUES(" +
                           "\n" + CadenaDatosCountId + "\n" +
                 ")" + "\n" +
@@ -1317,17 +1317,17 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                     script.AppendLine("DECLARE @ANIOFINAL INT = (SELECT Convert(int,Isnull(MAX(Anio),'2021')) FROM [" + v_HeaderTableA69B + "] (NOLOCK))");
                     // The SELECT at the end runs in every case. The UPDATE before it runs only
                     // when the filtered count is zero.
-                    script.AppendLine("IF ((SELECT COUNT(Convert(int,Anio)) from [" + v_HeaderTableA69B + "] (NOLOCK) WHERE " + Years + ") = 0) BEGIN UPDATE [" + v_HeaderTableA69B + "] SET Anio = CONVERT(INT, Year('@ANIOFINAL')) WHERE Convert(int,Anio) between @ANIOINICIO AND @ANIOFINAL END; SELECT RFC, OrigenDatos, Empresa, Division, Division_Origen from [" + v_HeaderTableA69B + "] (NOLOCK) WHERE " + Years + "");
+                    script.AppendLine("IF ((SELECT COUNT(Convert(int,Anio)) from [" + v_HeaderTableA69B + "] (NOLOCK) WHERE " + Years + ") = 0) BEGIN UPDATE [" + v_HeaderTableA69B + "] SET Anio = CONVERT(INT, @ANIOFINAL) WHERE Convert(int,Anio) between @ANIOINICIO AND @ANIOFINAL END; SELECT RFC, OrigenDatos, Empresa, Division, Division_Origen from [" + v_HeaderTableA69B + "] (NOLOCK) WHERE " + Years + "");
 
                     string sqlCOmmand = script.ToString();
-                    // Every occurrence of @ANIOINICIO is replaced by a quoted year five years
-                    // before the current one. With a current year Y, the Proveedores filter reads
-                    // between 'Y-5' AND 'Y-5'. String.Replace is literal, so the token is replaced
-                    // wherever it appears in the text.
-                    sqlCOmmand = sqlCOmmand.Replace("@ANIOINICIO", "'"+ DateTime.Now.AddYears(-5).Year.ToString() + "'");
+                    // Every occurrence of @ANIOINICIO outside its DECLARE is replaced by a quoted
+                    // year five years before the current one. With a current year Y, the
+                    // Proveedores filter reads between 'Y-5' AND 'Y-5'. The DECLARE lines keep
+                    // their tokens, so each variable is still declared once.
+                    sqlCOmmand = Regex.Replace(sqlCOmmand, "(?<!DECLARE )@ANIOINICIO", "'"+ DateTime.Now.AddYears(-5).Year.ToString() + "'");
                     // After this step the Clientes range ends at @ANIORESTRINGIDO, which comes
                     // from ConfiguracionLN, instead of ending at the table's largest Anio.
-                    sqlCOmmand = sqlCOmmand.Replace("@ANIOFINAL", "@ANIORESTRINGIDO");
+                    sqlCOmmand = Regex.Replace(sqlCOmmand, "(?<!DECLARE )@ANIOFINAL", "@ANIORESTRINGIDO");
                     sqlCOmmand = sqlCOmmand.Replace("@ORIGENDATOS", ((int)(OriginType)).ToString());
                     // @DIVISIONORIGEN has to be replaced before @DIVISION, because "@DIVISION" is
                     // a prefix of "@DIVISIONORIGEN". In the other order a division of "D1" would
@@ -1495,7 +1495,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 script.AppendLine("SET @sqlText = '");
                 // Only cancellation rows with a non-empty TipoRelacion whose receiver RFC appears
                 // in the list table are copied into #NotificationsSAT.
-                script.AppendLine("INSERT INTO #NotificationsSAT SELECT TipoRelacion, FechaFirma, UUID,  Emisor_Rfc, Emisor_Nombre, Emisor_Nombre, Receptor_Rfc, Total, Estatus from [$TblAD_CFDICancelado] WHERE TipoRelacion != '''' AND (Receptor_Rfc IN(SELECT DISTINCT RFC FROM [$PREDETERMINADA69B]))");
+                script.AppendLine("INSERT INTO #NotificationsSAT SELECT TipoRelacion, FechaFirma, UUID,  Emisor_Rfc, Emisor_Nombre, Receptor_Rfc, Receptor_Nombre, Total, Estatus from [$TblAD_CFDICancelado] WHERE TipoRelacion != '''' AND (Receptor_Rfc IN(SELECT DISTINCT RFC FROM [$PREDETERMINADA69B]))");
                 script.AppendLine("'");
                 script.AppendLine();
                 script.AppendLine("EXEC(@sqlText);");
@@ -1574,7 +1574,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 script.AppendLine();
                 script.AppendLine("--- Traspasa los datos de acuerdo a su división respectiva");
                 script.AppendLine("Insert INTO #RESULT_I_SAT69B(");
-                script.AppendLine(", [RFC]");
+                script.AppendLine("  [RFC]");
                 script.AppendLine(", [TOTALFACTURA]");
                 script.AppendLine(", [OrigenDatos]");
                 script.AppendLine(", [P_Normal]");
@@ -1696,7 +1696,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 script.AppendLine(",[MontoPPD] = Isnull(Tab.MontoPPD,0)");
                 script.AppendLine(",[MontoPPDBalance] = Isnull(Tab.MontoPPDBalance,0)");
                 script.AppendLine(",[MontoEgreso] = Isnull(Tab.MontoEgreso,0) ");
-                script.AppendLine(",[MontoTrasladoIngreso] = Isnull(Tab.MontoEgreso,0)");
+                script.AppendLine(",[MontoTrasladoIngreso] = Isnull(Tab.MontoTrasladoIngreso,0)");
                 script.AppendLine(",[MontoSustitucion] = Isnull(Tab.MontoSustitucion,0)");
                 script.AppendLine(",[MontoTotal] = Isnull(Tab.MontoTotal,0)");
                 script.AppendLine("From [$PREDETERMINADA69B] TB");
@@ -1721,15 +1721,18 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 script.AppendLine("    ,MontoEgreso = '+ CONVERT(VARCHAR(MAX),SUM(CASE WHEN TipoRelacion = N'02' THEN Total ELSE 0 END)) OVER(PARTITION BY Receptor_Rfc ORDER BY Receptor_Rfc)+'");
                 script.AppendLine("    ,MontoTrasladoIngreso = '+ CONVERT(VARCHAR(MAX),SUM(CASE WHEN TipoRelacion = N'06' THEN Total ELSE 0 END)) OVER(PARTITION BY Receptor_Rfc ORDER BY Receptor_Rfc)+'");
                 script.AppendLine("    ,MontoSustitucion = '+ CONVERT(VARCHAR(MAX),SUM(CASE WHEN TipoRelacion = N'04' THEN Total ELSE 0 END)) OVER(PARTITION BY Receptor_Rfc ORDER BY Receptor_Rfc)+'");
-                script.AppendLine("    ,MontoTotal = '+ CONVERT(VARCHAR(MAX),SUM(Total)) OVER(PARTITION BY Receptor_Rfc ORDER BY Receptor_Rfc)+'from #NotificationsSAT where TipoRelacion != '''' and Receptor_Rfc IN(SELECT TOP 1 RFC FROM [$PREDETERMINADA69B])");
+                script.AppendLine("    ,MontoTotal = '+ CONVERT(VARCHAR(MAX),SUM(Total)) OVER(PARTITION BY Receptor_Rfc ORDER BY Receptor_Rfc)+'from #NotificationsSAT where TipoRelacion != '''' and Receptor_Rfc = TB.RFC");
                 script.AppendLine("    ");
-                script.AppendLine(") Tab;");
+                script.AppendLine(") Tab");
+                script.AppendLine("GROUP BY TB.[RFC], OrigenDatos, Nombre_A4, Nombre_D, Definitivo69B, Num_RFC_D1, Num_Nombre_D, Num_Fecha_D1, Num_Fecha_D2, Num_Fecha_D3, Num_FechaDOF_D7, Num_PubDOF_D6, Num_PubSAT_D4, Num_Num_Oficio_D32, IDSELECCIONADO, CONCENTRADOPRINCIPAL, TIPOA, TIPOARTVALOR, Grupo, GRUPOVALOR, Condonado, Causa_De_Condonacion, Ffalsos, Fdesfasadas, FGenericas, NoContado, No_Localible, SentenciaFavor, Division, Observaciones_69");
+                script.AppendLine(", Tab.TotalNotificaciones, Tab.TotalNotificacionesPUE, Tab.TotalNotificacionesPPD, Tab.TotalNotificacionesEgreso, Tab.TotalNotificacionesSustitucion, Tab.TotalNotificacionesTrasladoIngreso, Tab.NotificacioneTotalVigentes, Tab.NotificacioneTotalCancelas, Tab.MontoPUE, Tab.MontoPPD, Tab.MontoPPDBalance, Tab.MontoEgreso, Tab.MontoTrasladoIngreso, Tab.MontoSustitucion, Tab.MontoTotal;");
                 script.AppendLine("");
                 script.AppendLine("    select * from  #RESULT_I_SAT69B;");
                 script.AppendLine("");
                 script.AppendLine("    Drop table  #RESULT_I_SAT69B;");
                 script.AppendLine("    --Drop table #NotificationsSAT");
                 script.AppendLine("'");
+                script.AppendLine("EXEC(@sqlText);");
                 script.AppendLine();
                 script.AppendLine("END");
                 
