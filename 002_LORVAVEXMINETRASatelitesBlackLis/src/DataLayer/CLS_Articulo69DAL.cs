@@ -7,6 +7,7 @@ using static LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using System.Text;
+using System.Text.RegularExpressions;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.GeneralConfig;
@@ -973,11 +974,12 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 strQuerysSPS = ProcedureInsertBookA69();
             }
 
-            // Replace matches plain text, so a token is also rewritten where it begins a longer
-            // name. A new token must not start with one already replaced here.
-            strQuerysSPS = strQuerysSPS.Replace("@CatalogoBitacora", _strHeaderTableName);
-            strQuerysSPS = strQuerysSPS.Replace("@CatalogoClientes", strTablaDatosEmpresaClientes);
-            strQuerysSPS = strQuerysSPS.Replace("@CatalogoProveedores", strTablaDatosEmpresaProveedores);
+            // The catalog tokens are rewritten only as whole names, so longer names that begin
+            // with them keep their text. The remaining tokens use plain Replace, so a new token
+            // must not start with one of those.
+            strQuerysSPS = Regex.Replace(strQuerysSPS, @"@CatalogoBitacora(?!\w)", m => _strHeaderTableName);
+            strQuerysSPS = Regex.Replace(strQuerysSPS, @"@CatalogoClientes(?!\w)", m => strTablaDatosEmpresaClientes);
+            strQuerysSPS = Regex.Replace(strQuerysSPS, @"@CatalogoProveedores(?!\w)", m => strTablaDatosEmpresaProveedores);
             strQuerysSPS = strQuerysSPS.Replace("@TablaDatosEstructuraFacturas", strTablaDatosEmpresaFacturas);
             // The script names the date function by token. This is where it is bound to
             // FUNC_FORMATEDOFECHA.
@@ -1314,8 +1316,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 sbCreate.AppendLine("INSERT INTO @TablaDatosEstructura");
                 sbCreate.AppendLine("(" + TablaProveedores.Replace("A.", string.Empty) + ")");
                 // TablaProveedores was uppercased, so the Replace targets must be uppercase too.
-                // Replace also matches longer names that begin with the target text.
-                sbCreate.AppendLine("SELECT DISTINCT " + TablaProveedores.Replace("A.", "B.").Replace("B.FECHAPRIMERAFACTURA", "NULL").Replace("B.FECHAULTIMAFACTURA", "NULL"));
+                // Only whole names match, so longer names that begin with the target text are kept.
+                sbCreate.AppendLine("SELECT DISTINCT " + Regex.Replace(Regex.Replace(TablaProveedores.Replace("A.", "B."), @"B\.FECHAPRIMERAFACTURA\b", "NULL"), @"B\.FECHAULTIMAFACTURA\b", "NULL"));
                 sbCreate.AppendLine("FROM @CatalogoProveedoresQuince AS B");
                 sbCreate.AppendLine("INNER JOIN @TablaDatosEstructuraNomina AS UDCL2 ON B.RFC=UDCL2.RFC");
                 // Every row copied here is marked, so the count of rows with DatoNomina = 1 equals
@@ -1457,7 +1459,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                     Query.AppendLine(@"  FROM");
                     Query.AppendLine(@"  (");
                     Query.AppendLine(@"    SELECT Rfc AS RFC");
-                    Query.AppendLine(@"    FROM  " + _strHeaderTableName + @" WHERE Tipo='" + strTipo);
+                    Query.Append(@"    FROM  " + _strHeaderTableName + @" WHERE Tipo='" + strTipo);
                     Query.AppendLine(@"' ");
                     Query.AppendLine(@"    UNION ");
                     Query.AppendLine(@"    SELECT DISTINCT(NUP.RFC) AS RFC");
