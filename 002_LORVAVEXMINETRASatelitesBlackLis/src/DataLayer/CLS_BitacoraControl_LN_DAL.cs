@@ -215,8 +215,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
       return 0;
     }
     /// <summary>
-    /// Sends every header column and the full detail set for the entry with this Id. Detalles is
-    /// enumerated without a null check, so it must not be null.
+    /// Sends every header column and the full detail set for the entry with this Id. A null
+    /// Detalles is sent as an empty detail set.
     /// </summary>
     public Int32 Update(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_BitacoraControl_LN_Info BitacoraControl_LN)
     {
@@ -226,8 +226,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
         if (BitacoraControl_LN != null)
         {
           lstHeader = new List<CLS_FieldValues>();
-          lstHeader.Add(new CLS_FieldValues("FHA_INICIO", BitacoraControl_LN.FHA_INICIO.ToString().Trim(), ModEnums.FieldType.DATETIME));
-          lstHeader.Add(new CLS_FieldValues("FHA_FIN", BitacoraControl_LN.FHA_FIN.ToString().Trim(), ModEnums.FieldType.DATETIME));
+          lstHeader.Add(new CLS_FieldValues("FHA_INICIO", BitacoraControl_LN.FHA_INICIO.ToString("yyyyMMdd HH:mm:ss"), ModEnums.FieldType.DATETIME));
+          lstHeader.Add(new CLS_FieldValues("FHA_FIN", BitacoraControl_LN.FHA_FIN.ToString("yyyyMMdd HH:mm:ss"), ModEnums.FieldType.DATETIME));
           lstHeader.Add(new CLS_FieldValues("Evento", BitacoraControl_LN.Evento, ModEnums.FieldType.STRING));
           lstHeader.Add(new CLS_FieldValues("Articulo", BitacoraControl_LN.Articulo.ToString().Trim(), ModEnums.FieldType.NUMERIC));
           lstHeader.Add(new CLS_FieldValues("TipoAccion", BitacoraControl_LN.TipoAccion.ToString().Trim(), ModEnums.FieldType.NUMERIC));
@@ -242,7 +242,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
 
           List<List<CLS_FieldValues>> lstListDeta = new List<List<CLS_FieldValues>>();
           List<CLS_FieldValues> lstDeta;
-          foreach (var item in BitacoraControl_LN.Detalles)
+          foreach (var item in BitacoraControl_LN.Detalles ?? new List<CLS_BitacoraControl_LNDET_Info>())
           {
             lstDeta = new List<CLS_FieldValues>();
             lstDeta.Add(new CLS_FieldValues("ArticuloLocal", item.ArticuloLocal, ModEnums.FieldType.STRING));
@@ -268,8 +268,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
 
     /// <summary>
     /// Sends only the end time, status, message and the four publication-date columns. Start time,
-    /// event, article, action type, control number and e-mail flag are not in the list. Detalles
-    /// must not be null.
+    /// event, article, action type, control number and e-mail flag are not in the list. A null
+    /// Detalles is sent as an empty detail set.
     /// </summary>
     public Int32 UpdateResul(LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_BitacoraControl_LN_Info BitacoraControl_LN)
     {
@@ -279,7 +279,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
         if (BitacoraControl_LN != null)
         {
           lstHeader = new List<CLS_FieldValues>();
-          lstHeader.Add(new CLS_FieldValues("FHA_FIN", BitacoraControl_LN.FHA_FIN.ToString().Trim(), ModEnums.FieldType.DATETIME));
+          lstHeader.Add(new CLS_FieldValues("FHA_FIN", BitacoraControl_LN.FHA_FIN.ToString("yyyyMMdd HH:mm:ss"), ModEnums.FieldType.DATETIME));
           lstHeader.Add(new CLS_FieldValues("Estatus", BitacoraControl_LN.Estatus, ModEnums.FieldType.STRING));
           lstHeader.Add(new CLS_FieldValues("Mensaje", BitacoraControl_LN.Mensaje, ModEnums.FieldType.STRING));
           lstHeader.Add(new CLS_FieldValues("FHA_CAMBIO_SAT_69", BitacoraControl_LN.FHA_CAMBIO_SAT_69, ModEnums.FieldType.STRING));
@@ -289,7 +289,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
 
           List<List<CLS_FieldValues>> lstListDeta = new List<List<CLS_FieldValues>>();
           List<CLS_FieldValues> lstDeta;
-          foreach (var item in BitacoraControl_LN.Detalles)
+          foreach (var item in BitacoraControl_LN.Detalles ?? new List<CLS_BitacoraControl_LNDET_Info>())
           {
             lstDeta = new List<CLS_FieldValues>();
             lstDeta.Add(new CLS_FieldValues("ArticuloLocal", item.ArticuloLocal, ModEnums.FieldType.STRING));
@@ -478,9 +478,9 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
           SQL.AppendLine("	--CADENA HORIZONTAL DE LAS COLUMNAS CONCATENADAS ");
           SQL.AppendLine("AND EXISTS (SELECT 1 FROM " + DetaTableName + " AS Deta WHERE Deta.NoControlLocal = Header.NoControl");
           SQL.AppendLine(")");
-          SQL.AppendLine("AND EXISTS (SELECT 1");
-          SQL.AppendLine("AND NOT EXISTS (SELECT 1 FROM " + DetaTableName + " AS Deta WHERE Deta.NoControlLocal = Header.NoControl");
-          SQL.AppendLine(")");
+          SQL.AppendLine("--AND EXISTS (SELECT 1");
+          SQL.AppendLine("--AND NOT EXISTS (SELECT 1 FROM " + DetaTableName + " AS Deta WHERE Deta.NoControlLocal = Header.NoControl");
+          SQL.AppendLine("--)");
           // Highest action type comes first, then the newest entry within each action type.
           SQL.AppendLine("ORDER BY Header.TipoAccion DESC,");
           SQL.AppendLine("Header.Id DESC");
