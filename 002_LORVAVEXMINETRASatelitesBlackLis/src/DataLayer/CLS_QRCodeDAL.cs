@@ -108,13 +108,13 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 sbSQL.AppendLine(@"	                );");
                 // ISNULL turns the NULL maximum of an empty table into 0, so the first Id is 1;
                 // with a largest Id of 41 the next one is 42.
-                sbSQL.AppendLine(string.Format(@"INSERT INTO @inserted (Id) SELECT ISNULL(MAX(Id),0) + 1 FROM {0} WITH(UPDLOCK,HOLDLOCK)", BookName));
+                sbSQL.AppendLine(string.Format(@"INSERT INTO @inserted (Id) SELECT ISNULL(MAX(Id),0) + 1 FROM {0} WITH(UPDLOCK,HOLDLOCK)", TableName));
                 sbSQL.AppendLine(@"");
-                sbSQL.AppendLine(@"UPDATE QRCode SET Id = OI.Id OUTPUT inserted.Id INTO @inserted FROM " + TableName + @" AS QRCode , @inserted AS OI");
+                sbSQL.AppendLine(@"INSERT INTO " + TableName + @" (Id, User_Entrada, Date_Entrada, BookId, ComprobanteId, [Direction], QRCode)");
                 sbSQL.AppendLine(@"");
-                sbSQL.AppendLine(@"WHERE User_Entrada = @user AND Date_Entrada = GETDATE() AND BookId = @BookId");
+                sbSQL.AppendLine(@"SELECT OI.Id, @user, GETDATE(), @BookId, @ComprobanteId, @Direction, @QRCode");
                 sbSQL.AppendLine(@"");
-                sbSQL.AppendLine(@"  AND ComprobanteId = @ComprobanteId AND [Direction] = @Direction AND QRCode = @QRCode");
+                sbSQL.AppendLine(@"  FROM @inserted AS OI");
                 // ExecuteScalar reads the first column of the first row of this result; an empty
                 // result gives null, and the int cast then throws.
                 sbSQL.AppendLine(@"SELECT Id FROM @inserted");
@@ -169,16 +169,16 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 Command.Connection = Connection;
                 Command.CommandType = System.Data.CommandType.Text;
                 Command.CommandText = string.Format(@"UPDATE {0} 
-				SET User_Entrada = GETDATE()
+				SET Date_Entrada = GETDATE()
 				WHERE (ComprobanteId = @ComprobanteId)
 				AND (BookId = @BookId)
-				AND (Direction = @Direction) '{1}'",
-                    QRTableName, DateTime.Now.Date.ToString());
+				AND (Direction = @Direction)",
+                    QRTableName);
                 Command.Parameters.AddWithValue("BookId", QRCodeInfo.ComprobanteBookId);
                 Command.Parameters.AddWithValue("ComprobanteId", QRCodeInfo.ComprobanteId);
                 Command.Parameters.AddWithValue("Direction", QRCodeInfo.Direction);
                 Command.Parameters.AddWithValue("QRCode", QRCodeInfo.QRCode);
-                result = (int)Command.ExecuteScalar();
+                result = Command.ExecuteNonQuery();
             }
             catch (Exception eX)
             {
@@ -206,7 +206,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer
                 sbSQL.AppendLine(string.Format(@"DELETE FROM {0} WHERE Id = {1} AND BookId = {2}", QRTableName, Id, BookId));
                 // This runs in the same batch as the delete, so a failure in either statement
                 // makes the method return 0.
-                sbSQL.AppendLine(@"DBCC CHECKIDENT ('" + CLS_QRCodeDAL.BookName + @"',RESEED,0) WITH NO_INFOMSGS");
+                sbSQL.AppendLine(@"DBCC CHECKIDENT ('" + QRTableName + @"',RESEED) WITH NO_INFOMSGS");
                 SqlHelper.ExecuteNonQuery(sbSQL.ToString(), this.ConnectionString);
                 return 1;
             }
