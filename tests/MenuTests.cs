@@ -91,6 +91,7 @@ namespace BlackListsNET.Tests
         /// <summary>
         /// The result-by-id tools (-136592031 GuardaTa, -136592113 AuditaNET) read an invoice of the
         /// module's book (GuardaTa's FR) through ComprobantesBAL; one without its XML is refused.
+        /// The UUID tools find an AuditaNET invoice by its UUID in that module's database.
         /// </summary>
         [Fact]
         public void InvoiceResultByIdReadsTheModulesBook()
@@ -106,6 +107,10 @@ namespace BlackListsNET.Tests
 
             Assert.Equal(new object[] { "1001", "U-1", "PRV010101AB1", "AAA010101AAA", 1160.5, "<cfdi:Comprobante/>" }, new object[] { result.Folio, result.UUID, result.RFCEmisor, result.RFCReceptor, result.Total, result.XML });
             Assert.Equal("No se puede relacionar el comprobante si no existe el XML", refused.Message);
+
+            string uuid = Guid.NewGuid().ToString();
+            int audited = Convert.ToInt32(SqlHelper.ExecuteScalar("INSERT INTO [minetra-audit-viewer].dbo.CL (UUID) VALUES (@UUID); SELECT SCOPE_IDENTITY()", connection, "@UUID", uuid));
+            Assert.Equal(audited.ToString(), new ComprobantesBAL().GetIDByUUID(uuid, CLS_Enums_Info.InvoicesModule.AuditaNET));
         }
 
         /// <summary>

@@ -255,7 +255,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                     {
                         if (_dt.Rows.Count > 0)
                         {
-                            _Result = _dt.Rows[0]["selloSAT"].ToString();
+                            _Result = _dt.Rows[0][_CampoSelloSAT].ToString();
                         }
                     }
                     #endregion
@@ -718,7 +718,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                         // With Pending = 1 in this block's WHERE clause, Pendiente, Guardada and
                         // Nuevo come out as YES, NO and '1' for every row.
                         _sbBuilder.AppendLine(" ,(CASE WHEN [" + _htRcr + @"].Pending = 0 THEN 'NO' ELSE 'YES' END) AS [Pendiente] ");
-                        _sbBuilder.AppendLine(" ,(CASE WHEN minetra.[minetra-audit-viewer].dbo.[" + _htRcr + "].Pending = 0 THEN 'YES'");
+                        _sbBuilder.AppendLine(" ,(CASE WHEN [" + _htRcr + "].Pending = 0 THEN 'YES'");
                         _sbBuilder.AppendLine(" ELSE ('NO')");
                         _sbBuilder.AppendLine(" END ) AS [Guardada] ");
                         _sbBuilder.AppendLine(" ,(CASE WHEN "+ _htRcr + @".Pending = 0 THEN '0' ELSE '1' END) AS [Nuevo] ");
@@ -1035,15 +1035,15 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 {
                     _HeaderTableName = objTable.GetHeaderTableName(cFurnAlias);
 
-                    // The table name carries no schema or database prefix, so for both modules it
-                    // resolves against the default database of ConnectionString.
+                    // The table name carries no schema or database prefix, so it resolves against
+                    // the default database of ConnectionString.
                     _query = @"SELECT ID FROM "+ _HeaderTableName + @" with(nolock) 
                                 where UUID = '" + _uuid + "' " ;
                 }
                 else
                 {
                     _HeaderTableName = objTable.GetHeaderTableName(cClntAlias);
-                    _query = @"SELECT ID FROM " + _HeaderTableName + @" with(nolock) 
+                    _query = @"SELECT ID FROM [minetra-audit-viewer].dbo." + _HeaderTableName + @" with(nolock) 
                                 where UUID = '" + _uuid + "' " ;
                 }
 
