@@ -1839,7 +1839,7 @@ Delete from #rfcDOF69BIndividualLista where ORIGEN_INDIV = '" + Convert.ToInt32(
 
                 string strOrigen = string.Empty;
                 if (Origin != EntityObjects.CLS_Enums_Info.OriginType.Todos)
-                    strOrigen = string.Format(@"AND Origen={0}", Origin);
+                    strOrigen = string.Format(@"AND Origen='{0}'", Convert.ToInt32(Origin));
 
                 return SqlHelper.ExecuteDatatable(@"
                  --------------------------------
