@@ -317,7 +317,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Notificaciones
                     sqlbInsert.AppendLine($"WHERE ISNULL(A69BStat.EsVigente,'False') = 'False' AND LTRIM(RTRIM(prov.rfc)) NOT IN (SELECT rfc FROM [{HBookRECORDS_A69B}]");
                     sqlbInsert.AppendLine("Where Field_5081 = 'D95F5E40-BC26-4D9F-BB0A-5C3BC99542DB')");
                     sqlbInsert.AppendLine();
-                    sqlbInsert.AppendLine("AND LTRIM(RTRIM(prov.rfc)) NOT IN [#Table_NOT69B]");
+                    sqlbInsert.AppendLine("AND LTRIM(RTRIM(prov.rfc)) NOT IN (SELECT RFC FROM #Table_NOT69B)");
                     // Keeps suppliers with no RFC_SAT match or an empty situation, plus those
                     // marked 'No localizado'.
                     sqlbInsert.AppendLine("AND (ISNULL(sat.situacionContribuyente,'') = '' OR sat.situacionContribuyente = 'No localizado') ");
@@ -398,7 +398,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Notificaciones
                     sqlbInsert.AppendLine($"WHERE ISNULL(A69BStat.EsVigente,'False') = 'False' AND LTRIM(RTRIM(prov.rfc)) NOT IN (SELECT rfc FROM [{HBookRECORDS_A69B}]");
                     sqlbInsert.AppendLine("Where Field_5081 = 'D95F5E40-BC26-4D9F-BB0A-5C3BC99542DB')");
                     sqlbInsert.AppendLine();
-                    sqlbInsert.AppendLine("AND LTRIM(RTRIM(prov.rfc)) NOT IN [#Table_NOT69B]");
+                    sqlbInsert.AppendLine("AND LTRIM(RTRIM(prov.rfc)) NOT IN (SELECT RFC FROM #Table_NOT69B)");
                     sqlbInsert.AppendLine("AND (ISNULL(sat.situacionContribuyente,'') = '' OR sat.situacionContribuyente = 'No localizado') ");
                     sqlbInsert.AppendLine("--AND LTRIM(RTRIM(prov.rfc)) NOT IN (SELECT rfc FROM [" + HeaderTableName + "] ");
                     sqlbInsert.AppendLine("--WHERE OriginRFC = 1)");
@@ -493,7 +493,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Notificaciones
                     sqlbInsert.AppendLine(string.Format(", ROW_NUMBER () OVER(PARTITION BY Arco.RFC ORDER BY FechaValidado DESC ) Nivel FROM [{0}] As Arco ", HBookA69B, Convert.ToInt32(CLS_Enums_Info.ArticleType.DOF69B)));
                     sqlbInsert.AppendLine("GROUP By Arco.RFC, Arco.Validado, Arco.FechaValidado,FhaAltaDoc ), ");
                     sqlbInsert.AppendLine();
-                    sqlbInsert.AppendLine("RFC_A69 As(SELECT ANot.RFC, ");
+                    sqlbInsert.AppendLine("RFC_A69 As(SELECT ");
                     sqlbInsert.AppendLine("ANot.RFC rfc, ");
                     sqlbInsert.AppendLine("[Tipo], ANot.RazonSocial,");
                     sqlbInsert.AppendLine("NUM_OFICIO, FechaDePublicacion, URL_doc ");
@@ -519,16 +519,17 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Notificaciones
                     sqlbInsert.AppendLine($"WHERE --ISNULL(A69BStat.EsVigente,'False') = 'False' AND LTRIM(RTRIM(prov.rfc)) NOT IN (SELECT rfc FROM [{HBookRECORDS_A69B}]");
                     sqlbInsert.AppendLine("--Where Field_5081 = 'D95F5E40-BC26-4D9F-BB0A-5C3BC99542DB')");
                     sqlbInsert.AppendLine();
-                    sqlbInsert.AppendLine("--AND LTRIM(RTRIM(prov.rfc)) ");
+                    sqlbInsert.AppendLine("LTRIM(RTRIM(prov.rfc)) ");
                     sqlbInsert.AppendLine($"NOT IN (SELECT rfc FROM [RECORDS_A69B]");
                     sqlbInsert.AppendLine("Where Field_5081 = 'D95F5E40-BC26-4D9F-BB0A-5C3BC99542DB')");
 
-                    sqlbInsert.AppendLine("AND LTRIM(RTRIM(prov.rfc)) NOT IN [#table_B69]");
+                    sqlbInsert.AppendLine("AND LTRIM(RTRIM(prov.rfc)) NOT IN (SELECT RFC FROM #table_B69)");
                     sqlbInsert.AppendLine("--AND LTRIM(RTRIM(prov.rfc)) NOT IN (SELECT rfc FROM [" + HeaderTableName + "] WHERE OriginRFC = 1)");
                     sqlbInsert.AppendLine("--AND LTRIM(RTRIM(prov.rfc)) ");
                     sqlbInsert.AppendLine("--NOT IN (SELECT rfc FROM [" + HeaderTableName + "] WHERE OriginRFC = 2) ");
 
                     sqlbInsert.AppendLine(")");
+                    sqlbInsert.AppendLine("SELECT * INTO #RFC_A69 FROM RFC_A69");
                     sqlbInsert.AppendLine();
                     // These nine columns are paired by position with the SELECT below, and the
                     // last three receive '0', '' and ''.
@@ -547,13 +548,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Notificaciones
                     sqlbInsert.AppendLine(",'0' Origen");
                     sqlbInsert.AppendLine(",'' ");
                     sqlbInsert.AppendLine(",''");
-                    sqlbInsert.AppendLine("From RFC_A69");
+                    sqlbInsert.AppendLine("From #RFC_A69");
                     sqlbInsert.AppendLine();
                     sqlbInsert.AppendLine("INSERT INTO #table_B69");
                     sqlbInsert.AppendLine("SELECT DISTINCT [RFC] ");
-                    sqlbInsert.AppendLine("From RFC_A69");
+                    sqlbInsert.AppendLine("From #RFC_A69");
                     sqlbInsert.AppendLine();
                     sqlbInsert.AppendLine("DROP TABLE #table_B69");
+                    sqlbInsert.AppendLine("DROP TABLE #RFC_A69");
                 }
 
                 return sqlbInsert.ToString();
@@ -801,7 +803,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Notificaciones
 SET @sTABLA = N'" + strtColumn + "'");
                 sb.AppendLine("");
 
-                sb.AppendLine("CREATE TABLE #TRIBUTocMPANTERIOR([IdVentana] int, Id_Version int, IdColumna int, SColumnName varchar([{0}]))");
+                sb.AppendLine("CREATE TABLE #TRIBUTocMPANTERIOR([IdVentana] int, Id_Version int, IdColumna int, SColumnName varchar(MAX))");
                 sb.AppendLine("INSERT INTO #TRIBUTocMPANTERIOR SELECT IdVentana,Id_Version,Id_Columna,SColumnName FROM ");
                 // Keeps only the row with the highest Id_Version for each column name. Versions 1,
                 // 2 and 5 of the same column leave just 5.
@@ -829,7 +831,7 @@ SET @sTABLA = N'" + strtColumn + "'");
                 sb.AppendLine("HCO.TABLE_NAME = @TABLAVERSIONAC69BVAPara");
                 sb.AppendLine("AND HCO.COLUMNS_ID = @COLUMNVERSIONAC69BVAPara;");
 
-                sb.AppendLine("DROP TABLE #TRIBUTocMPANTERIOR");
+                sb.AppendLine("");
                 sb.AppendLine("");
 
                 sb.AppendLine("DECLARE @TABLAVERSIONAC69BVA VARCHAR(250)='RFCNotificaciones69B';");
@@ -840,6 +842,7 @@ SET @sTABLA = N'" + strtColumn + "'");
                 sb.AppendLine("INNER JOIN #TRIBUTocMPANTERIOR la on llc.SColumnName = la.SColumnName  And SubString(la.SColumnName,1,5) = 'Field'");
                 sb.AppendLine("FOR XML PATH(''));  DROP TABLE #TABLEVERSIONAC69BV ");
                 sb.AppendLine("SET @COLUMNVERSIONAC69BVA = SUBSTRING(@COLUMNVERSIONAC69BVA,1,LEN(@COLUMNVERSIONAC69BVA)-1)");
+                sb.AppendLine("DROP TABLE #TRIBUTocMPANTERIOR");
 
                 sb.AppendLine("");
 
@@ -850,7 +853,7 @@ SET @sTABLA = N'" + strtColumn + "'");
 
                 sb.AppendLine("");
 
-                sb.AppendLine("EXEC('INSERT INTO [{TXTHEADERNAME}]('" + strTemporalWhere.Replace("TA.", string.Empty) + ")");
+                sb.AppendLine("EXEC('INSERT INTO [#TXTHEADERNAME#]('" + strTemporalWhere.Replace("TA.", string.Empty) + ")");
                 sb.AppendLine("SELECT " + strSelectColumn + ",1,2,@VersionA69B'" + @"
 + ' FROM '+'
 (
@@ -1104,8 +1107,8 @@ INSERT INTO TRAZA_REVISION_NOTY_EST(IdEmpresa,Id_Prov,RFC,RazonSocial,UsuarioCam
 ' FROM #Table_69B'");
                 sb.AppendLine(".');");
                 #region ExecuteAndDrop
-                sb.AppendLine("EXEC('ALTER TABLE [{TXTHEADERNAME}] DROP COLUMN FhaCreacion,UsuarioCreo,BaseImp,Validado,FechaValidado,OrigenRFC,EstatusInvestigacion,FechaCambioEstatus,UsuarioCambioEstatus,QuienInactivo,FechaInactivo,MotivoInactivar,StopOk,FhaImportacion,NoRegImportacion,CalificacionRFC,TipoEmpresaDoF,FechaValidacionRFC,UsuarioValidoRFC,CveUnica')");
-                sb.AppendLine("EXEC('ALTER table [{TXTHEADERNAME}] drop column FhaImportacion,Anexo1A,Anexo1B,FhaRegAsig,FechaCambioEstatus,ContrlStat,NoRegImportacion')");
+                sb.AppendLine("EXEC('ALTER TABLE [#TXTHEADERNAME#] DROP COLUMN FhaCreacion,UsuarioCreo,BaseImp,Validado,FechaValidado,OrigenRFC,EstatusInvestigacion,FechaCambioEstatus,UsuarioCambioEstatus,QuienInactivo,FechaInactivo,MotivoInactivar,StopOk,FhaImportacion,NoRegImportacion,CalificacionRFC,TipoEmpresaDoF,FechaValidacionRFC,UsuarioValidoRFC,CveUnica')");
+                sb.AppendLine("EXEC('ALTER table [#TXTHEADERNAME#] drop column FhaImportacion,Anexo1A,Anexo1B,FhaRegAsig,FechaCambioEstatus,ContrlStat,NoRegImportacion')");
                 // The working tables are dropped at the end so the next run starts from an empty
                 // state. Both drops are guarded and do nothing when the table is absent.
                 sb.AppendLine("IF OBJECT_ID('TEMP69BNEW') IS NOT NULL");
@@ -1326,7 +1329,7 @@ INSERT INTO TRAZA_REVISION_NOTY_EST(IdEmpresa,Id_Prov,RFC,RazonSocial,UsuarioCam
                 objMaestra.GetHeaderTableName(BookName);
                 string strOrigin = string.Empty;
                 if (Origin != CLS_Enums_Info.OriginType.Todos)
-                    strOrigin = string.Format(" WHERE OriginRFC = {0}", Origin);
+                    strOrigin = string.Format(" WHERE OriginRFC = {0}", Convert.ToInt32(Origin));
 
                 return SqlHelper.ExecuteDatatable("SELECT * FROM [" + HeaderTableName + "] WITH (NOLOCK) " + strOrigin + "", ConnectionString);
             }
