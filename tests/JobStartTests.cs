@@ -65,6 +65,18 @@ namespace BlackListsNET.Tests
             Assert.Equal("ADMIN", GLOBAL.gUsuario.Login);
         }
 
+        /// <summary>
+        /// ExtraerArchivoNET without parameters runs with its defaults up to the new-RFC check,
+        /// which stops at its held-back culture.
+        /// </summary>
+        [Fact]
+        public void NewRfcJobWithoutParametersRunsWithItsDefaults()
+        {
+            CLS_ServerZeroClient.Response response = Execute("ADMIN Admin.2026 ExtraerArchivoNET");
+
+            Assert.StartsWith("Error: insertBitacoraProcesosBlackLists: ", response.Description);
+        }
+
         [Fact]
         public void UnknownOptionKeyIsNamedInTheAnswer()
         {

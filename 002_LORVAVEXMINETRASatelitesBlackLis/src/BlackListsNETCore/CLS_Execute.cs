@@ -460,14 +460,14 @@ namespace BlackListsNETCore
             LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType originType = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.Todos;
             bool enviarMail = false;
             LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process.CLS_VerificationLNBL bl = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process.CLS_VerificationLNBL(id);
-            if (p.Count > 0)
+            if (p != null && p.Count > 0)
             {
                 if (p[0].ToString() == "si")
                 { tipoArticulo = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.Articulo69; }
                 if (p[0].ToString() == "SI")
                 { tipoArticulo = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.ArticleType.Articulo69B; }
             }
-            if (p.Count > 1)
+            if (p != null && p.Count > 1)
             { enviarMail = (p[1].ToString() == "SI"); }
 
             if (p != null && p.Count > 2)
@@ -478,7 +478,7 @@ namespace BlackListsNETCore
             // runs.
             ValidateProject(divisionAVGeneral);
 
-            if (p.Count > 3 && p[3] != null)
+            if (p != null && p.Count > 3 && p[3] != null)
             {
                 if (p[3].ToString() == "Si")
                     originType = LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects.CLS_Enums_Info.OriginType.Todos;

@@ -74,7 +74,7 @@ namespace BlackListsNETCore
             try
             {
                 PathCorp = Path;
-                if (GLOBAL.CONFIG != null || String.IsNullOrEmpty(GLOBAL.CONFIG.SystemConnectionString))
+                if (GLOBAL.CONFIG == null || String.IsNullOrEmpty(GLOBAL.CONFIG.SystemConnectionString))
                 {
                     GLOBAL.CONFIG = new CLS_Config99("Lorvavex");
                     GLOBAL.CONFIG.Read();
@@ -341,7 +341,7 @@ namespace BlackListsNETCore
             CLS_Enums_Info.ArticleType ArtType = CLS_Enums_Info.ArticleType.Articulo69;
             bool m_AutoSend = false;
             CLS_VerificationLNBL nwObj = new CLS_VerificationLNBL(IdProcess);
-            if (m_ParameterList.Count > 0)
+            if (m_ParameterList != null && m_ParameterList.Count > 0)
             {
                 if (m_ParameterList[0].ToString() == "0")
                 {
@@ -353,7 +353,7 @@ namespace BlackListsNETCore
                 }
             }
 
-            if (m_ParameterList.Count > 1)
+            if (m_ParameterList != null && m_ParameterList.Count > 1)
                 m_AutoSend = m_ParameterList[1].ToString() == "1";
 
             if (m_ParameterList != null && m_ParameterList.Count > 2)
