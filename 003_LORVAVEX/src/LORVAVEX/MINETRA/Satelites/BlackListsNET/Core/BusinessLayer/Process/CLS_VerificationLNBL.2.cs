@@ -792,7 +792,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 // * Declaramos las clases independientes de BLO
                 CLS_VerificationBAL Verify_BLO = new CLS_VerificationBAL();
 
-                Verify_BLO.ValidateIndividualArticulo69(Origen, RFCs, TipoVerificacion, ref Connection, IdB, this.SaveInvoice, InvoiceModule);
+                Verify_BLO.ValidateIndividualArticulo69(Origen, RFCs, TipoVerificacion, ref Connection, IdB, SaveInvoiceV, InvoiceModule);
 
 
                 // On success this returns an empty string. On failure it returns null, so callers
