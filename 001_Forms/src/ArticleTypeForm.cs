@@ -31,7 +31,7 @@ public class ArticleTypeForm : Form
     /// <summary>
     /// Article type given by the menu option.
     /// </summary>
-    public void biw(CLS_Enums_Info.ArticleType value)
+    public void SetArticleType(CLS_Enums_Info.ArticleType value)
     {
         label.Text = value.ToString();
     }

@@ -83,7 +83,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 }
                 LoadProject(ProjectSysId);
                 OptionsForm optionsForm = new OptionsForm();
-                optionsForm.bad(IsSummaryMode);
+                optionsForm.SetSummaryMode(IsSummaryMode);
                 ShowForm(optionsForm);
                 break;
             case string key when key == ResourceStrings.acb(-136591952):
@@ -167,7 +167,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 SearchForm searchForm = new SearchForm();
                 if (m_ParameterList != null && m_ParameterList.Count > 0)
                 {
-                    searchForm.aww(m_ParameterList[0].ToString());
+                    searchForm.SetSearchText(m_ParameterList[0].ToString());
                 }
                 ShowForm(searchForm);
                 break;
@@ -283,7 +283,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 }
                 LoadProject(ProjectSysId);
                 DetailsForm detailsForm = new DetailsForm();
-                detailsForm.bkj(IsSummaryMode);
+                detailsForm.SetSummaryMode(IsSummaryMode);
                 ShowForm(detailsForm);
                 break;
             case string key when key == ResourceStrings.acb(-136592345):
@@ -304,7 +304,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 }
                 LoadProject(ProjectSysId);
                 ReportForm reportForm = new ReportForm();
-                reportForm.gs(IsSummaryMode);
+                reportForm.SetSummaryMode(IsSummaryMode);
                 ShowForm(reportForm);
                 break;
             case string key when key == ResourceStrings.acb(-136592334):
@@ -437,11 +437,11 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationForm3(List<string> cParameterList)
     {
-        ArticleType cartisol = ArticleType.Articulo69;
-        InvoicesModule cartisol2 = InvoicesModule.Ninguno;
-        VerificationType cartisol3 = VerificationType.Local;
-        OriginType cartisol4 = OriginType.Todos;
-        SaveInvoiceTotals cartisol5 = SaveInvoiceTotals.NoGuardar;
+        ArticleType articleType = ArticleType.Articulo69;
+        InvoicesModule invoicesModule = InvoicesModule.Ninguno;
+        VerificationType verificationType = VerificationType.Local;
+        OriginType originType = OriginType.Todos;
+        SaveInvoiceTotals saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
         bool showMatches = false;
         if (cParameterList != null)
         {
@@ -449,12 +449,12 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             VerificationForm win = new VerificationForm();
             if (cParameterList[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol3 = VerificationType.WebService;
+                verificationType = VerificationType.WebService;
                 msg = ResourceStrings.acb(-136591805);
             }
             if (cParameterList[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol3 = VerificationType.Local;
+                verificationType = VerificationType.Local;
                 msg = ResourceStrings.acb(-136591791);
             }
             // The title is set only when parameter 1 matches, and it includes the text chosen from
@@ -464,12 +464,12 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.Articulo69;
+                    articleType = ArticleType.Articulo69;
                     win.Text = ResourceStrings.acb(-136592979) + msg;
                 }
                 if (cParameterList[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.Articulo69B;
+                    articleType = ArticleType.Articulo69B;
                     win.Text = ResourceStrings.acb(-136593010) + msg;
                 }
             }
@@ -477,15 +477,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol4 = OriginType.Todos;
+                    originType = OriginType.Todos;
                 }
                 else if (cParameterList[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol4 = OriginType.Proveedores;
+                    originType = OriginType.Proveedores;
                 }
                 else if (cParameterList[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol4 = OriginType.Clientes;
+                    originType = OriginType.Clientes;
                 }
             }
             if (cParameterList.Count > 3)
@@ -500,11 +500,11 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                 // other text, including empty, means Si.
                 if (cParameterList[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol5 = SaveInvoiceTotals.NoGuardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol5 = SaveInvoiceTotals.Guardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.Guardar;
                 }
             }
             // An unmatched module value keeps Ninguno.
@@ -512,27 +512,27 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol2 = InvoicesModule.Guardata;
+                    invoicesModule = InvoicesModule.Guardata;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol2 = InvoicesModule.AuditaNET;
+                    invoicesModule = InvoicesModule.AuditaNET;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol2 = InvoicesModule.Ambos;
+                    invoicesModule = InvoicesModule.Ambos;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol2 = InvoicesModule.Ninguno;
+                    invoicesModule = InvoicesModule.Ninguno;
                 }
             }
-            win.SetVerificationType(cartisol3);
-            win.SetArticleType(cartisol);
-            win.SetOriginType(cartisol4);
+            win.SetVerificationType(verificationType);
+            win.SetArticleType(articleType);
+            win.SetOriginType(originType);
             win.SetAutoSend(showMatches);
-            win.SetSaveInvoiceTotals(cartisol5);
-            win.SetInvoicesModule(cartisol2);
+            win.SetSaveInvoiceTotals(saveInvoiceTotals);
+            win.SetInvoicesModule(invoicesModule);
             ShowForm(win);
         }
         else
@@ -547,11 +547,11 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationForm3Individual(List<string> cParameterList)
     {
-        ArticleType cartisol = ArticleType.Articulo69;
-        InvoicesModule cartisol2 = InvoicesModule.Ninguno;
-        VerificationType cartisol3 = VerificationType.Local;
-        OriginType cartisol4 = OriginType.Todos;
-        SaveInvoiceTotals cartisol5 = SaveInvoiceTotals.NoGuardar;
+        ArticleType articleType = ArticleType.Articulo69;
+        InvoicesModule invoicesModule = InvoicesModule.Ninguno;
+        VerificationType verificationType = VerificationType.Local;
+        OriginType originType = OriginType.Todos;
+        SaveInvoiceTotals saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
         bool showMatches = false;
         if (cParameterList != null)
         {
@@ -559,24 +559,24 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             VerificationForm win = new VerificationForm();
             if (cParameterList[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol3 = VerificationType.WebService;
+                verificationType = VerificationType.WebService;
                 msg = ResourceStrings.acb(-136591805);
             }
             if (cParameterList[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol3 = VerificationType.Local;
+                verificationType = VerificationType.Local;
                 msg = ResourceStrings.acb(-136591791);
             }
             if (cParameterList.Count > 1)
             {
                 if (cParameterList[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.Articulo69;
+                    articleType = ArticleType.Articulo69;
                     win.Text = ResourceStrings.acb(-136592979) + msg;
                 }
                 if (cParameterList[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.Articulo69B;
+                    articleType = ArticleType.Articulo69B;
                     win.Text = ResourceStrings.acb(-136593010) + msg;
                 }
             }
@@ -584,15 +584,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol4 = OriginType.Todos;
+                    originType = OriginType.Todos;
                 }
                 else if (cParameterList[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol4 = OriginType.Proveedores;
+                    originType = OriginType.Proveedores;
                 }
                 else if (cParameterList[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol4 = OriginType.Clientes;
+                    originType = OriginType.Clientes;
                 }
             }
             if (cParameterList.Count > 3)
@@ -603,38 +603,38 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (cParameterList[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol5 = SaveInvoiceTotals.NoGuardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol5 = SaveInvoiceTotals.Guardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.Guardar;
                 }
             }
             if (cParameterList.Count > 6)
             {
                 if (cParameterList[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol2 = InvoicesModule.Guardata;
+                    invoicesModule = InvoicesModule.Guardata;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol2 = InvoicesModule.AuditaNET;
+                    invoicesModule = InvoicesModule.AuditaNET;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol2 = InvoicesModule.Ambos;
+                    invoicesModule = InvoicesModule.Ambos;
                 }
                 else if (cParameterList[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol2 = InvoicesModule.Ninguno;
+                    invoicesModule = InvoicesModule.Ninguno;
                 }
             }
-            win.SetVerificationType(cartisol3);
-            win.SetArticleType(cartisol);
-            win.SetOriginType(cartisol4);
+            win.SetVerificationType(verificationType);
+            win.SetArticleType(articleType);
+            win.SetOriginType(originType);
             win.SetAutoSend(showMatches);
-            win.SetSaveInvoiceTotals(cartisol5);
-            win.SetInvoicesModule(cartisol2);
+            win.SetSaveInvoiceTotals(saveInvoiceTotals);
+            win.SetInvoicesModule(invoicesModule);
             win.SetGeneralOrIndividual(GeneralOrIndividual.Individual);
             ShowForm(win);
         }
@@ -764,52 +764,52 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationMainForm(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.Articulo69;
-        VerificationType cartisol2 = VerificationType.Local;
-        OriginType cartisol3 = OriginType.Todos;
-        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.NoGuardar;
-        InvoicesModule cartisol11 = InvoicesModule.Ninguno;
+        ArticleType articleType = ArticleType.Articulo69;
+        VerificationType verificationType = VerificationType.Local;
+        OriginType originType = OriginType.Todos;
+        SaveInvoiceTotals saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
+        InvoicesModule invoicesModule = InvoicesModule.Ninguno;
         bool blanEmisiRece = false;
         if (lstParameters != null)
         {
             string strTit = string.Empty;
-            VerificationMainForm w = new VerificationMainForm();
+            VerificationMainForm form = new VerificationMainForm();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol2 = VerificationType.WebService;
+                verificationType = VerificationType.WebService;
                 strTit = ResourceStrings.acb(-136591805);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol2 = VerificationType.Local;
+                verificationType = VerificationType.Local;
                 strTit = ResourceStrings.acb(-136591791);
             }
             if (lstParameters.Count > 1)
             {
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.Articulo69;
-                    w.Text = ResourceStrings.acb(-136592979) + strTit;
+                    articleType = ArticleType.Articulo69;
+                    form.Text = ResourceStrings.acb(-136592979) + strTit;
                 }
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.Articulo69B;
-                    w.Text = ResourceStrings.acb(-136593010) + strTit;
+                    articleType = ArticleType.Articulo69B;
+                    form.Text = ResourceStrings.acb(-136593010) + strTit;
                 }
             }
             if (lstParameters.Count > 2 && lstParameters[2] != null)
             {
                 if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol3 = OriginType.Todos;
+                    originType = OriginType.Todos;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol3 = OriginType.Proveedores;
+                    originType = OriginType.Proveedores;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol3 = OriginType.Clientes;
+                    originType = OriginType.Clientes;
                 }
             }
             if (lstParameters.Count > 3)
@@ -820,39 +820,39 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol9 = SaveInvoiceTotals.NoGuardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol9 = SaveInvoiceTotals.Guardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.Guardar;
                 }
             }
             if (lstParameters.Count > 6)
             {
                 if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol11 = InvoicesModule.Guardata;
+                    invoicesModule = InvoicesModule.Guardata;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol11 = InvoicesModule.AuditaNET;
+                    invoicesModule = InvoicesModule.AuditaNET;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol11 = InvoicesModule.Ambos;
+                    invoicesModule = InvoicesModule.Ambos;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol11 = InvoicesModule.Ninguno;
+                    invoicesModule = InvoicesModule.Ninguno;
                 }
             }
-            w.SetVerificationType(cartisol2);
-            w.SetArticleType(cartisol);
-            w.SetOriginType(cartisol3);
-            w.SetAutoSend(blanEmisiRece);
-            w.SetSaveInvoice(cartisol9);
-            w.SetInvoiceModule(cartisol11);
-            ShowForm(w);
+            form.SetVerificationType(verificationType);
+            form.SetArticleType(articleType);
+            form.SetOriginType(originType);
+            form.SetAutoSend(blanEmisiRece);
+            form.SetSaveInvoice(saveInvoiceTotals);
+            form.SetInvoiceModule(invoicesModule);
+            ShowForm(form);
         }
         else
         {
@@ -868,24 +868,24 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowArticleVerificationForm(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.Articulo69;
-        OriginType cartisol2 = OriginType.Todos;
+        ArticleType articleType = ArticleType.Articulo69;
+        OriginType originType = OriginType.Todos;
         bool bl = false;
         if (lstParameters != null)
         {
             string str = string.Empty;
-            ArticleVerificationForm2 w = new ArticleVerificationForm2();
+            ArticleVerificationForm2 form = new ArticleVerificationForm2();
             if (lstParameters.Count > 0)
             {
                 if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.Articulo69;
-                    w.Text = ResourceStrings.acb(-136592979) + str;
+                    articleType = ArticleType.Articulo69;
+                    form.Text = ResourceStrings.acb(-136592979) + str;
                 }
                 if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.Articulo69B;
-                    w.Text = ResourceStrings.acb(-136593010) + str;
+                    articleType = ArticleType.Articulo69B;
+                    form.Text = ResourceStrings.acb(-136593010) + str;
                 }
             }
             if (lstParameters.Count > 1)
@@ -896,21 +896,21 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[3].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol2 = OriginType.Todos;
+                    originType = OriginType.Todos;
                 }
                 else if (lstParameters[3].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol2 = OriginType.Proveedores;
+                    originType = OriginType.Proveedores;
                 }
                 else if (lstParameters[3].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol2 = OriginType.Clientes;
+                    originType = OriginType.Clientes;
                 }
             }
-            w.SetArticleType(cartisol);
-            w.SetAutomatic(bl);
-            w.SetOriginType(cartisol2);
-            ShowForm(w);
+            form.SetArticleType(articleType);
+            form.SetAutomatic(bl);
+            form.SetOriginType(originType);
+            ShowForm(form);
         }
         else
         {
@@ -1007,7 +1007,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             ComprobantesBAL comprobanteBL = new ComprobantesBAL();
             CLS_ResultInfo cfdRet = new CLS_ResultInfo();
             cfdRet = comprobanteBL.GetResult(Convert.ToInt32(_uuid), cfdDirection);
-            frmIdTran.gy(cfdRet);
+            frmIdTran.SetResult(cfdRet);
             frmIdTran.ShowDialog();
         }
         else
@@ -1029,7 +1029,7 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             ResultForm frmIdTran = new ResultForm();
             CLS_ResultInfo cfdRet = new CLS_ResultInfo();
             cfdRet = comprobanteBL.GetResult(Convert.ToInt32(id), cfdDirection);
-            frmIdTran.gy(cfdRet);
+            frmIdTran.SetResult(cfdRet);
             frmIdTran.ShowDialog();
         }
         else
@@ -1154,22 +1154,22 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     {
         if (lstParameters != null)
         {
-            VerificationReportForm w = new VerificationReportForm();
+            VerificationReportForm form = new VerificationReportForm();
             CLS_VerificationLNBL verificationBL = new CLS_VerificationLNBL(string.Empty);
-            ArticleType cartisol = ArticleType.Articulo69;
+            ArticleType articleType = ArticleType.Articulo69;
             ConcentratedReport concentrated = ConcentratedReport.SinDetalles;
             InvoicesModule invoicesModule = InvoicesModule.Guardata;
             SendMail sendMail = SendMail.NoEnviar;
-            DeleteFile cartisol4 = DeleteFile.NoELiminar;
-            OriginType cartisol3 = OriginType.Todos;
+            DeleteFile deleteFile = DeleteFile.NoELiminar;
+            OriginType originType = OriginType.Todos;
             TotalInvoices totalInvoices = TotalInvoices.SinTotalFacturacion;
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol = ArticleType.Articulo69;
+                articleType = ArticleType.Articulo69;
             }
             else
             {
-                cartisol = ArticleType.Articulo69B;
+                articleType = ArticleType.Articulo69B;
             }
             if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
             {
@@ -1211,42 +1211,42 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             }
             if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol4 = DeleteFile.NoELiminar;
+                deleteFile = DeleteFile.NoELiminar;
             }
             else
             {
-                cartisol4 = DeleteFile.Eliminar;
+                deleteFile = DeleteFile.Eliminar;
             }
             // Unlike the other entries, an unmatched origin keeps Todos.
             if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol3 = OriginType.Todos;
+                originType = OriginType.Todos;
             }
             else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol3 = OriginType.Proveedores;
+                originType = OriginType.Proveedores;
             }
             else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
             {
-                cartisol3 = OriginType.Clientes;
+                originType = OriginType.Clientes;
             }
-            w.abp(cartisol);
-            w.abp(concentrated);
-            w.abp(invoicesModule);
-            w.abp(cartisol4);
-            w.abp(sendMail);
-            w.abp(cartisol3);
-            w.abp(totalInvoices);
+            form.SetOption(articleType);
+            form.SetOption(concentrated);
+            form.SetOption(invoicesModule);
+            form.SetOption(deleteFile);
+            form.SetOption(sendMail);
+            form.SetOption(originType);
+            form.SetOption(totalInvoices);
             // The title follows the article type, so it has only two possible texts.
-            if (cartisol == ArticleType.Articulo69)
+            if (articleType == ArticleType.Articulo69)
             {
-                w.Text = ResourceStrings.acb(-136589510);
+                form.Text = ResourceStrings.acb(-136589510);
             }
             else
             {
-                w.Text = ResourceStrings.acb(-136589463);
+                form.Text = ResourceStrings.acb(-136589463);
             }
-            ShowForm(w);
+            ShowForm(form);
         }
         else
         {
@@ -1263,18 +1263,18 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     {
         if (lstParameters != null)
         {
-            ArticleTypeForm w = new ArticleTypeForm();
+            ArticleTypeForm form = new ArticleTypeForm();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                w.biw(ArticleType.Articulo69);
-                w.Text = ResourceStrings.acb(-136589475);
+                form.SetArticleType(ArticleType.Articulo69);
+                form.Text = ResourceStrings.acb(-136589475);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                w.biw(ArticleType.Articulo69B);
-                w.Text = ResourceStrings.acb(-136589689);
+                form.SetArticleType(ArticleType.Articulo69B);
+                form.Text = ResourceStrings.acb(-136589689);
             }
-            ShowForm(w);
+            ShowForm(form);
         }
         else
         {
@@ -1400,54 +1400,54 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationMainFormTotals(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.Articulo69;
-        VerificationType cartisol2 = VerificationType.Local;
-        OriginType cartisol3 = OriginType.Todos;
-        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.NoGuardar;
-        InvoicesModule cartisol11 = InvoicesModule.Ninguno;
+        ArticleType articleType = ArticleType.Articulo69;
+        VerificationType verificationType = VerificationType.Local;
+        OriginType originType = OriginType.Todos;
+        SaveInvoiceTotals saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
+        InvoicesModule invoicesModule = InvoicesModule.Ninguno;
         bool blanEmisiRece = false;
         bool st1 = false;
         bool st2 = false;
         if (lstParameters != null)
         {
             string strTit = string.Empty;
-            VerificationMainForm w = new VerificationMainForm();
+            VerificationMainForm form = new VerificationMainForm();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol2 = VerificationType.WebService;
+                verificationType = VerificationType.WebService;
                 strTit = ResourceStrings.acb(-136591805);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol2 = VerificationType.Local;
+                verificationType = VerificationType.Local;
                 strTit = ResourceStrings.acb(-136591791);
             }
             if (lstParameters.Count > 1)
             {
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.Articulo69;
-                    w.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591051);
+                    articleType = ArticleType.Articulo69;
+                    form.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591051);
                 }
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.Articulo69B;
-                    w.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591051);
+                    articleType = ArticleType.Articulo69B;
+                    form.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591051);
                 }
             }
             if (lstParameters.Count > 2 && lstParameters[2] != null)
             {
                 if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol3 = OriginType.Todos;
+                    originType = OriginType.Todos;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol3 = OriginType.Proveedores;
+                    originType = OriginType.Proveedores;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol3 = OriginType.Clientes;
+                    originType = OriginType.Clientes;
                 }
             }
             if (lstParameters.Count > 3)
@@ -1458,30 +1458,30 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol9 = SaveInvoiceTotals.NoGuardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol9 = SaveInvoiceTotals.Guardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.Guardar;
                 }
             }
             if (lstParameters.Count > 6)
             {
                 if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol11 = InvoicesModule.Guardata;
+                    invoicesModule = InvoicesModule.Guardata;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol11 = InvoicesModule.AuditaNET;
+                    invoicesModule = InvoicesModule.AuditaNET;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol11 = InvoicesModule.Ambos;
+                    invoicesModule = InvoicesModule.Ambos;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol11 = InvoicesModule.Ninguno;
+                    invoicesModule = InvoicesModule.Ninguno;
                 }
             }
             if (lstParameters.Count > 7)
@@ -1506,16 +1506,16 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                     st2 = false;
                 }
             }
-            w.SetVerificationType(cartisol2);
-            w.SetArticleType(cartisol);
-            w.SetOriginType(cartisol3);
-            w.SetAutoSend(blanEmisiRece);
-            w.SetSaveInvoice(cartisol9);
-            w.SetInvoiceModule(cartisol11);
-            w.SetOriginVerification(OriginVerification.Todos);
-            w.SetIsTotal(st1);
-            w.SetIsTotalAv(st2);
-            ShowForm(w);
+            form.SetVerificationType(verificationType);
+            form.SetArticleType(articleType);
+            form.SetOriginType(originType);
+            form.SetAutoSend(blanEmisiRece);
+            form.SetSaveInvoice(saveInvoiceTotals);
+            form.SetInvoiceModule(invoicesModule);
+            form.SetOriginVerification(OriginVerification.Todos);
+            form.SetIsTotal(st1);
+            form.SetIsTotalAv(st2);
+            ShowForm(form);
         }
         else
         {
@@ -1530,53 +1530,53 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationForm(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.Articulo69;
-        VerificationType cartisol2 = VerificationType.Local;
-        OriginType cartisol3 = OriginType.Todos;
-        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.NoGuardar;
-        InvoicesModule cartisol11 = InvoicesModule.Ninguno;
+        ArticleType articleType = ArticleType.Articulo69;
+        VerificationType verificationType = VerificationType.Local;
+        OriginType originType = OriginType.Todos;
+        SaveInvoiceTotals saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
+        InvoicesModule invoicesModule = InvoicesModule.Ninguno;
         bool blanEmisiRece = false;
         bool alm = false;
         if (lstParameters != null)
         {
             string strTit = string.Empty;
-            VerificationForm w = new VerificationForm();
+            VerificationForm form = new VerificationForm();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol2 = VerificationType.WebService;
+                verificationType = VerificationType.WebService;
                 strTit = ResourceStrings.acb(-136591805);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol2 = VerificationType.Local;
+                verificationType = VerificationType.Local;
                 strTit = ResourceStrings.acb(-136591791);
             }
             if (lstParameters.Count > 1)
             {
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.Articulo69;
-                    w.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591051);
+                    articleType = ArticleType.Articulo69;
+                    form.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591051);
                 }
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.Articulo69B;
-                    w.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591051);
+                    articleType = ArticleType.Articulo69B;
+                    form.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591051);
                 }
             }
             if (lstParameters.Count > 2 && lstParameters[2] != null)
             {
                 if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol3 = OriginType.Todos;
+                    originType = OriginType.Todos;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol3 = OriginType.Proveedores;
+                    originType = OriginType.Proveedores;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol3 = OriginType.Clientes;
+                    originType = OriginType.Clientes;
                 }
             }
             if (lstParameters.Count > 3)
@@ -1587,30 +1587,30 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol9 = SaveInvoiceTotals.NoGuardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol9 = SaveInvoiceTotals.Guardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.Guardar;
                 }
             }
             if (lstParameters.Count > 6)
             {
                 if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol11 = InvoicesModule.Guardata;
+                    invoicesModule = InvoicesModule.Guardata;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol11 = InvoicesModule.AuditaNET;
+                    invoicesModule = InvoicesModule.AuditaNET;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol11 = InvoicesModule.Ambos;
+                    invoicesModule = InvoicesModule.Ambos;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol11 = InvoicesModule.Ninguno;
+                    invoicesModule = InvoicesModule.Ninguno;
                 }
             }
             if (lstParameters.Count > 7)
@@ -1624,15 +1624,15 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
                     alm = true;
                 }
             }
-            w.SetVerificationType(cartisol2);
-            w.SetArticleType(cartisol);
-            w.SetOriginType(cartisol3);
-            w.SetAutoSend(blanEmisiRece);
-            w.SetSaveInvoiceTotals(cartisol9);
-            w.SetInvoicesModule(cartisol11);
-            w.SetOriginVerification(OriginVerification.Todos);
-            w.SetTotalAv(alm);
-            ShowForm(w);
+            form.SetVerificationType(verificationType);
+            form.SetArticleType(articleType);
+            form.SetOriginType(originType);
+            form.SetAutoSend(blanEmisiRece);
+            form.SetSaveInvoiceTotals(saveInvoiceTotals);
+            form.SetInvoicesModule(invoicesModule);
+            form.SetOriginVerification(OriginVerification.Todos);
+            form.SetTotalAv(alm);
+            ShowForm(form);
         }
         else
         {
@@ -1646,52 +1646,52 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     /// </summary>
     private void ShowVerificationForm2(List<string> lstParameters)
     {
-        ArticleType cartisol = ArticleType.Articulo69;
-        VerificationType cartisol2 = VerificationType.Local;
-        OriginType cartisol3 = OriginType.Todos;
-        SaveInvoiceTotals cartisol9 = SaveInvoiceTotals.NoGuardar;
-        InvoicesModule cartisol11 = InvoicesModule.Ninguno;
+        ArticleType articleType = ArticleType.Articulo69;
+        VerificationType verificationType = VerificationType.Local;
+        OriginType originType = OriginType.Todos;
+        SaveInvoiceTotals saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
+        InvoicesModule invoicesModule = InvoicesModule.Ninguno;
         bool blanEmisiRece = false;
         if (lstParameters != null)
         {
             string strTit = string.Empty;
-            VerificationForm2 w = new VerificationForm2();
+            VerificationForm2 form = new VerificationForm2();
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol2 = VerificationType.WebService;
+                verificationType = VerificationType.WebService;
                 strTit = ResourceStrings.acb(-136591805);
             }
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol2 = VerificationType.Local;
+                verificationType = VerificationType.Local;
                 strTit = ResourceStrings.acb(-136591791);
             }
             if (lstParameters.Count > 1)
             {
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol = ArticleType.Articulo69;
-                    w.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591099);
+                    articleType = ArticleType.Articulo69;
+                    form.Text = ResourceStrings.acb(-136592979) + strTit + ResourceStrings.acb(-136591099);
                 }
                 if (lstParameters[1].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol = ArticleType.Articulo69B;
-                    w.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591099);
+                    articleType = ArticleType.Articulo69B;
+                    form.Text = ResourceStrings.acb(-136593010) + strTit + ResourceStrings.acb(-136591099);
                 }
             }
             if (lstParameters.Count > 2 && lstParameters[2] != null)
             {
                 if (lstParameters[2].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol3 = OriginType.Todos;
+                    originType = OriginType.Todos;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol3 = OriginType.Proveedores;
+                    originType = OriginType.Proveedores;
                 }
                 else if (lstParameters[2].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol3 = OriginType.Clientes;
+                    originType = OriginType.Clientes;
                 }
             }
             if (lstParameters.Count > 3)
@@ -1702,40 +1702,40 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             {
                 if (lstParameters[5].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol9 = SaveInvoiceTotals.NoGuardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.NoGuardar;
                 }
                 else
                 {
-                    cartisol9 = SaveInvoiceTotals.Guardar;
+                    saveInvoiceTotals = SaveInvoiceTotals.Guardar;
                 }
             }
             if (lstParameters.Count > 6)
             {
                 if (lstParameters[6].ToString() == ResourceStrings.acb(-136591443))
                 {
-                    cartisol11 = InvoicesModule.Guardata;
+                    invoicesModule = InvoicesModule.Guardata;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136591451))
                 {
-                    cartisol11 = InvoicesModule.AuditaNET;
+                    invoicesModule = InvoicesModule.AuditaNET;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592919))
                 {
-                    cartisol11 = InvoicesModule.Ambos;
+                    invoicesModule = InvoicesModule.Ambos;
                 }
                 else if (lstParameters[6].ToString() == ResourceStrings.acb(-136592927))
                 {
-                    cartisol11 = InvoicesModule.Ninguno;
+                    invoicesModule = InvoicesModule.Ninguno;
                 }
             }
-            w.SetVerificationType(cartisol2);
-            w.SetArticleType(cartisol);
-            w.SetOriginType(cartisol3);
-            w.SetAutoSend(blanEmisiRece);
-            w.SetSaveInvoiceTotals(cartisol9);
-            w.SetInvoicesModule(cartisol11);
-            w.SetOriginVerification(OriginVerification.Todos);
-            ShowForm(w);
+            form.SetVerificationType(verificationType);
+            form.SetArticleType(articleType);
+            form.SetOriginType(originType);
+            form.SetAutoSend(blanEmisiRece);
+            form.SetSaveInvoiceTotals(saveInvoiceTotals);
+            form.SetInvoicesModule(invoicesModule);
+            form.SetOriginVerification(OriginVerification.Todos);
+            ShowForm(form);
         }
         else
         {
@@ -1752,20 +1752,20 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
     {
         if (lstParameters != null)
         {
-            VerificationMainForm2 w = new VerificationMainForm2();
+            VerificationMainForm2 form = new VerificationMainForm2();
             CLS_VerificationLNBL verificationBL = new CLS_VerificationLNBL(string.Empty);
-            ArticleType cartisol = ArticleType.Articulo69;
+            ArticleType articleType = ArticleType.Articulo69;
             InvoicesModule invoicesModule = InvoicesModule.Guardata;
             SendMail sendMail = SendMail.NoEnviar;
-            DeleteFile cartisol4 = DeleteFile.NoELiminar;
-            OriginType cartisol3 = OriginType.Todos;
+            DeleteFile deleteFile = DeleteFile.NoELiminar;
+            OriginType originType = OriginType.Todos;
             if (lstParameters[0].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol = ArticleType.Articulo69;
+                articleType = ArticleType.Articulo69;
             }
             else
             {
-                cartisol = ArticleType.Articulo69B;
+                articleType = ArticleType.Articulo69B;
             }
             if (lstParameters[1].ToString() == ResourceStrings.acb(-136591443))
             {
@@ -1789,38 +1789,38 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             }
             if (lstParameters[3].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol4 = DeleteFile.NoELiminar;
+                deleteFile = DeleteFile.NoELiminar;
             }
             else
             {
-                cartisol4 = DeleteFile.Eliminar;
+                deleteFile = DeleteFile.Eliminar;
             }
             if (lstParameters[4].ToString() == ResourceStrings.acb(-136591443))
             {
-                cartisol3 = OriginType.Todos;
+                originType = OriginType.Todos;
             }
             else if (lstParameters[4].ToString() == ResourceStrings.acb(-136591451))
             {
-                cartisol3 = OriginType.Proveedores;
+                originType = OriginType.Proveedores;
             }
             else if (lstParameters[4].ToString() == ResourceStrings.acb(-136592919))
             {
-                cartisol3 = OriginType.Clientes;
+                originType = OriginType.Clientes;
             }
-            w.SetArticleType(cartisol);
-            w.SetInvoiceModuleKind(invoicesModule);
-            w.SetDeleteFileOption(cartisol4);
-            w.SetSendMailOption(sendMail);
-            w.SetOriginKind(cartisol3);
-            if (cartisol == ArticleType.Articulo69)
+            form.SetArticleType(articleType);
+            form.SetInvoiceModuleKind(invoicesModule);
+            form.SetDeleteFileOption(deleteFile);
+            form.SetSendMailOption(sendMail);
+            form.SetOriginKind(originType);
+            if (articleType == ArticleType.Articulo69)
             {
-                w.Text = ResourceStrings.acb(-136589510);
+                form.Text = ResourceStrings.acb(-136589510);
             }
             else
             {
-                w.Text = ResourceStrings.acb(-136589463);
+                form.Text = ResourceStrings.acb(-136589463);
             }
-            ShowForm(w);
+            ShowForm(form);
         }
         else
         {

@@ -30,7 +30,7 @@ public class OptionsForm : Form
     /// <summary>
     /// Summary mode given by the menu option.
     /// </summary>
-    public void bad(bool value)
+    public void SetSummaryMode(bool value)
     {
         label.Text = value.ToString();
     }

@@ -30,7 +30,7 @@ public class ReportForm : Form
     /// <summary>
     /// Summary mode given by the menu option.
     /// </summary>
-    public void gs(bool value)
+    public void SetSummaryMode(bool value)
     {
         label.Text = value.ToString();
     }

@@ -31,7 +31,7 @@ public class ResultForm : Form
     /// <summary>
     /// The invoice to show.
     /// </summary>
-    public void gy(CLS_ResultInfo result)
+    public void SetResult(CLS_ResultInfo result)
     {
         propertyGrid.SelectedObject = result;
     }

@@ -30,7 +30,7 @@ public class SearchForm : Form
     /// <summary>
     /// Text to search given by the menu option.
     /// </summary>
-    public void aww(string value)
+    public void SetSearchText(string value)
     {
         label.Text = value.ToString();
     }

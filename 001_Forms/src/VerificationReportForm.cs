@@ -43,13 +43,13 @@ public class VerificationReportForm : Form
 
     #region Methods
 
-    public void abp(CLS_Enums_Info.ArticleType value) { articleType = value; }
-    public void abp(CLS_Enums_Info.ConcentratedReport value) { concentrated = value; }
-    public void abp(CLS_Enums_Info.InvoicesModule value) { invoicesModule = value; }
-    public void abp(CLS_Enums_Info.DeleteFile value) { deleteFile = value; }
-    public void abp(CLS_Enums_Info.SendMail value) { sendMail = value; }
-    public void abp(CLS_Enums_Info.OriginType value) { originType = value; }
-    public void abp(CLS_Enums_Info.TotalInvoices value) { totalInvoices = value; }
+    public void SetOption(CLS_Enums_Info.ArticleType value) { articleType = value; }
+    public void SetOption(CLS_Enums_Info.ConcentratedReport value) { concentrated = value; }
+    public void SetOption(CLS_Enums_Info.InvoicesModule value) { invoicesModule = value; }
+    public void SetOption(CLS_Enums_Info.DeleteFile value) { deleteFile = value; }
+    public void SetOption(CLS_Enums_Info.SendMail value) { sendMail = value; }
+    public void SetOption(CLS_Enums_Info.OriginType value) { originType = value; }
+    public void SetOption(CLS_Enums_Info.TotalInvoices value) { totalInvoices = value; }
 
     /// <summary>
     /// Runs the report for every division, on this thread, and shows the result text.
