@@ -10,9 +10,9 @@ public sealed partial class VerificationForm
         /// Row actions of UpdateRowsStatus for the verified, pending-payment and pending-SAT tables: each
         /// sets the row's investigation mark.
         /// </summary>
-        public void aiy(DataRow row) { SetMark(row); }
-        public void aiz(DataRow row) { SetMark(row); }
-        public void aja(DataRow row) { SetMark(row); }
+        public void MarkVerified(DataRow row) { SetMark(row); }
+        public void MarkPendingPayment(DataRow row) { SetMark(row); }
+        public void MarkPendingSat(DataRow row) { SetMark(row); }
 
         private static void SetMark(DataRow row)
         {

@@ -10,10 +10,10 @@ public sealed partial class VerificationForm
         /// Row actions of UpdateRowsStatus for the verified, pending-payment, pending-SAT and not-found
         /// tables: each writes the status text into the row's investigation status column.
         /// </summary>
-        public void ajg(DataRow row) { SetStatus(row); }
-        public void ajh(DataRow row) { SetStatus(row); }
-        public void aji(DataRow row) { SetStatus(row); }
-        public void ajj(DataRow row) { SetStatus(row); }
+        public void SetVerifiedStatus(DataRow row) { SetStatus(row); }
+        public void SetPendingPaymentStatus(DataRow row) { SetStatus(row); }
+        public void SetPendingSatStatus(DataRow row) { SetStatus(row); }
+        public void SetNotFoundStatus(DataRow row) { SetStatus(row); }
 
         private void SetStatus(DataRow row)
         {

@@ -673,33 +673,33 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
                         // selected rows. The state handlers live for this call, while the
                         // DelegateCache handlers are static and shared by every call and form
                         // instance.
-                        dtVerificados.Select(filter).ToList().ForEach(state.ArticleRowHandler ?? (state.ArticleRowHandler = state.ajg));
+                        dtVerificados.Select(filter).ToList().ForEach(state.VerifiedRowHandler ?? (state.VerifiedRowHandler = state.SetVerifiedStatus));
                     }
                     if (verifiedHasSecond)
                     {
                         // ToList supplies List.ForEach; DataTable.Select already returns its
                         // matches as an array.
-                        dtVerificados.Select(filter).ToList().ForEach(DelegateCache.VerifiedRowAction ?? (DelegateCache.VerifiedRowAction = DelegateCache.SharedInstance.aiy));
+                        dtVerificados.Select(filter).ToList().ForEach(DelegateCache.VerifiedRowAction ?? (DelegateCache.VerifiedRowAction = DelegateCache.SharedInstance.MarkVerified));
                     }
                     if (pendingHasFirst)
                     {
-                        dtPendientesCuenta.Select(filter).ToList().ForEach(state.OriginRowHandler ?? (state.OriginRowHandler = state.ajh));
+                        dtPendientesCuenta.Select(filter).ToList().ForEach(state.PendingPaymentRowHandler ?? (state.PendingPaymentRowHandler = state.SetPendingPaymentStatus));
                     }
                     if (pendingHasSecond)
                     {
-                        dtPendientesCuenta.Select(filter).ToList().ForEach(DelegateCache.PendingRowAction ?? (DelegateCache.PendingRowAction = DelegateCache.SharedInstance.aiz));
+                        dtPendientesCuenta.Select(filter).ToList().ForEach(DelegateCache.PendingPaymentRowAction ?? (DelegateCache.PendingPaymentRowAction = DelegateCache.SharedInstance.MarkPendingPayment));
                     }
                     if (satHasFirst)
                     {
-                        dtPendientesSat.Select(filter).ToList().ForEach(state.VerificationRowHandler ?? (state.VerificationRowHandler = state.aji));
+                        dtPendientesSat.Select(filter).ToList().ForEach(state.PendingSatRowHandler ?? (state.PendingSatRowHandler = state.SetPendingSatStatus));
                     }
                     if (satHasSecond)
                     {
-                        dtPendientesSat.Select(filter).ToList().ForEach(DelegateCache.CompletedRowAction ?? (DelegateCache.CompletedRowAction = DelegateCache.SharedInstance.aja));
+                        dtPendientesSat.Select(filter).ToList().ForEach(DelegateCache.PendingSatRowAction ?? (DelegateCache.PendingSatRowAction = DelegateCache.SharedInstance.MarkPendingSat));
                     }
                     if (notFoundHasFirst)
                     {
-                        dtNoEncontrados.Select(filter).ToList().ForEach(state.InvoiceRowHandler ?? (state.InvoiceRowHandler = state.ajj));
+                        dtNoEncontrados.Select(filter).ToList().ForEach(state.NotFoundRowHandler ?? (state.NotFoundRowHandler = state.SetNotFoundStatus));
                     }
                 }
 
@@ -2928,8 +2928,8 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
         /// form instance.
         /// </summary>
         public static Action<DataRow> VerifiedRowAction;
-        public static Action<DataRow> PendingRowAction;
-        public static Action<DataRow> CompletedRowAction;
+        public static Action<DataRow> PendingPaymentRowAction;
+        public static Action<DataRow> PendingSatRowAction;
         public static readonly DelegateCache SharedInstance = new DelegateCache();
     }
 
@@ -2940,9 +2940,9 @@ public sealed partial class VerificationForm : LORVAVEX.MINETRA.WinForms.eBookGe
         /// UpdateRowsStatus call.
         /// </summary>
         public string FilterText;
-        public Action<DataRow> ArticleRowHandler;
-        public Action<DataRow> OriginRowHandler;
-        public Action<DataRow> VerificationRowHandler;
-        public Action<DataRow> InvoiceRowHandler;
+        public Action<DataRow> VerifiedRowHandler;
+        public Action<DataRow> PendingPaymentRowHandler;
+        public Action<DataRow> PendingSatRowHandler;
+        public Action<DataRow> NotFoundRowHandler;
     }
 }

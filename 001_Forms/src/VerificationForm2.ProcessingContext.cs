@@ -10,10 +10,10 @@ public sealed partial class VerificationForm2
         /// Row actions of MarkRowsByRfc for the Article 69-B, preliminary, definitive and general tables:
         /// each writes the text of the call into the row's investigation status column.
         /// </summary>
-        public void aum(DataRow row) { SetStatus(row); }
-        public void aun(DataRow row) { SetStatus(row); }
-        public void auo(DataRow row) { SetStatus(row); }
-        public void aup(DataRow row) { SetStatus(row); }
+        public void SetArticle69Status(DataRow row) { SetStatus(row); }
+        public void SetArticleStatus(DataRow row) { SetStatus(row); }
+        public void SetArticleCompletedStatus(DataRow row) { SetStatus(row); }
+        public void SetArticleGeneralStatus(DataRow row) { SetStatus(row); }
 
         private void SetStatus(DataRow row)
         {

@@ -10,9 +10,9 @@ public sealed partial class VerificationForm2
         /// Row actions of MarkRowsByRfc for the Article 69-B, preliminary and definitive tables: each sets
         /// the row's investigation mark.
         /// </summary>
-        public void aue(DataRow row) { SetMark(row); }
-        public void auf(DataRow row) { SetMark(row); }
-        public void aug(DataRow row) { SetMark(row); }
+        public void MarkArticle69(DataRow row) { SetMark(row); }
+        public void MarkArticle(DataRow row) { SetMark(row); }
+        public void MarkArticleCompleted(DataRow row) { SetMark(row); }
 
         private static void SetMark(DataRow row)
         {

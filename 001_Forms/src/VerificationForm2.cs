@@ -399,31 +399,31 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
 
                     if (article69HasFirst)
                     {
-                        dtArticle69.Select(filter).ToList().ForEach(context.invoiceAction ?? (context.invoiceAction = context.aum));
+                        dtArticle69.Select(filter).ToList().ForEach(context.article69Action ?? (context.article69Action = context.SetArticle69Status));
                     }
                     if (article69HasSecond)
                     {
-                        dtArticle69.Select(filter).ToList().ForEach(RowActionCache.cachedMarkAction ?? (RowActionCache.cachedMarkAction = RowActionCache.Instance.aue));
+                        dtArticle69.Select(filter).ToList().ForEach(RowActionCache.article69MarkAction ?? (RowActionCache.article69MarkAction = RowActionCache.Instance.MarkArticle69));
                     }
                     if (preliminaryHasFirst)
                     {
-                        dtArticle.Select(filter).ToList().ForEach(context.firstAction ?? (context.firstAction = context.aun));
+                        dtArticle.Select(filter).ToList().ForEach(context.articleAction ?? (context.articleAction = context.SetArticleStatus));
                     }
                     if (preliminaryHasSecond)
                     {
-                        dtArticle.Select(filter).ToList().ForEach(RowActionCache.cachedUnmarkAction ?? (RowActionCache.cachedUnmarkAction = RowActionCache.Instance.auf));
+                        dtArticle.Select(filter).ToList().ForEach(RowActionCache.articleMarkAction ?? (RowActionCache.articleMarkAction = RowActionCache.Instance.MarkArticle));
                     }
                     if (definitiveHasFirst)
                     {
-                        dtArticleCompleted.Select(filter).ToList().ForEach(context.secondAction ?? (context.secondAction = context.auo));
+                        dtArticleCompleted.Select(filter).ToList().ForEach(context.articleCompletedAction ?? (context.articleCompletedAction = context.SetArticleCompletedStatus));
                     }
                     if (definitiveHasSecond)
                     {
-                        dtArticleCompleted.Select(filter).ToList().ForEach(RowActionCache.cachedResetAction ?? (RowActionCache.cachedResetAction = RowActionCache.Instance.aug));
+                        dtArticleCompleted.Select(filter).ToList().ForEach(RowActionCache.articleCompletedMarkAction ?? (RowActionCache.articleCompletedMarkAction = RowActionCache.Instance.MarkArticleCompleted));
                     }
                     if (generalHasFirst)
                     {
-                        dtArticleGeneral.Select(filter).ToList().ForEach(context.summaryAction ?? (context.summaryAction = context.aup));
+                        dtArticleGeneral.Select(filter).ToList().ForEach(context.articleGeneralAction ?? (context.articleGeneralAction = context.SetArticleGeneralStatus));
                     }
                 }
                 // All four grids are refreshed because one RFC can change rows in every table, not
@@ -1415,9 +1415,9 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
         /// These delegates are shared by every call and every instance of the form. Each is created
         /// on first use and reused afterwards.
         /// </summary>
-        public static Action<DataRow> cachedMarkAction;
-        public static Action<DataRow> cachedUnmarkAction;
-        public static Action<DataRow> cachedResetAction;
+        public static Action<DataRow> article69MarkAction;
+        public static Action<DataRow> articleMarkAction;
+        public static Action<DataRow> articleCompletedMarkAction;
         public static readonly RowActionCache Instance = new RowActionCache();
     }
 
@@ -1428,9 +1428,9 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
         /// can read rfcList.
         /// </summary>
         public string rfcList;
-        public Action<DataRow> invoiceAction;
-        public Action<DataRow> firstAction;
-        public Action<DataRow> secondAction;
-        public Action<DataRow> summaryAction;
+        public Action<DataRow> article69Action;
+        public Action<DataRow> articleAction;
+        public Action<DataRow> articleCompletedAction;
+        public Action<DataRow> articleGeneralAction;
     }
 }
