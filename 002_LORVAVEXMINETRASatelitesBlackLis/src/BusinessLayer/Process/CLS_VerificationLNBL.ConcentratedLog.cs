@@ -145,7 +145,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
 
                         // tw is called after the row is added to dtConcentrado and before DT
                         // points at that table.
-                        this.tw(Empresas, connectionStringHere, Pstrs_NombreEmpresaLorvavex, connectionStringHere);
+                        this.AddCompanyGroupRows(Empresas, connectionStringHere, Pstrs_NombreEmpresaLorvavex, connectionStringHere);
 
 
 
@@ -325,7 +325,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         dr2[CLS_Data.NameObjects.Total] = connectionStringHere;
 
                         this.dtConcentrado.Rows.Add(dr2);
-                        this.tw(Empresas, Pstrs_NombreEmpresa, Pstrs_NombreEmpresa2, Pstrs_NombreEmpresa);
+                        this.AddCompanyGroupRows(Empresas, Pstrs_NombreEmpresa, Pstrs_NombreEmpresa2, Pstrs_NombreEmpresa);
                         DT = this.dtConcentrado;
                     }
                 }

@@ -584,7 +584,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         dr["RazonSocialOrigen"] = CompaniaoTemp;
                         dr["RFC"] = RazonSocialTemp;
                         dtConcentrado.Rows.Add(dr);
-                        this.tw(dtResult, CompaniaoTemp, claveTemp, CompaniaoTemp);
+                        this.AddCompanyGroupRows(dtResult, CompaniaoTemp, claveTemp, CompaniaoTemp);
 
                         DT = dtConcentrado;
                     }
@@ -684,7 +684,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         // the consolidated report.
                         if ((DT_Result == null || DT_Result.Rows.Count == 0) && this.DT_Result_Concentrado != null && this.DT_Result_Concentrado.Columns.Count > 0)
                         {
-                            this.tw(Rsocial, Rows["CompañiaOrigen"].ToString(), Rows["RazonSocialOrigen"].ToString());
+                            this.AddEmptyCompanyRow(Rsocial, Rows["CompañiaOrigen"].ToString(), Rows["RazonSocialOrigen"].ToString());
                         }
 
                         if (DT_Result != null)
@@ -753,7 +753,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         }
 
         // 2022.reemplazo rutina empresa
-        private void tw(DataTable EmpresasGrupo, string padre, string empresa, string claveori)
+        private void AddCompanyGroupRows(DataTable EmpresasGrupo, string padre, string empresa, string claveori)
         {
             DataRow dr;
             string padreto = string.Empty;
@@ -794,7 +794,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                     // lists directly below its parent.
                     if (moc.Length != 0)
                     {
-                        this.tw(EmpresasGrupo, padreto, filtros["CLAVE"].ToString(), claveori + "_" + padreto);
+                        this.AddCompanyGroupRows(EmpresasGrupo, padreto, filtros["CLAVE"].ToString(), claveori + "_" + padreto);
                     }
                 }
             }
@@ -805,7 +805,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         }
 
         // Rutina Concentrado rutina Empresas padre || Obtener una fila del proyecto
-        private void tw(string e, string empresapadre, string empresaconfig)
+        private void AddEmptyCompanyRow(string e, string empresapadre, string empresaconfig)
         {
             // The row needs the columns cloned from the first result, so this must run only after
             // DT_Result_Concentrado has a schema. Every column set here must accept an empty

@@ -32,7 +32,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         private CLS_LorvavexProcess_Info lorvavexProcess;
 
         /// <summary>
-        /// Written only through the OnCallback accessors and invoked only from sr.
+        /// Written only through the OnCallback accessors and invoked only from RaiseCallback.
         /// </summary>
         private Callback callbackHandler;
 
@@ -236,7 +236,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         /// <summary>
         /// Hands one progress report to the subscribers of OnCallback.
         /// </summary>
-        private void sr(object sender, CLS_BackgroundResponseInfo e)
+        private void RaiseCallback(object sender, CLS_BackgroundResponseInfo e)
         {
             Callback handler = callbackHandler;
             if (handler != null)

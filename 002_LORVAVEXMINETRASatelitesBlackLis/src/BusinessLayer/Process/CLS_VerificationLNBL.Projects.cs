@@ -185,7 +185,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
         private void Sr_ProgressCallback(object sender, LORVAVEX.PROCNASA.BackgroundTask.CLS_BackgroundResponse e)
         {
 
-            // Steps tagged "INFO-0" are dropped. Every other step reaches sr only when
+            // Steps tagged "INFO-0" are dropped. Every other step reaches RaiseCallback only when
             // LorvavexProcess exists and FORM is true.
             switch (e.Response.StepCustom)
             {
@@ -195,7 +195,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 default:
 
                     if (LorvavexProcess != null && LorvavexProcess.FORM == true)
-                        sr(this, e.Response);
+                        RaiseCallback(this, e.Response);
 
                     break;
             }
