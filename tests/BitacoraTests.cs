@@ -91,7 +91,7 @@ namespace BlackListsNET.Tests
         }
 
         /// <summary>
-        /// J3's log entry, through the download job's own OpenBitacora and CloseBitacora: opened
+        /// The download job's log entry, through the job's own OpenBitacora and CloseBitacora: opened
         /// with the placeholder end date, closed (here on the job's error path) with its outcome.
         /// </summary>
         [Fact]

@@ -14,7 +14,7 @@ using Xunit;
 namespace BlackListsNET.Tests
 {
     /// <summary>
-    /// J1, the host installer's call, against the SQL Server stand-in started by .ci/run, with the
+    /// The host installer's call, against the SQL Server stand-in started by .ci/run, with the
     /// host set up as the example does (schema mode, then JobMode.SetupHost). GLOBAL.CONFIG and
     /// SqlHelper.CHKConnections are static: these tests run in the GLOBAL.CONFIG collection.
     /// </summary>

@@ -82,7 +82,7 @@ namespace BlackListsNET.Tests
         }
 
         /// <summary>
-        /// J6: a general article-69 verification against the local tables stores its log record,
+        /// A general article-69 verification against the local tables stores its log record,
         /// then stops at its first step because the module's general settings are missing, and
         /// says so to the job server with the record's id.
         /// </summary>
@@ -122,7 +122,7 @@ namespace BlackListsNET.Tests
         }
 
         /// <summary>
-        /// J10: the counterparts of the company's invoices (gMaestraSat; the company is the
+        /// The counterparts of the company's invoices (gMaestraSat; the company is the
         /// schema's AAA010101AAA) join the lists: issuers of received invoices the suppliers,
         /// receivers of issued invoices the clients, both the individual list (Otros), each RFC
         /// once, whatever its case, and nothing twice on a second run.
@@ -145,7 +145,7 @@ namespace BlackListsNET.Tests
         }
 
         /// <summary>
-        /// The J9 runs below meet a database that refuses their login, so they stop by error.
+        /// The new-RFC runs below meet a database that refuses their login, so they stop by error.
         /// </summary>
         private static void RefuseLogins()
         {
@@ -153,7 +153,7 @@ namespace BlackListsNET.Tests
         }
 
         /// <summary>
-        /// J9 from the job server: a run that stops reports it as a failed response with its cause
+        /// The new-RFC check from the job server: a run that stops reports it as a failed response with its cause
         /// and its log id.
         /// </summary>
         [Fact]
@@ -173,7 +173,7 @@ namespace BlackListsNET.Tests
         }
 
         /// <summary>
-        /// J9 from a form (FORM): the run is on its own thread, and its stop reaches the form
+        /// The new-RFC check from a form (FORM): the run is on its own thread, and its stop reaches the form
         /// through OnCallback (closing step, error step, then the log id).
         /// </summary>
         [Fact]

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 
 /// <summary>
-/// Stand-in for the host's article type screen, which is not part of this code (jobs.md J20): a window that
+/// Stand-in for the host's article type screen, which is not part of this code: a window that
 /// shows what the menu option handed it.
 /// </summary>
 public class ArticleTypeForm : Form

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 
 /// <summary>
-/// Stand-in for the host's details screen, which is not part of this code (jobs.md J20): a window that
+/// Stand-in for the host's details screen, which is not part of this code: a window that
 /// shows what the menu option handed it.
 /// </summary>
 public class DetailsForm : Form

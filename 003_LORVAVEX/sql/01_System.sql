@@ -1,4 +1,4 @@
--- System tables of the host that the satellite's start path reads (issue 5):
+-- System tables of the host that the satellite's start path reads:
 --   Usuarios: the users that sign in (CLS_USUARIO: ExistUsuario_, GetUsuaurioByLogin_, GetAllUsuarioDbMinetra).
 --             Password holds the upper-case hex SHA-256 of the password text.
 --   GroupRelations: the business positions of each group of users (CLS_GROUP.GetAllRelations).

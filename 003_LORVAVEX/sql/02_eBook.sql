@@ -1,4 +1,4 @@
--- Tables of the host's eBook framework that the CoreFoundation classes read and write (issue 6).
+-- Tables of the host's eBook framework that the CoreFoundation classes read and write.
 -- System (eBook) database, GLOBAL.CONFIG.SystemConnectionString:
 --   Book: the book catalogue (CLS_MAESTRA, CLS_Book, Functions.InsertinBook/UpdateinBook; the
 --         install's CLS_BookStructureDAL adds the module's books). FolioActual is the last folio
