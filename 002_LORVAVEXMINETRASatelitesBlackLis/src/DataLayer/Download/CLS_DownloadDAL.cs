@@ -342,7 +342,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Download
                 Connection = string.Empty;
                 // A positive IdProject switches every command in this import to that project's
                 // connection. Otherwise the instance connection string is used.
-                if (Info.IdProject > (Int32)0)
+                if (Info.IdProject > 0)
                 {
 
                     LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones _Functions = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones();
@@ -500,7 +500,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Download
                 CLS_ConfiguracionLNBAL _Config = new CLS_ConfiguracionLNBAL();
                 CLS_ConfiguracionLNInfo Info = _Config.GetGeneralConfigInfo();
                 string Connection = string.Empty;
-                if (Info.IdProject > (Int32)0)
+                if (Info.IdProject > 0)
                 {
 
                     LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones _Functions = new LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones.Funciones();
