@@ -7,7 +7,7 @@ namespace BlackListsNET.Example
 {
     /// <summary>
     /// "The host's database exists": schema [PATH [SQLDIR]]
-    /// Runs SQLDIR/NN_*.sql (default 003_LORVAVEX/sql) in name order against the system database of
+    /// Runs SQLDIR/NN_*.sql (default sql) in name order against the system database of
     /// the settings in PATH (default example), each file's batches split on lines holding only GO.
     /// </summary>
     internal static class SchemaMode
@@ -15,7 +15,7 @@ namespace BlackListsNET.Example
         public static int Run(string[] args)
         {
             string path = args.Length > 0 ? args[0] : "example";
-            string sqlDir = args.Length > 1 ? args[1] : Path.Combine("003_LORVAVEX", "sql");
+            string sqlDir = args.Length > 1 ? args[1] : "sql";
 
             JobMode.SetupHost(path, null);
             string[] files = Directory.GetFiles(sqlDir, "*.sql");

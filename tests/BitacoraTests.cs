@@ -21,7 +21,7 @@ namespace BlackListsNET.Tests
 {
     /// <summary>
     /// A database of its own on the SQL Server stand-in (127.0.0.1,14330), with the host schema
-    /// (003_LORVAVEX/sql) and the download-log book created as the installer creates it.
+    /// (sql/) and the download-log book created as the installer creates it.
     /// </summary>
     public class BitacoraDatabase
     {

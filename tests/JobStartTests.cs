@@ -12,7 +12,7 @@ namespace BlackListsNET.Tests
     /// <summary>
     /// The job server's call CLS_Execute.ExecuteOption against the SQL stand-in, with the example's
     /// settings (example/MINETRA.xml) on a database of its own and the host schema
-    /// (003_LORVAVEX/sql/01_System.sql).
+    /// (sql/01_System.sql).
     /// </summary>
     public class JobStartTests
     {

@@ -19,9 +19,9 @@ namespace BlackListsNET.Tests
         public static readonly string Root = FindRoot();
 
         /// <summary>
-        /// The host's schema scripts (003_LORVAVEX/sql).
+        /// The host's schema scripts (sql/).
         /// </summary>
-        public static readonly string SqlDir = Path.Combine(Root, "003_LORVAVEX", "sql");
+        public static readonly string SqlDir = Path.Combine(Root, "sql");
 
         private static string FindRoot([CallerFilePath] string sourceFile = "")
         {

@@ -20,7 +20,7 @@ namespace BlackListsNET.Tests
 {
     /// <summary>
     /// A database of its own on the SQL Server stand-in (127.0.0.1,14330) with the host schema
-    /// (003_LORVAVEX/sql), the verification-log book and an empty general-settings book
+    /// (sql/), the verification-log book and an empty general-settings book
     /// (ConfiguracionLN), created as the installer creates them.
     /// </summary>
     public class VerificationDatabase
