@@ -131,8 +131,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
 
                         // The scratch table has to exist before the bulk insert, and the
                         // validation reads from it.
-                        download.CreateTableRFCIndividual("TmpRfcIndividualNOT69B", Connection_S);
-                        download.BulkInsIndividual(dt_Origin, "TmpRfcIndividualNOT69B", Connection_S);
+                        download.CreateTableRFCIndividual("RFCvalidarIndividual", Connection_S);
+                        download.BulkInsIndividual(dt_Origin, "RFCvalidarIndividual", Connection_S);
                         dt_RfcVAlid = objVDAL.ValidateListArticle69B_V2(URLServidor, Connection_S, ConnectionString2);
                         Connection_S.Close();
                     }
@@ -481,8 +481,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                         Connection_S = new SqlConnection(ConnectionString2);
                         Connection_S.Open();
 
-                        download.CreateTableRFCIndividual("TmpRfcIndividualNOT69B", Connection_S);
-                        download.BulkInsIndividual(dt_Origin, "TmpRfcIndividualNOT69B", Connection_S);
+                        download.CreateTableRFCIndividual("RFCvalidarIndividual", Connection_S);
+                        download.BulkInsIndividual(dt_Origin, "RFCvalidarIndividual", Connection_S);
                         dt_RfcVAlid = objVDAL.ValidateListArticle69B_V2(URLServidor, Connection_S, ConnectionString2);
                         Connection_S.Close();                        
                     }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Catalogos;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.EntityObjects;
 using LORVAVEX.PROCNASA.BusinessLayer;
 using LORVAVEX.PROCNASA.DataAccess;
@@ -166,7 +167,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
                             _dtReturn.Columns.Add(objDataRow["Id"].ToString(), typeof(DateTime));
 
                         if (objDataRow["Type"].ToString().ToUpper() == "DOUBLE")
-                            _dtReturn.Columns.Add(objDataRow["Id"].ToString(), typeof(Boolean));
+                            _dtReturn.Columns.Add(objDataRow["Id"].ToString(), typeof(Double));
                     }
 
                     // Error, ErrorMessage and SincroVenta are added last, and only when the XML
@@ -218,6 +219,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
 
                     _strbQuery.AppendLine("");
                     _strbQuery.AppendLine("/* - */");
+                    _strbQuery.AppendLine("DECLARE @FechaFormal DATETIME = '19000101', @FechaTemporal DATETIME = '19000101'");
                     _strbQuery.AppendLine("SELECT ");
                     // SincroVenta is always the first column and is always 1; the XML columns
                     // follow it.
@@ -235,9 +237,9 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
                     _strbQuery.AppendLine("WHERE isnull([C_ELIMINADO],0) = 0 ");
 
                     _strbQuery.AppendLine("--AND isnull(Error,0) = 0");
-                    _strbQuery.AppendLine("and RFC = 'RFC'");
-                    // When both bounds are '19000101' no date filter applies. Otherwise a row
-                    // passes if any of its four dates falls within the range, with both ends
+                    _strbQuery.AppendLine("and RFC in (SELECT RFC FROM " + ConnectionHelper.RFCIndividualTableName + ")");
+                    // Both bounds are declared '19000101', for which no date filter applies. With other
+                    // bounds a row passes if any of its four dates falls within the range, with both ends
                     // included by BETWEEN.
                     _strbQuery.AppendLine("and (((@FechaFormal = '19000101') and (@FechaTemporal = '19000101')) or (FECHA_ENCONTRO between @FechaFormal and @FechaTemporal) or (FECHA_1ER_PUBLI between @FechaFormal and @FechaTemporal) or (FECHA_2DA_PUBLI between @FechaFormal and @FechaTemporal) or (FECHA_FIN_PUBLI between @FechaFormal and @FechaTemporal))");
 
@@ -297,6 +299,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
 
                     _strbQuery.AppendLine("");
                     _strbQuery.AppendLine("/* - */");
+                    _strbQuery.AppendLine("DECLARE @FechaFormal DATETIME = '19000101', @FechaTemporal DATETIME = '19000101'");
                     _strbQuery.AppendLine("SELECT ");
                     _strbQuery.AppendLine("CAST(1 as bit) as 'SincroVenta'");
 
@@ -311,10 +314,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
                     _strbQuery.AppendLine("WHERE ISNULL([C_ELIMINADO],0) = 0 ");
 
                     _strbQuery.AppendLine("--AND isnull(Error,0) = 0");
-                    _strbQuery.AppendLine("and RFC = 'RFC'");
-                    // When both bounds are '19000101' no date filter applies. Otherwise a row
-                    // passes if any of the presumed, formal, definitive or favorable dates falls
-                    // within the range, with both ends included.
+                    _strbQuery.AppendLine("and RFC in (SELECT RFC FROM " + ConnectionHelper.RFCIndividualTableName + ")");
+                    // Both bounds are declared '19000101', for which no date filter applies. With other
+                    // bounds a row passes if any of the presumed, formal, definitive or favorable dates
+                    // falls within the range, with both ends included.
                     _strbQuery.AppendLine("and (((@FechaFormal = '19000101') and (@FechaTemporal = '19000101')) or (FECHA_PUB_PRES between @FechaFormal and @FechaTemporal) or (FECHA_PUB_PRES between @FechaFormal and @FechaTemporal) or (FECHA_PUB_FORM between @FechaFormal and @FechaTemporal) or (FECHA_PUB_FORM between @FechaFormal and @FechaTemporal) or (FECHA_PUB_DEF between @FechaFormal and @FechaTemporal) or (FECHA_PUB_DEF between @FechaFormal and @FechaTemporal) or (FECHA_PUB_FAVOR between @FechaFormal and @FechaTemporal) or (FECHA_PUB_FAVOR between @FechaFormal and @FechaTemporal))");
 
                     _dtReturn = SqlHelper.ExecuteDatatable(_strbQuery.ToString(), Connection, 9999);
