@@ -691,7 +691,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
             }
         }
         /// <summary>
-        /// Same threading rule as Start. In the inline case, strResult reads BitacoraDOFInfo, so
+        /// Same threading rule as Start. In the inline case, strResult reads BitacoraInfo, so
         /// that must already be set.
         /// </summary>
         public virtual void SendMailSAT(int IdBitacora, string To, string CC)
@@ -703,7 +703,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 else
                 { 
                     SendMailSATLN(IdBitacora, To, CC);
-                    this.strResult = string.Format(" Proceso Finalizado {0}, Estatus: {1}, Mensaje: {2}", this.BitacoraDOFInfo.Id, this.HasError ? "Con Error" : "OK", this.HasError ? string.Concat(this.ErrorList) : "OK");
+                    this.strResult = string.Format(" Proceso Finalizado {0}, Estatus: {1}, Mensaje: {2}", this.BitacoraInfo.Id, this.HasError ? "Con Error" : "OK", this.HasError ? string.Concat(this.ErrorList) : "OK");
                 }
             }
         }
@@ -799,7 +799,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 {
                     // Errors are joined with ";" here, while StopByError and strResult concatenate
                     // them with no separator.
-                    BitacoraInfo.Mensaje = string.Join(";", ErrorList);
+                    BitacoraInfo.Mensaje = string.Join(";", ErrorList ?? new List<string>());
                     BitacoraInfo.Estatus = CLS_Enums_Info.DownloadEstatus.Error.ToString();
                 }
                 else
@@ -903,10 +903,10 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 // example, entries "a_69a.csv" and "b.csv" give "a_69a.csv" here.
                 _CSV69B = Files.Find(item => item.ToString().ToLower().Contains(@"69a"));
                 string CSV69BName = _CSV69B;
-                // The 69 file is the first entry whose lower-cased name does not contain the 69-B
-                // name, so in that example it is "b.csv". The result depends on the order of
+                // The 69 file is the first entry whose lower-cased name does not contain the
+                // lower-cased 69-B name, so in that example it is "b.csv". The result depends on the order of
                 // entries in the ZIP.
-                _CSV69 = Files.Find(item => !item.ToString().ToLower().Contains(CSV69BName));
+                _CSV69 = Files.Find(item => !item.ToString().ToLower().Contains(CSV69BName.ToLower()));
 
                 // If no entry matched, Find returned null, and concatenating null yields only the
                 // folder path. The error then surfaces later, in ImportLN, not here.
@@ -953,11 +953,15 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         ConnectionStr = ffun.NewConnectionString(ConfigLNInfo.IdProject);
                         LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
 
-                        fun.VerificarCamposLN(DAL.GetBookStructure69("LN.TB_ART_69", ConnectionStr), "LN.TB_ART_69", ConnectionStr);
-
-                        // The previous connection is restored only when VerificarCamposLN returns
-                        // normally. An exception jumps straight to the catch below.
-                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        try
+                        {
+                            fun.VerificarCamposLN(DAL.GetBookStructure69("LN.TB_ART_69", ConnectionStr), "LN.TB_ART_69", ConnectionStr);
+                        }
+                        finally
+                        {
+                            // The previous connection is restored also when the check throws.
+                            LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        }
                     }
                     else
                     {
@@ -981,9 +985,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         ConnectionStr = ffun.NewConnectionString(ConfigLNInfo.IdProject);
                         LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
 
-                        fun.VerificarCamposLN(DAL.GetBookStructure69B("LN.TB_ART_69B", ConnectionStr), "LN.TB_ART_69B", ConnectionStr);
-
-                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        try
+                        {
+                            fun.VerificarCamposLN(DAL.GetBookStructure69B("LN.TB_ART_69B", ConnectionStr), "LN.TB_ART_69B", ConnectionStr);
+                        }
+                        finally
+                        {
+                            LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        }
                     }
                     else
                     {
@@ -1006,9 +1015,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         ConnectionStr = ffun.NewConnectionString(ConfigLNInfo.IdProject);
                         LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
 
-                        fun.VerificarCamposLN(DAL2.GetBookStructure("LN.TB_ART_RFC_DOF_CABECERA", ConnectionStr), "LN.TB_ART_RFC_DOF_CABECERA", ConnectionStr);
-
-                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        try
+                        {
+                            fun.VerificarCamposLN(DAL2.GetBookStructure("LN.TB_ART_RFC_DOF_CABECERA", ConnectionStr), "LN.TB_ART_RFC_DOF_CABECERA", ConnectionStr);
+                        }
+                        finally
+                        {
+                            LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        }
                     }
                     else
                     {
@@ -1031,9 +1045,14 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                         ConnectionStr = ffun.NewConnectionString(ConfigLNInfo.IdProject);
                         LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = ConnectionStr;
 
-                        fun.VerificarCamposLN(DAL3.GetBookStructure("LN.TB_ART_RFC_NOTIFICACIONES", ConnectionStr), "LN.TB_ART_RFC_NOTIFICACIONES", ConnectionStr);
-
-                        LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        try
+                        {
+                            fun.VerificarCamposLN(DAL3.GetBookStructure("LN.TB_ART_RFC_NOTIFICACIONES", ConnectionStr), "LN.TB_ART_RFC_NOTIFICACIONES", ConnectionStr);
+                        }
+                        finally
+                        {
+                            LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = OldCnn;
+                        }
                     }
                     else
                     {
@@ -2712,7 +2731,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 // On failure, only the message, status and end time are stored, with no details.
                 if (HasError)
                 {
-                    BitacoraDOFInfo.Mensaje = string.Join(";", ErrorList);
+                    BitacoraDOFInfo.Mensaje = string.Join(";", ErrorList ?? new List<string>());
                     BitacoraDOFInfo.Estatus = CLS_Enums_Info.DownloadEstatus.Error.ToString();
                 }
                 else
@@ -2794,7 +2813,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
             {
                 if (HasError)
                 {
-                    BitacoraNotInfo.Mensaje = string.Join(";", ErrorList);
+                    BitacoraNotInfo.Mensaje = string.Join(";", ErrorList ?? new List<string>());
                     BitacoraNotInfo.Estatus = CLS_Enums_Info.DownloadEstatus.Error.ToString();
                 }
                 else
@@ -3309,7 +3328,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Process
                 else
                 {
                     SendMailNOTLN(IdBitacora, To, CC);
-                    this.strResult = string.Format(" Proceso Finalizado {0}, Estatus: {1}, Mensaje: {2}", this.BitacoraDOFInfo.Id, this.HasError ? "Con Error" : "OK", this.HasError ? string.Concat(this.ErrorList) : "OK");
+                    this.strResult = string.Format(" Proceso Finalizado {0}, Estatus: {1}, Mensaje: {2}", this.BitacoraNotInfo.Id, this.HasError ? "Con Error" : "OK", this.HasError ? string.Concat(this.ErrorList) : "OK");
                 }
             }
         }
