@@ -397,24 +397,22 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 _sb.AppendLine("SELECT ");
                 _sb.AppendLine("    [COMP].*");
                 _sb.AppendLine(_Columns);
+                _sb.AppendLine("    ,COMP." + _CamposPagos + " ");
                 _sb.AppendLine("");
                 _sb.AppendLine("FROM");
-                _sb.AppendLine(_Schema);
+                _sb.AppendLine(_Schema + _HeaderTableName + " as [COMP] with(nolock)");
+                _sb.AppendLine(_sbJoins.ToString());
                 _sb.AppendLine("");
                 _sb.AppendLine();
                 // The POST66 marker comments are inert in SQL. Keep their exact text if a caller
                 // locates them in the returned string.
                 _sb.AppendLine("/*POST66EXECUTE */ ");
                 _sb.AppendLine();
-                _sb.AppendLine("SELECT [COMP].*");
-                _sb.AppendLine("    ,COMP." + _CamposPagos + " ");
-                _sb.AppendLine("	" + _HeaderTableName + " as [COMP] with(nolock)");
                 _sb.AppendLine();
                 _sb.AppendLine("WHERE 1=1");
                 // Keeps payments whose UUID (billing) or UUIDRelation (audit) belongs to an
                 // invoice received by @EmisorRFC. The caller must supply that variable.
                 _sb.AppendLine(" and COMP." + _Cpr + " IN (Select [CN].[UUID] FROM " + _HeaderTableName + " as CN with(nolock) Where [CN].[ReceptorRFC] = @EmisorRFC) ");
-                _sb.AppendLine(_sbJoins.ToString());
                 _sb.AppendLine();
                 _sb.AppendLine("/*POST66GROUPING*/");
 
@@ -510,6 +508,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 _SubQTotal = "		,(case  when Total != XMLTotal\r\n			Then XMLTotal\r\n			Else 0.0\r\n			End\r\n         )AS [TotalEncontrado]";
                 _sbBuilder.AppendLine();
                 _sbBuilder.AppendLine("-- Relate Invoices");
+                _sbBuilder.AppendLine(_Declarations);
                 // Only the RFC columns differ by origin. Proveedores take the emitter from
                 // [p].pvn_RFC and the receiver from the company tax ID. Clientes take the emitter
                 // from the company and the receiver from [c].cus_RFC. Any other origin uses the
@@ -575,8 +574,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                 {
                     if (Modulo == InvoicesModule.Guardata || Modulo == InvoicesModule.Ambos)
                     {
-                        _sbBuilder.AppendLine(@"with");
-                        _sbBuilder.AppendLine(_Declarations.Replace("[dbo]", string.Empty) ?? string.Empty);
                         _sbBuilder.AppendLine("SELECT DISTINCT ");
                         _sbBuilder.AppendLine("");
                         _sbBuilder.AppendLine("   [" + _htFurn + @"].Selected");
@@ -689,8 +686,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                     {
                         _sbBuilder.AppendLine("");
                         _sbBuilder.AppendLine("UNION");
-                        _sbBuilder.AppendLine(@"with");
-                        _sbBuilder.AppendLine(_Declarations.Replace("[dbo]", "[minetra-audit-viewer].[dbo]") ?? string.Empty);
                         _sbBuilder.AppendLine();
                         _sbBuilder.AppendLine("SELECT DISTINCT ");
                         _sbBuilder.AppendLine("   [" + _htRcr + @"].Selected");
@@ -804,9 +799,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                     }
                     else if (!string.IsNullOrEmpty(_htFurn) && !string.IsNullOrEmpty(_htRcr))
                     {
-                        _sbBuilder.AppendLine(@"UNION ");
                         _sbBuilder.AppendLine(@"");
-                        _sbBuilder.AppendLine(@"UNION ");
                         _sbBuilder.AppendLine(@"");
                         _sbBuilder.AppendLine();
                         _sbBuilder.AppendLine(@"");
@@ -815,7 +808,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                     }
                     else if (!string.IsNullOrEmpty(_htFurn))
                     {
-                        _sbBuilder.AppendLine(@"UNION ");
                         _sbBuilder.AppendLine(@"");
                         _sbBuilder.AppendLine();
                         _sbBuilder.AppendLine(@"");
@@ -823,7 +815,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                     }
                     else
                     {
-                        _sbBuilder.AppendLine(@"UNION ");
                         _sbBuilder.AppendLine(@"");
                         _sbBuilder.AppendLine();
                         _sbBuilder.AppendLine(@"");
@@ -838,7 +829,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                     }
                     else
                     {
-                        _sbBuilder.AppendLine(@"UNION ");
                         _sbBuilder.AppendLine(@"");
                         _sbBuilder.AppendLine();
                         _sbBuilder.AppendLine(@"");
@@ -853,7 +843,6 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Comprobantes
                     }
                     else
                     {
-                        _sbBuilder.AppendLine(@"UNION ");
                         _sbBuilder.AppendLine(@"");
                         _sbBuilder.AppendLine();
                         _sbBuilder.AppendLine(@"");
