@@ -1796,7 +1796,7 @@ Delete from #rfcDOF69BIndividualLista where ORIGEN_INDIV = '" + Convert.ToInt32(
             {
                 // The script is returned as text, not run. The caller executes it in the session
                 // that needs the temp table.
-                sbScript.AppendLine("	SELECT * INTO " + TableTMPDOF + " WHERE 1 <> 1;");
+                sbScript.AppendLine("	SELECT * INTO " + TableTMPDOF + " FROM [" + HeaderTableName + "] WHERE 1 <> 1;");
 
                 return sbScript.ToString();
             }
