@@ -182,11 +182,12 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Download
                 /*Importo los archivos extraídos.*/
 
                 string[] archivos = Directory.GetFiles(DirDescargaXML);
+                string ErroresImportacion = string.Empty;
 
                 foreach (string item in archivos)
                 {
-                    // A failure on one file is dropped and the loop moves on to the next, so the
-                    // other files are still imported.
+                    // A failure on one file is kept and the loop moves on to the next, so the
+                    // other files are still imported; the failures are thrown after the loop.
                     try
                     {
                         // The downloaded archive sits in the same folder as the extracted files
@@ -207,10 +208,11 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Download
                     }
                     catch (Exception ex)
                     {
-
-
+                        ErroresImportacion += ex.Message + " ";
                     }
                 }
+                if (ErroresImportacion != string.Empty)
+                    throw new Exception(ErroresImportacion);
                 #endregion
             }
             catch (Exception exx)
