@@ -1847,8 +1847,8 @@ public sealed class BlackListsMenuOption : LORVAVEX.MINETRA.WinForms.Common.Base
             // The handler must be attached before ExecuteAssemblyBookStructure runs, so that
             // progress raised during the run is forwarded to the pipe.
             chkBlackListsNet.ProgressPercent += SendProgress;
-            SendProgress(100);
             chkBlackListsNet.ExecuteAssemblyBookStructure();
+            SendProgress(100);
         }
         catch (Exception ex)
         {
