@@ -260,6 +260,11 @@ public sealed class ArticleVerificationForm2 : eBookGeneralRibbonForm
 						{
 							EmailConfigForm emailConfigForm = new EmailConfigForm();
 							emailConfigForm.ShowDialog();
+							if (emailConfigForm.Cancelled)
+							{
+								this.bEnableEvents = true;
+								return;
+							}
 							text2 = emailConfigForm.RecipientsTextEdit.Text;
 							text = emailConfigForm.CopyRecipientsTextEdit.Text;
 						}

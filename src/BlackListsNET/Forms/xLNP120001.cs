@@ -230,6 +230,11 @@ namespace BlackListsNET.Forms
                                 {
                                     EmailConfigForm form = new EmailConfigForm();
                                     form.ShowDialog();
+                                    if (form.Cancelled)
+                                    {
+                                        bEnableEvents = true;
+                                        return;
+                                    }
                                     // The recipients are read from the dialog's text boxes after
                                     // it closes.
                                     strPara = form.RecipientsTextEdit.Text;
