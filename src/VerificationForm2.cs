@@ -216,8 +216,9 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
         {
             if (bEnableEvents)
             {
-                // The flag is cleared here, and in this class only the callback step that hides
-                // the splash sets it back. Further clicks do nothing while a run is in progress.
+                // The flag is cleared here, and the callback step that hides the splash, or a
+                // failed start below, sets it back. Further clicks do nothing while a run is in
+                // progress.
                 bEnableEvents = false;
                 // Style and origin are forced to Individual and None just before they are read
                 // back below, so a value a caller set through the setters does not reach the
@@ -254,9 +255,13 @@ public sealed partial class VerificationForm2 : eBookGeneralRibbonForm
                 Core_VerificationLNBL.Start();
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-            throw;
+            // A run that fails to start gives the buttons and events back, as its end steps do.
+            bEnableEvents = true;
+            isProcessRunning = false;
+            AuthorizeBarButtonItem.Enabled = true;
+            MessageBox.Show(ex.Message, "Dialog", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 
