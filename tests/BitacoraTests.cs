@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using Ionic.Zip;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.DefaultBooks;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer;
@@ -109,6 +111,39 @@ namespace BlackListsNET.Tests
             Assert.Equal(CLS_Enums_Info.DownloadEstatus.Error.ToString(), closed["Estatus"].ToString());
             Assert.Equal("Sin conexión", closed["Mensaje"].ToString());
             Assert.True(Convert.ToDateTime(closed["FHA_FIN"]).Year > 1900);
+
+            // A failure that left no text (HasError set, no error added) is still closed as such.
+            CLS_DownloadBL silent = new CLS_DownloadBL();
+            silent.OpenBitacora();
+            silent.HasError = true;
+            silent.CloseBitacora();
+            Assert.Equal(CLS_Enums_Info.DownloadEstatus.Error.ToString(), BitacoraDatabase.Query(sql, "@Id", silent.BitacoraInfo.Id).Rows[0]["Estatus"].ToString());
+        }
+
+        /// <summary>
+        /// The download's ZIP is split by name: the 69-B CSV is the one whose name holds "69a" in
+        /// any case, the 69 CSV is another entry, whichever comes first.
+        /// </summary>
+        [Fact]
+        public void DownloadedZipGivesThe69And69BFiles()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "bln_zip_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string zipPath = Path.Combine(folder, "listas.zip");
+            using (ZipFile zip = new ZipFile())
+            {
+                zip.AddEntry("Listado69A.csv", "RFC");
+                zip.AddEntry("Listado69.csv", "RFC");
+                zip.Save(zipPath);
+            }
+            CLS_DownloadBL download = new CLS_DownloadBL { ConfigLNInfo = new CLS_ConfiguracionLNInfo { DirDescargaCSV = folder } };
+            string csv69 = null, csv69B = null;
+            bool result = false;
+            download.ExtractZip(zipPath, ref csv69, ref csv69B, ref result);
+
+            Assert.True(result);
+            Assert.EndsWith("Listado69.csv", csv69);
+            Assert.EndsWith("Listado69A.csv", csv69B);
         }
 
         /// <summary>
