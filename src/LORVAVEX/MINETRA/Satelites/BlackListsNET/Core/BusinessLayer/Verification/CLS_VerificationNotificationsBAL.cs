@@ -12,6 +12,7 @@ using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Funciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.GeneralConfig;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Notificaciones;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Download;
+using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Catalogos;
 using System.Xml;
 using LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.DOF;
 
@@ -131,8 +132,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
 
                         // The scratch table has to exist before the bulk insert, and the
                         // validation reads from it.
-                        download.CreateTableRFCIndividual("RFCvalidarIndividual", Connection_S);
-                        download.BulkInsIndividual(dt_Origin, "RFCvalidarIndividual", Connection_S);
+                        download.CreateTableRFCIndividual(ConnectionHelper.RFCIndividualTableName, Connection_S);
+                        download.BulkInsIndividual(dt_Origin, ConnectionHelper.RFCIndividualTableName, Connection_S);
                         dt_RfcVAlid = objVDAL.ValidateListArticle69B_V2(URLServidor, Connection_S, ConnectionString2);
                         Connection_S.Close();
                     }
@@ -481,8 +482,8 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.BusinessLayer.Verificati
                         Connection_S = new SqlConnection(ConnectionString2);
                         Connection_S.Open();
 
-                        download.CreateTableRFCIndividual("RFCvalidarIndividual", Connection_S);
-                        download.BulkInsIndividual(dt_Origin, "RFCvalidarIndividual", Connection_S);
+                        download.CreateTableRFCIndividual(ConnectionHelper.RFCIndividualTableName, Connection_S);
+                        download.BulkInsIndividual(dt_Origin, ConnectionHelper.RFCIndividualTableName, Connection_S);
                         dt_RfcVAlid = objVDAL.ValidateListArticle69B_V2(URLServidor, Connection_S, ConnectionString2);
                         Connection_S.Close();                        
                     }
