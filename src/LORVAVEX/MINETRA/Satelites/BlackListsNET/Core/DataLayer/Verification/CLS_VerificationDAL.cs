@@ -1065,15 +1065,15 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
                 _strbQuery.AppendLine("");
                 _strbQuery.AppendLine("C_FLG_69 = CASE WHEN A_BLACK_LISTS = 1 THEN 1 ");
                 _strbQuery.AppendLine("ELSE CASE WHEN ISNULL(id_tipo_lista,0) = 1 THEN 1 ");
-                _strbQuery.AppendLine("ELSE 1 END  END,  ");
+                _strbQuery.AppendLine("ELSE 0 END  END,  ");
 
                 _strbQuery.AppendLine("C_FLG_69_B = CASE WHEN A_BLACK_LISTS = 2 THEN 1 ");
                 _strbQuery.AppendLine("ELSE CASE WHEN ISNULL(id_tipo_lista,0) = 1 THEN 1 ");
-                _strbQuery.AppendLine("ELSE 1 END END,  ");
+                _strbQuery.AppendLine("ELSE 0 END END,  ");
 
                 _strbQuery.AppendLine("C_FLG_69B_PRESUNTO = CASE WHEN A_BLACK_LISTS = 2 THEN 1 ");
                 _strbQuery.AppendLine("ELSE CASE WHEN ISNULL(id_tipo_lista,0) = 2 THEN 1 ");
-                _strbQuery.AppendLine("ELSE 1 END END,  ");
+                _strbQuery.AppendLine("ELSE 0 END END,  ");
 
                 _strbQuery.AppendLine("C_FLG_69B_DEFINITIVO = CASE WHEN A_BLACK_LISTS = 2 THEN 1 ");
                 _strbQuery.AppendLine("ELSE CASE WHEN ISNULL(id_tipo_lista,0) = 3 THEN 1 ");
@@ -1081,7 +1081,7 @@ namespace LORVAVEX.MINETRA.Satelites.BlackListsNET.Core.DataLayer.Verification
 
                 _strbQuery.AppendLine("C_FLG_69B_FAVORABLE = CASE WHEN A_BLACK_LISTS = 2 THEN 1 ");
                 _strbQuery.AppendLine("ELSE CASE WHEN ISNULL(id_tipo_lista,0) = 4 THEN 1 ");
-                _strbQuery.AppendLine("ELSE 1 END END,  ");
+                _strbQuery.AppendLine("ELSE 0 END END,  ");
 
                 // When A_BLACK_LISTS is 0 the column becomes 1; otherwise it takes C_PLCY_VRSN as
                 // text, with NULL read as 0.
